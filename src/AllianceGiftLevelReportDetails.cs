@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class AllianceGiftLevelReportDetails
+{
+    public UILabel infoLabel;
+} // end AllianceGiftLevelReportDetails

@@ -1,0 +1,8 @@
+/*
+ * An empty MonoBehaviour with no members.
+ */
+using UnityEngine;
+
+public class DebugStates : MonoBehaviour {
+
+}

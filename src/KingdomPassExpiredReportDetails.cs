@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class KingdomPassExpiredReportDetails
+{
+    public UILabel reasonLabel;
+} // end KingdomPassExpiredReportDetails

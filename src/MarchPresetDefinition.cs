@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+public class MarchPresetDefinition
+{
+	public int SlotId { get; set; }
+
+	public string SlotName { get; set; }
+
+	public Dictionary<int, int> PresetValues { get; set; }
+
+	public MarchPresetDefinition Init(int slot, string name, Dictionary<int, int> presetValues)
+	{
+		PresetValues = new Dictionary<int, int>();
+		SlotId = slot;
+		SlotName = name;
+		PresetValues = presetValues;
+
+		return this;
+	}
+}

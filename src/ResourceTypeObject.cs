@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ResourceTypeObject : MonoBehaviour 
+{
+	public  UIResourceItemsTabContent.ItemType ResourceType;
+}

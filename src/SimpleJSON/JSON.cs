@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace SimpleJSON
+{
+	public static class JSON
+	{
+		public static JSONNode Parse(string aJSON)
+		{
+			return JSONNode.Parse(aJSON);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using I2.Loc;
+using UnityEngine;
+
+public class UIChatInput : MonoBehaviour
+{
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIEventTypePicker : MonoBehaviour 
+{
+	public GameEvent.EventType GameEventType = GameEvent.EventType.UserEvent;
+
+	public void OnClick()
+	{
+		GameManager.Instance.uiScripts.uiGameEvent.PickEventType (GameEventType);
+	}
+}

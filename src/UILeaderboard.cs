@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UILeaderboard : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

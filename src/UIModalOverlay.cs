@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIModalOverlay : MonoBehaviour
+{
+	private void OnClick()
+	{
+		UIModal.Instance.HideAll ();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIProgressBarGroupButton : MonoBehaviour
+{
+    public UILabel buttonLabel;
+}

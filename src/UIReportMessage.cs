@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIReportMessage : UIInboxMessage
+{
+	public UILabel attackStatus;
+}

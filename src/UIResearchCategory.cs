@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIResearchCategory : MonoBehaviour
+{
+	public ResearchTypes.Category category;
+}

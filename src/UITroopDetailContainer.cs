@@ -1,0 +1,16 @@
+using UnityEngine;
+
+using Client.Model;
+
+
+public class UITroopDetailContainer : MonoBehaviour
+{
+    public UILabel troopName;
+    public UILabel troopAmount;
+
+    public void Set(string name, uint amount)
+    {
+        this.troopName.text = name;
+        this.troopAmount.text = Utils.FormatNumber(amount);
+    }
+}

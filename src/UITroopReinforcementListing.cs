@@ -1,0 +1,12 @@
+using UnityEngine;
+
+using Client.Model;
+
+
+public class UITroopReinforcementListing : MonoBehaviour
+{
+    public UISprite troopIcon;
+    public UILabel troopName;
+    public UILabel troopAmount;
+    public UISprite background;
+}
