@@ -1,0 +1,146 @@
+// The start: the player's input as typed commands (wait, click, call, input, show, dump), run on the main thread.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Commands
+	{
+		public static string Run(string line)
+		{
+			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				return "";
+			try {
+				switch (words[0]) {
+				case "wait":
+					PlayerLoop.Run(float.Parse(words[1]));
+					return "waited " + words[1] + " s";
+				case "click":
+					GameObject target = Find(words[1]);
+					UICamera.Notify(target, "OnClick", null);
+					PlayerLoop.RunFrame();
+					return "clicked " + Path(target);
+				case "call":
+					return Call(words[1], words[2], words.Skip(3).ToArray());
+				case "input":
+					UIInput input = Find(words[1]).GetComponent<UIInput>();
+					input.value = string.Join(" ", words.Skip(2));
+					input.Submit();
+					PlayerLoop.RunFrame();
+					return "typed into " + words[1];
+				case "show":
+					return Show(words[1]);
+				case "dump":
+					return K.Debug.Dumper.Dump(Evaluate(words[1]));
+				default:
+					return "unknown command: " + words[0];
+				}
+			} catch (Exception e) {
+				return "error: " + (e is TargetInvocationException ? e.InnerException : e);
+			}
+		}
+
+		// A live component of the type (inactive ones too), else the type's static Instance.
+		public static object Live(Type type)
+		{
+			foreach (GameObject go in Resources.FindObjectsOfTypeAll<GameObject>())
+				foreach (Component c in go.GetComponents<Component>())
+					if (type.IsInstanceOfType(c))
+						return c;
+			PropertyInfo property = type.GetProperty("Instance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+			if (property != null)
+				return property.GetValue(null);
+			return type.GetField("Instance", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+		}
+
+		static string Call(string typeName, string methodName, string[] args)
+		{
+			Type type = FindType(typeName);
+			MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+				.Where(m => m.Name == methodName && m.GetParameters().Length >= args.Length
+					&& m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+				.OrderBy(m => m.GetParameters().Length).First();
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] values = new object[parameters.Length];
+			for (int i = 0; i < parameters.Length; i++)
+				values[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+			object target = method.IsStatic ? null : Live(type);
+			object result = method.Invoke(target, values);
+			if (result is System.Collections.IEnumerator routine)
+				((MonoBehaviour)(target as MonoBehaviour ?? Live(typeof(GameManager)))).StartCoroutine(routine);
+			PlayerLoop.RunFrame();
+			return "called " + typeName + "." + methodName + (result == null || result is System.Collections.IEnumerator ? "" : " = " + result);
+		}
+
+		static object Convert(string text, Type type)
+		{
+			if (type == typeof(string))
+				return text;
+			if (type.IsEnum)
+				return Enum.Parse(type, text, true);
+			if (typeof(UnityEngine.Object).IsAssignableFrom(type) || !type.IsPrimitive && type != typeof(decimal))
+				return Evaluate(text);
+			return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		// TYPE.member.member... : a static member of TYPE (or the live component of TYPE), then its members.
+		public static object Evaluate(string expression)
+		{
+			string[] parts = expression.Split('.');
+			Type type = FindType(parts[0]);
+			object value = null;
+			for (int i = 1; i < parts.Length; i++) {
+				Type owner = value?.GetType() ?? type;
+				BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | (value == null ? BindingFlags.Static : BindingFlags.Instance);
+				MemberInfo member = owner.GetMember(parts[i], flags | BindingFlags.FlattenHierarchy).FirstOrDefault();
+				if (member == null && value == null) {
+					value = Live(type);
+					i--;
+					continue;
+				}
+				value = member is PropertyInfo p ? p.GetValue(value) : ((FieldInfo)member).GetValue(value);
+			}
+			return parts.Length == 1 ? Live(type) : value;
+		}
+
+		static string Show(string what)
+		{
+			GameObject go = GameObject.Find(what) ?? (FindType(what) is Type t ? (Live(t) as Component)?.gameObject : null);
+			if (go == null)
+				return "nothing at " + what;
+			StringBuilder text = new StringBuilder();
+			foreach (UILabel label in go.GetComponentsInChildren<UILabel>())
+				if (!string.IsNullOrEmpty(label.text))
+					text.AppendLine(Path(label.gameObject).Substring(Path(go).Length) + ": " + label.text);
+			return text.Length == 0 ? "no labels under " + Path(go) : text.ToString().TrimEnd();
+		}
+
+		static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null)
+				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
+			if (go == null)
+				throw new ArgumentException("no object at " + path);
+			return go;
+		}
+
+		static string Path(GameObject go)
+		{
+			return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+		}
+
+		static Type FindType(string name)
+		{
+			foreach (Assembly assembly in new[] { typeof(GameManager).Assembly, typeof(GameObject).Assembly })
+				if (assembly.GetType(name) is Type type)
+					return type;
+			return null;
+		}
+	}
+}
