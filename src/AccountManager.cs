@@ -60,7 +60,7 @@ public class AccountManager
 	{
 		Action<Response> logoutAccountCallback = delegate(Response response) 
 		{
-			if (response.Code == CODE_HTTP.OK) 
+			if (response.Code == (int)Response.ResponseCode.OK) 
 			{
 				UIWindow.ShowClean(null, true);
 
@@ -96,7 +96,7 @@ public class AccountManager
 	{
 		Action<Response> logoutAccountCallback = delegate(Response response) 
 		{
-			if (response.Code == CODE_HTTP.OK) 
+			if (response.Code == (int)Response.ResponseCode.OK) 
 			{
 				UIWindow.mHistory = new BetterList<UIPanel>();
 				if(PlayerPrefs.HasKey("PresetIndex"))

@@ -62,7 +62,7 @@ public class AllianceMember
         if (json.TryGetValue("side", out value))
             Side = ConvertJson.ToInt32(value);
         else
-            Side = (int)Foe.PLAYER;
+            Side = (int)PlayerSide.None;
 
 
         Coordinates = Game.Instance.Kingdoms.GetGridPositionFromRealKingdom(m_DisplayX, m_DisplayY, m_RealK);

@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public abstract class Building
 {
+		public enum BuildingType { StoreHouse = BuildingsTypes.STOREHOUSE, University = BuildingsTypes.UNIVERSITY, Watchtower = BuildingsTypes.WATCHTOWER, Marketplace = BuildingsTypes.MARKETPLACE, GoldMine = BuildingsTypes.GOLD_MINE, Embassy = BuildingsTypes.EMBASSY, HallOfWar = BuildingsTypes.HALL_OF_WAR }
+
 		private int _level;
 		private int _tile;
 

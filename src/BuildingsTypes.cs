@@ -43,6 +43,7 @@ public class BuildingsTypes
     public const int GOLD_MINE = (int)BuildingsEnum.GOLD_MINE;
     public const int EMBASSY = (int)BuildingsEnum.EMBASSY;
     public const int HALL_OF_WAR = (int)BuildingsEnum.HALL_OF_WAR;
+    public const int farm = FARM, storehouse = STOREHOUSE, barrack = BARRACKS, university = UNIVERSITY, watchtower = WATCHTOWER, marketplace = MARKETPLACE, goldMine = GOLD_MINE, embassy = EMBASSY, hallOfWar = HALL_OF_WAR;
 
     private static Dictionary<String, int> bmc;
 

@@ -20,18 +20,8 @@ public enum BattleResult
 {
     Win,
     Lose,
-    Draw
-}
-
-public enum GooglePlayConnectionStatus
-{
-	Ready,
-	NewGame,
-	SwitchAccount,
-	LoseAccount,
-	Failed,
-	Cancel,
-	Succes
+    Draw,
+    Victory = Win, Attacker = Win, Defeat = Lose, None = Draw
 }
 
 public enum FacebookConnectionStatus
@@ -76,7 +66,8 @@ public enum ItemKind
     NotSet,
     MyItem,
     StoreItem,
-    PromoPackItem
+    PromoPackItem,
+    ActiveStoreBoosts
 }
 /// <summary>
 /// Task is a parameterless callback; ClickDelegate receives the popup's UIPopupState.

@@ -1113,7 +1113,7 @@ public class Game
 			m_TrainCapacity -= Instance.Requirements.ConstructionRequirements.GetCapacity(m_Buildings[building.Tile].Type, m_Buildings[building.Tile].Level);
 		}
 
-		if (building.Type == BuildingsTypes.townPalace)
+		if (building.Type == BuildingsTypes.CASTLE)
 		{
 			m_MarchSize = Instance.Requirements.ConstructionRequirements.GetMarchSize(building.Level);
 			m_ActiveMarchesCapacity = Instance.Requirements.ConstructionRequirements.GetActiveMarchesCapacity(building.Level);

@@ -100,11 +100,11 @@ public partial class GameManager : MonoBehaviour
         BlockUI();
 		var response = new Response();
 		var leaderboardHash = string.Empty;
-		if (action == UILeaderboardButton.LeaderboardActionType.Rank && forWho == UILeaderboardButton.LeaderboardRequestFor.Kingdom)
+		if (action == UILeaderboardButton.LeaderboardActionType.Power && forWho == UILeaderboardButton.LeaderboardRequestFor.Kingdom)
         {
 	        leaderboardHash = "playersByPower";
         }
-		if (action == UILeaderboardButton.LeaderboardActionType.Rank && forWho == UILeaderboardButton.LeaderboardRequestFor.Alliance)
+		if (action == UILeaderboardButton.LeaderboardActionType.Power && forWho == UILeaderboardButton.LeaderboardRequestFor.Alliance)
         {
 	        leaderboardHash = "alliancesByPower";
         }
@@ -867,7 +867,7 @@ public partial class GameManager : MonoBehaviour
 		}
 	}
 	
-	public void PostToLeaderboard(string leaderboardHash, uint score)
+	public void PostToLeaderboard(string leaderboardHash, long score)
 	{
 		if (isSocialAuthenticated)
 		{

@@ -313,10 +313,10 @@ public partial class GameManager : MonoBehaviour
         {
             var responseBody = data;
 
-            if (this.UpdateResources != null)
+            if (UpdateResources != null)
             {
                 ScheduleTask(new Task(() => {
-                    this.UpdateResources(responseBody as JSONNode);
+                    UpdateResources(responseBody as JSONNode);
                 }));
             }
 
@@ -506,7 +506,7 @@ public partial class GameManager : MonoBehaviour
             ScheduleTask(new Task(() => {
                 if (m_GameInstance.User.KingdomPass.IsActive)
                 {
-                    m_GameInstance.AddActiveBoost(new Booster(Utils.GetTimeLeft(m_GameInstance.User.KingdomPass.ExpireAt), 0, ItemsHandler.AvailableBoosts["kingdomPass"]));
+                    m_GameInstance.AddActiveBoost(new Booster((uint)Utils.GetTimeLeft(m_GameInstance.User.KingdomPass.ExpireAt), 0, ItemsHandler.AvailableBoosts["kingdomPass"]));
                 }
                 else
                 {
@@ -646,7 +646,7 @@ public partial class GameManager : MonoBehaviour
         {
             var json = data;
 
-            if (this.UpdateResources != null)
+            if (UpdateResources != null)
             {
                 ScheduleTask(new Task(() => {
                     Game.Instance.BuildingCapacities = new BuildingCapacities(json);

@@ -163,7 +163,7 @@ public partial class GameManager : UnityEngine.MonoBehaviour
                 m_GameInstance.User.SetKingdomPass(tempObject as JSONNode);
                 if (m_GameInstance.User.KingdomPass.IsActive)
                 {
-                    m_GameInstance.AddActiveBoost(new Booster(Utils.GetTimeLeft(m_GameInstance.User.KingdomPass.ExpireAt), 0, ItemsHandler.AvailableBoosts["kingdomPass"]));
+                    m_GameInstance.AddActiveBoost(new Booster((uint)Utils.GetTimeLeft(m_GameInstance.User.KingdomPass.ExpireAt), 0, ItemsHandler.AvailableBoosts["kingdomPass"]));
                 }
             }
 
@@ -710,7 +710,7 @@ public partial class GameManager : UnityEngine.MonoBehaviour
                         // Setup the tile on the grid
                         buildingTiles[gridId] = building;
 						if (cityTiles[gridId] != null)
-                            SetBuildingTile(building, gridId);
+                            SetBuildingTile(building, gridId, true);
                     }
                 }
                 uiScripts.uiBlackMarketBuilding.CheckForBlackMarketIcon();

@@ -621,7 +621,7 @@ public partial class GameManager : MonoBehaviour
 
                             break;
                         case 14:
-                            if (!Instance.isSocialAuthenticated && Stores.StoresExtensions.IsGooglePlay(Stores.IAPSettings.Instance.DeployStore))
+                            if (!Instance.isSocialAuthenticated && StoresExtensions.IsGooglePlay(IAPSettings.Instance.DeployStore))
                             {
                                 var timer = new Timer(5, false, () =>
                                 {

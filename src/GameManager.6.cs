@@ -1,6 +1,4 @@
 using I2.Loc;
-using LitJson;
-using SafeCoroutine;
 using SimpleJson;
 using System;
 using System.Collections;

@@ -976,7 +976,7 @@ public partial class GameManager : MonoBehaviour
             }
             // Products are loaded into the store manager only after the whole list is built, and
             // then UpdateStorePacks listeners are told.
-            IAPStoreManager.Instance.LoadProducts();
+            IAPStoreManager.Instance.LoadProducts(null);
             if (UpdateStorePacks != null)
             {
                 UpdateStorePacks();

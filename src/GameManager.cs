@@ -7,8 +7,6 @@ using I2.Loc;
 using Edelweiss.Coroutine;
 
 using SimpleJson;
-using ICSharpCode.SharpZipLib;
-using ICSharpCode.SharpZipLib.GZip;
 
 #if UNITY_EDITOR
 	using UnityEditor;
@@ -18,7 +16,6 @@ using Facebook.Unity;
 using Firebase.Messaging;
 
 #if UNITY_ANDROID
-    using Stores;
     using UnityEngine.Analytics;
 #else
     using UnityEngine.Advertisements;
@@ -102,7 +99,6 @@ public partial class GameManager : MonoBehaviour
 
     #region ExecuteAfterHideAll
 
-    public delegate void QueueAction();
     public QueueAction ExecuteAfterHideAll;
 
     #endregion
@@ -162,7 +158,6 @@ public partial class GameManager : MonoBehaviour
     public static event Action UpdateHelpRequestsView;
     public static event Action UpdateIncomingMarches;
     public static event Action<JSONNode> UpdateLeaderboardsLeaders;
-    public static event Action<JSONNode> UpdateAllianceInvites;
     public static event Action UpdateHeroSkillPoints;
     public static event Action UpdateReinforcements;
     public static event Action UpdateMarchMenu;
@@ -285,7 +280,7 @@ public partial class GameManager : MonoBehaviour
                 location2.SetFreeButton(false);
 
                 if (((Building)location).Tile == 0 && ((Building)location).Level == 6) {
-                    RequestNewBlackMarketItem(true);
+                    RequestNewBlackMarketItem(true, null);
                 }
             }
 

@@ -1,5 +1,4 @@
 using SimpleJson;
-using LitJson;
 using UnityEngine;
 
 public class GatherPointCacheResource : MapCacheResource

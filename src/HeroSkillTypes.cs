@@ -64,6 +64,8 @@ public class HeroSkillTypes
 		Ranged_Health,
 		Rally_Troop_Attack,
 		Rally_March_Speed_Debuff,
+		Gathering_Speed, Military_TroopHealth, Military_IncreasedAttack, Military_IncreasedDefense, Military_SoftDefense, Military_HardDefense, Military_ReduceTrainingCost,
+		Military_IncreasedInfantryAttack, Military_IncreasedInfantryDefense, Military_IncreasedArcherAttack, Military_IncreasedArcherDefense, Military_IncreasedCavalryAttack, Military_IncreasedCavalryDefense, Military_IncreasedSiegeAttack, Military_IncreasedSiegeDefense,
 	}
 	
 	public struct HeroSkillDetail

@@ -425,7 +425,7 @@ public class IAPStoreManager : MonoBehaviour
     {
         Response response = new Response();
         yield return StartCoroutine(RequestManager.Instance.ValidateFacebookTransaction(_paymentId, string.Empty, response));
-        if (response.Code == System.Net.HttpStatusCode.OK)
+        if (response.Code == (int)System.Net.HttpStatusCode.OK)
         {
             if (_onCompletion != null)
             {

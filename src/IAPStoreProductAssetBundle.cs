@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using SimpleJson;
 
@@ -25,4 +27,20 @@ public class IAPStoreProductAssetBundle : IAPStoreProduct
 	public string BundleName { get { return m_BundleName; } }
 
 #endregion
+
+    public IAPStoreProductAssetBundle(PackType packType, string productBackendId, string productId, string packName, int goldAmount, int goldIncrease, int goldCap,
+        int daysSubscription, List<StoreProductDisplay> productOffering, JSONArray productItems, string specialTitle, string specialDescription, string downloadPath,
+        DateTime startDate, DateTime endDate, bool isUniqueOffer, DateTime expireTime, int fakeTimerDuration, int position, string bundleName, JSONNode bonusesItems,
+        JSONArray perksItems, List<StoreProductDisplay> perks, List<StoreProductDisplay> permanentBonuses, List<StoreProductDisplay> montlyDynamic,
+        bool wasSubscribedBefore, int streak, DateTime lastSubscriptionDate, int streakExtension)
+        : base(packType, productBackendId, productId, packName, goldAmount, goldIncrease, goldCap, daysSubscription, productOffering, productItems, isUniqueOffer,
+            position, startDate, endDate, specialTitle, specialDescription, expireTime, bonusesItems, perksItems, perks, permanentBonuses, montlyDynamic,
+            wasSubscribedBefore, streak, lastSubscriptionDate, streakExtension)
+    {
+        m_DownloadPath = downloadPath;
+        m_SpecialTitle = specialTitle;
+        m_SpecialDescriptionTitle = specialDescription;
+        m_BundleName = bundleName;
+        FakeTimerDuration = fakeTimerDuration;
+    }
 }

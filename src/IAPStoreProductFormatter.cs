@@ -7,7 +7,6 @@
  * method whose callback appends to the matching lists. The store product id is resolved before
  * items are parsed, because boost registration records it.
  */
-using HighPrimitive;
 using I2.Loc;
 using System;
 using System.Collections.Generic;

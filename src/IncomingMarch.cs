@@ -1,9 +1,7 @@
-using LitJson;
 using System;
 using System.Collections.Generic;
 using System.Timers;
 using UnityEngine;
-using March = UnityLibs._MarchesManager.March;
 using SimpleJson;
 
 public class IncomingMarch
@@ -52,7 +50,7 @@ public class IncomingMarch
 	public int					TimeLeft { get; private set; }
 	public int					RealTime { get; private set; }
 	public int					PlayerMarchID { get; private set; }
-	private Timer 				m_Timer;
+	private System.Timers.Timer 				m_Timer;
 
 	// Properties
 	public bool HasAlliance {
@@ -194,7 +192,7 @@ public class IncomingMarch
 
 		// Create a timer
 		if (HasTimer) {
-			m_Timer = new Timer();
+			m_Timer = new System.Timers.Timer();
 			m_Timer.Elapsed += OnTimedEvent;
 			m_Timer.Interval = 1000;
 			m_Timer.Enabled = true;

@@ -63,6 +63,10 @@ public class KingdomTileResource : MonoBehaviour
 		Wonder1,
 		GoldKvK,
 		Castle7,
+
+		//Names MapTerrainTile uses for the same sprites
+		Grass = Grass1, GrassAndStones = Grass2, TreesLeft = Forest1, TreesMiddle = Forest2, TreesWater = Swamp1, Water1 = Swamp1, WateFishes = Swamp1, Sand = Hills1, SandCactus = Hills2,
+		WonderForest1 = WarZoneForest1, WonderForest2 = WarZoneForest3, WonderPlateau = WonderMargin,
 	}
 
 	public enum TileType

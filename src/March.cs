@@ -240,6 +240,30 @@ public partial class March : MonoBehaviour
         return Math.Abs(Vector2.Distance(X, A) + Vector2.Distance(X, B) - Vector2.Distance(A, B)) <= 0.001;
     }
 
+    // Where the line through A and B crosses the forest circle (radius WarZoneRadius) around the war zone
+    // of A's kingdom. The points are relative to that war zone's center; false when the line misses it.
+    public static bool GetZeroForestIntersectionPoints(Vector2 A, Vector2 B, ref Vector2 p1_zero, ref Vector2 p2_zero)
+    {
+        Vector2 center = WarZone.GetCenterGridCoordinates(Game.Instance.Kingdoms.GetRealKingdomId(A));
+        Vector2 start = A - center;
+        Vector2 direction = B - A;
+
+        float a = direction.x * direction.x + direction.y * direction.y;
+        float b = 2.0f * (start.x * direction.x + start.y * direction.y);
+        float c = start.x * start.x + start.y * start.y - Game.Instance.WarZoneRadius * Game.Instance.WarZoneRadius;
+        float discriminant = b * b - 4.0f * a * c;
+
+        if (a == 0.0f || discriminant < 0.0f)
+        {
+            return false;
+        }
+
+        float root = (float)Math.Sqrt(discriminant);
+        p1_zero = start + direction * ((-b - root) / (2.0f * a));
+        p2_zero = start + direction * ((-b + root) / (2.0f * a));
+        return true;
+    }
+
     public static MarchTravelType IntersectsForest(Vector2 A, Vector2 B, ref Vector2 p1_zero, ref Vector2 p2_zero)
     {
         Vector2 vectorStart = A - WarZone.GetCenterGridCoordinates(Game.Instance.Kingdoms.GetRealKingdomId(A));

@@ -86,7 +86,7 @@ public class MarchCacheResource
 		if (dataObjectJson.TryGetValue (sstring_time_left, out ob))
 			m_TimeLeft = ConvertJson.ToFloat (ob);
 		
-		m_MarchOwner = m_UserId == Game.Instance.User.Id ? March.MarchOwner.Player : (m_AllianceId == Game.Instance.User.AllianceId ? March.MarchOwner.Alliance : March.MarchOwner.Enemy);
+		m_MarchOwner = m_UserId == Game.Instance.User.Id ? March.MarchOwner.User : (m_AllianceId == Game.Instance.User.AllianceId ? March.MarchOwner.Alliance : March.MarchOwner.Enemy);
 
 		m_CoordInitMarch = new Vector2 ((float)cXS, (float)cYS);
 		m_CoordFinish = new Vector2 ((float)cXF, (float)cYF);

@@ -22,7 +22,7 @@ public class MarchDetailsWindow : MonoBehaviour
 			return;
 		}
 
-		if (GameManager.Instance.lastSelectedMarch.cacheResource.Owner == MarchOwner.USER)
+		if (GameManager.Instance.lastSelectedMarch.cacheResource.Owner == March.MarchOwner.User)
 		{
 			myUserButtonsContainer.SetActive(true);
 		}

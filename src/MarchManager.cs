@@ -1,7 +1,6 @@
 using SimpleJson;
 using System.Collections.Generic;
 using UnityEngine;
-using Stores;
 public class MarchManager : MonoBehaviour
 {
 
@@ -169,7 +168,7 @@ public class MarchManager : MonoBehaviour
                 }
                 if (worldTile != null)
                 {
-                    worldTile.HighlightTile(WorldTile.Highlight.Attack);
+                    worldTile.HighlightTile((int)WorldTile.Highlight.Attack);
                 }
              
                 

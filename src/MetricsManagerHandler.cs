@@ -61,7 +61,7 @@ public class MetricsManagerHandler
         MetricsManager.LogMetrics("City View Action", parameters);
     }
 
-    public static void Log_ActionCityView(string[] parameters)
+    public static void Log_ActionCityView(params string[] parameters)
     {
         Dictionary<string, string> dictParameters = new Dictionary<string, string>();
         int parameterCount = 0;
@@ -78,7 +78,7 @@ public class MetricsManagerHandler
         MetricsManager.LogMetrics("City View Action", dictParameters);
     }
 
-    public static void Log_ActionKingdomView(string[] parameters)
+    public static void Log_ActionKingdomView(params string[] parameters)
     {
         Dictionary<string, string> dictParameters = new Dictionary<string, string>();
         int parameterCount = 0;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SimpleJSON;
+using SimpleJson;
 
 public class OneStoreIapManager : MonoBehaviour {
 

@@ -1,4 +1,3 @@
-using Valteren.Util.Variables;
 using SimpleJson;
 using System;
 using UnityEngine;

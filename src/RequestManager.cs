@@ -11,13 +11,6 @@ using SecPlayerPrefs;
 using System.Net.NetworkInformation;
 using Batch;
 
-public enum LoginType {
-	Email,
-	Googleplay,
-	Facebook,
-	None
-}
-
 public class RequestManager {
 	public readonly int RequestTimeout = 18;
 	public readonly int timePassedMax = 10;

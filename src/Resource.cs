@@ -4,6 +4,8 @@ using System.Xml.Serialization;
 
 public class Resource
 {
+    public enum TypeResource { Stone = 1, Wood = 2, Iron = 3, Food = 4, Silver = 5 }
+
     private string m_Name;
     private ulong m_Amount;
 

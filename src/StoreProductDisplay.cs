@@ -15,13 +15,13 @@ public class StoreProductDisplay
     public bool isPerk;
     public string montlyIncreaseText;
 
-	public StoreProductDisplay(string displayText, string displayAmount, string displayIcon, string multiplierString = "", bool _isPerk = false, int id = -1)
+	public StoreProductDisplay(string displayText, string displayAmount, string displayIcon, string multiplierString = "", bool isPerk = false, int id = -1)
     {
         this.displayText = displayText;
         this.displayIcon = displayIcon;
         this.displayAmount = displayAmount;
         this.multiplierString = multiplierString;
-        this.isPerk = _isPerk;
+        this.isPerk = isPerk;
         this.id = id;
 
         this.defaultValue = -1;
@@ -35,7 +35,7 @@ public class StoreProductDisplay
                                 string _displayAmount, 
                                 string _displayIcon, 
                                 string _multiplierString, 
-                                bool _isPerk,
+                                bool isPerk,
                                 int _id,
                                 float _defaultValue,
                                 float _montlyIncreaseValue,
@@ -47,7 +47,7 @@ public class StoreProductDisplay
         this.displayIcon = _displayIcon;
         this.displayAmount = _displayAmount;
         this.multiplierString = _multiplierString;
-        this.isPerk = _isPerk;
+        this.isPerk = isPerk;
         this.id = _id;
 
         this.defaultValue = _defaultValue;

@@ -8,6 +8,7 @@ public class TroopTypes
 	public const int RANGED = 2;
 	public const int CAVALRY = 3;
 	public const int SIEGE = 4;
+	public enum Type { Infantry = 1, Ranged = 2, Mounted = 3, Seige = 4 }
 
 	public static string[] names = new string[] {string.Empty, ScriptLocalization.InfantryTroops, ScriptLocalization.RangedTroops, ScriptLocalization.CavalryTroops, ScriptLocalization.SiegeTroops
 	};

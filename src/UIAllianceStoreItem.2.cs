@@ -109,7 +109,7 @@ public class UIAllianceStoreItem : MonoBehaviour
 		}
 		else
 		{
-			maxAmount = ( Game.Instance.AlliancePoints == 0 || Game.Instance.AlliancePoints < item.GoldCost ) ? 0 : ( Game.Instance.AlliancePoints / item.GoldCost );
+			maxAmount = ( Game.Instance.AlliancePoints == 0 || Game.Instance.AlliancePoints < item.GoldCost ) ? 0 : (uint)( Game.Instance.AlliancePoints / item.GoldCost );
 		}
 			
 		EventDelegate buySlideEvent = new EventDelegate( GameManager.Instance.uiScripts.uiBuyUserItemOverlay, "ShowItemSliderOverlay" );

@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using ICSharpCode.SharpZipLib.Zip;
 using I2.Loc;
-using LitJson;
 using UnityEngine;
 
 public class UIAutoRenewableSubscriptionPromoPack : MonoBehaviour

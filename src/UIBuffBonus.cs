@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 using System;
 using I2.Loc;
 

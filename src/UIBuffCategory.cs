@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 using I2.Loc;
 
 public class UIBuffCategory : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -324,7 +324,7 @@ public class UIBuildingInformationOverlay : MonoBehaviour
                 case 5:     //House
                     information.Add(Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.getBuildingIncome(5,i)));
                     information.Add(Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetCapacity(5, i)));
-                    int researchTroopSpeed = Game.Instance.Requirements.ConstructionRequirements.GetTotalBonusesValue("trainingSpeed", i);
+                    int researchTroopSpeed = Game.Instance.Requirements.ConstructionRequirements.GetTotalBonusesValue("trainingSpeed", i, activeBuildingType);
                     information.Add(Utils.FormatNumber(researchTroopSpeed));
                     break;
                 case 6:     // Farm
@@ -336,7 +336,7 @@ public class UIBuildingInformationOverlay : MonoBehaviour
                     information.Add(Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetCapacity(activeBuildingType, i)));
                     break;
                 case 11: // University
-                    information.Add(Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetTotalBonusesValue("researchSpeed", i)) + " %");
+                    information.Add(Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetTotalBonusesValue("researchSpeed", i, activeBuildingType)) + " %");
                     break;
                 case 14: // Trade house
                     information.Add(Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetResourceHelpCapacity(i)));

@@ -415,7 +415,7 @@ public class UIBuildingRequirements : MonoBehaviour {
 
             // Only the listed building types show the more-information button. All other
             // construction types and all research hide it.
-            if (selectedType == BuildingsTypes.watchtower || selectedType == BuildingsTypes.tradeHouse || selectedType == BuildingsTypes.newGate || selectedType == BuildingsTypes.headQuarters || selectedType == BuildingsTypes.intelligenceCenter || selectedType ==  BuildingsTypes.church || selectedType == BuildingsTypes.clanHouse || selectedType == BuildingsTypes.illyriaWall || selectedType == BuildingsTypes.barracks)
+            if (selectedType == BuildingsTypes.WALLS || selectedType == BuildingsTypes.STOREHOUSE || selectedType == BuildingsTypes.HOUSE || selectedType == BuildingsTypes.BARRACKS || selectedType == BuildingsTypes.HOSPITAL || selectedType == BuildingsTypes.WATCHTOWER || selectedType == BuildingsTypes.MARKETPLACE || selectedType == BuildingsTypes.EMBASSY || selectedType == BuildingsTypes.HALL_OF_WAR)
             {
                 NGUITools.SetActive(moreInformationButton, true);
             }
@@ -423,10 +423,10 @@ public class UIBuildingRequirements : MonoBehaviour {
             {
                 NGUITools.SetActive(moreInformationButton, false);
             }
-            // The alliance activities center adds a Facebook row. It counts as met only when the
+            // The gold mine adds a Facebook row. It counts as met only when the
             // account is Facebook-authenticated; otherwise the row shows a connect button that
             // opens the Facebook modal and marks the requirements unmet.
-            if (selectedType == BuildingsTypes.allianceActivitiesCenter)
+            if (selectedType == BuildingsTypes.GOLD_MINE)
             {
                 GameObject grid = NGUITools.AddChild(requirements.grid, requirements.fbRow);
                 UIRequirementItem requirement = grid.GetComponent<UIRequirementItem>();

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UI;
 
 public class UIChangeUserName : MonoBehaviour
 {

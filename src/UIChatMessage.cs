@@ -69,7 +69,7 @@ public class UIChatMessage : MonoBehaviour
             date.text = LocalizationManager.ApplyRTLfix(date.text, 0, false);
 
         m_UserSide = chatMessage.PlayerSide;
-        if (chatMessage.PlayerSide == PlayerSide.NONE)
+        if (chatMessage.PlayerSide == PlayerSide.None)
             this.avatar.spriteName = "0_avatar_1";
         else
             this.avatar.spriteName = (int)chatMessage.PlayerSide + "_avatar_" + chatMessage.AvatarId;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using QuaneVel.BoomKingdom;
 using I2.Loc;
 
 public class UIConstructBuilding : MonoBehaviour
@@ -12,6 +11,14 @@ public class UIConstructBuilding : MonoBehaviour
     public UIScrollView scrollView;
     public static Dictionary<GameObject, ConstructBuildingMenuEntry> constructBuildingMenuEntries;
     private string requirementsWarningMessage;
+
+    // Menu-entry names for the BuildingsTypes ids.
+    private static class BuildingType
+    {
+        public const int FarmStart = BuildingsTypes.FARM, LumberCampStart = BuildingsTypes.LUMBER_CAMP, IronMineStart = BuildingsTypes.IRON_MINE, QuarryStart = BuildingsTypes.QUARRY, GoldMine = BuildingsTypes.GOLD_MINE;
+        public const int House = BuildingsTypes.HOUSE, BarrackStart = BuildingsTypes.BARRACKS, University = BuildingsTypes.UNIVERSITY, Hospital = BuildingsTypes.HOSPITAL, Storehouse = BuildingsTypes.STOREHOUSE;
+        public const int Watchtower = BuildingsTypes.WATCHTOWER, Marketplace = BuildingsTypes.MARKETPLACE, Embassy = BuildingsTypes.EMBASSY, HallOfWar = BuildingsTypes.HALL_OF_WAR;
+    }
 
     // We need these references throughout the class.
     private GameObject universityButton;

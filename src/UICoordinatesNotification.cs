@@ -2,7 +2,6 @@
  * Writes k, x and y into the label, then activates the top menu's shared notification widget and
  * fades it in over 0.3 seconds; a Timer carries the matching fade-out.
  */
-using _UI.KingdomViewTopMenu;
 using UnityEngine;
 
 public class UICoordinatesNotification : MonoBehaviour

@@ -46,7 +46,7 @@ public class UIDailyQuestItem : MonoBehaviour
         if (m_DailyQuest.QuestStatus == DailyQuest.Status.Completed ||
             (m_DailyQuest.QuestStatus == DailyQuest.Status.Available &&
             Game.Instance.VipState.IsActive &&
-            Game.VIPLevels[(int)Game.Instance.VipState.Level].AutoCompleteDailyQuests))
+            Game.VIPLevels[Game.Instance.VipState.Level].AutoCompleteDailyQuests))
         {
             startQuestButton.gameObject.SetActive(false);
             collectQuestButton.gameObject.SetActive(true);

@@ -36,7 +36,7 @@ public class UIDailyQuests : MonoBehaviour
 
         UpdateDailyQuests();
 
-        NGUITools.SetActive(collectAll.gameObject, Game.VIPLevels[(int)Game.Instance.VipState.Level].AutoCompleteDailyQuests);
+        NGUITools.SetActive(collectAll.gameObject, Game.VIPLevels[Game.Instance.VipState.Level].AutoCompleteDailyQuests);
 
 		InvokeRepeating("UpdateTimer", 0.001f, 1);
 
@@ -54,7 +54,7 @@ public class UIDailyQuests : MonoBehaviour
 		if(GameManager.Instance.dailyQuests.Count == 0)
 			return;
 
-		if(Game.VIPLevels[(int)Game.Instance.VipState.Level].CompleteAllQuests)
+		if(Game.VIPLevels[Game.Instance.VipState.Level].CompleteAllQuests)
 		{
 			if(Game.Instance.VipState.IsActive)
 			{

@@ -121,13 +121,13 @@ public class UIGameEventWindow : MonoBehaviour
         var uiLeaderboardPrizes = GameManager.Instance.uiWindows.eventPrizes.GetComponent<UIGameEventLeaderboardPrizes>();
         uiLeaderboardPrizes.PickEvent(activeEvent.GameEventType, eventDetails, false);
         
-        UIWindow.Show(eventAllianceMembers.GetComponent<UIPanel>(), isStackedWindow: false);
+        UIWindow.Show(eventAllianceMembers.GetComponent<UIPanel>(), false);
     }
 
     private void OnOpenHowItWorks()
     {
         eventHowItWorks.PickEvent(activeEvent);
-        UIWindow.Show(eventHowItWorks.GetComponent<UIPanel>(), isStackedWindow: false);
+        UIWindow.Show(eventHowItWorks.GetComponent<UIPanel>(), false);
     }
 
     private void OnGoToOtherKingdom()
@@ -633,7 +633,7 @@ public class UIGameEventWindow : MonoBehaviour
                 eventTimerComponent.eventTimer.text = "00:00:00";
                 CancelInvoke("UpdateTimer");
                 activeEvent.ResetPoints();
-                UIWindow.ShowClean(null, closeCurrent: true);
+                UIWindow.ShowClean(null, true);
             }
         }
 

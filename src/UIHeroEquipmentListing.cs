@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using LitJson;
 using SimpleJson;
 using System.Linq;
 using System.Collections.Generic;
@@ -122,7 +121,7 @@ public class UIHeroEquipmentListing : MonoBehaviour
 
         var itemsRequiredForUpgrade = itemDefinition.MaxLevel > itemState.CurrentLevel? itemDefinition.Levels[itemState.CurrentLevel].QuanityRequired : 0;
         var isUpgradable = (currentItemState.ItemsOwned >= itemsRequiredForUpgrade) && itemsRequiredForUpgrade > 0 &&
-                            Game.Instance.getResource(CurrencyType.silver).Amount > (ulong)currentLevel.SilverCost;
+                            Game.Instance.getResource(ResourcesTypes.SILVER).Amount > (ulong)currentLevel.SilverCost;
 
         ownedLabel.text = itemState.ItemsOwned + (itemDefinition.MaxLevel > itemState.CurrentLevel ? " / " + itemsRequiredForUpgrade : string.Empty);
         ownedProgressBar.value = itemsRequiredForUpgrade > 0 ? ((float)itemState.ItemsOwned / (float)itemsRequiredForUpgrade) : 1f;

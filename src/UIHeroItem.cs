@@ -141,7 +141,7 @@ public class UIHeroItem : MonoBehaviour {
             GameManager.Instance.uiModals.generalModalWithConfirmation.SetValues(
                 () => {
                     GameManager.Instance.uiModals.generalModalWithConfirmation.CloseModal();
-                    GameManager.Instance.uiScripts.uiMoreMenu.OpenBuildingView((int)BuildingTypeManager.BuildingType.RESEARCH);
+                    GameManager.Instance.uiScripts.uiMoreMenu.OpenBuildingView(BuildingsTypes.UNIVERSITY);
                 },
                 () => {
                     GameManager.Instance.uiModals.generalModalWithConfirmation.CloseModal();

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Garbefen;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using I2.Loc;

@@ -81,7 +81,7 @@ public class UIHeroSuppliesListing : MonoBehaviour
 		SuppliesLevel nextLevel = itemDefinition.Levels [_itemState.CurrentLevel - 1];
 		int quantityRequired = itemDefinition.MaxLevel > _itemState.CurrentLevel ? itemDefinition.Levels [_itemState.CurrentLevel].QuantityRequired : 0;
 
-		bool eligibleForUpgrade = currentItemState.ItemsOwned >= quantityRequired && quantityRequired > 0 && Game.Instance.getResource (ResourceData.RESOURCETYPE.Silver).Amount > (ulong)currentLevel.SilverCost;
+		bool eligibleForUpgrade = currentItemState.ItemsOwned >= quantityRequired && quantityRequired > 0 && Game.Instance.getResource (ResourcesTypes.SILVER).Amount > (ulong)currentLevel.SilverCost;
 
 		SuppliesItemState upgradingItem = Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Find (x => x.SuppliesId == _itemState.SuppliesId && x.FinishAt > 0 && x.SlotId == 0);
 		NGUITools.SetActive (activeTimerInCategorySprite.gameObject, upgradingItem != null);
@@ -204,7 +204,7 @@ public class UIHeroSuppliesListing : MonoBehaviour
 		SuppliesLevel nextLevel = _itemDefinition.Levels [_itemState.CurrentLevel - 1];
 		int quantityRequired = _itemDefinition.MaxLevel > _itemState.CurrentLevel ? _itemDefinition.Levels [_itemState.CurrentLevel].QuantityRequired : 0;
 
-		bool eligibleForUpgrade = currentItemState.ItemsOwned >= quantityRequired && quantityRequired > 0 && Game.Instance.getResource (ResourceData.RESOURCETYPE.Silver).Amount > (ulong)currentLevel.SilverCost;
+		bool eligibleForUpgrade = currentItemState.ItemsOwned >= quantityRequired && quantityRequired > 0 && Game.Instance.getResource (ResourcesTypes.SILVER).Amount > (ulong)currentLevel.SilverCost;
 
 		ownedLabel.text = _itemState.ItemsOwned + (_itemDefinition.MaxLevel > _itemState.CurrentLevel ? " / " + quantityRequired : string.Empty);
 		ownedProgressBar.value = quantityRequired > 0 ? (float)_itemState.ItemsOwned / quantityRequired : 1f;
@@ -225,7 +225,7 @@ public class UIHeroSuppliesListing : MonoBehaviour
 		SuppliesLevel nextLevel = _itemDefinition.Levels [_itemState.CurrentLevel - 1];
 		int quantityRequired = _itemDefinition.MaxLevel > _itemState.CurrentLevel ? _itemDefinition.Levels [_itemState.CurrentLevel].QuantityRequired : 0;
 		
-		bool eligibleForUpgrade = currentItemState.ItemsOwned >= quantityRequired && quantityRequired > 0 && Game.Instance.getResource (ResourceData.RESOURCETYPE.Silver).Amount > (ulong)currentLevel.SilverCost;
+		bool eligibleForUpgrade = currentItemState.ItemsOwned >= quantityRequired && quantityRequired > 0 && Game.Instance.getResource (ResourcesTypes.SILVER).Amount > (ulong)currentLevel.SilverCost;
 		
 		ownedLabel.text = _itemState.ItemsOwned + (_itemDefinition.MaxLevel > _itemState.CurrentLevel ? " / " + quantityRequired : string.Empty);
 		ownedProgressBar.value = quantityRequired > 0 ? (float)_itemState.ItemsOwned / quantityRequired : 1f;

@@ -121,7 +121,7 @@ public class UIHeroSupply : MonoBehaviour
                 () =>
                 {
                     GameManager.Instance.uiModals.generalModalWithConfirmation.CloseModal();
-                    GameManager.Instance.uiScripts.uiMoreMenu.OpenBuildingView((int)UIMoreMenu.BuildingId.RESEARCH, false);
+                    GameManager.Instance.uiScripts.uiMoreMenu.OpenBuildingView(BuildingsTypes.UNIVERSITY, false);
                 },
                 () =>
                 {

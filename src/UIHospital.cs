@@ -95,11 +95,11 @@ public class UIHospital : MonoBehaviour
 		AddTroopsButtons ();
 
 		List<ulong> resourcesAvailable = new List<ulong> ();
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Food).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Wood).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Iron).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Stone).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Silver).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.FOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.WOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.IRON).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.STONE).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.SILVER).Amount);
 		UpdateInfoHeader (resourcesAvailable);
 		NGUITools.SetActive(defaultMoreInformationButton, true);
 
@@ -242,11 +242,11 @@ public class UIHospital : MonoBehaviour
 			}
 		}
 		List<ulong> resourcesAvailable = new List<ulong> ();
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Food).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Wood).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Iron).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Stone).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Silver).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.FOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.WOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.IRON).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.STONE).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.SILVER).Amount);
 		UpdateCosts (resourcesAvailable, false);
 	}
 
@@ -328,11 +328,11 @@ public class UIHospital : MonoBehaviour
 	{
 		yield return new WaitForSeconds(secs);
 		List<ulong> resourcesAvailable = new List<ulong> ();
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Food).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Wood).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Iron).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Stone).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Silver).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.FOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.WOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.IRON).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.STONE).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.SILVER).Amount);
 
 		UpdateCosts (resourcesAvailable, false);
 	}
@@ -391,11 +391,11 @@ public class UIHospital : MonoBehaviour
 		List<ulong> resourcesAvailable = new List<ulong> ();
 		uint troops = 0;
 
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Food).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Wood).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Iron).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Stone).Amount);
-		resourcesAvailable.Add (Game.Instance.getResource (GameResource.Type.Silver).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.FOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.WOOD).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.IRON).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.STONE).Amount);
+		resourcesAvailable.Add (Game.Instance.getResource (ResourcesTypes.SILVER).Amount);
 
 		List<ulong> resourcesCopy = new List<ulong>(resourcesAvailable);
 

@@ -77,7 +77,7 @@ public class UIManageAllianceMemberModal : MonoBehaviour
     public void MessageUser()
     {
         DestinationUser user = new DestinationUser(allianceMember.UserId, allianceMember.Name);
-        GameManager.Instance.ComposeMessage(user, displayMessageView: false);
+        GameManager.Instance.ComposeMessage(user, false);
     }
 
     public void PromoteOrDemoteUser()

@@ -799,7 +799,7 @@ public class UIMarchMenuItem : MonoBehaviour
                 GameManager.Instance.uiModals.generalModalWithConfirmation.CloseModal();
 
                 // buy
-                GameManager.Instance.BuyItem(itemMarchRecallInStore);
+                GameManager.Instance.BuyItem(itemMarchRecallInStore, 1);
             },
             delegate
             {

@@ -36,7 +36,7 @@ public class UIModal : MonoBehaviour {
     /// This function will display the UI Modal on top of the game scene ( city or kingdom view ).
     /// </summary>
     /// <param name="view">The UI Modal game object to be shown.</param>
-    public void Show(GameObject view, float delay)
+    public void Show(GameObject view, float delay = 0f)
     {
         StartCoroutine(IShow(view, delay, true));
         if (mActive == null)
@@ -163,7 +163,7 @@ public class UIModal : MonoBehaviour {
     /// </summary>
     /// <param name="view">The UI Modal that will be displayed.</param>
     /// <param name="delayModal">The delay in seconds, before the UI Modal passed as a parameter is displayed.</param>
-    public void HideExistingAndShow(GameObject view, float delayModal)
+    public void HideExistingAndShow(GameObject view, float delayModal = 0f)
     {
         HideAll();
         Show(view, delayModal, true);

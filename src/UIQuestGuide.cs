@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kingdoms.Threading;
 
 public class UIQuestGuide : MonoBehaviour
 {

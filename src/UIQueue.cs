@@ -2,7 +2,7 @@ using System;
 using I2.Loc;
 using System.Linq;
 using UnityEngine;
-using SimpleJSON;
+using SimpleJson;
 
 public class UIQueue : MonoBehaviour
 {
@@ -245,7 +245,7 @@ public class UIQueue : MonoBehaviour
 
     public void OpenResearchWindow()
     {
-        int? tileMaybe = UIMoreMenu.GetBuildingTileId(BuildingInfo.Shrine);
+        int? tileMaybe = UIMoreMenu.GetBuildingTileId(BuildingsTypes.UNIVERSITY);
         if (tileMaybe != null)
         {
             GameManager.activeTileId = tileMaybe.Value;
@@ -327,7 +327,7 @@ public class UIQueue : MonoBehaviour
 
     public void OpenBarracksWindow()
     {
-        int? tileMaybe = UIMoreMenu.GetBuildingTileId(BuildingInfo.Barracks);
+        int? tileMaybe = UIMoreMenu.GetBuildingTileId(BuildingsTypes.BARRACKS);
         if (tileMaybe != null)
         {
             GameManager.activeTileId = tileMaybe.Value;

@@ -165,7 +165,7 @@ public class UIReferAFriend : MonoBehaviour
 		Response response = new Response ();
 		yield return StartCoroutine (RequestManager.Instance.SetReferrer (response, referrerCode));
 		
-		if (response.Code == (int)ResponseCodes.ERROR) {
+		if (response.Code == (int)Response.ResponseCode.ERROR) {
 			ShowFriendReferralStatus (true, response.Message);
 		} else {
 			ShowFriendReferralStatus ();

@@ -28,7 +28,7 @@ public class UIReferralsList : MonoBehaviour
 		SimpleJson.JSONArray referralsObject = null;
 		yield return StartCoroutine (RequestManager.Instance.GetReferrals (response));
 		
-		if (response.Code == (int)ResponseCodes.ERROR) {
+		if (response.Code == (int)Response.ResponseCode.ERROR) {
 			UINotification.Instance.Show (I2.Loc.ScriptLocalization.ActionNotCompleted, I2.Loc.ScriptLocalization.PleaseTryAgainLater, "error_icon");
 		} else {
 			referralsObject = response.Message.GetValue ("referrals") as SimpleJson.JSONArray;

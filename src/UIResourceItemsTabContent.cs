@@ -2,16 +2,18 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using ResourceTypes = Resource.TypeResource;
 
 public class UIResourceItemsTabContent : UIScrollableUIItemsList
 {
 	public enum ItemType
 	{
-		Food,
-		Iron,
-		Silver,
-		Stone,
-		Wood
+		Food = ResourcesTypes.FOOD,
+		Iron = ResourcesTypes.IRON,
+		Silver = ResourcesTypes.SILVER,
+		Stone = ResourcesTypes.STONE,
+		Wood = ResourcesTypes.WOOD,
+		None = -1
 	}
 
 	string windowName;

@@ -139,7 +139,7 @@ public class UISelectPlayerSide : MonoBehaviour {
     {
         if (CheckAvailableChangeSideItems()) 
         {
-            GameManager.Instance.UseItem(changePlayerSideItem);
+            GameManager.Instance.UseItem(changePlayerSideItem, 1);
             UIWindow.Hide(GetComponent<UIPanel>());
         }
         else

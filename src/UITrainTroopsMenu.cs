@@ -4,7 +4,7 @@ using System.Linq;
 
 using UnityEngine;
 
-using Client.Model;
+using ResourceType = ResourcesTypes;
 
 
 public class UITrainTroopsMenu : MonoBehaviour

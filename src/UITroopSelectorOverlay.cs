@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Client.Model;
 
 
 public class UITroopSelectorOverlay : MonoBehaviour

@@ -1,4 +1,3 @@
-using Garbefen;
 using UnityEngine;
 using System.Linq;
 using I2.Loc;

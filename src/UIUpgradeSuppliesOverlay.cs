@@ -66,7 +66,7 @@ public class UIUpgradeSuppliesOverlay : MonoBehaviour
         int itemsNeeded = currentDefinition.MaxLevel > currentItem.CurrentLevel ?
             currentDefinition.Levels[currentItem.CurrentLevel].QuantityRequired : 0;
 
-        bool hasEnoughSilver = Game.Instance.getResource((int)GameManager.ResourceTypes.Silver).Amount > (ulong)nextLevel.SilverCost;
+        bool hasEnoughSilver = Game.Instance.getResource(ResourcesTypes.SILVER).Amount > (ulong)nextLevel.SilverCost;
         bool hasEnoughItems = currentItem.ItemsOwned >= itemsNeeded || itemsNeeded <= 0;
 
         upgradable = hasEnoughItems && hasEnoughSilver && currentDefinition.MaxLevel > currentItem.CurrentLevel;
@@ -93,7 +93,7 @@ public class UIUpgradeSuppliesOverlay : MonoBehaviour
 
         if (!hasEnoughSilver)
         {
-            AddButtonForNotEnoughResources(silverRequirement.gameObject, 5, (int)(nextLevel.SilverCost - (long)Game.Instance.getResource((int)GameManager.ResourceTypes.Silver).Amount));
+            AddButtonForNotEnoughResources(silverRequirement.gameObject, 5, (int)(nextLevel.SilverCost - (long)Game.Instance.getResource(ResourcesTypes.SILVER).Amount));
         }
         else if (silverRequirementButton != null)
         {

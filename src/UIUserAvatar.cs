@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Client.Model;
 
 
 public class UIUserAvatar : MonoBehaviour
@@ -11,7 +10,7 @@ public class UIUserAvatar : MonoBehaviour
 
     public void OnClick()
     {
-        if ((PlayerSide)Game.Instance.User.PlayerSide == PlayerSide.Cartel && this.selectedAvatar > User.AvatarType.CHESHIRE_CAT)
+        if ((PlayerSide)Game.Instance.User.PlayerSide == PlayerSide.None && this.selectedAvatar > User.AvatarType.Type1)
         {
             GameManager.Instance.ShowGeneralModal(I2.Loc.ScriptLocalization.ChangePlayerSideWindowTitle, string.Empty, I2.Loc.ScriptLocalization.UnlockMoreAvatarsInfo, true);
             return;

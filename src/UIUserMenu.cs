@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using System.Text.RegularExpressions;
 
-using Client.Model;
 
 
 public class UIUserMenu : MonoBehaviour
@@ -25,7 +24,7 @@ public class UIUserMenu : MonoBehaviour
     public UIButton applyToAllianceButton;
     public UIButton inviteInAllianceButton;
 
-    public void ShowUserMenu(int avatarId, string allianceAcronym, string userName, int userId, Client.Model.PlayerSide userSide = PlayerSide.None, string allianceStatus = "", int allianceId = 0, bool isMembersStatsWindow = false, string textToCopy = "")
+    public void ShowUserMenu(int avatarId, string allianceAcronym, string userName, int userId, PlayerSide userSide = PlayerSide.None, string allianceStatus = "", int allianceId = 0, bool isMembersStatsWindow = false, string textToCopy = "")
     {
         m_UserName = userName;
         m_AllianceAcronym = allianceAcronym;
@@ -105,7 +104,7 @@ public class UIUserMenu : MonoBehaviour
         }
         else
         {
-            bool mayInvite = Game.Instance.User.AllianceRank >= (int)Rank.DEPUTY;
+            bool mayInvite = Game.Instance.User.AllianceRank >= 4;
             bool userInAlliance = Game.Instance.User.IsInAlliance;
             bool isInUserAlliance = m_AllianceAcronym.Equals(Game.Instance.User.AllianceAcronym);
 

@@ -36,6 +36,7 @@ public class UIVIPLevelBullet : MonoBehaviour
 		Available,
         Current,
         Active,
-        Locked
+        Locked,
+        VipCurrentlyActive = Active, VipNotActivated = Current, VipActivatedInThePast = Available, VipWillBeActivatedInTheFuture = Locked
 	}
 }

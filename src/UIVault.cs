@@ -15,27 +15,27 @@ public class UIVault : MonoBehaviour
 
 		if (foodLabel != null)
 		{
-			foodLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)GameResource.Type.Food, currentLevel));
+			foodLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)Resource.TypeResource.Food, currentLevel));
 		}
 
 		if (woodLabel != null)
 		{
-			woodLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)GameResource.Type.Wood, currentLevel));
+			woodLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)Resource.TypeResource.Wood, currentLevel));
 		}
 
 		if (stoneLabel != null)
 		{
-			stoneLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)GameResource.Type.Stone, currentLevel));
+			stoneLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)Resource.TypeResource.Stone, currentLevel));
 		}
 
 		if (ironLabel != null)
 		{
-			ironLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)GameResource.Type.Iron, currentLevel));
+			ironLabel.text = Utils.FormatNumber(Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)Resource.TypeResource.Iron, currentLevel));
 		}
 
 		if (silverLabel != null)
 		{
-			int silverCapacity = Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)GameResource.Type.Silver, currentLevel);
+			int silverCapacity = Game.Instance.Requirements.ConstructionRequirements.GetVaultCapacity((int)Resource.TypeResource.Silver, currentLevel);
 
 			silverLabel.text = silverCapacity <= 0 ? "-" : Utils.FormatNumber(silverCapacity);
 		}

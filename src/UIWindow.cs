@@ -70,7 +70,7 @@ public class UIWindow : MonoBehaviour
 		if (mActive == null) mActive = window;
 	}
 
-	static public void Show(UIPanel window, bool hideLauncherWindow)
+	static public void Show(UIPanel window, bool hideLauncherWindow = false)
 	{
 		if (mActive == window) return;
 		hideLauncher = hideLauncherWindow;
@@ -232,7 +232,7 @@ public class UIWindow : MonoBehaviour
          mInst.StartCoroutine(mInst.UnloadUnusedResourcesAsync());
 	}
 
-	static public void ShowClean(UIPanel window, bool hideLauncherWindow)
+	static public void ShowClean(UIPanel window = null, bool hideLauncherWindow = false)
 	{
         // Removed first so unwinding the stack does not stop on the target.
         if (mHistory.Contains(window))

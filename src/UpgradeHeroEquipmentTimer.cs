@@ -1,5 +1,4 @@
 using I2.Loc;
-using LitJson;
 using SimpleJson;
 using System.Linq;
 using System;

@@ -15,7 +15,8 @@ public class WonderCacheResource : BuildingCacheResource
     public enum WonderStatus
     {
         Protected,
-        Contested
+        Contested,
+        NotActive = Protected
     }
 
     public WonderStatus Status

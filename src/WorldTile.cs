@@ -253,11 +253,13 @@ public class WorldTile : KingdomTileResource
         SetGatherIndicator(true, isMissted, mapCachedResource.OwnerID == Game.Instance.User.Id);
     }
 
+    public enum Highlight { Attack = 3 }
+
     /// <summary>
     /// _s the highlight tile.
     /// </summary>
     /// <param name="nrOfTimes">Nr of times.</param>
-    public virtual void HighlightTile(int nrOfTimes)
+    public virtual void HighlightTile(int nrOfTimes = 1)
     {
         if (_tileType == TileType.Wonder)
         {

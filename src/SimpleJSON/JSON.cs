@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace SimpleJSON
+namespace SimpleJson
 {
 	public static class JSON
 	{

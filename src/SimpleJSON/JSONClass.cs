@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace SimpleJSON
+namespace SimpleJson
 {
     public class JSONClass : JSONNode, System.Collections.IEnumerable
     {
@@ -48,6 +48,10 @@ namespace SimpleJSON
         public override int Count
         {
             get { return m_Dict.Count; }
+        }
+        public override string Value
+        {
+            get { return ToString(); }
         }
 
         public override void Add(string aKey, JSONNode aItem)
@@ -102,6 +106,11 @@ namespace SimpleJSON
                 foreach (KeyValuePair<string, JSONNode> N in m_Dict)
                     yield return N.Value;
             }
+        }
+
+        public override IEnumerable<KeyValuePair<string, JSONNode>> NodesWithKeys
+        {
+            get { return m_Dict; }
         }
 
         public IEnumerator GetEnumerator()

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class CountryInfo
+{
+    public string countryCode;
+    public string countryName;
+}

@@ -1,0 +1,9 @@
+namespace SimpleJson
+{
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3
+    }
+}
