@@ -31,6 +31,7 @@ namespace Host
 			managers.AddComponent<BundleManager>();
 			managers.AddComponent<InternetReachabilityVerifier>();
 			managers.AddComponent<FirebaseManager>();
+			managers.AddComponent<MobileStore>();
 			Root("_SoundManager").AddComponent<SoundManager>();
 			Root("_UIModal").AddComponent<UIModal>();
 			Root("_UINotification").AddComponent<UINotification>();
@@ -66,7 +67,15 @@ namespace Host
 			Child(switchView.transform, "Label").AddComponent<UILabel>();
 			switchView.AddComponent<UISwitchViewButton>();
 			gm.uiComponents.switchViewButton = switchView;
+			// The HUD parts that are on screen from the start.
 			gm.uiScripts.uiQueue.gameObject.SetActive(true);
+			gm.uiScripts.uiSecretGift.gameObject.SetActive(true);
+			// The account screens: views of the sign-in overlay, and the account window of the options.
+			UIAccountOverlay accounts = gm.uiWindows.signInOverlay.GetComponent<UIAccountOverlay>();
+			accounts.signIn.GetComponent<UIAccountSignIn>();
+			accounts.newAccount.GetComponent<UINewAccount>();
+			accounts.forgotPassword.GetComponent<UIResetPassword>();
+			Child(root.transform, "My Account").AddComponent<UIMyAccount>().gameObject.SetActive(false);
 			root.SetActive(true);
 			return gm;
 		}

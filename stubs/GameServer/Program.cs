@@ -7,7 +7,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		int port = 3014, ntpPort = -1;
+		int port = 3014, ntpPort = 123;
 		double timeScale = 1;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 			switch (args[i])
@@ -15,7 +15,7 @@ public static class Program
 				case "--port": port = int.Parse(args[i + 1]); break;
 				case "--time-scale": timeScale = double.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
 				case "--ntp-port": ntpPort = int.Parse(args[i + 1]); break;
-				default: Console.Error.WriteLine("usage: GameServer [--port 3014] [--time-scale 1] [--ntp-port <port>]"); return 2;
+				default: Console.Error.WriteLine("usage: GameServer [--port 3014] [--time-scale 1] [--ntp-port 123]"); return 2;
 			}
 		var server = new Server();
 		server.Start(port, timeScale, ntpPort);

@@ -42,23 +42,24 @@ public partial class Server
 		["status"] = p.Marches.Any(m => m.Hero != null) ? "marching" : "resting",
 	};
 
-	/// Bonuses from researches: each research level's "totalBonus" counted under its table "bonusType".
+	/// Bonuses ({"<bonus type>":value}): each research's "totalBonus" under the bonus type its level names.
 	JsonObject BonusesNode(Player p)
 	{
 		var o = new JsonObject();
 		foreach (var r in p.Researches)
 		{
 			var lvl = Tables.ResearchLevel(r.Key, r.Value);
-			var type = J.S(Tables.Config["researches"]?[r.Key.ToString()]?["1"]?["bonusType"]);
-			if (lvl != null && type != null) o[type] = J.D(o[type]) + J.D(lvl["totalBonus"]);
+			foreach (var type in J.Pairs(lvl?["bonus"]).Select(x => x.Key))
+				o[type] = J.D(o[type]) + J.D(lvl["totalBonus"]);
 		}
 		return o;
 	}
 
+	/// BuildingCapacities: "1" hospital beds, "2" barracks slots.
 	JsonObject CapacitiesNode(Player p) => new()
 	{
-		["marchCapacity"] = J.I(State.Level(1, p.Castle?.Level ?? 1)?["marchCapacity"]),
-		["trainCapacity"] = TrainCapacity(p),
+		["1"] = p.Buildings.Where(b => b?.Type == 12).Sum(b => J.L(State.Level(12, b.Level)?["capacity"])),
+		["2"] = TrainCapacity(p),
 	};
 
 	long TrainCapacity(Player p) => J.L(Tables.Start["trainCapacity"], 100) + p.Buildings.Where(b => b?.Type == 10).Sum(b => J.L(State.Level(10, b.Level)?["capacity"]));
@@ -144,7 +145,8 @@ public partial class Server
 		{
 			var p = State.FindByEmail(J.S(b["email"]));
 			if (p == null) return J.Err("no account with that e-mail");
-			p.SystemMessages.Add(new JsonObject { ["id"] = State.NextMessageId(), ["title"] = "Password reset", ["body"] = "A reset link was sent to " + p.Email, ["read"] = false, ["createdAt"] = J.Date(DateTime.UtcNow) });
+			p.SystemMessages.Add(new JsonObject { ["id"] = State.NextMessageId(), ["title"] = "Password reset", ["body"] = "A reset link was sent to " + p.Email, ["read"] = false, ["timestamp"] = J.Date(DateTime.UtcNow) });
+			Refresh(p, "unread");
 			return J.Ok();
 		});
 
@@ -216,8 +218,9 @@ public partial class Server
 			var p = Me(s);
 			string code = J.S(b["referralCode"]);
 			var referrer = State.Players.FirstOrDefault(o => o.ReferralCode == code);
-			if (referrer == null || referrer == p) return J.Err("Invalid referral code");
-			if (p.Referrer != null) return J.Err("Referrer already set");
+			if (referrer == p) return J.Err("User cannot refer himself");
+			if (referrer == null || p.Referrer != null) return J.Err("Invalid referral code");
+			if (State.Players.Count(o => o.Referrer == code) >= J.I(Tables.Section("economy")["maxReferrals"], 20)) return J.Err("max number of referrals reached");
 			p.Referrer = code;
 			long gold = J.L(Tables.Config["referralRewards"]?["1"]?["gold"]);
 			referrer.Gold += gold;
@@ -253,7 +256,7 @@ public partial class Server
 			p.FbGoldCollected += count;
 			p.FbGoldReceived.Clear();
 			Refresh(p, "gold");
-			return J.Ok(new JsonObject { ["collectCount"] = p.FbGoldCollected, ["collected"] = count });
+			return J.Ok(new JsonObject { ["collectCount"] = count });
 		});
 	}
 

@@ -28,13 +28,14 @@ public partial class Server
 		{
 			var p = Me(s);
 			string store = J.S(b["store"]);
+			if (Tables.StorePrice(J.S(b["id"]) ?? "", store) < 0) return J.Err("item is not sold here");
 			return Buy(p, J.S(b["id"]), J.I(b["amount"], 1), store) ? J.Ok() : Short(store == "alliance" ? "alliance points" : "gold");
 		});
 
 		On("city.blackMarketHandler.init", (s, b) =>
 		{
 			var p = Me(s);
-			if (p.BlackMarket == null || DateTime.UtcNow >= p.Tracking.GetValueOrDefault("blackMarketDay") + DateTime.MinValue.Ticks * 0 && J.L(p.BlackMarket["day"]) != DateTime.UtcNow.Date.Ticks)
+			if (p.BlackMarket == null || J.L(p.BlackMarket["day"]) != DateTime.UtcNow.Date.Ticks)
 				NewBlackMarket(p);
 			return J.Ok(new JsonObject { ["blackMarket"] = BlackMarketNode(p) });
 		});
@@ -55,7 +56,7 @@ public partial class Server
 		{
 			var p = Me(s);
 			string id = J.S(b["itemId"]), position = J.S(b["position"]);
-			if (p.BlackMarket == null || J.S(p.BlackMarket[position ?? ""]) != id) return J.Err("item not on offer");
+			if (p.BlackMarket == null || id == null || position == null || J.S(p.BlackMarket[position]) != id) return J.Err("item not on offer");
 			long price = J.L(Tables.Config["blackMarketStoreItems"]?[id], -1);
 			if (!PayGold(p, price)) return Short("gold");
 			p.BlackMarket.Remove(position);
@@ -299,9 +300,8 @@ public partial class Server
 				((JsonObject)p.Presets["march"]).Remove(J.S(b["slot"]) ?? "");
 				break;
 			default:
-				if (!ItemBoostNames.Contains(category)) return J.Err("item cannot be used");
+				if (!BoostKeys.TryGetValue(category ?? "", out var boost)) return J.Err("item cannot be used");
 				var until = DateTime.UtcNow.AddSeconds(Scaled(J.D(item["seconds"], 3600)));
-				string boost = category == "peaceShield" ? "peaceShield" : category.Replace("Booster", "");
 				p.Boosts[boost] = new JsonObject { ["finishAt"] = J.Date(until), ["bonusValue"] = J.D(item["bonusValue"]) };
 				Schedule((until - DateTime.UtcNow).TotalSeconds, _ =>
 				{
@@ -317,12 +317,16 @@ public partial class Server
 		return reply;
 	}
 
-	static readonly HashSet<string> ItemBoostNames = new()
+	/// Boost item categories and the "boosts" keys the client knows them by (ItemsHandler.AvailableBoosts).
+	static readonly Dictionary<string, string> BoostKeys = new()
 	{
-		"peaceShield", "troopAttackBooster", "troopAttackDebuffBooster", "troopDefenseBooster", "troopDefenseDebuffBooster", "troopHealthBooster",
-		"troopHealthDebuffBooster", "antiscoutBooster", "marchSizeBooster", "marchSpeedBooster", "lordXpBooster", "upkeepReductionBooster",
-		"trainingSpeedBooster", "constructionSpeedBooster", "researchSpeedBooster", "gatheringSpeedBooster", "stoneProductionBooster",
-		"woodProductionBooster", "ironProductionBooster", "foodProductionBooster", "silverProductionBooster",
+		["peaceShield"] = "peaceShield", ["troopAttackBooster"] = "troopAttack", ["troopAttackDebuffBooster"] = "troopAttackDebuff",
+		["troopDefenseBooster"] = "troopDefense", ["troopDefenseDebuffBooster"] = "troopDefenseDebuff", ["troopHealthBooster"] = "troopHealth",
+		["troopHealthDebuffBooster"] = "troopHealthDebuff", ["antiscoutBooster"] = "antiScout", ["marchSizeBooster"] = "marchSize",
+		["marchSpeedBooster"] = "marchSpeed", ["lordXpBooster"] = "moreLordXp", ["upkeepReductionBooster"] = "upkeepReduction",
+		["trainingSpeedBooster"] = "trainingSpeed", ["constructionSpeedBooster"] = "constructionSpeed", ["researchSpeedBooster"] = "researchSpeed",
+		["gatheringSpeedBooster"] = "gatheringSpeed", ["stoneProductionBooster"] = "stoneProduction", ["woodProductionBooster"] = "woodProduction",
+		["ironProductionBooster"] = "ironProduction", ["foodProductionBooster"] = "foodProduction", ["silverProductionBooster"] = "silverProduction",
 	};
 
 	JsonObject ActiveBoosts(Player p) =>

@@ -80,14 +80,6 @@ public partial class Server
 
 	public void On(string route, Route handler) => m_Routes[route] = handler;
 
-	public IEnumerable<Session> SessionsOf(Player p)
-	{
-		lock (Sync)
-			return m_Sessions.Where(s => s.Player == p).ToList();
-	}
-
-	public bool IsOnline(Player p) => SessionsOf(p).Any();
-
 	/// Queues a push to every connection of the player; sent after the current reply.
 	public void Push(Player p, string route, JsonNode body)
 	{

@@ -39,10 +39,9 @@ public class Player
 	public readonly List<string> FbGoldReceived = new();
 	public readonly Dictionary<string, DateTime> FbGoldSent = new();
 	public int FbGoldCollected, SecretGiftStep;
-	public DateTime SecretGiftAt = DateTime.UtcNow;
+	public DateTime SecretGiftAt;
 	public JsonObject BlackMarket;
 	public int BlackMarketRefreshes;
-	public readonly Dictionary<int, JsonObject> ReinforcementsReceived = new();
 	public readonly Dictionary<string, int> Tracking = new();
 
 	public Bld Castle => Buildings[0];
@@ -57,7 +56,7 @@ public class March
 	public long Id;
 	public Player Owner;
 	public int Type, X, Y, ToX, ToY;
-	public JsonObject Troops = new(), Resources = new(), Hero;
+	public JsonObject Troops = new(), Resources = new(), Injured = new(), Hero, Info;
 	public string Phase = "going";     // going, gathering, stationed, returning
 	public Job Job;
 	public long Gathered;
@@ -147,6 +146,7 @@ public class State
 		foreach (var r in J.Pairs(start["resources"])) p.Res[int.Parse(r.Key)] = J.D(r.Value);
 		foreach (var tier in J.Pairs(start["troops"]))
 			foreach (var t in J.Pairs(tier.Value)) p.Troops[(int.Parse(tier.Key), int.Parse(t.Key))] = J.L(t.Value);
+		AddTroops(p.Injured, start["injured"]);
 		foreach (var i in J.Pairs(start["items"])) p.Items[i.Key] = J.I(i.Value);
 		foreach (var r in J.Pairs(start["researches"])) p.Researches[int.Parse(r.Key)] = J.I(r.Value);
 		foreach (JsonObject e in start["equipment"] as JsonArray ?? new JsonArray()) p.Equipment.Add((JsonObject)e.DeepClone());
@@ -154,6 +154,8 @@ public class State
 		p.Gold = J.L(start["gold"]);
 		p.HeroLevel = J.I(start["heroLevel"], 1);
 		p.HeroSp = J.I(start["heroSp"]);
+		p.SecretGiftAt = DateTime.UtcNow.AddSeconds(m_Server.Scaled(J.D(m_Server.Tables.Section("economy")["secretGiftSeconds"], 600)));
+		p.LastBonus = DateTime.UtcNow;    // the first day's bonus counts as taken, so a new city boots without the reward window
 		p.DailyQuests = (JsonArray)(m_Server.Tables.List("dailyQuests").DeepClone());
 		p.AllianceQuests = (JsonArray)(m_Server.Tables.List("allianceQuests").DeepClone());
 		p.VipQuests = (JsonArray)(m_Server.Tables.List("vipQuests").DeepClone());

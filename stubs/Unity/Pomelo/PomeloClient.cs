@@ -19,7 +19,7 @@ namespace Pomelo.DotNetClient
 		Action<bool> m_OnClose;
 		TcpClient m_Tcp;
 		StreamWriter m_Writer;
-		Timer m_Heartbeat;
+		System.Threading.Timer m_Heartbeat;
 		int m_NextId;
 		bool m_Closed;
 		bool m_Released;
@@ -48,7 +48,7 @@ namespace Pomelo.DotNetClient
 			request(route, new JSONClass(), action);
 		}
 
-		public void request(string route, JSONClass msg, Action<JSONNode> action)
+		public void request(string route, JSONNode msg, Action<JSONNode> action)
 		{
 			int id;
 			lock (m_Lock)
@@ -125,7 +125,7 @@ namespace Pomelo.DotNetClient
 				return;
 			}
 			Stamp();
-			m_Heartbeat = new Timer(_ => Send("{\"route\":\"heartbeat\"}"), null, HeartbeatSeconds * 1000, HeartbeatSeconds * 1000);
+			m_Heartbeat = new System.Threading.Timer(_ => Send("{\"route\":\"heartbeat\"}"), null, HeartbeatSeconds * 1000, HeartbeatSeconds * 1000);
 			Deliver(connected, new JSONClass());
 			try
 			{

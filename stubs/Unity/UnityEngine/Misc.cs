@@ -1,6 +1,7 @@
 // Stand-in for Unity's platform statics (Debug, Application, Screen, SystemInfo, Input, Physics, GUI): a console, an Android-like device, no input.
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -22,12 +23,13 @@ namespace UnityEngine
 		public static void LogError(object message, Object context) => Write("[error] ", message);
 		public static void LogException(Exception exception) => Write("[exception] ", OneLine(exception));
 		public static void LogException(Exception exception, Object context) => Write("[exception] ", OneLine(exception) + (Object.IsNull(context) ? "" : $" (on {context.name})"));
-		// Type, message and the innermost throwing frame, on one line.
+		// Type, message and the innermost frame outside the runtime libraries, on one line.
 		static string OneLine(Exception e)
 		{
 			string text = $"{e.GetType().Name}: {e.Message}";
 			for (Exception inner = e.InnerException; inner != null; e = inner, inner = inner.InnerException) text += $" -> {inner.GetType().Name}: {inner.Message}";
-			string frame = e.StackTrace?.Split('\n')[0].Trim();
+			string[] frames = (e.StackTrace ?? "").Split('\n').Select(f => f.Trim()).Where(f => f.Length > 0).ToArray();
+			string frame = frames.FirstOrDefault(f => !f.StartsWith("at System.") && !f.StartsWith("at Microsoft.")) ?? frames.FirstOrDefault();
 			return frame != null ? text + " " + frame : text;
 		}
 	}

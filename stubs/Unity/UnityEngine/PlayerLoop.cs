@@ -117,7 +117,7 @@ namespace UnityEngine
 			while (s_Posted.TryDequeue(out _)) { }
 			Coroutines.Clear(); Invokes.Clear();
 			Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1;
-			s_LastFrame = -1;
+			s_LastFrame = -1; s_InFrame = s_InEndOfFrame = false;
 			Application.s_QuitRequested = false;
 		}
 	}

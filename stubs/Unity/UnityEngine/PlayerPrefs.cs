@@ -1,7 +1,6 @@
 // Stand-in for Unity's PlayerPrefs: values kept in memory, read from and written to a JSON file (playerprefs.json in the run folder).
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 

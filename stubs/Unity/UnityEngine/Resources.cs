@@ -26,8 +26,8 @@ namespace UnityEngine
 		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-		// Text files load as TextAsset. A ScriptableObject comes from "<path>.json": its serialized fields by name;
-		// an untyped load finds the class from the file's "$type" entry. Other assets exist only as files of their own.
+		// Text files load as TextAsset. A ScriptableObject comes from "<path>.json": its serialized fields by name
+		// (an untyped load finds the class as DeclaredType says). Other assets exist only as files of their own.
 		public static Object Load(string path, Type type)
 		{
 			string file = s_TextExtensions.Select(e => Path.Combine(Root, path + e)).FirstOrDefault(File.Exists);
@@ -49,14 +49,22 @@ namespace UnityEngine
 			return tex;
 		}
 
+		// The ScriptableObject class a JSON file holds: named by its "$type" entry, else the one class whose serialized
+		// fields include every key of the file.
 		static Type DeclaredType(byte[] json)
 		{
 			try
 			{
 				using JsonDocument doc = JsonDocument.Parse(json);
-				if (doc.RootElement.ValueKind != JsonValueKind.Object || !doc.RootElement.TryGetProperty("$type", out JsonElement t)) return null;
-				string name = t.GetString();
-				return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(x => x != null && typeof(ScriptableObject).IsAssignableFrom(x));
+				if (doc.RootElement.ValueKind != JsonValueKind.Object) return null;
+				Type[] all = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && !a.FullName.StartsWith("System") && !a.FullName.StartsWith("Microsoft"))
+					.SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+					.Where(t => typeof(ScriptableObject).IsAssignableFrom(t) && !t.IsAbstract).ToArray();
+				if (doc.RootElement.TryGetProperty("$type", out JsonElement named))
+					return all.FirstOrDefault(t => t.FullName == named.GetString() || t.Name == named.GetString());
+				string[] keys = doc.RootElement.EnumerateObject().Select(p => p.Name).ToArray();
+				Type[] fits = all.Where(t => keys.Length > 0 && keys.All(k => Serialized.Fields(t).Any(f => f.Name == k))).ToArray();
+				return fits.Length == 1 ? fits[0] : null;
 			}
 			catch (JsonException) { return null; }
 		}
@@ -77,5 +85,8 @@ namespace UnityEngine
 		public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { asset = Load(path, type) };
 		public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+		// Every live game object or component of that type, inactive ones too.
+		public static T[] FindObjectsOfTypeAll<T>() where T : Object =>
+			GameObject.LiveObjects().SelectMany(g => g.m_Components).Concat<Object>(GameObject.LiveObjects()).OfType<T>().Where(o => !o.m_Destroyed).ToArray();
 	}
 }

@@ -173,7 +173,7 @@ namespace UnityEngine
 				GameObject go = new GameObject(name) { isPlaceholder = true, m_PlaceholderDepth = depth };
 				go.m_ActiveSelf = false;
 				go.transform.SetParent(parent, false);
-				return t == typeof(GameObject) ? go : (object)go.GetComponent(t);
+				return t == typeof(GameObject) ? go : (object)go.AddComponent(t);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(t)) return ScriptableObject.CreateInstance(t);
 			if (typeof(Object).IsAssignableFrom(t)) { Object a = (Object)Serialized.New(t); a.name = name; return a; }
@@ -183,10 +183,11 @@ namespace UnityEngine
 			return obj;
 		}
 
-		// A placeholder asked for a component it lacks gets a blank one.
+		// A placeholder asked for a component it lacks gets a blank one, wired one level deep as a prefab's would be.
 		internal static Component AddMissing(GameObject go, Type t)
 		{
 			if (!Enabled || !go.isPlaceholder || go.m_Destroyed || t.IsAbstract || t.IsInterface || !typeof(Component).IsAssignableFrom(t)) return null;
+			go.m_PlaceholderDepth = Math.Min(go.m_PlaceholderDepth, MaxDepth - 1);
 			return go.AddComponent(t);
 		}
 	}

@@ -1,0 +1,581 @@
+// Stand-in for the game's server: the world map — zone subscriptions, marches (attack, gather, scout, trade, monsters, reinforcements, rallies), reports, bookmarks, wonders.
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+public partial class Server
+{
+	const int CellW = 8, CellH = 16, CellsPerRow = 32 * 512 / CellW;
+	public readonly Dictionary<int, Player> Kings = new();                        // kingdom -> holder of its wonder
+	public readonly Dictionary<int, Dictionary<int, int>> Titles = new();         // kingdom -> title -> user
+	readonly Dictionary<int, JsonObject> m_Rallies = new();                       // owner id -> rally
+
+	static int CellOf(int x, int y) => y / CellH * CellsPerRow + x / CellW;
+	static JsonObject At(int x, int y, int k) => new() { ["x"] = x, ["y"] = y, ["k"] = k };
+
+	void RegisterMapRoutes()
+	{
+		On("map.mapHandler.subscribe", (s, b) =>
+		{
+			var zones = (J.Node(b["zones"]) as JsonArray ?? new JsonArray()).Select(z => J.I(z)).ToList();
+			s.Zones.UnionWith(zones);
+			var z = new JsonObject { ["castles"] = new JsonArray(), ["marches"] = new JsonArray(), ["resources"] = new JsonArray(), ["gatherings"] = new JsonArray(), ["monsters"] = new JsonArray(), ["wonders"] = new JsonArray() };
+			bool In(int x, int y) => zones.Contains(CellOf(x, y));
+			foreach (var p in State.Players.Where(p => In(p.X, p.Y))) ((JsonArray)z["castles"]).Add(State.CastleTile(p));
+			foreach (var t in State.Tiles.Where(t => In(J.I(t["x"]), J.I(t["y"]))))
+				((JsonArray)z[J.S(t["kind"]) == "monster" ? "monsters" : "resources"]).Add(t.DeepClone());
+			foreach (var m in State.Players.SelectMany(p => p.Marches).Where(m => In(m.X, m.Y) || In(m.ToX, m.ToY)))
+				((JsonArray)z[m.Phase == "gathering" ? "gatherings" : "marches"]).Add(m.Phase == "gathering" ? GatheringNode(m) : m.Node(this));
+			foreach (JsonObject w in Tables.List("wonders").Where(w => In(J.I(w["x"]), J.I(w["y"]))))
+				((JsonArray)z["wonders"]).Add(WonderNode(w));
+			Push(s, "onMap", new JsonObject { ["zoneSubscribe"] = z });
+			return J.Ok();
+		});
+		On("map.mapHandler.unSubscribe", (s, b) =>
+		{
+			foreach (var zone in J.Node(b["zones"]) as JsonArray ?? new JsonArray()) s.Zones.Remove(J.I(zone));
+			return J.Ok();
+		});
+
+		On("city.cityHandler.startMarch", (s, b) => StartMarch(Me(s), J.I(b["type"]), J.I(b["finishCoordinateX"]), J.I(b["finishCoordinateY"]), J.Node(b["troops"]), J.Node(b["resources"]), J.B(b["useHero"])));
+
+		On("city.cityHandler.goHome", (s, b) =>
+		{
+			var p = Me(s);
+			var m = p.Marches.FirstOrDefault(x => x.Id == J.L(b["gatheringId"]) && x.Phase == "gathering");
+			if (m == null) return J.Err("no such gathering");
+			double done = Math.Clamp((DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds), 0, 1);
+			m.Job.Cancel();
+			EndGathering(m, (long)(m.Gathered * done));
+			return J.Ok();
+		});
+
+		On("city.cityHandler.getTargetEmbassy", (s, b) =>
+		{
+			var target = State.Players.FirstOrDefault(p => p.X == J.I(b["x"]) && p.Y == J.I(b["y"]));
+			if (target == null || target.Level(16) == 0) return J.Err("target has no embassy");
+			return J.Ok(EmbassyNode(target));
+		});
+
+		On("city.cityHandler.recallReinforcements", (s, b) =>
+		{
+			var p = Me(s);
+			var m = p.Marches.FirstOrDefault(x => x.Type == 11 && x.Phase == "stationed" && State.Players.Any(t => t.Id == J.I(b["playerId"]) && t.X == x.ToX && t.Y == x.ToY));
+			if (m == null) return J.Err("no reinforcements there");
+			Recall(m);
+			return J.Ok();
+		});
+
+		On("city.cityHandler.releaseReinforcements", (s, b) =>
+		{
+			var p = Me(s);
+			foreach (var m in State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.Phase == "stationed" && m.ToX == p.X && m.ToY == p.Y).ToList())
+				Recall(m);
+			return J.Ok();
+		});
+
+		On("city.cityHandler.startRally", (s, b) =>
+		{
+			var p = Me(s);
+			var troops = J.Node(b["troops"]);
+			int minutes = J.I(b["minutes"], 5), x = J.I(b["x"]), y = J.I(b["y"]);
+			if (p.AllianceId == 0) return J.Err("not in an alliance");
+			if (m_Rallies.ContainsKey(p.Id)) return J.Err("rally already started");
+			if (State.TroopCount(troops) <= 0 || !State.HasTroops(p, troops)) return J.Err("March size is bigger than troop(s) capacity");
+			State.AddTroops(p.Troops, troops, -1);
+			var target = State.Players.FirstOrDefault(o => o.X == x && o.Y == y);
+			var rally = new JsonObject
+			{
+				["owner"] = RallyPlayer(p), ["target"] = target != null ? RallyPlayer(target) : new JsonObject { ["x"] = x, ["y"] = y, ["name"] = "" },
+				["minutes"] = minutes, ["troopsCapacity"] = J.I(State.Level(17, p.Level(17))?["totalRallyCapacity"], 2000),
+				["members"] = new JsonArray(new JsonObject { ["player"] = RallyPlayer(p), ["troops"] = troops.DeepClone() }),
+			};
+			var job = Schedule(Scaled(minutes * 60), _ => LaunchRally(p));
+			rally["startAt"] = J.Date(DateTime.UtcNow.AddSeconds(minutes * 60));
+			m_Rallies[p.Id] = rally;
+			m_RallyJobs[p.Id] = job;
+			PushRally(p, rally);
+			Refresh(p, "troops");
+			return J.Ok();
+		});
+
+		On("city.cityHandler.cancelRally", (s, b) =>
+		{
+			var p = Me(s);
+			if (!m_Rallies.Remove(p.Id, out var rally)) return J.Err("no rally");
+			m_RallyJobs[p.Id].Cancel();
+			foreach (var member in ((JsonArray)rally["members"]).OfType<JsonObject>())
+			{
+				var owner = State.Find(J.I(member["player"]?["id"]));
+				if (owner == null) continue;
+				State.AddTroops(owner.Troops, member["troops"]);
+				Refresh(owner, "troops");
+			}
+			foreach (var m in MembersOf(p.AllianceId)) Push(m, "onRefreshRally", new JsonObject { ["cancelled"] = true, ["owner"] = RallyPlayer(p) });
+			return J.Ok();
+		});
+
+		On("city.bookmarkHandler.save", (s, b) =>
+		{
+			var p = Me(s);
+			int slot = J.I(b["slot"]);
+			if (slot == 0)
+			{
+				slot = Enumerable.Range(1, p.BookmarkCapacity).FirstOrDefault(i => p.Bookmarks.All(x => J.I(x["slot"]) != i));
+				if (slot == 0) return J.Err("no free bookmark slot");
+			}
+			p.Bookmarks.RemoveAll(x => J.I(x["slot"]) == slot);
+			p.Bookmarks.Add(new JsonObject { ["slot"] = slot, ["avatar"] = J.I(b["avatar"]), ["name"] = J.S(b["name"]) ?? "", ["coordinate"] = J.L(b["coordinate"]) });
+			return J.Ok(new JsonObject { ["slot"] = slot });
+		});
+		On("city.bookmarkHandler.delete", (s, b) => Me(s).Bookmarks.RemoveAll(x => J.I(x["slot"]) == J.I(b["slot"])) > 0 ? J.Ok() : J.Err("no such bookmark"));
+
+		On("city.wonderHandler.getTitles", (s, b) =>
+		{
+			int k = J.I(b["kingdomId"], Me(s).K);
+			var list = new JsonArray();
+			foreach (var t in Titles.GetValueOrDefault(k) ?? new Dictionary<int, int>())
+			{
+				var holder = State.Find(t.Value);
+				list.Add(new JsonObject { ["titleId"] = t.Key, ["userId"] = t.Value, ["userName"] = holder?.Name ?? "", ["allianceAcronym"] = State.Alliance(holder?.AllianceId ?? 0)?.Acronym ?? "" });
+			}
+			return J.Ok(new JsonObject { ["titles"] = list });
+		});
+		On("city.wonderHandler.assignTitle", (s, b) =>
+		{
+			var p = Me(s);
+			int k = J.I(b["kingdomId"], p.K), titleId = J.I(b["titleId"]);
+			var holder = State.Find(J.I(b["userId"]));
+			if (!Kings.TryGetValue(k, out var king) || king != p) return J.Err("only the king can assign titles");
+			if (holder == null || Tables.Config["kingdomTitles"]?[titleId.ToString()] == null) return J.Err("unknown player or title");
+			if (!Titles.TryGetValue(k, out var titles)) Titles[k] = titles = new();
+			foreach (var t in titles.Where(t => t.Value == holder.Id).ToList()) titles.Remove(t.Key);
+			titles[titleId] = holder.Id;
+			foreach (var o in State.Players.Where(o => o.K == k))
+				Push(o, "onRefreshTitle", new JsonObject { ["id"] = titleId, ["ownerName"] = holder.Name, ["ownerAllianceAcronym"] = State.Alliance(holder.AllianceId)?.Acronym ?? "" });
+			return J.Ok();
+		});
+	}
+
+	readonly Dictionary<int, Job> m_RallyJobs = new();
+
+	IEnumerable<Player> MembersOf(int allianceId) => State.Alliance(allianceId)?.Members.Select(State.Find).Where(m => m != null) ?? Enumerable.Empty<Player>();
+
+	JsonObject RallyPlayer(Player p) => new()
+	{
+		["id"] = p.Id, ["name"] = p.Name, ["allianceName"] = State.Alliance(p.AllianceId)?.Name ?? "", ["allianceAcronym"] = State.Alliance(p.AllianceId)?.Acronym ?? "",
+		["allianceId"] = p.AllianceId, ["allianceRank"] = p.AllianceRank, ["avatarId"] = p.AvatarId, ["x"] = p.X, ["y"] = p.Y,
+	};
+
+	void PushRally(Player owner, JsonObject rally)
+	{
+		var node = (JsonObject)rally.DeepClone();
+		node["troopsRallied"] = ((JsonArray)rally["members"]).Sum(m => State.TroopCount(m["troops"]));
+		foreach (var m in MembersOf(owner.AllianceId)) Push(m, "onRefreshRally", node);
+	}
+
+	void LaunchRally(Player owner)
+	{
+		if (!m_Rallies.Remove(owner.Id, out var rally)) return;
+		var all = new SortedDictionary<(int, int), long>();
+		foreach (var member in ((JsonArray)rally["members"]).OfType<JsonObject>()) State.AddTroops(all, member["troops"]);
+		var m = NewMarch(owner, 14, J.I(rally["target"]?["x"]), J.I(rally["target"]?["y"]), State.TroopsNode(all), null);
+		m.Info = rally;
+	}
+
+	// ---------------- marches ----------------
+
+	JsonObject StartMarch(Player p, int type, int x, int y, JsonNode troops, JsonNode resources, bool useHero)
+	{
+		troops ??= new JsonObject();
+		if (!new[] { 1, 3, 4, 7, 9, 11, 13 }.Contains(type)) return J.Err("unknown march type");
+		int slots = J.I(State.Level(1, p.Castle?.Level ?? 1)?["activeMarchesCapacity"], 1) + p.Research(11) + p.Research(35);
+		if (p.Marches.Count(m => m.Phase != "stationed") >= slots) return J.Err("Cannot modify active marches amount");
+		long count = State.TroopCount(troops);
+		if (type != 4 && type != 7 && count <= 0) return J.Err("no troops");
+		if (count > J.L(State.Level(1, p.Castle?.Level ?? 1)?["marchCapacity"], 500) || !State.HasTroops(p, troops))
+			return J.Err("March size is bigger than troop(s) capacity");
+		var target = State.Players.FirstOrDefault(o => o.X == x && o.Y == y);
+		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == x && J.I(t["y"]) == y);
+		switch (type)
+		{
+			case 3 when tile == null || J.S(tile["kind"]) != "resource": return J.Err("no resource field there");
+			case 3 when State.Players.SelectMany(o => o.Marches).Any(m => m.Type == 3 && m.ToX == x && m.ToY == y): return J.Err("ER_DUP_ENTRY: field already occupied");
+			case 9 when tile == null || J.S(tile["kind"]) != "monster": return J.Err("no monster there");
+			case 9 when p.Stamina < 10: return J.Err("not enough stamina");
+			case 7 or 11 or 13 when target == null || target == p || target.AllianceId != p.AllianceId || p.AllianceId == 0: return J.Err("target is not an ally");
+			case 4 when target == null && tile == null && !IsWonder(x, y): return J.Err("nothing to scout");
+			case 13 when !m_Rallies.ContainsKey(target.Id): return J.Err("no rally there");
+			case 11 when ReinforcementsAt(target) + count > J.L(State.Level(16, target.Level(16))?["totalReinforceCapacity"]): return J.Err("embassy is full");
+		}
+		if ((type == 1 || type == 4) && target != null && ActiveBoosts(target).ContainsKey("peaceShield")) return J.Err("target is protected by a peace shield");
+		if (type == 1) p.Boosts.Remove("peaceShield");
+		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, Math.Max(1, p.Level(13)))?["totalScout"], 100) })) return Short("silver");
+		if (type == 7 && (J.Pairs(resources).Sum(r => J.D(r.Value)) <= 0 || !State.Pay(p, resources))) return Short("resources");
+		if (type == 9) { p.Stamina -= 10; Refresh(p, "stamina"); }
+		State.AddTroops(p.Troops, troops, -1);
+		var march = NewMarch(p, type, x, y, troops, resources);
+		if (useHero && p.Marches.All(m => m.Hero == null)) march.Hero = new JsonObject { ["level"] = p.HeroLevel };
+		Refresh(p, "troops", "resources");
+		if (type == 1 && target != null)
+			Push(target, "onRefreshIncomingMarch", IncomingNode(march));
+		return J.Ok(new JsonObject { ["march"] = march.Node(this) });
+	}
+
+	bool IsWonder(int x, int y) => Tables.List("wonders").Any(w => J.I(w["x"]) == x && J.I(w["y"]) == y);
+
+	long ReinforcementsAt(Player target) =>
+		State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.ToX == target.X && m.ToY == target.Y).Sum(m => State.TroopCount(m.Troops));
+
+	March NewMarch(Player p, int type, int x, int y, JsonNode troops, JsonNode resources)
+	{
+		var m = new March { Id = State.NextMarchId(), Owner = p, Type = type, X = p.X, Y = p.Y, ToX = x, ToY = y, Troops = (JsonObject)troops.DeepClone(), Resources = resources?.DeepClone() as JsonObject ?? new JsonObject() };
+		m.Job = Schedule(Scaled(TravelSeconds(m)), _ => Arrive(m));
+		p.Marches.Add(m);
+		PushMarch(m);
+		return m;
+	}
+
+	double TravelSeconds(March m) => Math.Max(1, Math.Sqrt(Math.Pow(m.ToX - m.X, 2) + Math.Pow(m.ToY - m.Y, 2)) * J.D(Tables.Section("economy")["marchSecondsPerTile"], 2));
+
+	/// Tells the owner (march list) and everyone watching the start or end zone.
+	void PushMarch(March m)
+	{
+		var node = m.Node(this);
+		Push(m.Owner, "onRefreshMarch", node);
+		int a = CellOf(m.X, m.Y), b = CellOf(m.ToX, m.ToY);
+		PushAll(s => s.Zones.Contains(a) || s.Zones.Contains(b), "onMap", new JsonObject { ["refreshMarch"] = node });
+	}
+
+	void PushTile(int x, int y, JsonObject content)
+	{
+		int cell = CellOf(x, y);
+		PushAll(s => s.Zones.Contains(cell), "onRefreshTile", content);
+	}
+
+	void Arrive(March m)
+	{
+		var p = m.Owner;
+		var target = State.Players.FirstOrDefault(o => o != p && o.X == m.ToX && o.Y == m.ToY);
+		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == m.ToX && J.I(t["y"]) == m.ToY);
+		switch (m.Type)
+		{
+			case 1 or 14:
+				if (target != null) Battle(m, target);
+				else if (IsWonder(m.ToX, m.ToY)) TakeWonder(m);
+				break;
+			case 3 when tile != null:
+				long load = J.Pairs(m.Troops).Sum(tier => J.Pairs(tier.Value).Sum(t => J.L(t.Value) * J.L(Tables.Troop(int.Parse(tier.Key), int.Parse(t.Key))?["load"])));
+				m.Gathered = Math.Min(load, J.L(tile["quantity"]));
+				m.Phase = "gathering";
+				m.Job = Schedule(Scaled(m.Gathered / J.D(Tables.Section("economy")["gatherPerSecond"], 5)), _ => EndGathering(m, m.Gathered));
+				Push(p, "onRefreshMarch", new JsonObject { ["id"] = m.Id, ["time_left"] = 0 });
+				Push(p, "onStartGathering", GatheringNode(m));
+				PushTile(m.ToX, m.ToY, new JsonObject { ["gathering"] = GatheringNode(m) });
+				return;
+			case 4:
+				Scout(m, target);
+				break;
+			case 7 when target != null:
+				double tax = J.D(State.Level(14, Math.Max(1, p.Level(14)))?["totalTax"]) / 100;
+				State.Give(target, m.Resources, 1 - tax);
+				var trade = new JsonObject { ["sender"] = Who(p), ["receiver"] = Who(target), ["resources"] = m.Resources.DeepClone() };
+				Report(p, "trade", trade);
+				Report(target, "trade", trade);
+				Refresh(target, "resources");
+				m.Resources = new JsonObject();
+				break;
+			case 9 when tile != null:
+				FightMonster(m, tile);
+				break;
+			case 11 when target != null:
+				m.Phase = "stationed";
+				Push(p, "onRefreshMarch", new JsonObject { ["id"] = m.Id, ["time_left"] = 0 });
+				Push(p, "onReinforcementsSent", ReinforcementNode(m));
+				Push(target, "onReinforcementsReceived", EmbassyNode(target));
+				return;
+			case 13 when target != null && m_Rallies.TryGetValue(target.Id, out var rally):
+				var member = new JsonObject { ["player"] = RallyPlayer(p), ["troops"] = m.Troops.DeepClone(), ["march"] = new JsonObject { ["id"] = m.Id } };
+				((JsonArray)rally["members"]).Add(member);
+				p.Marches.Remove(m);
+				Push(p, "onRefreshMarch", new JsonObject { ["id"] = m.Id, ["time_left"] = 0 });
+				foreach (var a in MembersOf(target.AllianceId)) Push(a, "onRefreshRallyMember", new JsonObject { ["rallyId"] = target.Id, ["member"] = member.DeepClone() });
+				PushRally(target, rally);
+				return;
+		}
+		GoHome(m);
+	}
+
+	/// Turns the march around; on arrival the troops, loot and resources come home.
+	void GoHome(March m)
+	{
+		m.Phase = "returning";
+		m.Type = m.Type switch { 1 => 6, 4 => 5, 7 => 8, 9 => 10, 11 => 12, _ => 2 };
+		(m.X, m.Y, m.ToX, m.ToY) = (m.ToX, m.ToY, m.Owner.X, m.Owner.Y);
+		m.Job = Schedule(Scaled(TravelSeconds(m)), _ =>
+		{
+			var p = m.Owner;
+			p.Marches.Remove(m);
+			if (m.Info?["members"] is JsonArray members)
+			{
+				// a rally: every member gets back its share of the survivors
+				double kept = (double)State.TroopCount(m.Troops) / Math.Max(1, members.Sum(x => State.TroopCount(x["troops"])));
+				foreach (var member in members.OfType<JsonObject>())
+				{
+					var owner = State.Find(J.I(member["player"]?["id"]));
+					var back = new SortedDictionary<(int, int), long>();
+					State.AddTroops(back, member["troops"]);
+					State.AddTroops(back, Losses(member["troops"], 1 - kept), -1);
+					State.AddTroops(owner.Troops, State.TroopsNode(back));
+					if (owner != p) Refresh(owner, "troops", "power");
+				}
+			}
+			else State.AddTroops(p.Troops, m.Troops);
+			State.Give(p, m.Resources);
+			State.AddTroops(p.Injured, m.Injured);
+			PushMarch(m);
+			Refresh(p, "troops", "injured", "resources", "power");
+		});
+		PushMarch(m);
+	}
+
+	/// Recall (item or reinforcement recall): the march returns from where it is now.
+	void Recall(March m)
+	{
+		m.Job.Cancel();
+		if (m.Phase == "gathering") { EndGathering(m, 0); return; }
+		if (m.Type == 11 && m.Phase == "stationed")
+		{
+			var target = State.Players.FirstOrDefault(o => o.X == m.ToX && o.Y == m.ToY);
+			GoHome(m);
+			Push(m.Owner, "onRefreshReinforcementsSent", ReinforcementNode(m, 0));
+			if (target != null) Push(target, "onReinforcementsReleased", EmbassyNode(target));
+			return;
+		}
+		double done = (DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds);
+		m.ToX = m.X + (int)((m.ToX - m.X) * done);
+		m.ToY = m.Y + (int)((m.ToY - m.Y) * done);
+		GoHome(m);
+	}
+
+	void EndGathering(March m, long amount)
+	{
+		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == m.ToX && J.I(t["y"]) == m.ToY);
+		int res = J.I(tile?["type"]);
+		m.Resources = new JsonObject { [res.ToString()] = amount };
+		if (tile != null) tile["quantity"] = Math.Max(0, J.L(tile["quantity"]) - amount);
+		m.Owner.ResourcesGathered += amount;
+		Push(m.Owner, "onFinishGathering", new JsonObject { ["gatheringId"] = m.Id });
+		Report(m.Owner, "gather", new JsonObject
+		{
+			["fromTile"] = new JsonObject { ["resourceType"] = res, ["resourceLevel"] = J.I(tile?["level"]), ["location"] = At(m.ToX, m.ToY, m.Owner.K) },
+			["resources"] = m.Resources.DeepClone(), ["items"] = new JsonArray(),
+		});
+		if (tile != null) PushTile(m.ToX, m.ToY, new JsonObject { ["resource"] = tile.DeepClone() });
+		GoHome(m);
+	}
+
+	double Strength(JsonNode troops, string stat) =>
+		J.Pairs(troops).Sum(tier => J.Pairs(tier.Value).Sum(t => J.L(t.Value) * J.D(Tables.Troop(int.Parse(tier.Key), int.Parse(t.Key))?[stat])));
+
+	/// Takes `ratio` of every troop group; returns the lost troops.
+	static JsonObject Losses(JsonNode troops, double ratio)
+	{
+		var lost = new JsonObject();
+		foreach (var tier in J.Pairs(troops))
+			foreach (var t in J.Pairs(tier.Value))
+			{
+				long n = (long)Math.Ceiling(J.L(t.Value) * ratio);
+				if (n <= 0) continue;
+				var row = lost[tier.Key] as JsonObject ?? new JsonObject();
+				lost[tier.Key] = row;
+				row[t.Key] = n;
+			}
+		return lost;
+	}
+
+	static JsonObject Half(JsonObject troops) =>
+		new(J.Pairs(troops).Select(tier => KeyValuePair.Create(tier.Key, (JsonNode)new JsonObject(J.Pairs(tier.Value).Select(t => KeyValuePair.Create(t.Key, (JsonNode)(J.L(t.Value) / 2)))))));
+
+	JsonObject Who(Player p)
+	{
+		var o = new JsonObject { ["id"] = p.Id, ["name"] = p.Name, ["location"] = At(p.X, p.Y, p.K), ["avatarId"] = p.AvatarId, ["heroLevel"] = p.HeroLevel };
+		if (State.Alliance(p.AllianceId) is { } a) o["allianceAcronym"] = a.Acronym;
+		return o;
+	}
+
+	void Battle(March m, Player d)
+	{
+		var a = m.Owner;
+		var defending = State.TroopsNode(d.Troops);
+		bool attackerWins = Strength(m.Troops, "attack") > Strength(defending, "defense") + d.Level(2) * 100;
+		var aLost = Losses(m.Troops, attackerWins ? 0.1 : 0.3);
+		var dLost = Losses(defending, attackerWins ? 0.3 : 0.1);
+		var aLeft = new SortedDictionary<(int, int), long>();
+		State.AddTroops(aLeft, m.Troops);
+		State.AddTroops(aLeft, aLost, -1);
+		m.Troops = State.TroopsNode(aLeft);
+		m.Injured = Half(aLost);
+		State.AddTroops(d.Troops, dLost, -1);
+		State.AddTroops(d.Injured, Half(dLost));
+		var loot = new JsonObject();
+		if (attackerWins)
+		{
+			State.Settle(d);
+			double load = Strength(m.Troops, "load");
+			for (int r = 1; r <= 5 && load > 0; r++)
+			{
+				double take = Math.Min(load / 5, d.Res[r] * 0.2);
+				d.Res[r] -= take;
+				loot[r.ToString()] = Math.Floor(take);
+				m.Resources[r.ToString()] = J.D(m.Resources[r.ToString()]) + Math.Floor(take);
+			}
+		}
+		a.TroopsKilled += State.TroopCount(dLost) - State.TroopCount(Half(dLost));
+		d.TroopsKilled += State.TroopCount(aLost) - State.TroopCount(Half(aLost));
+		var att = Who(a); att["troopsLost"] = aLost; att["troopsLostAmount"] = State.TroopCount(aLost); att["initialTroopsAmount"] = State.TroopCount(aLost) + State.TroopCount(m.Troops);
+		att["powerLost"] = (long)Strength(aLost, "power"); att["resourcesGained"] = loot.DeepClone(); att["members"] = new JsonArray();
+		var def = Who(d); def["troopsLost"] = dLost; def["troopsLostAmount"] = State.TroopCount(dLost); def["initialTroopsAmount"] = State.TroopCount(defending);
+		def["troopsInjuredAmount"] = State.TroopCount(Half(dLost)); def["troopsKilledAmount"] = State.TroopCount(dLost) - State.TroopCount(Half(dLost));
+		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray();
+		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(d.X, d.Y, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = "castle" };
+		string kind = m.Type == 14 ? "rally" : "attack";
+		foreach (var p in new[] { a, d })
+		{
+			Report(p, kind, details);
+			Push(p, "onFinishAttack", new JsonObject { ["winner"] = details["winner"]!.DeepClone(), ["attacker"] = att.DeepClone(), ["defender"] = def.DeepClone() });
+			Refresh(p, "counters", "power");
+		}
+		Push(d, "onFinishIncomingMarch", IncomingNode(m));
+		Refresh(d, "troops", "injured", "resources");
+	}
+
+	void TakeWonder(March m)
+	{
+		var p = m.Owner;
+		Kings[p.K] = p;
+		Report(p, "attack", new JsonObject { ["attacker"] = Who(p), ["defender"] = new JsonObject { ["id"] = 0, ["name"] = "", ["location"] = At(m.ToX, m.ToY, p.K) }, ["battleAt"] = At(m.ToX, m.ToY, p.K), ["winner"] = "attacker", ["targetType"] = "wonder" });
+		foreach (var o in State.Players.Where(o => o.K == p.K))
+			Push(o, "onWonderEnteredProtectedMode", new JsonObject { ["kingName"] = p.Name, ["kingAllianceAcronym"] = State.Alliance(p.AllianceId)?.Acronym ?? "" });
+	}
+
+	void Scout(March m, Player target)
+	{
+		var p = m.Owner;
+		var scouted = target == null ? new JsonObject { ["id"] = 0, ["name"] = "" } : Who(target);
+		if (target != null)
+		{
+			State.Settle(target);
+			scouted["resources"] = new JsonObject(Enumerable.Range(1, 5).Select(r => KeyValuePair.Create(r.ToString(), (JsonNode)Math.Floor(target.Res[r]))));
+			scouted["troops"] = State.TroopsNode(target.Troops);
+			scouted["troopsInjured"] = State.TroopsNode(target.Injured);
+			scouted["buildings"] = J.Arr(target.Buildings.Where(x => x != null).Select(x => (JsonNode)new JsonObject { ["type"] = x.Type, ["level"] = x.Level }));
+		}
+		var details = new JsonObject { ["scouter"] = Who(p), ["scouted"] = scouted, ["location"] = At(m.ToX, m.ToY, p.K), ["isAntiscout"] = false, ["targetType"] = target != null ? "castle" : "tile" };
+		Report(p, "scout", details);
+		if (target != null) Report(target, "scout", details);
+	}
+
+	void FightMonster(March m, JsonObject tile)
+	{
+		var p = m.Owner;
+		int level = J.I(tile["level"], 1);
+		bool won = Strength(m.Troops, "attack") >= level * J.D(Tables.Section("economy")["monsterStrength"], 1500);
+		var lost = Losses(m.Troops, won ? 0.05 : 0.3);
+		var left = new SortedDictionary<(int, int), long>();
+		State.AddTroops(left, m.Troops);
+		State.AddTroops(left, lost, -1);
+		long sent = State.TroopCount(m.Troops);
+		m.Troops = State.TroopsNode(left);
+		m.Injured = Half(lost);
+		var items = new JsonArray();
+		int xp = won ? level * 50 : level * 10;
+		if (won)
+		{
+			foreach (var id in (Tables.Config["monsters"]?[level.ToString()]?["rewards"] as JsonArray ?? new JsonArray()).Select(x => J.S(x)))
+			{
+				p.Items[id] = p.Item(id) + 1;
+				items.Add(new JsonObject { ["id"] = id, ["amount"] = 1 });
+			}
+			p.MonstersKilled++;
+			State.Tiles.Remove(tile);
+			PushTile(m.ToX, m.ToY, new JsonObject { ["emptyTile"] = new JsonObject { ["x"] = m.ToX, ["y"] = m.ToY } });
+			Push(p, "onRefreshKilledMonster", new JsonObject { ["level"] = level });
+			Refresh(p, "items", "counters");
+			GiveAllianceGift(p, Math.Min(4, level));
+		}
+		AddXp(p, xp);
+		Report(p, "monsterAttack", new JsonObject
+		{
+			["level"] = level, ["won"] = won, ["firstKill"] = won && p.MonstersKilled == 1, ["items"] = items, ["xp"] = xp, ["troopsSent"] = sent,
+			["troopsLost"] = State.TroopCount(lost), ["powerLost"] = (long)Strength(lost, "power"), ["location"] = At(m.ToX, m.ToY, p.K),
+		});
+	}
+
+	/// Stores a report for the player and tells them.
+	void Report(Player p, string type, JsonObject details)
+	{
+		var r = new JsonObject { ["id"] = State.NextMessageId(), ["type"] = type, ["read"] = false, ["timestamp"] = J.Date(DateTime.UtcNow), ["details"] = details.DeepClone() };
+		p.Reports.Insert(0, r);
+		Push(p, "onNewReport", r);
+	}
+
+	JsonObject GatheringNode(March m)
+	{
+		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == m.ToX && J.I(t["y"]) == m.ToY);
+		return new JsonObject
+		{
+			["id"] = m.Id, ["x"] = m.ToX, ["y"] = m.ToY, ["k"] = m.Owner.K, ["resource_type"] = J.I(tile?["type"]), ["resourceType"] = J.I(tile?["type"]),
+			["resourceLevel"] = J.I(tile?["level"]), ["current_amount"] = 0, ["total_amount"] = m.Gathered, ["amountLeft"] = J.L(tile?["quantity"]),
+			["speed"] = J.D(Tables.Section("economy")["gatherPerSecond"], 5), ["gatheringSpeed"] = J.D(Tables.Section("economy")["gatherPerSecond"], 5),
+			["troops"] = m.Troops.DeepClone(), ["hero"] = m.Hero?.DeepClone(), ["userId"] = m.Owner.Id, ["userName"] = m.Owner.Name,
+			["userAllianceId"] = m.Owner.AllianceId, ["userAllianceAcronym"] = State.Alliance(m.Owner.AllianceId)?.Acronym ?? "",
+			["time_left"] = m.Job?.TimeLeft ?? 0, ["real_time"] = m.Job?.RealTime ?? 1,
+		};
+	}
+
+	JsonObject IncomingNode(March m) => new()
+	{
+		["id"] = m.Id, ["playerMarchId"] = m.Id, ["type"] = m.Type, ["playerName"] = m.Owner.Name, ["allianceAcronym"] = State.Alliance(m.Owner.AllianceId)?.Acronym ?? "",
+		["allianceName"] = State.Alliance(m.Owner.AllianceId)?.Name ?? "", ["playerCoordinates"] = At(m.X, m.Y, m.Owner.K), ["targetCoordinates"] = At(m.ToX, m.ToY, m.Owner.K),
+		["x"] = m.X, ["y"] = m.Y, ["time_left"] = m.Job?.TimeLeft ?? 0, ["real_time"] = m.Job?.RealTime ?? 1, ["estimatedTroopsNumber"] = State.TroopCount(m.Troops),
+		["troops"] = m.Troops.DeepClone(), ["heroLevel"] = m.Hero != null ? m.Owner.HeroLevel : 0, ["researches"] = new JsonObject(), ["target"] = "castle",
+	};
+
+	JsonArray IncomingFor(Player p) =>
+		J.Arr(State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 1 && m.Phase == "going" && m.ToX == p.X && m.ToY == p.Y).Select(m => (JsonNode)IncomingNode(m)));
+
+	JsonObject ReinforcementNode(March m, long? troops = null)
+	{
+		var target = State.Players.FirstOrDefault(o => o.X == m.ToX && o.Y == m.ToY);
+		return new JsonObject
+		{
+			["playerId"] = target?.Id ?? 0, ["player"] = target?.Name ?? "", ["allianceAcronym"] = State.Alliance(target?.AllianceId ?? 0)?.Acronym ?? "",
+			["k"] = target?.K ?? 1, ["x"] = m.ToX % 512, ["y"] = m.ToY % 1024, ["troopCount"] = troops ?? State.TroopCount(m.Troops),
+		};
+	}
+
+	JsonObject EmbassyNode(Player p)
+	{
+		var received = new SortedDictionary<(int, int), long>();
+		var sent = new SortedDictionary<(int, int), long>();
+		foreach (var m in State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.Phase == "stationed"))
+		{
+			if (m.ToX == p.X && m.ToY == p.Y) State.AddTroops(received, m.Troops);
+			if (m.Owner == p) State.AddTroops(sent, m.Troops);
+		}
+		return new JsonObject
+		{
+			["level"] = p.Level(16), ["troopCapacity"] = J.L(State.Level(16, p.Level(16))?["totalReinforceCapacity"]),
+			["totalReinforcements"] = new JsonObject { ["received"] = received.Values.Sum(), ["sent"] = sent.Values.Sum() },
+			["reinforcements"] = new JsonObject { ["received"] = State.TroopsNode(received), ["sent"] = State.TroopsNode(sent) },
+		};
+	}
+
+	JsonObject WonderNode(JsonObject w)
+	{
+		var o = (JsonObject)w.DeepClone();
+		if (Kings.TryGetValue(J.I(w["k"]), out var king)) { o["kingName"] = king.Name; o["kingId"] = king.Id; o["allianceAcronym"] = State.Alliance(king.AllianceId)?.Acronym ?? ""; }
+		return o;
+	}
+}
