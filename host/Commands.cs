@@ -21,7 +21,7 @@ namespace Host
 					PlayerLoop.Run(float.Parse(words[1]));
 					return "waited " + words[1] + " s";
 				case "click":
-					GameObject target = Find(words[1]);
+					GameObject target = Find(string.Join(" ", words.Skip(1)));
 					UICamera.Notify(target, "OnClick", null);
 					PlayerLoop.RunFrame();
 					return "clicked " + Path(target);
@@ -34,7 +34,7 @@ namespace Host
 					PlayerLoop.RunFrame();
 					return "typed into " + words[1];
 				case "show":
-					return Show(words[1]);
+					return Show(string.Join(" ", words.Skip(1)));
 				case "dump":
 					return K.Debug.Dumper.Dump(Evaluate(words[1]));
 				default:
@@ -98,11 +98,13 @@ namespace Host
 				Type owner = value?.GetType() ?? type;
 				BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | (value == null ? BindingFlags.Static : BindingFlags.Instance);
 				MemberInfo member = owner.GetMember(parts[i], flags | BindingFlags.FlattenHierarchy).FirstOrDefault();
-				if (member == null && value == null) {
+				if (member == null && value == null && Live(type) != null) {
 					value = Live(type);
 					i--;
 					continue;
 				}
+				if (member == null)
+					throw new ArgumentException("no member " + parts[i] + " on " + owner.Name);
 				value = member is PropertyInfo p ? p.GetValue(value) : ((FieldInfo)member).GetValue(value);
 			}
 			return parts.Length == 1 ? Live(type) : value;
@@ -110,7 +112,7 @@ namespace Host
 
 		static string Show(string what)
 		{
-			GameObject go = GameObject.Find(what) ?? (FindType(what) is Type t ? (Live(t) as Component)?.gameObject : null);
+			GameObject go = FindType(what) is Type t ? (Live(t) as Component)?.gameObject : Find(what);
 			if (go == null)
 				return "nothing at " + what;
 			StringBuilder text = new StringBuilder();

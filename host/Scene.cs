@@ -13,6 +13,8 @@ namespace Host
 		// Builds the Main scene and starts it; GameManager comes last, so every Awake it relies on has run.
 		public static GameManager Build()
 		{
+			// Widgets the scene draws are active in it; blank scripts stay inactive until the client turns them on.
+			PlayerLoop.PlaceholderActive = type => typeof(UIWidget).IsAssignableFrom(type);
 			Camera camera = Root("Main Camera").AddComponent<Camera>();
 			camera.tag = "MainCamera";
 			GameObject uiRoot = Root("UI Root");
@@ -38,7 +40,10 @@ namespace Host
 			Root("_QuickActions").AddComponent<QuickActionsHandler>();
 			Root("_IAPStore").AddComponent<IAPStoreManager>();
 			Root("_MarchManager").AddComponent<MarchManager>();
-			Root("Resources Bar").AddComponent<UIResources>();
+			GameObject bar = Root("Resources Bar");
+			bar.AddComponent<UIResources>();
+			foreach (Transform label in bar.transform)
+				label.gameObject.SetActive(true);
 
 			GameObject scroll = Root("City View - Scroll View");
 			scroll.AddComponent<UIPanel>();

@@ -13,6 +13,8 @@ namespace Pomelo.DotNetClient
 	public class PomeloClient : IDisposable
 	{
 		const int HeartbeatSeconds = 3;
+		// Tests run the server stand-in on a free port; 0 keeps the port the client asks for.
+		public static int PortOverride;
 
 		readonly string m_Host;
 		readonly int m_Port;
@@ -31,7 +33,7 @@ namespace Pomelo.DotNetClient
 		public PomeloClient(string host, int port, Action<bool> onClose)
 		{
 			m_Host = host;
-			m_Port = port;
+			m_Port = PortOverride > 0 ? PortOverride : port;
 			m_OnClose = onClose;
 		}
 

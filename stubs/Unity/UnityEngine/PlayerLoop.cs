@@ -34,6 +34,8 @@ namespace UnityEngine
 
 		// When on, a new component's null serialized engine references get blank placeholders (see Placeholders).
 		public static bool PlaceholdersEnabled = true;
+		// Which placeholder components start active (as drawn widgets are in a scene); the rest start inactive.
+		public static Func<Type, bool> PlaceholderActive = t => false;
 
 		// Queues an action for the main thread; it runs at the start of the next frame. Safe from any thread.
 		public static void Post(Action action) { if (action != null) s_Posted.Enqueue(action); }

@@ -171,7 +171,7 @@ namespace UnityEngine
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject go = new GameObject(name) { isPlaceholder = true, m_PlaceholderDepth = depth };
-				go.m_ActiveSelf = false;
+				go.m_ActiveSelf = PlayerLoop.PlaceholderActive(t);
 				go.transform.SetParent(parent, false);
 				return t == typeof(GameObject) ? go : (object)go.AddComponent(t);
 			}
