@@ -14,6 +14,9 @@ namespace Host
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.InvariantCulture;
 			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
+			// --port N: the game server stand-in listens on N instead of the client's 3014 (its SNTP answers there too).
+			if (args.Length == 2 && args[0] == "--port")
+				Pomelo.DotNetClient.PomeloClient.PortOverride = InternetReachabilityVerifier.CheckPort = GuerrillaNtp.NtpClient.PortOverride = int.Parse(args[1]);
 			Scene.Build();
 			BlockingCollection<string> lines = new BlockingCollection<string>();
 			new Thread(() => {
