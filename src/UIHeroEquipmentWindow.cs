@@ -35,7 +35,7 @@ public class UIHeroEquipmentWindow : MonoBehaviour
 
         string spriteName = HeroEquipmentState.EquipmentConfigurationSettings.First(x => x.Item_key == itemType).Sprite_key;
 
-        headerIcon.spriteName = UIHeroItems.GetIconEquipmentSprite(spriteName, null );
+        headerIcon.spriteName = UIHeroItems.GetIconEquipmentSprite(spriteName, null, false);
         titleLabel.text = I2.Loc.ScriptLocalization.Get("EquipmentType_" + itemType);
 
         Utils.ClearChildren(itemsGrid.transform);

@@ -297,7 +297,7 @@ public class UIReports : MonoBehaviour
 		foreach (JSONNode eventJson in reportsArray)
 		{
 			Report baseReport = null;
-			string reportType = eventJson.GetValue("type").ToString();
+			string reportType = ConvertJson.ToString(eventJson.GetValue("type"));
 			
 			GameObject reportPrefab = null;
 			string messageTitle = string.Empty;

@@ -42,15 +42,15 @@ public partial class Server
 		["status"] = p.Marches.Any(m => m.Hero != null) ? "marching" : "resting",
 	};
 
-	/// Bonuses ({"<bonus type>":value}): each research's "totalBonus" under the bonus type its level names.
+	/// Bonuses ({"<bonus type>":value}): each research's "totalBonus" under the bonus type its level names ("bonusType").
 	JsonObject BonusesNode(Player p)
 	{
 		var o = new JsonObject();
 		foreach (var r in p.Researches)
 		{
 			var lvl = Tables.ResearchLevel(r.Key, r.Value);
-			foreach (var type in J.Pairs(lvl?["bonus"]).Select(x => x.Key))
-				o[type] = J.D(o[type]) + J.D(lvl["totalBonus"]);
+			if (lvl?["bonusType"] is JsonNode type)
+				o[type.ToString()] = J.D(o[type.ToString()]) + J.D(lvl["totalBonus"]);
 		}
 		return o;
 	}
@@ -145,7 +145,7 @@ public partial class Server
 		{
 			var p = State.FindByEmail(J.S(b["email"]));
 			if (p == null) return J.Err("no account with that e-mail");
-			p.SystemMessages.Add(new JsonObject { ["id"] = State.NextMessageId(), ["title"] = "Password reset", ["body"] = "A reset link was sent to " + p.Email, ["read"] = false, ["timestamp"] = J.Date(DateTime.UtcNow) });
+			p.SystemMessages.Add(new JsonObject { ["id"] = State.NextMessageId(), ["subject"] = "Password reset", ["body"] = "A reset link was sent to " + p.Email, ["read"] = false, ["timestamp"] = J.Date(DateTime.UtcNow) });
 			Refresh(p, "unread");
 			return J.Ok();
 		});
@@ -341,6 +341,8 @@ public partial class Server
 			["incomingMarches"] = IncomingFor(p),
 			["gatherings"] = J.Arr(p.Marches.Where(m => m.Phase == "gathering").Select(m => (JsonNode)GatheringNode(m))),
 			["secretGift"] = SecretGiftNode(p),
+			["event"] = EventNode(p, "event"),
+			["allianceEvent"] = EventNode(p, "allianceEvent"),
 			["fbGoldReceived"] = J.Arr(p.FbGoldReceived.Select(x => (JsonNode)new JsonObject { ["fbSenderId"] = x })),
 			["fbGoldCollected"] = p.FbGoldCollected,
 			["alliancePoints"] = new JsonObject { ["total"] = p.AlliancePoints, ["pointsFromHelping"] = p.HelpPoints },

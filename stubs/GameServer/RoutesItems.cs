@@ -14,9 +14,11 @@ public partial class Server
 		On("city.cityHandler.useItems", (s, b) =>
 		{
 			var p = Me(s);
-			foreach (var buy in (J.Node(b["buyItems"]) as JsonArray ?? new JsonArray()).OfType<JsonObject>())
+			var buys = (J.Node(b["buyItems"]) as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToList();
+			foreach (var buy in buys)
 				if (!Buy(p, J.S(buy["id"]), J.I(buy["amount"], 1), null)) return Short("gold");
-			foreach (var use in (J.Node(b["items"]) as JsonArray ?? new JsonArray()).OfType<JsonObject>())
+			// bought items are used along with the owned ones
+			foreach (var use in (J.Node(b["items"]) as JsonArray ?? new JsonArray()).OfType<JsonObject>().Concat(buys))
 			{
 				var r = UseItem(p, new JsonObject { ["id"] = J.S(use["id"]), ["amount"] = J.I(use["amount"], 1) });
 				if (J.I(r["code"]) != 200) return r;
@@ -311,8 +313,7 @@ public partial class Server
 				});
 				break;
 		}
-		p.Items[id] = p.Item(id) - amount;
-		if (p.Items[id] <= 0) p.Items.Remove(id);
+		p.Items[id] = p.Item(id) - amount; // a used-up item stays at 0, so the refresh tells the client to drop it
 		Refresh(p, "items");
 		return reply;
 	}

@@ -151,6 +151,7 @@ public partial class Server
 			if (!Titles.TryGetValue(k, out var titles)) Titles[k] = titles = new();
 			foreach (var t in titles.Where(t => t.Value == holder.Id).ToList()) titles.Remove(t.Key);
 			titles[titleId] = holder.Id;
+			Refresh(holder, "user");
 			foreach (var o in State.Players.Where(o => o.K == k))
 				Push(o, "onRefreshTitle", new JsonObject { ["id"] = titleId, ["ownerName"] = holder.Name, ["ownerAllianceAcronym"] = State.Alliance(holder.AllianceId)?.Acronym ?? "" });
 			return J.Ok();
@@ -454,6 +455,9 @@ public partial class Server
 	{
 		var p = m.Owner;
 		Kings[p.K] = p;
+		if (!Titles.TryGetValue(p.K, out var titles)) Titles[p.K] = titles = new();
+		titles[1] = p.Id;                                                            // title 1 is the king's
+		Refresh(p, "user");
 		Report(p, "attack", new JsonObject { ["attacker"] = Who(p), ["defender"] = new JsonObject { ["id"] = 0, ["name"] = "", ["location"] = At(m.ToX, m.ToY, p.K) }, ["battleAt"] = At(m.ToX, m.ToY, p.K), ["winner"] = "attacker", ["targetType"] = "wonder" });
 		foreach (var o in State.Players.Where(o => o.K == p.K))
 			Push(o, "onWonderEnteredProtectedMode", new JsonObject { ["kingName"] = p.Name, ["kingAllianceAcronym"] = State.Alliance(p.AllianceId)?.Acronym ?? "" });

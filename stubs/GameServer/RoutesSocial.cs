@@ -226,7 +226,7 @@ public partial class Server
 			var a = State.Alliance(p.AllianceId);
 			if (a == null || p.AllianceRank < 4) return J.Err("not allowed");
 			string status = J.S(b["status"]);
-			a.Status = status == "open" || status == "closed" ? status : a.Status == "open" ? "closed" : "open";
+			a.Status = status == "open" || status == "closed" || status == "join" ? status : a.Status == "open" ? "closed" : "open";
 			return J.Ok(new JsonObject { ["status"] = a.Status });
 		});
 
@@ -247,7 +247,7 @@ public partial class Server
 		On("city.allianceHandler.applications", (s, b) =>
 		{
 			var a = State.Alliance(Me(s).AllianceId);
-			return J.Ok(new JsonObject { ["applications"] = J.Arr((a?.Applications ?? new List<int>()).Select(State.Find).Where(x => x != null).Select(x => (JsonNode)InviteRow(x, a))) });
+			return J.Ok(new JsonObject { ["applications"] = J.Arr((a?.Applications ?? new List<int>()).Select(State.Find).Where(x => x != null).Select(x => (JsonNode)InviteRow(x, a, false))) });
 		});
 
 		// Officers: invite | accept (application) | reject (application) | cancel (invite).
@@ -332,8 +332,8 @@ public partial class Server
 			var p = Me(s);
 			return J.Ok(new JsonObject
 			{
-				["conversations"] = J.Arr(State.Conversations.Where(c => c.Members.Contains(p.Id)).Select(c => (JsonNode)ConversationNode(c, p))),
-				["systemMessages"] = J.Arr(p.SystemMessages),
+				["conversations"] = new JsonObject(State.Conversations.Where(c => c.Members.Contains(p.Id)).Select(c => KeyValuePair.Create(c.Id.ToString(), (JsonNode)ConversationNode(c, p)))),
+				["systemMessages"] = new JsonObject(p.SystemMessages.Select(m => KeyValuePair.Create(J.S(m["id"]), m.DeepClone()))),
 			});
 		});
 		On("city.messagesHandler.startConversation", (s, b) =>
@@ -464,16 +464,28 @@ public partial class Server
 		return J.Ok();
 	}
 
-	JsonObject InviteRow(Player u, Alliance a) => new()
+	/// A sent invite carries who invited and when it expires; an application only the applicant.
+	JsonObject InviteRow(Player u, Alliance a, bool invite = true)
 	{
-		["id"] = u.Id, ["name"] = u.Name, ["power"] = State.Power(u), ["troopsDestroyed"] = u.TroopsKilled, ["coordinates"] = At(u.X, u.Y, u.K),
-		["alliance_member_id"] = a.LeaderId, ["alliance_member_name"] = State.Find(a.LeaderId)?.Name ?? "", ["expireAt"] = J.Date(DateTime.UtcNow.AddDays(7)),
-	};
+		var o = new JsonObject { ["id"] = u.Id, ["name"] = u.Name, ["power"] = State.Power(u), ["troopsDestroyed"] = u.TroopsKilled, ["coordinates"] = At(u.X, u.Y, u.K) };
+		if (invite) { o["alliance_member_id"] = a.LeaderId; o["alliance_member_name"] = State.Find(a.LeaderId)?.Name ?? ""; o["expireAt"] = J.Date(DateTime.UtcNow.AddDays(7)); }
+		return o;
+	}
 
 	JsonObject EventMembers(Player p) => J.Ok(new JsonObject
 	{
 		["members"] = J.Arr(MembersOf(p.AllianceId).OrderByDescending(m => m.TroopsKilled + m.MonstersKilled).Select(m => (JsonNode)new JsonObject { ["id"] = m.Id, ["name"] = m.Name, ["points"] = m.TroopsKilled + m.MonstersKilled, ["avatarId"] = m.AvatarId })),
 	});
+
+	/// A running event of the tables (started an hour ago, ends after its days) with the player's or the alliance's points.
+	JsonObject EventNode(Player p, string kind)
+	{
+		var e = (JsonObject)Tables.Section("events")[kind].DeepClone();
+		e["startAt"] = J.Date(DateTime.UtcNow.AddHours(-1));
+		e["finishAt"] = J.Date(DateTime.UtcNow.AddDays(J.D(e["days"], 3)));
+		e["points"] = (kind == "event" ? new[] { p } : MembersOf(p.AllianceId)).Sum(m => m.TroopsKilled + m.MonstersKilled);
+		return e;
+	}
 
 	/// Ranked rows for "playersBy…"/"alliancesBy…" boards, computed from the live state.
 	JsonArray Board(string type)

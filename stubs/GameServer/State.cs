@@ -141,6 +141,7 @@ public class State
 		if (!string.IsNullOrEmpty(uid)) p.Uids.Add(uid);
 		p.X = 512 + 40 + m_Random.Next(400);
 		p.Y = 40 + m_Random.Next(900);
+		p.Y += (p.X + p.Y) % 2;    // tiles lie where x + y is even
 		foreach (JsonObject b in (JsonArray)start["buildings"])
 			p.Buildings[J.I(b["grid"])] = new Bld { Type = J.I(b["type"]), Level = J.I(b["level"]) };
 		foreach (var r in J.Pairs(start["resources"])) p.Res[int.Parse(r.Key)] = J.D(r.Value);
@@ -270,6 +271,10 @@ public class State
 		};
 		if (a != null) { u["allianceId"] = a.Id; u["allianceAcronym"] = a.Acronym; u["allianceName"] = a.Name; }
 		else if (p.EverInAlliance) u["allianceId"] = 0;
+		var titles = new JsonObject();                                               // kingdom -> the title the player holds there
+		foreach (var k in m_Server.Titles)
+			foreach (var t in k.Value.Where(t => t.Value == p.Id)) titles[k.Key.ToString()] = t.Key;
+		u["titles"] = titles;
 		return u;
 	}
 

@@ -8,6 +8,7 @@ using UnityEngine;
 /// A call kept in a list (button clicks, toggle changes, tween ends): either a plain callback or a
 /// method name on a target behaviour, called by reflection with the values in <see cref="parameters"/>.
 /// </summary>
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
@@ -20,8 +21,8 @@ public class EventDelegate
 		public Parameter (object val) { value = val; }
 	}
 
-	MonoBehaviour mTarget;
-	string mMethodName;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	Callback mCallback;
 	MethodInfo mMethod;
 	Parameter[] mParameters;
