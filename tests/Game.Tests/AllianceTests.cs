@@ -23,42 +23,9 @@ namespace ClientTests
 
 		static SPlayer Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
-		// A second player's device: logs in over its own connection and sends requests as that client would.
-		sealed class Device : IDisposable
-		{
-			readonly TcpClient m_Tcp = new TcpClient("127.0.0.1", Boot.Server.Port);
-			readonly StreamReader m_Reader;
-			readonly StreamWriter m_Writer;
-			int m_NextId;
-			public readonly int Id;
+		static JsonObject CreateAlliance(Device device, string name) => device.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = name, ["acronym"] = name.Substring(0, 3).ToUpper() });
 
-			public Device()
-			{
-				m_Reader = new StreamReader(m_Tcp.GetStream());
-				m_Writer = new StreamWriter(m_Tcp.GetStream()) { AutoFlush = true };
-				Id = (int)Request("connector.entryHandler.entry", new JsonObject { ["newUid"] = Guid.NewGuid().ToString() })["user"]["id"];
-			}
-
-			public SPlayer Player { get { lock (Boot.Server.Sync) return Boot.Server.State.Find(Id); } }
-
-			public JsonObject Request(string route, JsonObject body)
-			{
-				int id = ++m_NextId;
-				m_Writer.Write(new JsonObject { ["id"] = id, ["route"] = route, ["body"] = body }.ToJsonString() + "\n");
-				while (true)
-				{
-					JsonObject packet = JsonNode.Parse(m_Reader.ReadLine()).AsObject();
-					if (packet["id"] != null && (int)packet["id"] == id)
-						return packet["body"].AsObject();
-				}
-			}
-
-			public JsonObject Create(string name) => Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = name, ["acronym"] = name.Substring(0, 3).ToUpper() });
-
-			public void Join(int allianceId) => Request("city.allianceHandler.join", new JsonObject { ["id"] = allianceId });
-
-			public void Dispose() => m_Tcp.Close();
-		}
+		static void JoinAlliance(Device device, int allianceId) => device.Request("city.allianceHandler.join", new JsonObject { ["id"] = allianceId });
 
 		static SAlliance Create(string name, string acronym)
 		{
@@ -91,7 +58,7 @@ namespace ClientTests
 		{
 			Boot.Start();
 			using Device bob = new Device();
-			bob.Create("Wolves");
+			CreateAlliance(bob, "Wolves");
 			UICreateAlliance form = Window<UICreateAlliance>();
 			form.allianceName.text = "wolves";
 			form.AllianceNameChanged();
@@ -111,7 +78,7 @@ namespace ClientTests
 		{
 			Boot.Start();
 			using Device bob = new Device();
-			bob.Create("Bears");
+			CreateAlliance(bob, "Bears");
 			SPlayer leader = bob.Player;
 			long gold = Me.Gold;
 			Window<UIJoinAllianceTab>();
@@ -133,7 +100,7 @@ namespace ClientTests
 		{
 			Boot.Start();
 			using Device bob = new Device();
-			bob.Create("Bears");
+			CreateAlliance(bob, "Bears");
 			SPlayer leader = bob.Player;
 			bob.Request("city.allianceHandler.setStatus", new JsonObject { ["status"] = "join" });
 			UIJoinAllianceItem row = Window<UIJoinAllianceItem>();
@@ -197,8 +164,8 @@ namespace ClientTests
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
 			using Device bob = new Device(), carl = new Device();
-			bob.Join(a.Id);
-			carl.Join(a.Id);
+			JoinAlliance(bob, a.Id);
+			JoinAlliance(carl, a.Id);
 			UIMembersView view = GameManager.Instance.uiScripts.uiMembersView;
 			view.gameObject.SetActive(true);
 			PlayerLoop.Run(0.5f);
@@ -271,7 +238,7 @@ namespace ClientTests
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
 			using Device bob = new Device();
-			bob.Join(a.Id);
+			JoinAlliance(bob, a.Id);
 			GameManager.Instance.LeaveAlliance();
 			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.User.IsInAlliance, 5));
 			lock (Boot.Server.Sync)

@@ -2,6 +2,8 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -14,10 +16,10 @@ namespace ClientTests
 	{
 		public static Server Server;
 
-		public static Server StartServer(int port = 0)
+		public static Server StartServer(int port = 0, double timeScale = 0.001)
 		{
 			Server = new Server { Log = line => { } };
-			int bound = Server.Start(port, 0.001);
+			int bound = Server.Start(port, timeScale);
 			Pomelo.DotNetClient.PomeloClient.PortOverride = bound;
 			InternetReachabilityVerifier.CheckPort = bound;
 			InternetReachabilityVerifier.CheckInterval = 0.5f;
@@ -26,14 +28,18 @@ namespace ClientTests
 		}
 
 		// A new server and a new install of the client (empty PlayerPrefs), started as the player starts it.
-		public static GameManager Start()
+		public static GameManager Start(double timeScale = 0.001)
 		{
 			Server?.Stop();
 			PlayerLoop.Reset();
 			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
-			GameManager.isGameInit = false;
-			StartServer();
+			// The client's statics, as a new process has them.
+			GameManager.isGameInit = GameManager.isMailOpen = false;
+			UIWindow.mHistory.Clear();
+			UIWindow.mFading.Clear();
+			UIWindow.SetActiveWindow(null);
+			StartServer(0, timeScale);
 			GameManager gm = Host.Scene.Build();
 			Assert.True(InCity(), "the client did not reach its city");
 			return gm;
@@ -47,5 +53,37 @@ namespace ClientTests
 		}
 
 		public static string Run(string command) => Host.Commands.Run(command);
+	}
+
+	// A second player's device: logs in over its own connection and sends requests as that client would.
+	public sealed class Device : IDisposable
+	{
+		readonly TcpClient m_Tcp = new TcpClient("127.0.0.1", Boot.Server.Port);
+		readonly StreamReader m_Reader;
+		readonly StreamWriter m_Writer;
+		int m_NextId;
+		public readonly int Id;
+
+		public Device(string uid = null)
+		{
+			m_Reader = new StreamReader(m_Tcp.GetStream());
+			m_Writer = new StreamWriter(m_Tcp.GetStream()) { AutoFlush = true };
+			Id = (int)Request("connector.entryHandler.entry", new JsonObject { ["newUid"] = uid ?? Guid.NewGuid().ToString() })["user"]["id"];
+		}
+
+		public GameServer.Player Player { get { lock (Boot.Server.Sync) return Boot.Server.State.Find(Id); } }
+
+		public JsonObject Request(string route, JsonObject body)
+		{
+			int id = ++m_NextId;
+			m_Writer.Write(new JsonObject { ["id"] = id, ["route"] = route, ["body"] = body }.ToJsonString() + "\n");
+			while (true) {
+				JsonObject packet = JsonNode.Parse(m_Reader.ReadLine()).AsObject();
+				if (packet["id"] != null && (int)packet["id"] == id)
+					return packet["body"].AsObject();
+			}
+		}
+
+		public void Dispose() => m_Tcp.Close();
 	}
 }

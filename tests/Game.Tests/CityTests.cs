@@ -11,23 +11,6 @@ namespace ClientTests
 	public class CityTests
 	{
 		// Boot.Start with the server's timers at the given scale (1 = the tables' real durations).
-		static GameManager Start(double timeScale)
-		{
-			Boot.Server?.Stop();
-			PlayerLoop.Reset();
-			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
-			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
-			GameManager.isGameInit = false;
-			Boot.Server = new GameServer.Server { Log = line => { } };
-			int port = Boot.Server.Start(0, timeScale);
-			Pomelo.DotNetClient.PomeloClient.PortOverride = port;
-			InternetReachabilityVerifier.CheckPort = port;
-			GuerrillaNtp.NtpClient.PortOverride = Boot.Server.NtpPort;
-			GameManager gm = Host.Scene.Build();
-			Assert.True(Boot.InCity());
-			return gm;
-		}
-
 		static void Tap(Component button)
 		{
 			UICamera.Notify(button.gameObject, "OnClick", null);
@@ -113,7 +96,7 @@ namespace ClientTests
 		[Fact]
 		public void QueueBarFollowsTheCastleUpgrade()
 		{
-			GameManager gm = Start(1);
+			GameManager gm = Boot.Start(1);
 			Upgrade(0);
 			UpgradeBuildingTimer timer = null;
 			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
@@ -131,7 +114,7 @@ namespace ClientTests
 		[Fact]
 		public void FreeSpeedUpFinishesAShortUpgrade()
 		{
-			Start(1);
+			Boot.Start(1);
 			Upgrade(3);
 			UpgradeBuildingTimer timer = null;
 			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
@@ -146,7 +129,7 @@ namespace ClientTests
 		[Fact]
 		public void SpeedUpItemsTakeTimeOffAndTheVideoAdFails()
 		{
-			GameManager gm = Start(1);
+			GameManager gm = Boot.Start(1);
 			Upgrade(0);
 			UpgradeBuildingTimer timer = null;
 			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
@@ -172,7 +155,7 @@ namespace ClientTests
 		[Fact]
 		public void AskTheAllianceForHelpOnTheCastleUpgrade()
 		{
-			GameManager gm = Start(1);
+			GameManager gm = Boot.Start(1);
 			gm.CreateAlliance("Builders", "BLD", (error, first) => Assert.Null(error));
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
 			Upgrade(0);

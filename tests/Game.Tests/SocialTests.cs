@@ -11,37 +11,6 @@ namespace ClientTests
 {
 	public class SocialTests
 	{
-		// A second player's device: logs in over its own connection and sends requests as that client would.
-		sealed class Device : IDisposable
-		{
-			readonly TcpClient m_Tcp = new TcpClient("127.0.0.1", Boot.Server.Port);
-			readonly StreamReader m_Reader;
-			readonly StreamWriter m_Writer;
-			int m_NextId;
-			public readonly int Id;
-
-			public Device(string uid)
-			{
-				m_Reader = new StreamReader(m_Tcp.GetStream());
-				m_Writer = new StreamWriter(m_Tcp.GetStream()) { AutoFlush = true };
-				Id = (int)Request("connector.entryHandler.entry", new JsonObject { ["newUid"] = uid })["user"]["id"];
-			}
-
-			public JsonObject Request(string route, JsonObject body)
-			{
-				int id = ++m_NextId;
-				m_Writer.Write(new JsonObject { ["id"] = id, ["route"] = route, ["body"] = body }.ToJsonString() + "\n");
-				while (true)
-				{
-					JsonObject packet = JsonNode.Parse(m_Reader.ReadLine()).AsObject();
-					if (packet["id"] != null && (int)packet["id"] == id)
-						return packet["body"].AsObject();
-				}
-			}
-
-			public void Dispose() => m_Tcp.Close();
-		}
-
 		static T Server<T>(Func<GameServer.State, T> read)
 		{
 			lock (Boot.Server.Sync)
@@ -61,19 +30,10 @@ namespace ClientTests
 		}
 
 		// A fresh client: the mail window and the window history are closed, as after a new start of the app.
-		static GameManager Start()
-		{
-			GameManager.isMailOpen = false;
-			UIWindow.mHistory.Clear();
-			UIWindow.mFading.Clear();
-			UIWindow.SetActiveWindow(null);
-			return Boot.Start();
-		}
-
 		[Fact]
 		public void ChatJoinsChannelsSendsAndReceives()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			using Device bob = new Device("bob-device");
 			bob.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Wolves", ["acronym"] = "WLF" });
 			int alliance = Server(s => s.Find(bob.Id).AllianceId);
@@ -115,7 +75,7 @@ namespace ClientTests
 		[Fact]
 		public void MailInboxReadReplyComposeLeaveDeleteAndSystemMessages()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			using Device bob = new Device("bob-device");
 			bob.Request("city.messagesHandler.startConversation", new JsonObject { ["recipientId"] = Game.Instance.User.Id, ["subject"] = "Hello", ["body"] = "Peace?" });
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 1, 5));
@@ -166,7 +126,7 @@ namespace ClientTests
 		[Fact]
 		public void ReportsListAndReadAScoutReport()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			using Device bob = new Device("bob-device");
 			JsonObject march = bob.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 4, ["finishCoordinateX"] = Mine(p => p.X), ["finishCoordinateY"] = Mine(p => p.Y) });
 			Assert.Equal(200, (int)march["code"]);
@@ -184,7 +144,7 @@ namespace ClientTests
 		[Fact]
 		public void ProfileNameAvatarAndCountryFlag()
 		{
-			Start();
+			Boot.Start();
 			UIChangeUserName rename = new GameObject("Change Name").AddComponent<UIChangeUserName>();
 			rename.inputFieldLabel.text = "Aragorn";
 			rename.SubmitName();
@@ -211,7 +171,7 @@ namespace ClientTests
 		[Fact]
 		public void OptionsToggleMusicSoundSnowAndSwitchLanguage()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			UIOptions options = gm.uiScripts.uiOptions;
 			options.gameObject.SetActive(true);
 			PlayerLoop.RunFrame();
@@ -234,7 +194,7 @@ namespace ClientTests
 		[Fact]
 		public void PushSettingsChangesAreSentWhenTheViewCloses()
 		{
-			Start();
+			Boot.Start();
 			Assert.NotEmpty(Game.Instance.PushSettings);
 			GameObject window = new GameObject("Push Settings");
 			window.SetActive(false);
@@ -257,7 +217,7 @@ namespace ClientTests
 		[Fact]
 		public void BlockAndUnblockAPlayer()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			using Device bob = new Device("bob-device");
 			gm.BlockUser("", "Bob", bob.Id);
 			Confirm();
@@ -275,7 +235,7 @@ namespace ClientTests
 		[Fact]
 		public void ChooseASideWhenNoneIsSet()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			lock (Boot.Server.Sync) {
 				Me.Side = 0;
 				Boot.Server.Refresh(Me, "user");
@@ -290,7 +250,7 @@ namespace ClientTests
 		[Fact]
 		public void LeaderboardsRankPlayersByPower()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			using Device bob = new Device("bob-device");
 			SimpleJson.JSONNode leaders = null;
 			System.Collections.Generic.List<AllianceMember> rows = null;
@@ -315,7 +275,7 @@ namespace ClientTests
 		[Fact]
 		public void HelpShowsTheServersFrequentlyAskedQuestions()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			SimpleJson.JSONArray faq = null;
 			Action<SimpleJson.JSONArray> onFaq = f => faq = f;
 			GameManager.UpdateFrequentlyAskedQuestions += onFaq;
@@ -331,7 +291,7 @@ namespace ClientTests
 		[Fact]
 		public void SwitchToTheKingdomAndCopyTheCastleCoordinates()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			gm.uiComponents.switchViewButton.GetComponent<UISwitchViewButton>().SwitchGameView();
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView, 5));
 			Vector2 castle = new Vector2(Game.Instance.User.X, Game.Instance.User.Y);
@@ -343,7 +303,7 @@ namespace ClientTests
 		[Fact]
 		public void FacebookAndGooglePlaySignInAnswerNotSignedIn()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start();
 			bool? facebook = null;
 			gm.CallFBLogin(ok => facebook = ok);
 			Assert.True(PlayerLoop.RunUntil(() => facebook != null, 5));
