@@ -35,7 +35,7 @@ namespace ClientTests
 			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
 			// The client's statics, as a new process has them.
-			GameManager.isGameInit = GameManager.isMailOpen = false;
+			GameManager.isGameInit = GameManager.isMailOpen = UIChangeCountryFlagModal.isAllianceCountryFlagSelector = false;
 			UIWindow.mHistory.Clear();
 			UIWindow.mFading.Clear();
 			UIWindow.SetActiveWindow(null);
