@@ -321,6 +321,18 @@ namespace Host
 			gm.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
 			UISelectMarchTroops selector = gm.uiScripts.uiSelectMarchTroops;
 			gm.uiWindows.marchTroopSelector = selector.GetComponent<UIPanel>();
+			gm.uiWindows.sendResources = gm.uiScripts.uiSendResources.GetComponent<UIPanel>();
+			UISendResources send = gm.uiScripts.uiSendResources;
+			send.resourceSelectors = new System.Collections.Generic.List<UIResourceSelector>();
+			foreach (UIResourceSelector.ResourceTypes type in Enum.GetValues(typeof(UIResourceSelector.ResourceTypes)))
+			{
+				UIResourceSelector resource = Child(send.transform, type.ToString()).AddComponent<UIResourceSelector>();
+				resource.resourceType = type;
+				resource.slider = Child(resource.transform, "Slider").AddComponent<UISlider>();
+				foreach (Component part in new Component[] { resource.slider, resource.slider.thumb, resource.slider.backgroundWidget })
+					part.gameObject.AddComponent<BoxCollider>();
+				send.resourceSelectors.Add(resource);
+			}
 			Child(selector.startMarchButton.transform, "Label").AddComponent<UILabel>();
 			selector.troopSelectorOverlay.startMarchButton = selector.startMarchButton;
 			selector.troopSelectorOverlay.autoSelectTroopsButton = selector.queueMaxButton;
@@ -338,6 +350,11 @@ namespace Host
 			EventDelegate.Add(item.slider.onChange, new EventDelegate(item, "SliderChanged"));
 			selector.unitPrefab = unit;
 			selector.grid.gameObject.SetActive(true);
+			// The march list adds its rows under its grid; a row's progress bar fills a sprite.
+			UIMarchMenu marchMenu = gm.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
+			marchMenu.grid.gameObject.SetActive(true);
+			UIProgressBar marchBar = marchMenu.prefab.GetComponent<UIMarchMenuItem>().marchProgressBar;
+			marchBar.foregroundWidget = Child(marchBar.transform, "Foreground").AddComponent<UISprite>();
 			UIInput bookmarkName = gm.uiModals.bookmarksModal.nameInput;
 			bookmarkName.label = Child(bookmarkName.transform, "Label").AddComponent<UILabel>();
 			EventDelegate.Add(bookmarkName.onChange, new EventDelegate(gm.uiModals.bookmarksModal, "UpdateCharsLeftLabel"));

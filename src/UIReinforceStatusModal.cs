@@ -41,7 +41,7 @@ public class UIReinforceStatusModal : MonoBehaviour
         yield return StartCoroutine(RequestManager.Instance.CheckTargetEmbassy((uint)targetCoordinates.x,(uint)targetCoordinates.y, response));
         if (response.Code == 200)
         {
-            string message = response.Message;
+            SimpleJson.JSONNode message = response.Message;
             EmbassyBuildingDetails embassy = new EmbassyBuildingDetails(message);
             if (embassy.Level > 0)
             {

@@ -29,7 +29,7 @@ public partial class Server
 				case "bonuses": Push(p, "onRefreshBonuses", BonusesNode(p)); break;
 				case "capacities": Push(p, "onRefreshBuildingsCapacities", CapacitiesNode(p)); break;
 				case "alliancePoints": Push(p, "onRefreshAlliancePoints", new JsonObject { ["total"] = p.AlliancePoints, ["pointsFromHelping"] = p.HelpPoints }); break;
-				case "stamina": Push(p, "onRefreshStamina", new JsonObject { ["amount"] = p.Stamina, ["capacity"] = 100 }); break;
+				case "stamina": Push(p, "onRefreshStamina", new JsonObject { ["amount"] = p.Stamina, ["capacity"] = 10000 }); break;
 				case "counters": Push(p, "onRefreshCounters", new JsonObject { ["troopsKilled"] = p.TroopsKilled, ["monstersKilled"] = p.MonstersKilled }); break;
 			}
 	}
@@ -347,7 +347,7 @@ public partial class Server
 			["fbGoldCollected"] = p.FbGoldCollected,
 			["alliancePoints"] = new JsonObject { ["total"] = p.AlliancePoints, ["pointsFromHelping"] = p.HelpPoints },
 			["blockedUsers"] = J.Arr(p.Blocked.Values),
-			["stamina"] = new JsonObject { ["amount"] = p.Stamina, ["capacity"] = 100 },
+			["stamina"] = new JsonObject { ["amount"] = p.Stamina, ["capacity"] = 10000 },
 			["rallies"] = new JsonArray(),
 			["defensiveRallies"] = new JsonArray(),
 			["reinforcements"] = new JsonObject { ["activeMarches"] = J.Arr(p.Marches.Where(m => m.Type == 11 && m.Phase == "stationed").Select(m => (JsonNode)ReinforcementNode(m))) },

@@ -86,7 +86,8 @@ public partial class Server
 			var target = State.Players.FirstOrDefault(o => o.X == x && o.Y == y);
 			var rally = new JsonObject
 			{
-				["owner"] = RallyPlayer(p), ["target"] = target != null ? RallyPlayer(target) : new JsonObject { ["x"] = x, ["y"] = y, ["name"] = "" },
+				["owner"] = RallyPlayer(p), ["target"] = new JsonObject { ["item"] = target != null ? RallyPlayer(target) : null,
+					["coordinates2D"] = new JsonObject { ["x"] = x, ["y"] = y }, ["coordinates3D"] = new JsonObject { ["x"] = x, ["y"] = y, ["k"] = p.K } },
 				["minutes"] = minutes, ["troopsCapacity"] = J.I(State.Level(17, p.Level(17))?["totalRallyCapacity"], 2000),
 				["members"] = new JsonArray(new JsonObject { ["player"] = RallyPlayer(p), ["troops"] = troops.DeepClone() }),
 			};
@@ -180,7 +181,7 @@ public partial class Server
 		if (!m_Rallies.Remove(owner.Id, out var rally)) return;
 		var all = new SortedDictionary<(int, int), long>();
 		foreach (var member in ((JsonArray)rally["members"]).OfType<JsonObject>()) State.AddTroops(all, member["troops"]);
-		var m = NewMarch(owner, 14, J.I(rally["target"]?["x"]), J.I(rally["target"]?["y"]), State.TroopsNode(all), null);
+		var m = NewMarch(owner, 14, J.I(rally["target"]?["coordinates2D"]?["x"]), J.I(rally["target"]?["coordinates2D"]?["y"]), State.TroopsNode(all), null);
 		m.Info = rally;
 	}
 
@@ -203,7 +204,7 @@ public partial class Server
 			case 3 when tile == null || J.S(tile["kind"]) != "resource": return J.Err("no resource field there");
 			case 3 when State.Players.SelectMany(o => o.Marches).Any(m => m.Type == 3 && m.ToX == x && m.ToY == y): return J.Err("ER_DUP_ENTRY: field already occupied");
 			case 9 when tile == null || J.S(tile["kind"]) != "monster": return J.Err("no monster there");
-			case 9 when p.Stamina < 10: return J.Err("not enough stamina");
+			case 9 when p.Stamina < 2000: return J.Err("not enough stamina");
 			case 7 or 11 or 13 when target == null || target == p || target.AllianceId != p.AllianceId || p.AllianceId == 0: return J.Err("target is not an ally");
 			case 4 when target == null && tile == null && !IsWonder(x, y): return J.Err("nothing to scout");
 			case 13 when !m_Rallies.ContainsKey(target.Id): return J.Err("no rally there");
@@ -213,7 +214,7 @@ public partial class Server
 		if (type == 1) p.Boosts.Remove("peaceShield");
 		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, Math.Max(1, p.Level(13)))?["totalScout"], 100) })) return Short("silver");
 		if (type == 7 && (J.Pairs(resources).Sum(r => J.D(r.Value)) <= 0 || !State.Pay(p, resources))) return Short("resources");
-		if (type == 9) { p.Stamina -= 10; Refresh(p, "stamina"); }
+		if (type == 9) { p.Stamina -= 2000; Refresh(p, "stamina"); }
 		State.AddTroops(p.Troops, troops, -1);
 		var march = NewMarch(p, type, x, y, troops, resources);
 		if (useHero && p.Marches.All(m => m.Hero == null)) march.Hero = new JsonObject { ["level"] = p.HeroLevel };

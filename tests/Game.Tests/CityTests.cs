@@ -106,7 +106,8 @@ namespace ClientTests
 			string before = bar.progressBarLabel.text;
 			PlayerLoop.Run(2.2f);
 			Assert.NotEqual(before, bar.progressBarLabel.text);
-			Assert.Equal(Utils.FormatTime(timer.TimeLeft), bar.progressBarLabel.text);
+			// The bar's label is refreshed once a second, so it may still show the second before.
+			Assert.Contains(bar.progressBarLabel.text, new[] { Utils.FormatTime(timer.TimeLeft), Utils.FormatTime(timer.TimeLeft + 1) });
 			Assert.True(bar.progressBar.value > 0);
 			Assert.True(bar.speedUpButton.gameObject.activeSelf);
 		}

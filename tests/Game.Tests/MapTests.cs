@@ -126,5 +126,146 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 				Assert.Empty(Me.Bookmarks);
 		}
+
+		// A resource field or monster placed dx tiles east of the player's castle.
+		static System.Text.Json.Nodes.JsonObject AddTile(string kind, int dx)
+		{
+			lock (Boot.Server.Sync)
+			{
+				var tile = new System.Text.Json.Nodes.JsonObject { ["id"] = 100 + dx, ["kind"] = kind, ["x"] = Me.X + dx, ["y"] = Me.Y, ["k"] = Me.K, ["type"] = 1, ["level"] = 1, ["quantity"] = 50000, ["name"] = "Monster" };
+				Boot.Server.State.Tiles.Add(tile);
+				return tile;
+			}
+		}
+
+		[Fact]
+		public void GatherAFieldThenRecallTheGatherers()
+		{
+			Boot.Start(0.1);
+			AddTile("resource", 2);
+			OpenKingdom();
+			Tap(Me.X + 2, Me.Y);
+			KingdomTileGatheringWindow window = GameManager.Instance.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
+			Assert.True(window.gameObject.activeSelf);
+			UICamera.Notify(window.occupyButton, "OnClick", null);
+			PlayerLoop.Run(0.2f);
+			SendMaxTroops();
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 1, 5));
+			Tap(Me.X + 2, Me.Y);
+			window.RecallGatheringTroops();
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 0, 5));
+			lock (Boot.Server.Sync)
+				Assert.Equal("gather", (string)Me.Reports.First()["type"]);
+		}
+
+		[Fact]
+		public void AttackAMonsterKillsIt()
+		{
+			Boot.Start();
+			AddTile("monster", 2);
+			OpenKingdom();
+			Tap(Me.X + 2, Me.Y);
+			GameManager.Instance.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>().ShowAttackSelectTroops();
+			PlayerLoop.Run(0.2f);
+			SendMaxTroops();
+			Assert.Equal(Me.X + 2, Sent((int)March.Type.AttackMonster)["finishCoordinateX"].GetValue<int>());
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Monsters.LastKilledMonsterLevel == 1, 5));
+			Assert.Equal(8000, Game.Instance.HeroHandler.Stamina.Amount);
+			lock (Boot.Server.Sync)
+				Assert.Equal("monsterAttack", (string)Me.Reports.First()["type"]);
+		}
+
+		// The player owns one of each item, given before a fresh start.
+		static void Own(params string[] items)
+		{
+			lock (Boot.Server.Sync)
+				foreach (string item in items)
+					Me.Items[item] = 1;
+			GameManager.Instance.InitGame(null, true);
+			Assert.True(Boot.InCity());
+		}
+
+		[Fact]
+		public void SpeedUpThenRecallAMarchInFlight()
+		{
+			Boot.Start(1);
+			GameServer.Player other = Neighbour(10, 0);
+			Own("31", "32");
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
+			PlayerLoop.Run(0.2f);
+			SendMaxTroops();
+			UIMarchMenu menu = GameManager.Instance.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
+			menu.gameObject.SetActive(true);
+			PlayerLoop.Run(0.2f);
+			menu.grid.GetComponentsInChildren<UIMarchMenuItem>().Single().SpeedUpMarch();
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiWindows.speedUpItems.gameObject.activeInHierarchy, 2));
+			Assert.IsType<MarchTimer>(UISpeedUpItems.timerPressed);
+			// The window's item rows need their prefabs; use the item as its row's UIItem.UseItem does.
+			Item speedUp = Game.Instance.Items.GetMyAndStoreItems(ItemsHandler.ItemCategory.Speedup).First(i => i is ItemMarchSpeedUp && i.ItemKind == ItemKind.MyItem);
+			double left;
+			lock (Boot.Server.Sync)
+				left = Me.Marches.Single().Job.TimeLeft;
+			GameManager.Instance.UseItem(speedUp, 1, UISpeedUpItems.timerPressed);
+			PlayerLoop.Run(0.5f);
+			lock (Boot.Server.Sync)
+				Assert.True(Me.Marches.Single().Job.TimeLeft < left / 1.5);
+			menu.grid.GetComponentsInChildren<UIMarchMenuItem>().Single().RecallMarch();
+			PlayerLoop.Run(0.2f);
+			UICamera.Notify(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton.gameObject, "OnClick", null);
+			PlayerLoop.Run(0.5f);
+			lock (Boot.Server.Sync)
+			{
+				Assert.Equal("returning", Me.Marches.Single().Phase);
+				Assert.Equal(0, Me.Item("31") + Me.Item("32"));
+				Assert.Empty(other.Reports);
+			}
+		}
+
+		[Fact]
+		public void TeleportTheCastleToAnEmptyTile()
+		{
+			Boot.Start();
+			Own("30");
+			OpenKingdom();
+			int x = Me.X + 4, y = Me.Y;
+			Tap(x, y);
+			GameManager.Instance.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>().StartTeleport();
+			PlayerLoop.Run(0.3f);
+			UICamera.Notify(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton.gameObject, "OnClick", null);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == x, 5));
+			lock (Boot.Server.Sync)
+				Assert.Equal(x, Me.X);
+		}
+
+		[Fact]
+		public void TradeSendsResourcesToAnAlly()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(2, 0);
+			lock (Boot.Server.Sync)
+			{
+				GameServer.Alliance a = Boot.Server.State.NewAlliance("Wolves", "WLF", other);
+				a.Members.AddRange(new[] { other.Id, Me.Id });
+				other.AllianceId = Me.AllianceId = a.Id;
+				Me.Buildings[20] = new GameServer.Bld { Type = BuildingsTypes.MARKETPLACE, Level = 1 };
+			}
+			GameManager.Instance.InitGame(null, true);
+			Assert.True(Boot.InCity());
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowSendResourcesWindow();
+			PlayerLoop.Run(0.3f);
+			UISendResources window = GameManager.Instance.uiScripts.uiSendResources;
+			Assert.True(window.gameObject.activeInHierarchy);
+			window.resourceSelectors[0].slider.value = 1;
+			PlayerLoop.RunFrame();
+			UICamera.Notify(window.startMarchButton.gameObject, "OnClick", null);
+			PlayerLoop.Run(0.5f);
+			Assert.True(Sent((int)March.Type.Trade)["resources"]["1"].GetValue<int>() > 0);
+			lock (Boot.Server.Sync)
+				Assert.Equal("trade", (string)other.Reports.First()["type"]);
+		}
 	}
 }
