@@ -22,7 +22,7 @@ namespace ClientTests
 		}
 
 		// The switch-view button's tap, then frames until the kingdom view has subscribed to its cells.
-		static void OpenKingdom()
+		internal static void OpenKingdom()
 		{
 			GameManager.Instance.uiComponents.switchViewButton.GetComponent<UISwitchViewButton>().SwitchGameView();
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && CellSubscriptionManager.GetSubscribedCellsCount() > 0, 10));
@@ -30,7 +30,7 @@ namespace ClientTests
 		}
 
 		// A tap on a map tile, as TouchHandler delivers it: the tile becomes active and its modal opens.
-		static WorldTile Tap(int x, int y)
+		internal static WorldTile Tap(int x, int y)
 		{
 			WorldTile tile = KingdomGridHandler.Instance.GetWorldTile(new Vector2(x, y));
 			GameManager.Instance.activeKingdomTile = tile;
@@ -47,7 +47,7 @@ namespace ClientTests
 		}
 
 		// The troop selector's "max" then start-march buttons.
-		static UISelectMarchTroops SendMaxTroops()
+		internal static UISelectMarchTroops SendMaxTroops()
 		{
 			UISelectMarchTroops selector = GameManager.Instance.uiScripts.uiSelectMarchTroops;
 			Assert.True(selector.gameObject.activeInHierarchy);

@@ -49,21 +49,6 @@ namespace ClientTests
 			}
 		}
 
-		static void OpenKingdom()
-		{
-			GameManager.Instance.uiComponents.switchViewButton.GetComponent<UISwitchViewButton>().SwitchGameView();
-			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && CellSubscriptionManager.GetSubscribedCellsCount() > 0, 10));
-			PlayerLoop.Run(0.3f);
-		}
-
-		static void Tap(int x, int y)
-		{
-			WorldTile tile = KingdomGridHandler.Instance.GetWorldTile(new Vector2(x, y));
-			GameManager.Instance.activeKingdomTile = tile;
-			tile.GetComponent<UIModalButton>().OnClick();
-			PlayerLoop.Run(0.8f);
-		}
-
 		// The march list opened: one item per march, gathering, rally and reinforcement.
 		static UIMarchMenuItem[] MarchMenuItems()
 		{
@@ -73,29 +58,19 @@ namespace ClientTests
 			return menu.grid.GetComponentsInChildren<UIMarchMenuItem>();
 		}
 
-		static void SendMaxTroops()
-		{
-			UISelectMarchTroops selector = GameManager.Instance.uiScripts.uiSelectMarchTroops;
-			Assert.True(selector.gameObject.activeInHierarchy);
-			selector.QueueMax();
-			PlayerLoop.RunFrame();
-			selector.BeginMarch();
-			PlayerLoop.Run(0.5f);
-		}
-
 		// C6: the ally's tile → reinforce → the embassy check → the troop selector → troops stationed at the ally.
 		static GameServer.Player Reinforce(Device bob)
 		{
 			GameServer.Player other = bob.Player;
-			OpenKingdom();
-			Tap(other.X, other.Y);
+			MapTests.OpenKingdom();
+			MapTests.Tap(other.X, other.Y);
 			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().SendReinforcements();
 			PlayerLoop.Run(0.5f);
 			UIReinforceStatusModal modal = GameManager.Instance.uiModals.reinforceStatusModal;
 			Assert.True(modal.sendReinforcementsButton.isEnabled);
 			modal.ShowSendReinforcementsWindow();
 			PlayerLoop.Run(0.2f);
-			SendMaxTroops();
+			MapTests.SendMaxTroops();
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(other.Id), 5));
 			return other;
 		}
@@ -116,12 +91,12 @@ namespace ClientTests
 			Boot.Start();
 			using Device bob = Ally();
 			GameServer.Player enemy = Enemy();
-			OpenKingdom();
-			Tap(enemy.X, enemy.Y);
+			MapTests.OpenKingdom();
+			MapTests.Tap(enemy.X, enemy.Y);
 			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().OpenRally();
 			PlayerLoop.Run(0.2f);
 			GameManager.Instance.uiScripts.uiSelectMarchTroops.rallyTimeSelector.SetTime(480);    // 8 hours: about 29 s at the test's time scale
-			SendMaxTroops();
+			MapTests.SendMaxTroops();
 			uint id = (uint)Game.Instance.User.Id;
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey(id), 5));
 			Assert.Equal(enemy.Y, (int)Game.Instance.Rallies[id].Target.Coordinates.y);
@@ -155,7 +130,7 @@ namespace ClientTests
 			Game.Instance.SelectedRally = Game.Instance.Rallies[id];
 			GameManager.Instance.ShowSelectMarchTroopsWindow(March.Type.RallyJoin);
 			PlayerLoop.Run(0.2f);
-			SendMaxTroops();
+			MapTests.SendMaxTroops();
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies[id].Members.ContainsKey((uint)Game.Instance.User.Id), 5));
 			lock (Boot.Server.Sync)
 				Assert.Equal(bob.Player.X, (int)Boot.Server.Requests.Last(r => r.Route == "city.cityHandler.startMarch").Body["finishCoordinateX"]);
