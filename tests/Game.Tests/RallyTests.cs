@@ -85,6 +85,20 @@ namespace ClientTests
 				Assert.Single(Me.Marches, m => m.Type == 11 && m.Phase == "stationed" && m.ToX == other.X);
 		}
 
+		// C7: the march list's reinforcement item → recall: the troops leave the ally's embassy.
+		[Fact]
+		public void RecallReinforcementsSentToAnAlly()
+		{
+			Boot.Start();
+			using Device bob = Ally();
+			GameServer.Player other = Reinforce(bob);
+			MarchMenuItems().Last().RecallMarch();
+			PlayerLoop.Run(0.5f);
+			Assert.False(Game.Instance.ActiveReinforcements.ContainsKey(other.Id));
+			lock (Boot.Server.Sync)
+				Assert.DoesNotContain(Me.Marches, m => m.Type == 11 && m.Phase == "stationed");
+		}
+
 		[Fact]
 		public void StartARallyThenCancelIt()
 		{

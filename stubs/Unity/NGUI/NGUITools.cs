@@ -58,7 +58,6 @@ public static class NGUITools
 		GameObject go = obj is Transform ? ((Transform)obj).gameObject : obj as GameObject;
 		if (go != null)
 		{
-			go.SetActive(false);
 			go.transform.SetParent(null);
 			UnityEngine.Object.Destroy(go);
 		}
