@@ -28,11 +28,13 @@ namespace Host
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
-					UIInput input = Find(words[1]).GetComponent<UIInput>();
-					input.value = string.Join(" ", words.Skip(2));
+					// The path is the longest run of words that names an input; the rest is the text.
+					int end = Enumerable.Range(3, Math.Max(0, words.Length - 3)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
+					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
+					input.value = string.Join(" ", words.Skip(end));
 					input.Submit();
 					PlayerLoop.RunFrame();
-					return "typed into " + words[1];
+					return "typed into " + Path(input.gameObject);
 				case "show":
 					return Show(string.Join(" ", words.Skip(1)));
 				case "dump":
@@ -120,6 +122,12 @@ namespace Host
 				if (!string.IsNullOrEmpty(label.text))
 					text.AppendLine(Path(label.gameObject).Substring(Path(go).Length) + ": " + label.text);
 			return text.Length == 0 ? "no labels under " + Path(go) : text.ToString().TrimEnd();
+		}
+
+		static UIInput Input(string path)
+		{
+			GameObject go = GameObject.Find(path) ?? Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
+			return go == null ? null : go.GetComponents<UIInput>().FirstOrDefault();
 		}
 
 		static GameObject Find(string path)

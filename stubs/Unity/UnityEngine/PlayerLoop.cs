@@ -37,6 +37,9 @@ namespace UnityEngine
 		// Which placeholder components start active (as drawn widgets are in a scene); the rest start inactive.
 		public static Func<Type, bool> PlaceholderActive = t => false;
 
+		// Destroys the placeholders that no serialized field reaches any more (see Placeholders.Sweep).
+		public static void DropUnusedPlaceholders() => Placeholders.Sweep();
+
 		// Queues an action for the main thread; it runs at the start of the next frame. Safe from any thread.
 		public static void Post(Action action) { if (action != null) s_Posted.Enqueue(action); }
 

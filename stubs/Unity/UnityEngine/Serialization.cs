@@ -137,7 +137,7 @@ namespace UnityEngine
 	internal static class Placeholders
 	{
 		static bool Enabled => PlayerLoop.PlaceholdersEnabled;
-		const int MaxDepth = 3;
+		const int MaxDepth = 8;
 
 		internal static void Fill(Component c)
 		{
@@ -181,6 +181,35 @@ namespace UnityEngine
 			object obj = Serialized.New(t);
 			if (depth < MaxDepth) FillFields(obj, parent, depth + 1);
 			return obj;
+		}
+
+		// A loaded scene holds only what it references: placeholders that no serialized field of the scene's objects
+		// reaches any longer (their field was pointed at a real object) are destroyed, so no blank twin stays behind.
+		internal static void Sweep()
+		{
+			HashSet<GameObject> kept = new HashSet<GameObject>();
+			Stack<GameObject> todo = new Stack<GameObject>(GameObject.LiveObjects().Where(g => !g.isPlaceholder && !g.m_Destroyed));
+			while (todo.Count > 0)
+			{
+				GameObject go = todo.Pop();
+				if (!kept.Add(go)) continue;
+				if (go.transform.parent != null) todo.Push(go.transform.parent.gameObject);
+				foreach (Component c in go.m_Components)
+					if (c is MonoBehaviour) Reach(c, todo, 0);
+			}
+			foreach (GameObject g in GameObject.LiveObjects())
+				if (g.isPlaceholder && !g.m_Destroyed && !kept.Contains(g) && (g.transform.parent == null || kept.Contains(g.transform.parent.gameObject)))
+					g.DestroyNow();
+		}
+
+		static void Reach(object value, Stack<GameObject> todo, int depth)
+		{
+			if (value is Object o) { if (!Object.IsNull(o) && (o as GameObject ?? (o as Component)?.gameObject) is GameObject g) todo.Push(g); }
+			if (value is Component && depth > 0 || value == null || depth > MaxDepth) return;
+			if (value is IList list) { foreach (object e in list) Reach(e, todo, depth + 1); return; }
+			if (!(value is Object) && !Serialized.IsSerializableClass(value.GetType())) return;
+			foreach (FieldInfo f in Serialized.Fields(value.GetType()))
+				if (!f.FieldType.IsValueType && f.FieldType != typeof(string)) Reach(f.GetValue(value), todo, depth + 1);
 		}
 
 		// A placeholder asked for a component it lacks gets a blank one, wired one level deep as a prefab's would be.

@@ -1,0 +1,70 @@
+// The start: the kingdom view of the scene (map grid, tile windows, troop selector, march list, bookmarks).
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scene
+	{
+		// The kingdom view: inactive until the switch button shows it, so its grid, pool and
+		// cell subscriptions wake only then. The world tile prefab is an inactive object outside the scene.
+		static void Kingdom(GameManager gm, Transform root)
+		{
+			GameObject view = Child(root, "Kingdom View");
+			view.SetActive(false);
+			gm.uiWindows.kingdomView = view.AddComponent<UIPanel>();
+			view.AddComponent<UIKingdomView>();
+			gm.uiComponents.kingdomView = view;
+			Camera camera = Child(view.transform, "Kingdom Camera").AddComponent<Camera>();
+			camera.tag = "KingdomCamera";
+			Child(view.transform, "Terrain Collider").tag = "DragBoxColliderWorldTerrain";
+			Child(view.transform, "WorldTiles").AddComponent<PathologicalGames.SpawnPool>();
+			GameObject scroll = Child(view.transform, "Kingdom Scroll View");
+			scroll.AddComponent<UIPanel>();
+			scroll.AddComponent<UIScrollView>();
+			GameObject prefab = Root("worldTile", false);
+			prefab.tag = "KingdomTile";
+			prefab.AddComponent<WorldTile>();
+			prefab.AddComponent<UIModalButton>();
+			KingdomGridHandler grid = Child(scroll.transform, "Grid").AddComponent<KingdomGridHandler>();
+			grid.WorldTilePrefab = prefab;
+			grid.scrollView = scroll;
+			grid.KingdomCamera = camera;
+			Child(view.transform, "Cells").AddComponent<CellSubscriptionManager>();
+			UnityEngine.Object.FindObjectOfType<MarchManager>().kingdomContainer = grid.gameObject;
+			// The tile modals carry their windows; the troop selector window is the panel of its script.
+			gm.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>();
+			gm.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>();
+			gm.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>();
+			gm.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
+			UISelectMarchTroops selector = gm.uiScripts.uiSelectMarchTroops;
+			gm.uiWindows.marchTroopSelector = selector.GetComponent<UIPanel>();
+			Child(selector.startMarchButton.transform, "Label").AddComponent<UILabel>();
+			selector.troopSelectorOverlay.startMarchButton = selector.startMarchButton;
+			selector.troopSelectorOverlay.autoSelectTroopsButton = selector.queueMaxButton;
+			selector.marchPresetHolder.grid = Child(selector.marchPresetHolder.transform, "Grid").AddComponent<UIGrid>();
+			// Prefabs are active objects kept under an inactive holder, so their copies start active.
+			Transform prefabs = Root("Map Prefabs", false).transform;
+			selector.marchPresetHolder.presetButtonPrefab = Child(prefabs, "presetButton");
+			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIWidget>();
+			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIPresetButton>();
+			GameObject unit = Child(prefabs, "selectMarchTroopsItem");
+			unit.AddComponent<UIWidget>();
+			UISelectMarchTroopsItem item = unit.AddComponent<UISelectMarchTroopsItem>();
+			item.slider = Child(unit.transform, "Slider").AddComponent<UISlider>();
+			item.slider.gameObject.AddComponent<BoxCollider>();
+			EventDelegate.Add(item.slider.onChange, new EventDelegate(item, "SliderChanged"));
+			selector.unitPrefab = unit;
+			selector.grid.gameObject.SetActive(true);
+			// The march list adds its rows under its grid; a row's progress bar fills a sprite.
+			UIMarchMenu marchMenu = gm.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
+			marchMenu.grid.gameObject.SetActive(true);
+			UIProgressBar marchBar = marchMenu.prefab.GetComponent<UIMarchMenuItem>().marchProgressBar;
+			marchBar.foregroundWidget = Child(marchBar.transform, "Foreground").AddComponent<UISprite>();
+			UIInput bookmarkName = gm.uiModals.bookmarksModal.nameInput;
+			bookmarkName.label = Child(bookmarkName.transform, "Label").AddComponent<UILabel>();
+			EventDelegate.Add(bookmarkName.onChange, new EventDelegate(gm.uiModals.bookmarksModal, "UpdateCharsLeftLabel"));
+		}
+	}
+}
