@@ -1,6 +1,7 @@
 // The start: the player's input as typed commands (wait, click, call, input, show, dump), run on the main thread.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -35,6 +36,8 @@ namespace Host
 					input.Submit();
 					PlayerLoop.RunFrame();
 					return "typed into " + Path(input.gameObject);
+				case "tap":
+					return Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				case "show":
 					return Show(string.Join(" ", words.Skip(1)));
 				case "dump":
@@ -45,6 +48,22 @@ namespace Host
 			} catch (Exception e) {
 				return "error: " + (e is TargetInvocationException ? e.InnerException : e);
 			}
+		}
+
+		// A player's tap on the kingdom map where it shows the map coordinate (x, y): the finger goes down and up there.
+		static string Tap(float x, float y)
+		{
+			KingdomGridHandler grid = KingdomGridHandler.Instance;
+			if (grid == null || !grid.gameObject.activeInHierarchy)
+				return "the kingdom map is not shown";
+			Vector3 screen = grid.KingdomCamera.WorldToScreenPoint(grid.transform.TransformPoint(GridHelperClass.Instance.GridToWorld(x, y)));
+			if (screen.x < 0 || screen.y < 0 || screen.x > Screen.width || screen.y > Screen.height)
+				return "(" + x + ", " + y + ") is not on the screen";
+			FingerGestures.Press(screen);
+			PlayerLoop.RunFrame();
+			FingerGestures.Release(screen);
+			PlayerLoop.RunFrame();
+			return "tapped the map at (" + x + ", " + y + ")";
 		}
 
 		// A live component of the type (inactive ones too), else the type's static Instance.

@@ -14,8 +14,8 @@ namespace Host
 		// Builds the Main scene and starts it; GameManager comes last, so every Awake it relies on has run.
 		public static GameManager Build()
 		{
-			// Widgets the scene draws are active in it; blank scripts stay inactive until the client turns them on.
-			PlayerLoop.PlaceholderActive = type => typeof(UIWidget).IsAssignableFrom(type);
+			// Widgets the scene draws and the colliders taps find are active in it; blank scripts stay inactive until the client turns them on.
+			PlayerLoop.PlaceholderActive = type => typeof(UIWidget).IsAssignableFrom(type) || typeof(Collider).IsAssignableFrom(type);
 			Camera camera = Root("Main Camera").AddComponent<Camera>();
 			camera.tag = "MainCamera";
 			GameObject uiRoot = Root("UI Root");

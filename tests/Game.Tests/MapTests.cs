@@ -29,13 +29,13 @@ namespace ClientTests
 			PlayerLoop.Run(0.3f);
 		}
 
-		// A tap on a map tile, as TouchHandler delivers it: the tile becomes active and its modal opens.
+		// A player's tap on the map at a tile: TouchHandler finds the tile under the finger, makes it the active tile and opens its window.
 		internal static WorldTile Tap(int x, int y)
 		{
-			WorldTile tile = KingdomGridHandler.Instance.GetWorldTile(new Vector2(x, y));
-			GameManager.Instance.activeKingdomTile = tile;
-			tile.GetComponent<UIModalButton>().OnClick();
+			Assert.StartsWith("tapped", Boot.Run("tap " + x + " " + y));
 			PlayerLoop.Run(0.8f);
+			WorldTile tile = GameManager.Instance.activeKingdomTile;
+			Assert.Equal(new Vector2(x, y), tile.GetGridPosition());
 			return tile;
 		}
 
@@ -189,7 +189,7 @@ namespace ClientTests
 		public void SpeedUpThenRecallAMarchInFlight()
 		{
 			Boot.Start(1);
-			GameServer.Player other = Neighbour(10, 0);
+			GameServer.Player other = Neighbour(3, 1);
 			Own("31", "32");
 			OpenKingdom();
 			Tap(other.X, other.Y);
@@ -229,7 +229,7 @@ namespace ClientTests
 			Boot.Start();
 			Own("30");
 			OpenKingdom();
-			int x = Me.X + 4, y = Me.Y;
+			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			GameManager.Instance.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>().StartTeleport();
 			PlayerLoop.Run(0.3f);

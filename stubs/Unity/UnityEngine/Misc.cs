@@ -88,10 +88,11 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	// Nothing is ever pressed or touched.
+	// No keys or buttons; the pointer is where the last finger touched (the FingerGestures stand-in sets it).
 	public static class Input
 	{
-		public static Vector3 mousePosition => Vector3.zero;
+		internal static Vector3 s_MousePosition;
+		public static Vector3 mousePosition => s_MousePosition;
 		public static bool GetMouseButton(int button) => false;
 		public static bool GetMouseButtonDown(int button) => false;
 		public static bool GetKeyDown(KeyCode key) => false;
@@ -105,12 +106,29 @@ namespace UnityEngine
 		public Vector3 point { get; set; }
 	}
 
-	// No physics world: rays hit nothing.
+	// No physics simulation. A ray (cast along z, as the client's orthographic cameras do) hits the enabled box
+	// collider of an active object, on a layer of the mask, whose bounds hold the ray's x and y; the nearest wins.
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = default;
+			BoxCollider hit = null;
+			foreach (GameObject go in GameObject.LiveObjects())
+				if (go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0)
+					foreach (BoxCollider box in go.GetComponents<BoxCollider>())
+					{
+						Bounds b = box.bounds;
+						if (box.enabled && ray.origin.x >= b.min.x && ray.origin.x <= b.max.x && ray.origin.y >= b.min.y && ray.origin.y <= b.max.y
+							&& (hit == null || b.center.z < hit.bounds.center.z))
+							hit = box;
+					}
+			if (hit == null) return false;
+			hitInfo = new RaycastHit { collider = hit, point = new Vector3(ray.origin.x, ray.origin.y, hit.bounds.min.z) };
+			return true;
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, ~0);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, ~0);
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
