@@ -48,21 +48,22 @@ namespace Host
 			marches.marchPrefab.tag = "KingdomMarch";
 			March march = marches.marchPrefab.AddComponent<March>();
 			marches.marchPrefab.AddComponent<UIModalButton>();
+			march.animator.gameObject.SetActive(true);
 			march.marchCollider = march.animator.gameObject.AddComponent<BoxCollider>();
 			march.marchCollider.size = new Vector3(96, 96, 1);
-			// The tile modals carry their windows; the troop selector window is the panel of its script.
-			gm.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>();
-			gm.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>();
-			gm.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>();
-			gm.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
+			// Prefabs are active objects kept under an inactive holder, so their copies start active.
+			Transform prefabs = Root("Map Prefabs", false).transform;
+			TopMenu(gm, root);
+			TileWindows(gm, prefabs);
+			// The troop selector window is the panel of its script; max fills the march, start sends it.
 			UISelectMarchTroops selector = gm.uiScripts.uiSelectMarchTroops;
 			gm.uiWindows.marchTroopSelector = selector.GetComponent<UIPanel>();
 			Child(selector.startMarchButton.transform, "Label").AddComponent<UILabel>();
+			MapButton(selector.startMarchButton.gameObject, selector, "BeginMarch");
+			MapButton(selector.queueMaxButton.gameObject, selector, "QueueMax");
 			selector.troopSelectorOverlay.startMarchButton = selector.startMarchButton;
 			selector.troopSelectorOverlay.autoSelectTroopsButton = selector.queueMaxButton;
 			selector.marchPresetHolder.grid = Child(selector.marchPresetHolder.transform, "Grid").AddComponent<UIGrid>();
-			// Prefabs are active objects kept under an inactive holder, so their copies start active.
-			Transform prefabs = Root("Map Prefabs", false).transform;
 			selector.marchPresetHolder.presetButtonPrefab = Child(prefabs, "presetButton");
 			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIWidget>();
 			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIPresetButton>();
@@ -74,14 +75,183 @@ namespace Host
 			EventDelegate.Add(item.slider.onChange, new EventDelegate(item, "SliderChanged"));
 			selector.unitPrefab = unit;
 			selector.grid.gameObject.SetActive(true);
-			// The march list adds its rows under its grid; a row's progress bar fills a sprite.
-			UIMarchMenu marchMenu = gm.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
-			marchMenu.grid.gameObject.SetActive(true);
-			UIProgressBar marchBar = marchMenu.prefab.GetComponent<UIMarchMenuItem>().marchProgressBar;
-			marchBar.foregroundWidget = Child(marchBar.transform, "Foreground").AddComponent<UISprite>();
-			UIInput bookmarkName = gm.uiModals.bookmarksModal.nameInput;
-			bookmarkName.label = Child(bookmarkName.transform, "Label").AddComponent<UILabel>();
-			EventDelegate.Add(bookmarkName.onChange, new EventDelegate(gm.uiModals.bookmarksModal, "UpdateCharsLeftLabel"));
+			// The confirmation modal's buttons are on screen whenever it is.
+			gm.uiModals.generalModalWithConfirmation.okButton.gameObject.SetActive(true);
+			gm.uiModals.generalModalWithConfirmation.cancelButton.gameObject.SetActive(true);
+			UIScoutModal scout = gm.uiModals.scoutModal;
+			MapButton(scout.scoutButton.gameObject, scout, "StartScout");
+			Marches(gm, prefabs);
+			Bookmarks(gm, prefabs);
+		}
+
+		// The kingdom view's top menu: the bookmarks list, the go-to-coordinates window and the way home.
+		static void TopMenu(GameManager gm, Transform root)
+		{
+			GameObject menu = gm.uiComponents.kingdomViewTopMenu;
+			menu.name = "Kingdom Top Menu";
+			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = menu.GetComponent<UIKingdomViewTopMenu>();
+			MapButton(menu.transform, "Bookmarks", top, "OpenBookmarksWindow");
+			MapButton(menu.transform, "Castle", top, "CenterOnCastle");
+			GameObject goTo = Child(root, "Go To Coordinates");
+			goTo.SetActive(false);
+			UIModalGoToCoordinates coordinates = goTo.AddComponent<UIModalGoToCoordinates>();
+			MapOpen(Child(menu.transform, "Coordinates"), goTo.AddComponent<UIPanel>());
+			MapButton(goTo.transform, "Go", coordinates, "GoToCoordinates");
+		}
+
+		// The tile windows a tap on the map opens, each on its modal panel, with the buttons of its prefab.
+		static void TileWindows(GameManager gm, Transform prefabs)
+		{
+			KingdomTileDetailsWindow castle = gm.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>();
+			Transform others = castle.buttonsForOtherCities.transform;
+			foreach (GameObject part in new[] { castle.enemy, castle.ally, castle.oneButtonContainer, castle.twoButtonsContainer })
+				part.transform.SetParent(others, false);
+			MapButton(castle.enemy.transform, "Attack", castle, "ShowAttackSelectTroops");
+			MapButton(castle.enemy.transform, "Scout", castle, "StartScout");
+			MapButton(castle.enemy.transform, "Rally", castle, "OpenRally");
+			MapButton(castle.ally.transform, "Reinforce", castle, "SendReinforcements");
+			MapButton(castle.ally.transform, "Trade", castle, "ShowSendResourcesWindow");
+			MapButton(castle.oneButtonContainer.transform, "Message", castle, "ComposeMessage");
+			MapButton(castle.twoButtonsContainer.transform, "Message", castle, "ComposeMessage");
+			MapButton(castle.twoButtonsContainer.transform, "Invite", castle, "InviteInAlliance");
+			MapButton(castle.transform, "Copy", castle, "CopyCoordinates");
+			MapButton(castle.bookmarkButton.gameObject, castle, "OpenBookmarkModal");
+			MapButton(castle.assignTitleButton.gameObject, castle, "AssignTitle");
+			TerrainTileDetailsWindow terrain = gm.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>();
+			MapButton(terrain.teleportButton.gameObject, terrain, "StartTeleport");
+			MapButton(terrain.bookmarkButton.gameObject, terrain, "OpenBookmarkModal");
+			MonsterTileDetailsWindow monster = gm.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>();
+			MapButton(monster.attackButton.gameObject, monster, "ShowAttackSelectTroops");
+			MapButton(monster.transform, "Copy", monster, "CopyCoordinates");
+			// A reward row is a label beside its icon.
+			for (int i = 0; i < monster.listOfRewards.Length; i++) {
+				UIMonsterReward reward = monster.listOfRewards[i];
+				reward.label.transform.SetParent(reward.transform, false);
+				reward.icon.transform.SetParent(reward.transform, false);
+			}
+			// The occupy button's click is set by the window itself.
+			KingdomTileGatheringWindow field = gm.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
+			field.occupyButton.AddComponent<UIButton>();
+			GameObject load = Child(field.transform, "Total Load");
+			field.totalLoadLabel.transform.SetParent(load.transform, false);
+			field.totalLoadAvailable.transform.SetParent(load.transform, false);
+			MapButton(field.recallGatheringTroopsButton, field, "RecallGatheringTroops");
+			MapButton(field.attackGatheringTroopsButton, field, "AttackGatheringTroops");
+			MapButton(field.scoutGatheringTroopsButton, field, "StartScout");
+			MapButton(field.bookmarkButton.gameObject, field, "OpenBookmarkModal");
+			MapButton(field.transform, "Copy", field, "CopyCoordinates");
+		}
+
+		// The player's marches: the HUD's march-list button and its rows, the details of a tapped march, and the
+		// incoming-marches button that opens the watchtower with a row an incoming march and its details.
+		static void Marches(GameManager gm, Transform prefabs)
+		{
+			UIMarchMenu menu = gm.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
+			gm.uiComponents.marchMenuButton.name = "March List";
+			MapOpen(gm.uiComponents.marchMenuButton, gm.uiWindows.marchMenu);
+			menu.grid.transform.SetParent(menu.scrollView.transform, false);
+			menu.scrollView.gameObject.SetActive(true);
+			menu.grid.gameObject.SetActive(true);
+			GameObject row = menu.prefab;
+			row.name = "March";
+			row.transform.SetParent(prefabs, false);
+			row.AddComponent<UIDragScrollView>().scrollView = menu.scrollView;
+			UIMarchMenuItem item = row.GetComponent<UIMarchMenuItem>();
+			UIProgressBar bar = item.marchProgressBar;
+			bar.foregroundWidget = Child(bar.transform, "Foreground").AddComponent<UISprite>();
+			MarchDetailsWindow details = gm.uiModals.marchDetails.GetComponent<MarchDetailsWindow>();
+			details.marchRecallButton.transform.SetParent(details.myUserButtonsContainer.transform, false);
+			details.speedUpButton.transform.SetParent(details.myUserButtonsContainer.transform, false);
+			MapButton(details.marchRecallButton, details, "StartMarchRecall");
+			MapButton(details.speedUpButton, details, "ShowMarchSpeedUps");
+			// The watchtower is the building window's part for that building.
+			GameObject incoming = gm.uiComponents.incomingMarchButton;
+			incoming.name = "Incoming Marches";
+			incoming.GetComponent<UIIncomingMarchesButton>();
+			UIBuildingDetails building = gm.uiScripts.uiBuildingDetails = gm.uiWindows.buildingDetails.GetComponent<UIBuildingDetails>();
+			UIWatchtower watchtower = building.contentType.watchtower.GetComponent<UIWatchtower>();
+			GameObject list = Child(watchtower.transform, "Incoming");
+			list.AddComponent<UIPanel>();
+			list.AddComponent<UIScrollView>();
+			watchtower.grid.transform.SetParent(list.transform, false);
+			watchtower.grid.gameObject.SetActive(true);
+			GameObject threat = watchtower.prefab;
+			threat.name = "Incoming March";
+			threat.transform.SetParent(prefabs, false);
+			threat.AddComponent<UIWidget>();
+			UIIncomingMarchMenuItem threatRow = threat.GetComponent<UIIncomingMarchMenuItem>();
+			threatRow.incomingMarchButton = threat.AddComponent<UIButton>();
+			threat.AddComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
+			UIIncomingMarchDetails march = gm.uiWindows.incomingMarchDetails.GetComponent<UIIncomingMarchDetails>();
+			GameObject troops = Child(march.transform, "Troops");
+			troops.AddComponent<UIScrollView>();
+			march.grid.transform.SetParent(troops.transform, false);
+			march.grid.gameObject.SetActive(true);
+			GameObject troop = march.incomingTroopsPrefab;
+			troop.transform.SetParent(prefabs, false);
+			troop.AddComponent<UIWidget>();
+			troop.GetComponent<UIRowListing>();
+			MapButton(march.seeEnemyButton.gameObject, march, "ShowEnemyOnMap");
+		}
+
+		// The bookmark modal (name, one avatar a kind, save) and the bookmarks window with its kind tabs and a row a bookmark.
+		static void Bookmarks(GameManager gm, Transform prefabs)
+		{
+			UIBookmarksModal modal = gm.uiModals.bookmarksModal;
+			UIInput name = modal.nameInput;
+			name.label = Child(name.transform, "Label").AddComponent<UILabel>();
+			EventDelegate.Add(name.onChange, new EventDelegate(modal, "UpdateCharsLeftLabel"));
+			MapButton(modal.confirmButton.gameObject, modal, "SaveBookmark");
+			modal.grid.gameObject.SetActive(true);
+			foreach (Bookmark.AvatarType kind in new[] { Bookmark.AvatarType.Favourite, Bookmark.AvatarType.Friend, Bookmark.AvatarType.Enemy }) {
+				GameObject avatar = Child(modal.grid.transform, kind.ToString());
+				avatar.AddComponent<UISprite>();
+				avatar.AddComponent<UIBookmarkAvatar>().index = (int)kind;
+			}
+			UIBookmarksWindow window = gm.uiWindows.uiBookmarksWindow.GetComponent<UIBookmarksWindow>();
+			// One tab a kind, named as the window reads them; All is on when it opens.
+			foreach (UIToggle tab in new[] { window.allToggle, window.favouriteToggle, window.friendToggle, window.enemyToggle }) {
+				tab.name = tab.name.Substring(0, 1).ToUpper() + tab.name.Substring(1).Replace("Toggle", "");
+				tab.group = 1;
+				tab.gameObject.SetActive(true);
+				EventDelegate.Add(tab.onChange, new EventDelegate(window, "RefreshView"));
+			}
+			window.allToggle.startsActive = true;
+			window.emptyStateLabel.transform.SetParent(window.emptyState.transform, false);
+			window.grid.transform.SetParent(window.scrollView.transform, false);
+			window.scrollView.gameObject.SetActive(true);
+			window.grid.gameObject.SetActive(true);
+			GameObject row = window.bookmarkPrefab;
+			row.name = "Bookmark";
+			row.transform.SetParent(prefabs, false);
+			row.AddComponent<UIWidget>();
+			UIBookmarkListItem item = row.GetComponent<UIBookmarkListItem>();
+			MapButton(row.transform, "Edit", item, "EditBookmark");
+			MapButton(row.transform, "Delete", item, "DeleteBookmark");
+			MapButton(row.transform, "See On Map", item, "SeeOnMap");
+			MapButton(row.transform, "Copy", item, "CopyCoordinates");
+		}
+
+		// A button of a window's prefab, calling the window's handler.
+		static GameObject MapButton(Transform parent, string name, MonoBehaviour target, string method)
+		{
+			GameObject button = Child(parent, name);
+			MapButton(button, target, method);
+			return button;
+		}
+
+		static void MapButton(GameObject button, MonoBehaviour target, string method)
+		{
+			button.SetActive(true);
+			EventDelegate.Add((button.GetComponent<UIButton>() ?? button.AddComponent<UIButton>()).onClick, new EventDelegate(target, method));
+		}
+
+		// A button that shows a window.
+		static void MapOpen(GameObject button, UIPanel window)
+		{
+			UIWindowButton open = button.AddComponent<UIWindowButton>();
+			open.window = window;
+			open.action = UIWindowButton.Action.Show;
 		}
 	}
 }

@@ -38,7 +38,7 @@ public static class MapTerrainTile
         rand = (int)rand % 100 + 1;
         
         if (rand < 20f) return (int)KingdomTileResource.TileSpriteType.Grass;
-        if (rand < 40f) return (int)KingdomTileResource.TileSpriteType.Stone;
+        if (rand < 40f) return (int)KingdomTileResource.TileSpriteType.Mountain1;
         if (rand < 60f) return (int)KingdomTileResource.TileSpriteType.GrassAndStones;
         if (rand < 65f) return (int)KingdomTileResource.TileSpriteType.TreesLeft;
         if (rand < 70f) return (int)KingdomTileResource.TileSpriteType.TreesMiddle;

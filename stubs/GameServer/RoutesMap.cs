@@ -21,7 +21,7 @@ public partial class Server
 			s.Zones.UnionWith(zones);
 			var z = new JsonObject { ["castles"] = new JsonArray(), ["marches"] = new JsonArray(), ["resources"] = new JsonArray(), ["gatherings"] = new JsonArray(), ["monsters"] = new JsonArray(), ["wonders"] = new JsonArray() };
 			bool In(int x, int y) => zones.Contains(CellOf(x, y));
-			foreach (var p in State.Players.Where(p => In(p.X, p.Y))) ((JsonArray)z["castles"]).Add(State.CastleTile(p));
+			foreach (var p in State.Players.Where(p => In(p.X, p.Y))) ((JsonArray)z["castles"]).Add(CastleNode(p));
 			foreach (var t in State.Tiles.Where(t => In(J.I(t["x"]), J.I(t["y"]))))
 				((JsonArray)z[J.S(t["kind"]) == "monster" ? "monsters" : "resources"]).Add(t.DeepClone());
 			foreach (var m in State.Players.SelectMany(p => p.Marches).Where(m => In(m.X, m.Y) || In(m.ToX, m.ToY)))
@@ -120,14 +120,15 @@ public partial class Server
 		{
 			var p = Me(s);
 			int slot = J.I(b["slot"]);
-			if (slot == 0)
+			bool edit = slot != 0;
+			if (!edit)
 			{
 				slot = Enumerable.Range(1, p.BookmarkCapacity).FirstOrDefault(i => p.Bookmarks.All(x => J.I(x["slot"]) != i));
 				if (slot == 0) return J.Err("no free bookmark slot");
 			}
 			p.Bookmarks.RemoveAll(x => J.I(x["slot"]) == slot);
 			p.Bookmarks.Add(new JsonObject { ["slot"] = slot, ["avatar"] = J.I(b["avatar"]), ["name"] = J.S(b["name"]) ?? "", ["coordinate"] = J.L(b["coordinate"]) });
-			return J.Ok(new JsonObject { ["slot"] = slot });
+			return edit ? J.Ok() : J.Ok(new JsonObject { ["slot"] = slot });     // a new bookmark learns its slot; an edit keeps its own
 		});
 		On("city.bookmarkHandler.delete", (s, b) => Me(s).Bookmarks.RemoveAll(x => J.I(x["slot"]) == J.I(b["slot"])) > 0 ? J.Ok() : J.Err("no such bookmark"));
 
@@ -219,9 +220,15 @@ public partial class Server
 		var march = NewMarch(p, type, x, y, troops, resources);
 		if (useHero && p.Marches.All(m => m.Hero == null)) march.Hero = new JsonObject { ["level"] = p.HeroLevel };
 		Refresh(p, "troops", "resources");
-		if (type == 1 && target != null)
-			Push(target, "onRefreshIncomingMarch", IncomingNode(march));
 		return J.Ok(new JsonObject { ["march"] = march.Node(this) });
+	}
+
+	/// A castle on the map; a peace shield shows on it.
+	JsonObject CastleNode(Player p)
+	{
+		var castle = State.CastleTile(p);
+		if (ActiveBoosts(p).ContainsKey("peaceShield")) castle["castleState"] = "shield";
+		return castle;
 	}
 
 	bool IsWonder(int x, int y) => Tables.List("wonders").Any(w => J.I(w["x"]) == x && J.I(w["y"]) == y);
@@ -240,11 +247,13 @@ public partial class Server
 
 	double TravelSeconds(March m) => Math.Max(1, Math.Sqrt(Math.Pow(m.ToX - m.X, 2) + Math.Pow(m.ToY - m.Y, 2)) * J.D(Tables.Section("economy")["marchSecondsPerTile"], 2));
 
-	/// Tells the owner (march list) and everyone watching the start or end zone.
+	/// Tells the owner (march list), the player it attacks or scouts (watchtower) and everyone watching the start or end zone.
 	void PushMarch(March m)
 	{
 		var node = m.Node(this);
 		Push(m.Owner, "onRefreshMarch", node);
+		if ((m.Type == 1 || m.Type == 4) && State.Players.FirstOrDefault(o => o != m.Owner && o.X == m.ToX && o.Y == m.ToY) is { } target)
+			Push(target, "onRefreshIncomingMarch", IncomingNode(m));
 		int a = CellOf(m.X, m.Y), b = CellOf(m.ToX, m.ToY);
 		PushAll(s => s.Zones.Contains(a) || s.Zones.Contains(b), "onMap", new JsonObject { ["refreshMarch"] = node });
 	}
@@ -355,6 +364,8 @@ public partial class Server
 			return;
 		}
 		double done = (DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds);
+		if (State.Players.FirstOrDefault(o => o != m.Owner && o.X == m.ToX && o.Y == m.ToY) is { } watcher && (m.Type == 1 || m.Type == 4))
+			Push(watcher, "onFinishIncomingMarch", IncomingNode(m));
 		m.ToX = m.X + (int)((m.ToX - m.X) * done);
 		m.ToY = m.Y + (int)((m.ToY - m.Y) * done);
 		GoHome(m);
@@ -436,11 +447,11 @@ public partial class Server
 		a.TroopsKilled += State.TroopCount(dLost) - State.TroopCount(Half(dLost));
 		d.TroopsKilled += State.TroopCount(aLost) - State.TroopCount(Half(aLost));
 		var att = Who(a); att["troopsLost"] = aLost; att["troopsLostAmount"] = State.TroopCount(aLost); att["initialTroopsAmount"] = State.TroopCount(aLost) + State.TroopCount(m.Troops);
-		att["powerLost"] = (long)Strength(aLost, "power"); att["resourcesGained"] = loot.DeepClone(); att["members"] = new JsonArray();
+		att["powerLost"] = (long)Strength(aLost, "power"); att["resourcesGained"] = loot.DeepClone(); att["members"] = Members(m, aLost);
 		var def = Who(d); def["troopsLost"] = dLost; def["troopsLostAmount"] = State.TroopCount(dLost); def["initialTroopsAmount"] = State.TroopCount(defending);
 		def["troopsInjuredAmount"] = State.TroopCount(Half(dLost)); def["troopsKilledAmount"] = State.TroopCount(dLost) - State.TroopCount(Half(dLost));
-		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray();
-		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(d.X, d.Y, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = "castle" };
+		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray(Member(d, defending, dLost));
+		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(d.X, d.Y, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = "Player" };
 		string kind = m.Type == 14 ? "rally" : "attack";
 		foreach (var p in new[] { a, d })
 		{
@@ -452,6 +463,31 @@ public partial class Server
 		Refresh(d, "troops", "injured", "resources");
 	}
 
+	/// One side's member of a battle report: who fought with which troops, and what was lost and survived.
+	JsonObject Member(Player p, JsonNode troops, JsonNode lost)
+	{
+		var left = new SortedDictionary<(int, int), long>();
+		State.AddTroops(left, troops);
+		State.AddTroops(left, lost, -1);
+		return new JsonObject { ["id"] = p.Id, ["name"] = p.Name, ["troops"] = troops.DeepClone(), ["troopsKilled"] = lost.DeepClone(), ["troopsSurvived"] = State.TroopsNode(left) };
+	}
+
+	/// The attacking side: a rally's members with their share of the losses, else the march's owner.
+	JsonArray Members(March m, JsonObject lost)
+	{
+		if (m.Info?["members"] is not JsonArray members) return new JsonArray(Member(m.Owner, State.TroopsNode(Sum(m.Troops, lost)), lost));
+		double ratio = (double)State.TroopCount(lost) / Math.Max(1, members.Sum(x => State.TroopCount(x["troops"])));
+		return J.Arr(members.OfType<JsonObject>().Select(x => (JsonNode)Member(State.Find(J.I(x["player"]?["id"])), x["troops"], Losses(x["troops"], ratio))));
+	}
+
+	SortedDictionary<(int, int), long> Sum(JsonNode a, JsonNode b)
+	{
+		var all = new SortedDictionary<(int, int), long>();
+		State.AddTroops(all, a);
+		State.AddTroops(all, b);
+		return all;
+	}
+
 	void TakeWonder(March m)
 	{
 		var p = m.Owner;
@@ -459,7 +495,8 @@ public partial class Server
 		if (!Titles.TryGetValue(p.K, out var titles)) Titles[p.K] = titles = new();
 		titles[1] = p.Id;                                                            // title 1 is the king's
 		Refresh(p, "user");
-		Report(p, "attack", new JsonObject { ["attacker"] = Who(p), ["defender"] = new JsonObject { ["id"] = 0, ["name"] = "", ["location"] = At(m.ToX, m.ToY, p.K) }, ["battleAt"] = At(m.ToX, m.ToY, p.K), ["winner"] = "attacker", ["targetType"] = "wonder" });
+		var att = Who(p); att["members"] = Members(m, new JsonObject());
+		Report(p, "attack", new JsonObject { ["attacker"] = att, ["defender"] = new JsonObject { ["id"] = 0, ["name"] = "", ["location"] = At(m.ToX, m.ToY, p.K) }, ["battleAt"] = At(m.ToX, m.ToY, p.K), ["winner"] = "attacker", ["targetType"] = "Wonder" });
 		foreach (var o in State.Players.Where(o => o.K == p.K))
 			Push(o, "onWonderEnteredProtectedMode", new JsonObject { ["kingName"] = p.Name, ["kingAllianceAcronym"] = State.Alliance(p.AllianceId)?.Acronym ?? "" });
 	}
@@ -478,7 +515,9 @@ public partial class Server
 		}
 		var details = new JsonObject { ["scouter"] = Who(p), ["scouted"] = scouted, ["location"] = At(m.ToX, m.ToY, p.K), ["isAntiscout"] = false, ["targetType"] = target != null ? "castle" : "tile" };
 		Report(p, "scout", details);
-		if (target != null) Report(target, "scout", details);
+		if (target == null) return;
+		Report(target, "scout", details);
+		Push(target, "onFinishIncomingMarch", IncomingNode(m));
 	}
 
 	void FightMonster(March m, JsonObject tile)
@@ -548,7 +587,7 @@ public partial class Server
 	};
 
 	JsonArray IncomingFor(Player p) =>
-		J.Arr(State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 1 && m.Phase == "going" && m.ToX == p.X && m.ToY == p.Y).Select(m => (JsonNode)IncomingNode(m)));
+		J.Arr(State.Players.SelectMany(o => o.Marches).Where(m => (m.Type == 1 || m.Type == 4) && m.Phase == "going" && m.ToX == p.X && m.ToY == p.Y).Select(m => (JsonNode)IncomingNode(m)));
 
 	JsonObject ReinforcementNode(March m, long? troops = null)
 	{

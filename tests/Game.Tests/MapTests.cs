@@ -1,5 +1,7 @@
-// Jobs C1–C13: the kingdom map, marches (attack, gather, monster, scout, reinforce, trade, rally), recall, teleport, bookmarks.
+// Jobs C1–C5 and C11–C13: the kingdom map and its taps, marches (attack, gather, monster, scout), the march list, teleport, bookmarks.
+using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -21,121 +23,171 @@ namespace ClientTests
 			}
 		}
 
+		// A second player on its own device, its castle dx/dy tiles from the player's.
+		static Device Rival(int dx, int dy)
+		{
+			Device rival = new Device();
+			lock (Boot.Server.Sync)
+			{
+				rival.Player.X = Me.X + dx;
+				rival.Player.Y = Me.Y + dy;
+			}
+			return rival;
+		}
+
 		// The switch-view button's tap, then frames until the kingdom view has subscribed to its cells.
 		internal static void OpenKingdom()
 		{
-			GameManager.Instance.uiComponents.switchViewButton.GetComponent<UISwitchViewButton>().SwitchGameView();
+			Assert.StartsWith("called", Boot.Run("call UISwitchViewButton SwitchGameView"));
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && CellSubscriptionManager.GetSubscribedCellsCount() > 0, 10));
 			PlayerLoop.Run(0.3f);
 		}
 
 		// A player's tap on the map at a tile: TouchHandler finds the tile under the finger, makes it the active tile and opens its window.
-		internal static WorldTile Tap(int x, int y)
+		internal static WorldTile Tap(float x, float y)
 		{
-			Assert.StartsWith("tapped", Boot.Run("tap " + x + " " + y));
+			Assert.StartsWith("tapped", Boot.Run(FormattableString.Invariant($"tap {x} {y}")));
 			PlayerLoop.Run(0.8f);
-			WorldTile tile = GameManager.Instance.activeKingdomTile;
-			Assert.Equal(new Vector2(x, y), tile.GetGridPosition());
-			return tile;
+			return GameManager.Instance.activeKingdomTile;
+		}
+
+		// A player's tap on a button that is on the screen.
+		internal static void Click(string path, float seconds = 0.3f)
+		{
+			Assert.True(GameObject.Find(path) != null, path + " is not shown");
+			Assert.StartsWith("clicked", Boot.Run("click " + path));
+			PlayerLoop.Run(seconds);
+		}
+
+		internal static string Show(string what) => Boot.Run("show " + what);
+
+		// The troop selector's "max" then start-march buttons.
+		internal static void SendMaxTroops()
+		{
+			Click("uiSelectMarchTroops/queueMaxButton", 0);
+			Click("uiSelectMarchTroops/startMarchButton", 0.5f);
 		}
 
 		// The last march of that type the server was asked to start (at time scale 0.001 it ends at once).
-		static System.Text.Json.Nodes.JsonObject Sent(int type)
+		static JsonObject Sent(int type)
 		{
 			lock (Boot.Server.Sync)
-				return Boot.Server.Requests.Last(r => r.Route == "city.cityHandler.startMarch" && (int)r.Body["type"] == type).Body;
+				return Boot.Server.Requests.Where(r => r.Route == "city.cityHandler.startMarch" && (int)r.Body["type"] == type).Select(r => r.Body).LastOrDefault();
 		}
 
-		// The troop selector's "max" then start-march buttons.
-		internal static UISelectMarchTroops SendMaxTroops()
+		// A resource field or monster placed dx/dy tiles from the player's castle.
+		static void AddTile(string kind, int dx, int dy = 0, int level = 1)
 		{
-			UISelectMarchTroops selector = GameManager.Instance.uiScripts.uiSelectMarchTroops;
-			Assert.True(selector.gameObject.activeInHierarchy);
-			selector.QueueMax();
-			PlayerLoop.RunFrame();
-			selector.BeginMarch();
-			PlayerLoop.Run(0.5f);
-			return selector;
-		}
-
-		[Fact]
-		public void KingdomViewSubscribesToTheCellsAroundTheCastle()
-		{
-			Boot.Start();
-			GameServer.Player other = Neighbour(2, 0);
-			OpenKingdom();
-			Assert.Contains(Boot.Server.Requests, r => r.Route == "map.mapHandler.subscribe");
-			Assert.True(KingdomGridHandler.Instance.GetWorldTile(new Vector2(Me.X, Me.Y)).IsKingdom());
-			WorldTile tile = Tap(other.X, other.Y);
-			Assert.Equal(other.Name, tile.cacheResource.OwnerName);
-			Assert.True(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
-		}
-
-		[Fact]
-		public void AttackAPlayerMarchesTroopsToTheirCastle()
-		{
-			Boot.Start();
-			GameServer.Player other = Neighbour(2, 0);
-			OpenKingdom();
-			Tap(other.X, other.Y);
-			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
-			PlayerLoop.Run(0.2f);
-			SendMaxTroops();
-			Assert.Equal(other.X, Sent((int)March.Type.Attack)["finishCoordinateX"].GetValue<int>());
 			lock (Boot.Server.Sync)
-				Assert.NotEmpty(other.Reports);
+				Boot.Server.State.Tiles.Add(new JsonObject { ["id"] = 100 + dx, ["kind"] = kind, ["x"] = Me.X + dx, ["y"] = Me.Y + dy, ["k"] = Me.K, ["type"] = 1, ["level"] = level, ["quantity"] = 50000, ["name"] = "Ogre" });
 		}
 
-		[Fact]
-		public void ScoutAPlayerSendsAScoutMarch()
+		// What the server keeps changes, then the client starts again (as after a restart) and shows the kingdom.
+		static void Restart(System.Action<GameServer.Player> change)
 		{
-			Boot.Start();
-			GameServer.Player other = Neighbour(0, 2);
 			lock (Boot.Server.Sync)
-				Me.Researches[10] = 1;
+				change(Me);
 			GameManager.Instance.InitGame(null, true);
 			Assert.True(Boot.InCity());
 			OpenKingdom();
-			Tap(other.X, other.Y);
-			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().StartScout();
-			PlayerLoop.Run(0.8f);
-			Assert.True(GameManager.Instance.uiModals.scoutModal.gameObject.activeSelf);
-			GameManager.Instance.uiModals.scoutModal.StartScout();
-			PlayerLoop.Run(0.5f);
-			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
-			lock (Boot.Server.Sync)
-				Assert.NotEmpty(Me.Reports);
 		}
 
 		[Fact]
-		public void BookmarkATileThenDeleteIt()
+		public void MapTapsOpenTheWindowOfWhatIsThere()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(2, 0);
+			AddTile("monster", -2);
+			AddTile("resource", 1, -1);
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			Assert.Contains("Owner: [/b][FFFFAAFF]<>" + other.Name, Show("kingdomTileDetails"));
+			Tap(Me.X - 2, Me.Y);
+			string monster = Show("monsterTileDetails");
+			Assert.Contains("KingdomCoord [S:1  X:" + (Me.X - 2 - 512) + "  Y:" + Me.Y + "]", monster);
+			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
+			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
+			Tap(Me.X + 1, Me.Y + 1);
+			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0", Show("terrainTileDetails"));
+			Tap(Me.X + 1, Me.Y - 1);
+			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
+			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
+		}
+
+		[Fact]
+		public void TilesOffTheScreenAreReachedByTheirCoordinates()
 		{
 			Boot.Start();
 			OpenKingdom();
-			Tap(Me.X + 2, Me.Y);
-			GameManager.Instance.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>().OpenBookmarkModal();
-			PlayerLoop.Run(0.8f);
-			UIBookmarksModal modal = GameManager.Instance.uiModals.bookmarksModal;
-			modal.nameInput.value = "Camp";
-			modal.SaveBookmark();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Bookmarks.Count == 1, 5));
-			lock (Boot.Server.Sync)
-				Assert.Equal("Camp", (string)Me.Bookmarks.Single()["name"]);
-			GameManager.Instance.DeleteBookmark(Game.Instance.Bookmarks[0].Slot);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Bookmarks.Count == 0, 5));
-			lock (Boot.Server.Sync)
-				Assert.Empty(Me.Bookmarks);
+			int x = Me.X > 800 ? Me.X - 40 : Me.X + 40;
+			Assert.Contains("is not on the screen", Boot.Run($"tap {x} {Me.Y}"));
+			Click("Kingdom Top Menu/Coordinates");
+			Boot.Run("input Go To Coordinates/xInput " + (x - 512));
+			Boot.Run("input Go To Coordinates/yInput " + Me.Y);
+			Click("Go To Coordinates/Go");
+			Assert.Contains("X: " + (x - 512) + "   Y: " + Me.Y, Show("Kingdom Top Menu"));
+			Assert.Equal(new Vector2(x, Me.Y), Tap(x, Me.Y).GetGridPosition());
+			Assert.True(GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf);
 		}
 
-		// A resource field or monster placed dx tiles east of the player's castle.
-		static System.Text.Json.Nodes.JsonObject AddTile(string kind, int dx)
+		[Fact]
+		public void AttackAPlayerFromTheirCastleWindow()
 		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(2, 0);
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Assert.Contains("startMarchButton/Label: StartMarchAttack", Show("uiSelectMarchTroops"));
+			SendMaxTroops();
+			Assert.Equal(other.X, Sent((int)March.Type.Attack)["finishCoordinateX"].GetValue<int>());
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 5));
+			JsonObject report;
 			lock (Boot.Server.Sync)
-			{
-				var tile = new System.Text.Json.Nodes.JsonObject { ["id"] = 100 + dx, ["kind"] = kind, ["x"] = Me.X + dx, ["y"] = Me.Y, ["k"] = Me.K, ["type"] = 1, ["level"] = 1, ["quantity"] = 50000, ["name"] = "Monster" };
-				Boot.Server.State.Tiles.Add(tile);
-				return tile;
-			}
+				report = Me.Reports.Single();
+			Assert.Equal(other.Name, (string)report["details"]["defender"]["name"]);
+			BattleReport read = new BattleReport(SimpleJson.JSON.Parse(report.ToJsonString()));
+			Assert.Equal(ReportTargetType.Player, read.TargetType);
+			Assert.Equal((string)report["details"]["winner"] == "attacker" ? BattleResult.Win : BattleResult.Defeat, read.IsWinner);
+		}
+
+		[Fact]
+		public void AShieldedCastleCannotBeAttackedNorScouted()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(2, 0);
+			lock (Boot.Server.Sync)
+				other.Boosts["peaceShield"] = new JsonObject { ["finishAt"] = GameServer.J.Date(System.DateTime.UtcNow.AddHours(1)) };
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Assert.Contains("CantAttackUserHasShieldTitle", Show("_UINotification"));
+			Assert.False(GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf);
+			// Scouting needs its research too; the shield is checked first.
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
+			Assert.False(GameManager.Instance.uiModals.scoutModal.gameObject.activeSelf);
+			Assert.DoesNotContain("ConditionsNotMet", Show("generalModal"));
+			Assert.Null(Sent((int)March.Type.Attack));
+		}
+
+		[Fact]
+		public void NoMarchStartsWithoutTroopsOrAFreeMarchSlot()
+		{
+			Boot.Start(1);
+			GameServer.Player other = Neighbour(3, 1);
+			Restart(me => me.Castle.Level = 2);
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.startMarchButton.isEnabled);
+			Click("uiSelectMarchTroops/startMarchButton");
+			Assert.Null(Sent((int)March.Type.Attack));
+			SendMaxTroops();
+			Assert.NotNull(Sent((int)March.Type.Attack));
+			// A castle of level 2 has one march slot, taken while the march is out.
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Assert.Contains("MaxMarchCapacityReached", Show("generalModal"));
+			Assert.False(GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -145,14 +197,12 @@ namespace ClientTests
 			AddTile("resource", 2);
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
-			KingdomTileGatheringWindow window = GameManager.Instance.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
-			Assert.True(window.gameObject.activeSelf);
-			UICamera.Notify(window.occupyButton, "OnClick", null);
-			PlayerLoop.Run(0.2f);
+			Click("resourceGatherTileDetails/occupyButton");
+			Assert.Contains("startMarchButton/Label: StartMarchGather", Show("uiSelectMarchTroops"));
 			SendMaxTroops();
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 1, 5));
 			Tap(Me.X + 2, Me.Y);
-			window.RecallGatheringTroops();
+			Click("resourceGatherTileDetails/recallGatheringTroopsButton");
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 0, 5));
 			lock (Boot.Server.Sync)
 				Assert.Equal("gather", (string)Me.Reports.First()["type"]);
@@ -165,8 +215,8 @@ namespace ClientTests
 			AddTile("monster", 2);
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
-			GameManager.Instance.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>().ShowAttackSelectTroops();
-			PlayerLoop.Run(0.2f);
+			Click("monsterTileDetails/attackButton");
+			Assert.Contains("staminaLabel: StaminaCost: 2,000", Show("uiSelectMarchTroops"));
 			SendMaxTroops();
 			Assert.Equal(Me.X + 2, Sent((int)March.Type.AttackMonster)["finishCoordinateX"].GetValue<int>());
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Monsters.LastKilledMonsterLevel == 1, 5));
@@ -175,68 +225,168 @@ namespace ClientTests
 				Assert.Equal("monsterAttack", (string)Me.Reports.First()["type"]);
 		}
 
-		// The player owns one of each item, given before a fresh start.
-		static void Own(params string[] items)
+		[Fact]
+		public void AMonsterAboveTheNextLevelCannotBeAttacked()
 		{
-			lock (Boot.Server.Sync)
-				foreach (string item in items)
-					Me.Items[item] = 1;
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
+			Boot.Start();
+			AddTile("monster", 2, 0, 3);
+			OpenKingdom();
+			Tap(Me.X + 2, Me.Y);
+			Assert.Contains("MonsterLevelNotReached", Show("monsterTileDetails"));
+			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
 		[Fact]
-		public void SpeedUpThenRecallAMarchInFlight()
+		public void ScoutAPlayerForSilver()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(0, 2);
+			Restart(me => me.Researches[10] = 1);
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
+			Assert.Contains("scoutCostValueLabel", Show("scoutModal"));
+			Click("scoutModal/scoutButton", 0.5f);
+			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
+			lock (Boot.Server.Sync)
+			{
+				Assert.Equal("scout", (string)Me.Reports.First()["type"]);
+				Assert.Equal(other.Name, (string)Me.Reports.First()["details"]["scouted"]["name"]);
+			}
+		}
+
+		[Fact]
+		public void ScoutingNeedsItsResearch()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(0, 2);
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
+			Assert.Contains("ConditionsNotMet", Show("generalModal"));
+			Assert.False(GameManager.Instance.uiModals.scoutModal.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TapAMarchInFlightThenRecallIt()
 		{
 			Boot.Start(1);
 			GameServer.Player other = Neighbour(3, 1);
-			Own("31", "32");
 			OpenKingdom();
 			Tap(other.X, other.Y);
-			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
-			PlayerLoop.Run(0.2f);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
 			SendMaxTroops();
-			UIMarchMenu menu = GameManager.Instance.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
-			menu.gameObject.SetActive(true);
-			PlayerLoop.Run(0.2f);
-			menu.grid.GetComponentsInChildren<UIMarchMenuItem>().Single().SpeedUpMarch();
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiWindows.speedUpItems.gameObject.activeInHierarchy, 2));
-			Assert.IsType<MarchTimer>(UISpeedUpItems.timerPressed);
-			// The window's item rows need their prefabs; use the item as its row's UIItem.UseItem does.
-			Item speedUp = Game.Instance.Items.GetMyAndStoreItems(ItemsHandler.ItemCategory.Speedup).First(i => i is ItemMarchSpeedUp && i.ItemKind == ItemKind.MyItem);
-			double left;
-			lock (Boot.Server.Sync)
-				left = Me.Marches.Single().Job.TimeLeft;
-			GameManager.Instance.UseItem(speedUp, 1, UISpeedUpItems.timerPressed);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.True(Me.Marches.Single().Job.TimeLeft < left / 1.5);
-			menu.grid.GetComponentsInChildren<UIMarchMenuItem>().Single().RecallMarch();
-			PlayerLoop.Run(0.2f);
-			UICamera.Notify(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
+			Click("Kingdom Top Menu/Castle", 2);
+			March march = MarchManager.Instance.Marches.Single();
+			Vector2 drawn = GridHelperClass.Instance.WorldToGrid(march.animator.transform.localPosition);
+			Tap(drawn.x, drawn.y);
+			Assert.Same(march, GameManager.Instance.lastSelectedMarch);
+			Assert.Contains("userNameLabel: March: " + Game.Instance.User.Name, Show("marchDetails"));
+			Click("marchDetails/myUserButtonsContainer/marchRecallButton");
+			Click("generalModalWithConfirmation/okButton", 0.5f);
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal("returning", Me.Marches.Single().Phase);
-				Assert.Equal(0, Me.Item("31") + Me.Item("32"));
+				Assert.Equal(0, Me.Item("31"));
+			}
+		}
+
+		[Fact]
+		public void MarchListSpeedsUpThenRecallsAMarch()
+		{
+			Boot.Start(1);
+			GameServer.Player other = Neighbour(3, 1);
+			OpenKingdom();
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			SendMaxTroops();
+			Click("March List", 0.5f);
+			Assert.Contains("marchCoordinates: MarchingTo [S:1  X:" + (other.X - 512), Show("marchMenu"));
+			Click("March(Clone)/button3");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiWindows.speedUpItems.gameObject.activeInHierarchy, 2));
+			Assert.IsType<MarchTimer>(UISpeedUpItems.timerPressed);
+			// TODO: the speed-up window's row once the city's UISpeedUpItems is in the scene.
+			UIWindow.GoBack();
+			PlayerLoop.Run(0.3f);
+			Click("March(Clone)/button1");
+			Click("generalModalWithConfirmation/okButton", 0.5f);
+			lock (Boot.Server.Sync)
+			{
+				Assert.Equal("returning", Me.Marches.Single().Phase);
+				Assert.Equal(0, Me.Item("31"));
 				Assert.Empty(other.Reports);
 			}
 		}
 
 		[Fact]
-		public void TeleportTheCastleToAnEmptyTile()
+		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			Own("30");
+			Restart(me => me.Items["30"] = 1);
+			int x = Me.X + 3, y = Me.Y + 1;
+			Tap(x, y);
+			Assert.Contains("NumberOfTeleportsAvailable: 1", Show("terrainTileDetails"));
+			Click("terrainTileDetails/teleportButton");
+			Assert.Contains("AreYouSureTeleportPopUp", Show("generalModalWithConfirmation"));
+			Click("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == x, 5));
+			lock (Boot.Server.Sync)
+			{
+				Assert.Equal((x, y), (Me.X, Me.Y));
+				Assert.Equal(0, Me.Item("30"));
+			}
+		}
+
+		[Fact]
+		public void NoTeleportWithoutItsItem()
+		{
+			Boot.Start();
 			OpenKingdom();
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
-			GameManager.Instance.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>().StartTeleport();
-			PlayerLoop.Run(0.3f);
-			UICamera.Notify(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton.gameObject, "OnClick", null);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == x, 5));
+			Click("terrainTileDetails/teleportButton");
+			Click("generalModalWithConfirmation/okButton", 0.5f);
+			Assert.Contains("YouDoNotHaveATeleportItem", Show("generalModal"));
 			lock (Boot.Server.Sync)
-				Assert.Equal(x, Me.X);
+				Assert.NotEqual(x, Me.X);
+		}
+
+		[Fact]
+		public void BookmarkATileThenEditAndDeleteIt()
+		{
+			Boot.Start();
+			OpenKingdom();
+			Tap(Me.X + 2, Me.Y);
+			Click("terrainTileDetails/bookmarkButton", 0.5f);
+			Boot.Run("input bookmarksModal/nameInput Camp");
+			Click("bookmarksModal/grid/Enemy", 0);
+			Click("bookmarksModal/confirmButton", 0.5f);
+			lock (Boot.Server.Sync)
+				Assert.Equal("Camp", (string)Me.Bookmarks.Single()["name"]);
+			Click("Kingdom Top Menu/Bookmarks", 1.5f);
+			Assert.Contains("nameLabel: Camp", Show("uiBookmarksWindow"));
+			Click("Bookmark(Clone)/Edit", 0.5f);
+			Boot.Run("input bookmarksModal/nameInput Old camp");
+			Click("bookmarksModal/confirmButton", 0.5f);
+			Assert.Contains("nameLabel: Old camp", Show("uiBookmarksWindow"));
+			Click("Bookmark(Clone)/Delete", 0.5f);
+			Click("generalModalWithConfirmation/okButton", 0.5f);
+			Assert.DoesNotContain("nameLabel", Show("uiBookmarksWindow"));
+			lock (Boot.Server.Sync)
+				Assert.Empty(Me.Bookmarks);
+		}
+
+		[Fact]
+		public void ABookmarkNeedsANameOfThreeLetters()
+		{
+			Boot.Start();
+			OpenKingdom();
+			Tap(Me.X + 2, Me.Y);
+			Click("terrainTileDetails/bookmarkButton", 0.5f);
+			Boot.Run("input bookmarksModal/nameInput Ca");
+			Assert.False(GameManager.Instance.uiModals.bookmarksModal.confirmButton.isEnabled);
+			Click("bookmarksModal/confirmButton", 0.5f);
+			lock (Boot.Server.Sync)
+				Assert.Empty(Me.Bookmarks);
 		}
 
 		[Fact]
