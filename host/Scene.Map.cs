@@ -96,7 +96,10 @@ namespace Host
 			goTo.SetActive(false);
 			UIModalGoToCoordinates coordinates = goTo.AddComponent<UIModalGoToCoordinates>();
 			MapOpen(Child(menu.transform, "Coordinates"), goTo.AddComponent<UIPanel>());
+			foreach (UIInput input in new[] { coordinates.xInput, coordinates.yInput, coordinates.kingdomInput })
+				input.gameObject.SetActive(true);
 			MapButton(goTo.transform, "Go", coordinates, "GoToCoordinates");
+			MapBack(coordinates);
 		}
 
 		// The tile windows a tap on the map opens, each on its modal panel, with the buttons of its prefab.
@@ -147,6 +150,7 @@ namespace Host
 		static void Marches(GameManager gm, Transform prefabs)
 		{
 			UIMarchMenu menu = gm.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
+			MapBack(menu);
 			gm.uiComponents.marchMenuButton.name = "March List";
 			MapOpen(gm.uiComponents.marchMenuButton, gm.uiWindows.marchMenu);
 			menu.grid.transform.SetParent(menu.scrollView.transform, false);
@@ -183,6 +187,7 @@ namespace Host
 			threatRow.incomingMarchButton = threat.AddComponent<UIButton>();
 			threat.AddComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
 			UIIncomingMarchDetails march = gm.uiWindows.incomingMarchDetails.GetComponent<UIIncomingMarchDetails>();
+			MapBack(march);
 			GameObject troops = Child(march.transform, "Troops");
 			troops.AddComponent<UIScrollView>();
 			march.grid.transform.SetParent(troops.transform, false);
@@ -200,6 +205,7 @@ namespace Host
 			UIBookmarksModal modal = gm.uiModals.bookmarksModal;
 			UIInput name = modal.nameInput;
 			name.label = Child(name.transform, "Label").AddComponent<UILabel>();
+			name.gameObject.SetActive(true);
 			EventDelegate.Add(name.onChange, new EventDelegate(modal, "UpdateCharsLeftLabel"));
 			MapButton(modal.confirmButton.gameObject, modal, "SaveBookmark");
 			modal.grid.gameObject.SetActive(true);
@@ -209,6 +215,7 @@ namespace Host
 				avatar.AddComponent<UIBookmarkAvatar>().index = (int)kind;
 			}
 			UIBookmarksWindow window = gm.uiWindows.uiBookmarksWindow.GetComponent<UIBookmarksWindow>();
+			MapBack(window);
 			// One tab a kind, named as the window reads them; All is on when it opens.
 			foreach (UIToggle tab in new[] { window.allToggle, window.favouriteToggle, window.friendToggle, window.enemyToggle }) {
 				tab.name = tab.name.Substring(0, 1).ToUpper() + tab.name.Substring(1).Replace("Toggle", "");
@@ -252,6 +259,12 @@ namespace Host
 			UIWindowButton open = button.AddComponent<UIWindowButton>();
 			open.window = window;
 			open.action = UIWindowButton.Action.Show;
+		}
+
+		// A window's back button.
+		static void MapBack(Component window)
+		{
+			Child(window.transform, "Back").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 		}
 	}
 }

@@ -223,10 +223,11 @@ public partial class Server
 		return J.Ok(new JsonObject { ["march"] = march.Node(this) });
 	}
 
-	/// A castle on the map; a peace shield shows on it.
+	/// A castle on the map; a peace shield shows on it, an acronym only when its owner is in an alliance.
 	JsonObject CastleNode(Player p)
 	{
 		var castle = State.CastleTile(p);
+		if (p.AllianceId == 0) castle.Remove("allianceAcronym");
 		if (ActiveBoosts(p).ContainsKey("peaceShield")) castle["castleState"] = "shield";
 		return castle;
 	}

@@ -101,7 +101,7 @@ namespace ClientTests
 			AddTile("resource", 1, -1);
 			OpenKingdom();
 			Tap(other.X, other.Y);
-			Assert.Contains("Owner: [/b][FFFFAAFF]<>" + other.Name, Show("kingdomTileDetails"));
+			Assert.Contains("Owner: [/b][FFFFAAFF]" + other.Name, Show("kingdomTileDetails"));
 			Tap(Me.X - 2, Me.Y);
 			string monster = Show("monsterTileDetails");
 			Assert.Contains("KingdomCoord [S:1  X:" + (Me.X - 2 - 512) + "  Y:" + Me.Y + "]", monster);
@@ -128,6 +128,23 @@ namespace ClientTests
 			Assert.Contains("X: " + (x - 512) + "   Y: " + Me.Y, Show("Kingdom Top Menu"));
 			Assert.Equal(new Vector2(x, Me.Y), Tap(x, Me.Y).GetGridPosition());
 			Assert.True(GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheWatchtowerShowsWhoIsMarchingOnTheCastle()
+		{
+			Boot.Start(1);
+			using Device rival = Rival(3, 1);
+			Restart(me => me.Buildings[7] = new GameServer.Bld { Type = BuildingsTypes.WATCHTOWER, Level = 5 });
+			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } };
+			Assert.Equal(200, (int)rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = troops, ["finishCoordinateX"] = Me.X, ["finishCoordinateY"] = Me.Y })["code"]);
+			Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Incoming Marches") != null, 3));
+			Click("Incoming Marches", 0.8f);
+			Assert.Contains("Incoming March(Clone)/description: IncomingMarchTowardsCastle", Show("UIWatchtower"));
+			Click("Incoming March(Clone)", 0.5f);
+			string details = Show("incomingMarchDetails");
+			Assert.Contains("playerName: UserName: " + rival.Player.Name, details);
+			Assert.Contains("marchType: MarchType: MarchTypeAttack", details);
 		}
 
 		[Fact]
