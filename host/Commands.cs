@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Host
@@ -28,8 +29,8 @@ namespace Host
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
-					// The path is the longest run of words that names an input; the rest is the text.
-					int end = Enumerable.Range(3, Math.Max(0, words.Length - 3)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
+					// The path is the longest run of words that names an input; the rest is the text (none clears the field).
+					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
 					input.value = string.Join(" ", words.Skip(end));
 					input.Submit();
@@ -130,9 +131,19 @@ namespace Host
 			return go == null ? null : go.GetComponents<UIInput>().FirstOrDefault();
 		}
 
+		// An object by its path (or the end of its path). A * stands for any run of characters within a name, as in
+		// rows a window names after their data; PATH#N takes the N-th of the objects that match (#1 the first, active
+		// ones first, in the order of their parent's children).
 		static GameObject Find(string path)
 		{
 			GameObject go = GameObject.Find(path);
+			if (go == null && path.Contains('*')) {
+				Match nth = Regex.Match(path, "#([0-9]+)$");
+				Regex names = new Regex("(^|/)" + string.Join("[^/]*", path.Substring(0, nth.Success ? nth.Index : path.Length).Split('*').Select(Regex.Escape)) + "$");
+				go = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => names.IsMatch(Path(o)))
+					.OrderBy(o => !o.activeInHierarchy).ThenBy(o => o.transform.GetSiblingIndex())
+					.ElementAtOrDefault(nth.Success ? int.Parse(nth.Groups[1].Value) - 1 : 0);
+			}
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)

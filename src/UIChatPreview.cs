@@ -20,6 +20,7 @@ public class UIChatPreview : MonoBehaviour
 	void OnEnable()
 	{
 		GameManager.UpdateChatMessage += OnChatMessage;
+		viewHolder.onCenter = OnCenter;
 		ShowLines();
 	}
 
@@ -45,6 +46,32 @@ public class UIChatPreview : MonoBehaviour
 			holder = languageChatHolder;
 		}
 		viewHolder.CenterOn(holder.transform);
+	}
+
+	// The page in the middle is the chatroom in use: the kingdom and language chatrooms are (re)joined when their page
+	// comes to the middle, which brings their history (the alliance one is joined by UIAllianceChat).
+	void OnCenter(GameObject page)
+	{
+		if (page == kingdomChatHolder)
+		{
+			Join(Game.Chatroom.Kingdom, "kingdomChannel");
+		}
+		else if (page == languageChatHolder)
+		{
+			Join(Game.Chatroom.Language, Game.Instance.SelectedLanguageChat);
+		}
+	}
+
+	void Join(Game.Chatroom chatroom, string channelId)
+	{
+		UIChat chat = GameManager.Instance.uiScripts.uiChat;
+		Game.Instance.ActiveChatroom = chatroom;
+		Game.Instance.ActiveChannelName = channelId;
+		chat.ClearElements(chatroom == Game.Chatroom.Kingdom ? chat.chatEntry.kingdomChatTable : chat.chatEntry.languageChatTable);
+		chat.messagesGoNumber = 0;
+		GameManager.UpdateChatHistory -= chat.OnChatHistory;
+		GameManager.UpdateChatHistory += chat.OnChatHistory;
+		GameManager.Instance.JoinChannel(channelId);
 	}
 
 	void OnChatMessage(ChatMessage chatMessage)

@@ -230,7 +230,7 @@ public partial class Server
 		On("city.facebookHandler.getReferrals", (s, b) =>
 		{
 			var p = Me(s);
-			return J.Ok(new JsonObject { ["referrals"] = J.Arr(State.Players.Where(o => o.Referrer == p.ReferralCode).Select(o => (JsonNode)new JsonObject { ["id"] = o.Id, ["name"] = o.Name, ["power"] = State.Power(o), ["level"] = o.Castle?.Level ?? 1 })) });
+			return J.Ok(new JsonObject { ["referrals"] = J.Arr(State.Players.Where(o => o.Referrer == p.ReferralCode).Select(o => { var n = ReferralNode(o); n["castleLevel"] = o.Castle?.Level ?? 1; return (JsonNode)n; })) });
 		});
 		On("city.facebookHandler.logInviteRequest", (s, b) => Track(s, "invite", b));
 		On("city.facebookHandler.getGoldSent", (s, b) => J.Ok(new JsonObject { ["goldSent"] = GoldSent(Me(s)) }));
@@ -259,6 +259,9 @@ public partial class Server
 			return J.Ok(new JsonObject { ["collectCount"] = count });
 		});
 	}
+
+	// A player as the referral windows show him: name, alliance acronym and castle level.
+	JsonObject ReferralNode(Player o) => new JsonObject { ["id"] = o.Id, ["name"] = o.Name, ["allianceAcronym"] = State.Alliance(o.AllianceId)?.Acronym ?? "", ["castle"] = new JsonObject { ["level"] = o.Castle?.Level ?? 1 } };
 
 	JsonArray GoldSent(Player p) => J.Arr(p.FbGoldSent.Where(x => x.Value > DateTime.UtcNow).Select(x => (JsonNode)new JsonObject { ["receiverId"] = x.Key, ["timeLeft"] = (int)(x.Value - DateTime.UtcNow).TotalSeconds }));
 
@@ -356,7 +359,7 @@ public partial class Server
 		};
 		if (p.Email != null) o["accountEmail"] = p.Email;
 		if (p.FbId != null) o["fbUserId"] = p.FbId;
-		if (p.Referrer != null) o["referrer"] = new JsonObject { ["code"] = p.Referrer };
+		if (State.Players.FirstOrDefault(x => p.Referrer != null && x.ReferralCode == p.Referrer) is { } referrer) o["referrer"] = ReferralNode(referrer);
 		if (p.Level(16) > 0) o["embassy"] = EmbassyNode(p);
 		var a = State.Alliance(p.AllianceId);
 		if (a != null)

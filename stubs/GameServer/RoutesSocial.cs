@@ -34,7 +34,7 @@ public partial class Server
 		var o = new JsonObject
 		{
 			["id"] = c.Id, ["subject"] = c.Subject, ["messages"] = messages,
-			["members"] = J.Arr(c.Members.Select(State.Find).Where(m => m != null).Select(m => (JsonNode)new JsonObject { ["id"] = m.Id, ["name"] = m.Name, ["allianceAcronym"] = State.Alliance(m.AllianceId)?.Acronym ?? "" })),
+			["members"] = J.Arr(c.Members.Select(State.Find).Where(m => m != null).Select(m => (JsonNode)new JsonObject { ["id"] = m.Id, ["name"] = m.Name, ["allianceAcronym"] = State.Alliance(m.AllianceId)?.Acronym })),
 			["details"] = new JsonObject { ["type"] = c.Type, ["allianceId"] = c.AllianceId, ["allianceName"] = State.Alliance(c.AllianceId)?.Name ?? "", ["allianceAcronym"] = State.Alliance(c.AllianceId)?.Acronym ?? "" },
 		};
 		if (c.AllianceId != 0 && c.Type == "default") o["allianceId"] = c.AllianceId;

@@ -131,11 +131,11 @@ public class State
 		return c;
 	}
 
-	/// A new city from tables.start: castle on grid 0, walls on grid 1, a few buildings, resources, troops and items.
+	/// A new city from tables.start (no side chosen yet): castle on grid 0, walls on grid 1, a few buildings, resources, troops and items.
 	public Player NewPlayer(string uid)
 	{
 		var start = m_Server.Tables.Start;
-		var p = new Player { Id = m_NextPlayer++, Side = J.I(start["side"], 1) };
+		var p = new Player { Id = m_NextPlayer++ };
 		p.Name = "Lord" + p.Id;
 		p.ReferralCode = "R" + p.Id;
 		if (!string.IsNullOrEmpty(uid)) p.Uids.Add(uid);
