@@ -229,12 +229,14 @@ namespace Host
 			OnTap(googlePlayViews.loseAccountView.transform, "Continue Button", googlePlay, "Login");
 			EventDelegate.Add(ModalButton(googlePlay.transform, "Close Button", googlePlay.gameObject, UIModalButton.ModalAction.Hide).onClick, new EventDelegate(googlePlay, "OnCloseModal"));
 
-			// My account: signed in (details, secure the account, sign in to another, log out) or signed out.
+			// My account: signed in (details, secure the account, sign in to another, log out) or signed out (create an
+			// account, sign in).
 			UIMyAccount account = windows.myAccount.AddComponent<UIMyAccount>();
 			account.secureAccountButton.transform.SetParent(account.loggedIn.transform, false);
 			Wire(account.secureAccountButton.AddComponent<UIButton>(), account, "SecureAccount");
 			OnTap(account.loggedIn.transform, "Sign In Button", account, "SignInAccount");
 			OnTap(account.loggedIn.transform, "Logout Button", account, "Logout");
+			OnTap(account.loggedOut.transform, "Create Account Button", account, "SecureAccount");
 			OnTap(account.loggedOut.transform, "Sign In Button", account, "SignInAccount");
 
 			// Blocked users: one row a player, with its unblock button.
@@ -269,9 +271,9 @@ namespace Host
 			OnTap(profile.changeUserAvatarPanel.transform, "Close Button", profile, "HideChangeAvatarPanel");
 			// The flag button shows the player's flag and opens the country list.
 			profile.countryFlagButton.SetActive(true);
-			profile.countryFlagButton.AddComponent<UISprite>();
+			UISprite flag = profile.countryFlagButton.AddComponent<UISprite>();
 			profile.countryFlagButton.AddComponent<UIButton>();
-			profile.countryFlagButton.AddComponent<UISetCountryFlag>();
+			profile.countryFlagButton.AddComponent<UISetCountryFlag>().flag = flag;
 			UIChangeCountryFlagModal flags = gm.uiComponentsSpecific.changeCountryFlag.gameObject.AddComponent<UIChangeCountryFlagModal>();
 			flags.name = "Country Flags";
 			flags.grid.gameObject.SetActive(true);
@@ -291,6 +293,7 @@ namespace Host
 			EventDelegate.Add(nameInput.onChange, new EventDelegate(rename, "OnValueChanged"));
 			EventDelegate.Add(nameInput.onSubmit, new EventDelegate(rename, "SubmitName"));
 			OnTap(rename.transform, "Submit Button", rename, "SubmitName");
+			Child(rename.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 			// The side selection is the selectPlayerSide panel: a button a side, the item's info, and its close button.
 			UISelectPlayerSide side = gm.uiWindows.selectPlayerSide.gameObject.AddComponent<UISelectPlayerSide>();
 			gm.uiScripts.uiSelectPlayerSide = side;
@@ -317,6 +320,7 @@ namespace Host
 			UILeaderboardDetails details = View<UILeaderboardDetails>(root, "Leaderboard Details", out UIPanel detailsWindow);
 			details.grid.gameObject.SetActive(true);
 			details.rowPrefab = Row<UIMemberStatsItem>(prefabs, "Leaderboard Row").gameObject;
+			Child(details.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 			foreach (GameObject grid in new[] { boards.kingdomViewGrid, boards.allianceViewGrid }) {
 				grid.SetActive(true);
 				foreach (UILeaderboardButton.LeaderboardActionType type in Enum.GetValues(typeof(UILeaderboardButton.LeaderboardActionType))) {

@@ -1,4 +1,4 @@
-// Job A1: start the game, load the city, lose the server and reconnect.
+// Job A1: start the game, load the city, lose the server and reconnect from the connection-lost modal or the kicked panel.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -22,29 +22,36 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void ResumingReusesTheCachedConfig()
+		public void LosingTheServerShowsTheConnectionLostModalWhoseReconnectStartsAgain()
 		{
-			Boot.Start();
-			string cached = PlayerPrefs.GetString("config");
-			Assert.NotEmpty(cached);
-			GameManager.Instance.InitGame(null, true);
+			GameManager gm = Boot.Start();
+			string config = PlayerPrefs.GetString("config");
+			int port = Boot.Server.Port;
+			Boot.Server.Stop();
+			UIConnectionLostModal modal = gm.uiModals.noInternetConnectionModal.GetComponent<UIConnectionLostModal>();
+			Assert.True(PlayerLoop.RunUntil(() => modal.gameObject.activeSelf, 10));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show noInternetConnectionModal").Contains("reconnectButtonLabel: Reconnect ("), 2));
+			Assert.False(modal.reconnectButton.isEnabled);
+			Assert.True(PlayerLoop.RunUntil(() => modal.reconnectButton.isEnabled, 12));
+			Boot.StartServer(port);
+			SocialTests.Tap("noInternetConnectionModal/reconnectButton");
 			Assert.True(Boot.InCity());
+			Assert.False(modal.gameObject.activeSelf);
 			Assert.Contains(Boot.Server.Requests, r => r.Route == "city.cityHandler.initGame" && r.Body["configMd5"] != null);
-			Assert.Equal(cached, PlayerPrefs.GetString("config"));
-			Assert.NotNull(GameManager.buildingTiles[0]);
+			Assert.Equal(config, PlayerPrefs.GetString("config"));
 		}
 
 		[Fact]
-		public void LosingTheServerShowsTheKickPanelAndTryAgainReconnects()
+		public void TheKickedPanelsTryAgainReconnects()
 		{
 			GameManager gm = Boot.Start();
 			int port = Boot.Server.Port;
 			Boot.Server.Stop();
 			UIKickedFromServer kicked = gm.uiModals.uiKickedFromServer;
-			Assert.True(PlayerLoop.RunUntil(() => !GameManager.isGameInit && kicked.gameObject.activeSelf, 30));
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.isGameInit && kicked.actualPanel.activeInHierarchy, 30));
 			Boot.StartServer(port);
 			Assert.True(PlayerLoop.RunUntil(() => gm.HasInternetConnection(), 10));
-			kicked.TryAgain();
+			SocialTests.Tap("uiKickedFromServer/actualPanel/Try Again Button");
 			Assert.True(Boot.InCity());
 			Assert.False(kicked.gameObject.activeSelf);
 		}

@@ -1,8 +1,7 @@
-// Jobs H1-H4, I1-I3, A3: chat, mail, reports, blocking, profile, side, leaderboards, Facebook and Google Play.
+// Jobs H1-H4, I1-I3, A3: chat, mail, reports, blocking, profile, side, leaderboards, Facebook and Google Play,
+// each from the player's taps on the scene's objects (the host's click and input commands).
 using System;
-using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
@@ -11,7 +10,7 @@ namespace ClientTests
 {
 	public class SocialTests
 	{
-		static T Server<T>(Func<GameServer.State, T> read)
+		internal static T Server<T>(Func<GameServer.State, T> read)
 		{
 			lock (Boot.Server.Sync)
 				return read(Boot.Server.State);
@@ -21,224 +20,311 @@ namespace ClientTests
 
 		static T Mine<T>(Func<GameServer.Player, T> read) => Server(s => read(s.Find(Game.Instance.User.Id)));
 
-		static void Wait(float seconds = 0.5f) => PlayerLoop.Run(seconds);
+		static int Kingdom(GameServer.State s) => s.Find(Game.Instance.User.Id).K;
 
-		static void Confirm()
+		static string[] Routes() => Server(_ => Boot.Server.Requests.Select(r => r.Route).ToArray());
+
+		// A tap on the object at that path (once it is on screen), then frames for what it sent to be answered.
+		internal static void Tap(string path)
 		{
-			UICamera.Notify(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton.gameObject, "OnClick", null);
-			Wait();
+			string result = null;
+			Assert.True(PlayerLoop.RunUntil(() => (result = Boot.Run("click " + path)).StartsWith("clicked"), 3), result);
+			PlayerLoop.Run(0.3f);
 		}
 
-		// A fresh client: the mail window and the window history are closed, as after a new start of the app.
-		[Fact]
-		public void ChatJoinsChannelsSendsAndReceives()
+		// Typing into the field at that path (and submitting it).
+		internal static void Type(string path, string text)
+		{
+			Assert.StartsWith("typed", Boot.Run("input " + path + " " + text));
+			PlayerLoop.Run(0.3f);
+		}
+
+		// The labels the player sees under that object.
+		internal static string Show(string path) => Boot.Run("show " + path);
+
+		static string Notices() => string.Join("|", UINotification.Instance.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
+
+		// A new install, started; the first side choice is closed as the player closes it.
+		static GameManager Start()
 		{
 			GameManager gm = Boot.Start();
-			using Device bob = new Device("bob-device");
-			bob.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Wolves", ["acronym"] = "WLF" });
-			int alliance = Server(s => s.Find(bob.Id).AllianceId);
-			bob.Request("chat.chatHandler.joinChannel", new JsonObject { ["channelId"] = "alliance_" + alliance });
-			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "alliance_" + alliance, ["body"] = "welcome" });
-			gm.JointAlliance(alliance);
-			Wait();
-			Assert.Equal(alliance, Game.Instance.User.AllianceId);
-
-			UIChat chat = gm.uiScripts.uiChat;
-			UIWindow.Show(gm.uiWindows.chat);
-			chat.chatEntry.allianceChatScrollView.SetActive(true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.IsAllianceChatJoined && Game.Instance.AllianceChatHistory.Count == 1, 5));
-			Assert.Equal("welcome", Game.Instance.AllianceChatHistory[0].Body);
-			Assert.Equal(1, chat.chatEntry.allianceChatTable.transform.childCount);
-
-			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "alliance_" + alliance, ["body"] = "how are you" });
-			Assert.True(PlayerLoop.RunUntil(() => chat.chatEntry.allianceChatTable.transform.childCount == 2, 5));
-
-			chat.messageInput.value = "fine";
-			chat.SubmitChatMessage();
-			Wait();
-			Assert.Equal(new[] { "welcome", "how are you", "fine" }, Server(s => s.Chat["alliance_" + alliance].Select(m => (string)m["body"]).ToArray()));
-
-			gm.JoinChannel("kingdomChannel");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.IsKingdomChatJoined, 5));
-			gm.JoinChannel(Game.Instance.SelectedLanguageChat);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.IsLanguageChatJoined, 5));
-			Game.Instance.ActiveChannelName = Game.Instance.SelectedLanguageChat;
-			UIChangeLanguageChatButton french = new GameObject("French").AddComponent<UIChangeLanguageChatButton>();
-			french.realLanguage = "French";
-			UICamera.Notify(french.gameObject, "OnClick", null);
-			Wait();
-			Assert.Equal("language_French", Game.Instance.SelectedLanguageChat);
-			Assert.False(Game.Instance.IsLanguageChatJoined);
-			Assert.True(Server(_ => Boot.Server.Requests.Any(r => r.Route == "chat.chatHandler.leaveChannel" && (string)r.Body["channelId"] == "language_English")));
+			Tap("Select Player Side/Close Button");
+			return gm;
 		}
 
 		[Fact]
-		public void MailInboxReadReplyComposeLeaveDeleteAndSystemMessages()
+		public void ChatInTheKingdomAndLanguageChatrooms()
 		{
-			GameManager gm = Boot.Start();
-			using Device bob = new Device("bob-device");
-			bob.Request("city.messagesHandler.startConversation", new JsonObject { ["recipientId"] = Game.Instance.User.Id, ["subject"] = "Hello", ["body"] = "Peace?" });
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 1, 5));
+			Start();
+			using Device bob = new Device();
+			bob.Request("chat.chatHandler.joinChannel", new JsonObject { ["channelId"] = "kingdomChannel" });
+			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "kingdomChannel", ["body"] = "welcome" });
+			Tap("Chat Preview");
+			Assert.True(PlayerLoop.RunUntil(() => Show("uiChat").Contains("/Kingdom Chat/Table/" + Server(s => (int)s.Chat["kingdomChannel:" + Kingdom(s)][0]["id"]) + "/body: welcome"), 3), Show("uiChat"));
+			Type("uiChat/messageInput", "fine");
+			Tap("uiChat/Send Button");
+			Assert.Equal(new[] { "welcome", "fine" }, Server(s => s.Chat["kingdomChannel:" + Kingdom(s)].Select(m => (string)m["body"]).ToArray()));
+
+			Tap("uiChat/languageChatToggle");
+			Assert.Equal("language_English", Game.Instance.ActiveChannelName);
+			Tap("Language Chat/Change Language Button");
+			Tap("Chat Languages/languageGrid/French");
+			Assert.Contains(Boot.Server.Requests, r => r.Route == "chat.chatHandler.leaveChannel" && (string)r.Body["channelId"] == "language_English");
+			Assert.Contains("/languageTabLabel: French", Show("uiChat"));
+			Type("uiChat/messageInput", "bonjour");
+			Assert.Equal("bonjour", Server(s => (string)s.Chat["language_French"].Single()["body"]));
+			Assert.Contains("Language Chat/Table/", Show("uiChat"));
+		}
+
+		[Fact]
+		public void AnEmptyChatMessageIsNotSent()
+		{
+			Start();
+			Tap("Chat Preview");
+			Type("uiChat/messageInput", "");
+			Tap("uiChat/Send Button");
+			Assert.DoesNotContain("chat.chatHandler.sendMessage", Routes());
+		}
+
+		[Fact]
+		public void MailReadReplyAndDeleteSeveral()
+		{
+			Start();
+			using Device bob = new Device();
+			foreach (string subject in new[] { "Hello", "Trade" })
+				bob.Request("city.messagesHandler.startConversation", new JsonObject { ["recipientId"] = Game.Instance.User.Id, ["subject"] = subject, ["body"] = subject + "?" });
 			lock (Boot.Server.Sync) {
 				Me.SystemMessages.Add(new JsonObject { ["id"] = 900, ["subject"] = "Welcome", ["body"] = "Read the rules", ["read"] = false });
 				Boot.Server.Refresh(Me, "unread");
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadSystemMessages == 1, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 2 && Game.Instance.UnreadSystemMessages == 1, 5));
 
-			gm.OpenMail();
-			UIInbox inbox = gm.uiScripts.uiInbox;
-			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count == 1 && inbox.systemMessages.Count == 1, 5));
-			Conversation conversation = inbox.conversations[0];
-			Assert.Equal("Hello", conversation.Subject);
+			Tap("Mail Button");
+			Assert.Contains("/subject: Hello", Show("Inbox"));
+			Tap("Inbox/grid/zzzzz_system_message");
+			Assert.Contains("Read the rules", Show("Message Overlay"));
+			Assert.True(Mine(p => (bool)p.SystemMessages[0]["read"]));
+			Tap("Message Overlay/Back Button");
+			Tap("Inbox/grid/conversation_*");
+			Assert.Contains("/conversationSubject: ", Show("Conversation View"));
+			Type("Conversation View/replyInput", "Yes");
+			Tap("Conversation View/sendMessageButton");
+			GameServer.Conversation replied = Server(s => s.Conversations.Single(c => c.Messages.Any(m => (string)m["body"] == "Yes")));
+			Assert.Contains("/conversationSubject: " + replied.Subject, Show("Conversation View"));
+			Assert.DoesNotContain(Game.Instance.User.Id, replied.Unread);
 
-			gm.uiWindows.messageOverlay.GetComponent<UIMessageOverlay>().ShowMessage(inbox.systemMessages[0]);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadSystemMessages == 0, 5));
-			Assert.True(Server(s => (bool)s.Find(Game.Instance.User.Id).SystemMessages[0]["read"]));
-
-			inbox.GetConversation(conversation.Id);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 0, 5));
-			Assert.Empty(Server(s => s.Conversation(conversation.Id).Unread));
-			UIConversation view = gm.uiScripts.uiConversation;
-			view.replyInput.value = "Yes";
-			view.SendReply();
-			Wait();
-			Assert.Equal("Yes", Server(s => (string)s.Conversation(conversation.Id).Messages[0]["body"]));
-			view.LeaveConversation();
-			Confirm();
-			Assert.DoesNotContain(Game.Instance.User.Id, Server(s => s.Conversation(conversation.Id).Members));
-
-			gm.ComposeMessage(new DestinationUser { ownerId = bob.Id, playerName = "Bob" });
-			Wait();
-			gm.uiScripts.uiCompose.subjectInput.value = "Trade";
-			gm.uiScripts.uiCompose.messageInput.value = "Wood for iron";
-			gm.uiScripts.uiCompose.StartConversation();
-			Wait();
-			int trade = Server(s => s.Conversations.Single(c => c.Subject == "Trade" && c.Members.Contains(bob.Id)).Id);
-
-			gm.OpenMail();
-			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count == 1, 5));
-			gm.uiScripts.uiMail.selectedMessages.Add(trade);
-			gm.uiScripts.uiMail.DeleteMessages();
-			Wait();
-			Assert.DoesNotContain(Game.Instance.User.Id, Server(s => s.Conversation(trade).Members));
+			Tap("Conversation View/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.inboxMessages.Count == 2, 5));
+			Tap("Inbox/grid/conversation_*/toggle");
+			Tap("Inbox/grid/conversation_*/toggle#2");
+			Assert.Contains("Delete (2)", Show("uiMail"));
+			Tap("uiMail/Delete Button");
+			Assert.Empty(Server(s => s.Conversations.Where(c => c.Members.Contains(Game.Instance.User.Id))));
+			Assert.Contains(Boot.Server.Requests, r => r.Route == "city.messagesHandler.deleteMessages" && r.Body["ids"].AsArray().Count == 2);
 		}
 
 		[Fact]
-		public void ReportsListAndReadAScoutReport()
+		public void ComposeToAPlayerFromTheRankingsAsksForSubjectAndBody()
 		{
-			GameManager gm = Boot.Start();
-			using Device bob = new Device("bob-device");
-			JsonObject march = bob.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 4, ["finishCoordinateX"] = Mine(p => p.X), ["finishCoordinateY"] = Mine(p => p.Y) });
-			Assert.Equal(200, (int)march["code"]);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 10));
+			Start();
+			using Device bob = new Device();
+			Tap("More Button");
+			Tap("More Menu/contentGrid/Leaderboards Button");
+			Tap("Leaderboards/Players/Power");
+			Tap("Leaderboard Details/grid/*#" + (1 + Server(s => s.Players.OrderByDescending(s.Power).ToList().FindIndex(p => p.Id == bob.Id))));
+			Tap("uiUserMenu/Message Button");
+			Assert.Contains("/playerNameInput/Label: " + bob.Player.Name, Show("Compose"));
+			Type("Compose/subjectInput", "Trade");
+			Tap("Compose/sendMessageButton");
+			Assert.Contains("PleaseFillBodyAndSubjectTitle", Show("generalModal"));
+			Assert.DoesNotContain("city.messagesHandler.startConversation", Routes());
+			Type("Compose/messageInput", "Wood for iron");
+			Tap("Compose/sendMessageButton");
+			Assert.Equal("Wood for iron", Server(s => (string)s.Conversations.Single(c => c.Subject == "Trade" && c.Members.Contains(bob.Id)).Messages[0]["body"]));
+		}
 
-			gm.OpenMail();
-			Assert.Equal(UIMail.View.Reports, gm.uiScripts.uiMail.selectedView);
-			UIReports reports = gm.uiScripts.uiMail.mailView.reports.GetComponent<UIReports>();
-			Assert.True(PlayerLoop.RunUntil(() => reports.reportGameObject.grid.transform.childCount == 1, 5));
-			UICamera.Notify(reports.reportGameObject.grid.transform.GetChild(0).gameObject, "OnClick", null);
-			Assert.True(PlayerLoop.RunUntil(() => Server(s => (bool)s.Find(Game.Instance.User.Id).Reports[0]["read"]), 5));
-			Assert.True(gm.uiScripts.uiMail.mailView.reportDetails.activeSelf);
+		[Fact]
+		public void ReportsListAndReadFromTheMailTabs()
+		{
+			Start();
+			using Device bob = new Device();
+			for (int type = 4, reports = 1; reports <= 2; type = 1, reports++) {
+				Assert.Equal(200, (int)bob.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = type, ["finishCoordinateX"] = Mine(p => p.X), ["finishCoordinateY"] = Mine(p => p.Y), ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 10 } } })["code"]);
+				Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == reports && bob.Player.Marches.Count == 0, 10));
+			}
+
+			Tap("Mail Button");
+			Tap("uiMail/mailTab");
+			Assert.Equal(GameManager.Instance.uiWindows.inbox, UIWindow.current);
+			Tap("uiMail/reportsTab");
+			Assert.Equal(GameManager.Instance.uiWindows.reports, UIWindow.current);
+			for (int i = 1; i <= 2; i++) {
+				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 5));
+				Tap("Reports/grid/*#" + i);
+				Assert.True(GameManager.Instance.uiScripts.uiMail.mailView.reportDetails.activeSelf);
+				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 3));
+				Tap("Report Details/Back Button");
+			}
+		}
+
+		[Fact]
+		public void BlockAPlayerFromChatThenUnblockFromTheBlockedList()
+		{
+			GameManager gm = Start();
+			using Device bob = new Device();
+			bob.Request("chat.chatHandler.joinChannel", new JsonObject { ["channelId"] = "kingdomChannel" });
+			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "kingdomChannel", ["body"] = "hi" });
+			Tap("Chat Preview");
+			Tap("Kingdom Chat/Table/*");
+			Assert.Contains("/userNameLabel: " + bob.Player.Name, Show("uiUserMenu"));
+			Tap("uiUserMenu/blockUserButton");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(gm.CheckIfUserIsBlocked(bob.Id));
+			Assert.True(Mine(p => p.Blocked.ContainsKey(bob.Id)));
+			Assert.NotEqual(200, (int)bob.Request("city.messagesHandler.startConversation", new JsonObject { ["recipientId"] = Game.Instance.User.Id, ["subject"] = "Hi", ["body"] = "?" })["code"]);
+
+			Tap("More Button");
+			Tap("More Menu/contentGrid/Blocked Users Button");
+			Assert.Contains("/" + bob.Player.Name + "/userName: " + bob.Player.Name, Show("Blocked Users"));
+			Tap("Blocked Users/grid/*/unblockButton");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.False(gm.CheckIfUserIsBlocked(bob.Id));
+			Assert.False(Mine(p => p.Blocked.ContainsKey(bob.Id)));
 		}
 
 		[Fact]
 		public void ProfileNameAvatarAndCountryFlag()
 		{
-			Boot.Start();
-			UIChangeUserName rename = new GameObject("Change Name").AddComponent<UIChangeUserName>();
-			rename.inputFieldLabel.text = "Aragorn";
-			rename.SubmitName();
-			Wait();
-			Assert.Equal("Aragorn", Game.Instance.User.Name);
+			GameManager gm = Boot.Start();
+			Tap("Select Player Side/South Side/Choose Button");
+			Tap("Profile Button");
+			Tap("User Profile/Change Name Button");
+			Type("Change Name/Name Input", "Aragorn");
 			Assert.Equal("Aragorn", Mine(p => p.Name));
-			Assert.Equal("mark_check", rename.showNameIsAcceptedSprite.spriteName);
+			Assert.Equal("mark_check", UnityEngine.Object.FindObjectOfType<UIChangeUserName>().showNameIsAcceptedSprite.spriteName);
+			Tap("Change Name/Back Button");
+			Assert.Contains("/userNameLabel: Aragorn", Show("User Profile"));
 
-			UIUserAvatar avatar = new GameObject("Avatar 2").AddComponent<UIUserAvatar>();
-			avatar.selectedAvatar = User.AvatarType.Type2;
-			avatar.OnClick();
-			Wait();
-			Assert.Equal(User.AvatarType.Type2, Game.Instance.User.Avatar);
-			Assert.Equal(2, Mine(p => p.AvatarId));
+			Tap("User Profile/Change Avatar Button");
+			Tap("User Profile/changeUserAvatarPanel/grid/Avatar 3");
+			Assert.Equal(3, Mine(p => p.AvatarId));
+			Assert.Equal("2_avatar_3", gm.uiComponents.userAvatar.spriteName);
 
-			UICountryFlagSelection flag = new GameObject("Flag").AddComponent<UICountryFlagSelection>();
-			flag.Set(new CountryInfo { countryCode = "FR", countryName = "France" });
-			UICamera.Notify(flag.gameObject, "OnClick", null);
-			Wait();
-			Assert.Equal("FR", Game.Instance.User.CountryCode);
+			Tap("User Profile/countryFlagButton");
+			Tap("Country Flags/grid/France");
 			Assert.Equal("FR", Mine(p => p.CountryCode));
+			Assert.Equal("FR", gm.uiWindows.userProfile.GetComponent<UIUserProfile>().countryFlagButton.GetComponent<UISprite>().spriteName);
 		}
 
 		[Fact]
-		public void BlockAndUnblockAPlayer()
+		public void ARefusedNameIsMarkedAndMoreAvatarsWaitForASide()
 		{
-			GameManager gm = Boot.Start();
-			using Device bob = new Device("bob-device");
-			gm.BlockUser("", "Bob", bob.Id);
-			Confirm();
-			Assert.True(gm.CheckIfUserIsBlocked(bob.Id));
-			Assert.True(Server(s => s.Find(Game.Instance.User.Id).Blocked.ContainsKey(bob.Id)));
-			JsonObject mail = bob.Request("city.messagesHandler.startConversation", new JsonObject { ["recipientId"] = Game.Instance.User.Id, ["subject"] = "Hi", ["body"] = "?" });
-			Assert.NotEqual(200, (int)mail["code"]);
-
-			gm.UnblockUser(bob.Id);
-			Confirm();
-			Assert.False(gm.CheckIfUserIsBlocked(bob.Id));
-			Assert.False(Server(s => s.Find(Game.Instance.User.Id).Blocked.ContainsKey(bob.Id)));
-		}
-
-		[Fact]
-		public void ChooseASideWhenNoneIsSet()
-		{
-			GameManager gm = Boot.Start();
-			lock (Boot.Server.Sync) {
-				Me.Side = 0;
-				Boot.Server.Refresh(Me, "user");
+			GameManager gm = Start();
+			using Device bob = new Device();
+			Tap("Profile Button");
+			Tap("User Profile/Change Name Button");
+			foreach (string name in new[] { "Al", bob.Player.Name }) {
+				Type("Change Name/Name Input", name);
+				Assert.Equal("mark_x", UnityEngine.Object.FindObjectOfType<UIChangeUserName>().showNameIsAcceptedSprite.spriteName);
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.PlayerSide == PlayerSide.None, 5));
-			gm.uiScripts.uiSelectPlayerSide.SetPlayerSideSouth();
-			Wait();
-			Assert.Equal(PlayerSide.South, Game.Instance.User.PlayerSide);
+			Assert.NotEqual(bob.Player.Name, Mine(p => p.Name));
+
+			Tap("User Profile/Change Avatar Button");
+			Tap("User Profile/changeUserAvatarPanel/grid/Avatar 2");
+			Assert.Contains("UnlockMoreAvatarsInfo", Show("generalModal"));
+			Assert.Equal(1, Mine(p => p.AvatarId));
+		}
+
+		[Fact]
+		public void ANewPlayerChoosesASideThenChangesItWithTheItem()
+		{
+			GameManager gm = Boot.Start();
+			Assert.Equal(gm.uiWindows.selectPlayerSide, UIWindow.current);
+			Tap("Select Player Side/North Side/Choose Button");
+			Assert.Equal(PlayerSide.North, Game.Instance.User.PlayerSide);
+			Assert.Equal((int)PlayerSide.North, Mine(p => p.Side));
+
+			lock (Boot.Server.Sync) {
+				Me.Items["41"] = 1;
+				Boot.Server.Refresh(Me, "items");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Items.GetMyItems(ItemsHandler.ItemCategory.Special).Any(i => i is ItemChangePlayerSide), 5));
+			Tap("Profile Button");
+			Tap("User Profile/Change Side Button");
+			Assert.Contains("ChangePlayerSideUseItemInfo", Show("Select Player Side"));
+			Tap("Select Player Side/South Side/Choose Button");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.PlayerSide == PlayerSide.South, 5));
+			Assert.Equal((int)PlayerSide.South, Mine(p => p.Side));
+			Assert.Equal(0, Mine(p => p.Item("41")));
+		}
+
+		[Fact]
+		public void ClosingTheSideChoiceRunsWhatFollowsAChoiceAndWithoutTheItemTheStoreIsOffered()
+		{
+			GameManager gm = Boot.Start();
+			Tap("Select Player Side/Close Button");
+			Assert.Equal("true", PlayerPrefs.GetString("playerSideSelectionDisplayed"));
+			Assert.Equal(PlayerSide.None, Game.Instance.User.PlayerSide);
+			Assert.True(gm.uiScripts.uiOnboardingHolder.curentOnboarding.gameObject.activeSelf || gm.uiWindows.dailyRewardsModal.gameObject.activeSelf);
+
+			Tap("Select Player Side/South Side/Choose Button");
+			Tap("Profile Button");
+			Tap("User Profile/Change Side Button");
+			Assert.Contains("ChangePlayerSideItemMissing", Show("Select Player Side"));
+			Tap("Select Player Side/North Side/Choose Button");
+			Assert.Equal(gm.uiWindows.items, UIWindow.current);
 			Assert.Equal((int)PlayerSide.South, Mine(p => p.Side));
 		}
 
 		[Fact]
-		public void LeaderboardsRankPlayersByPower()
+		public void LeaderboardsShowTheLeadersAndTheRowsOfABoard()
 		{
-			GameManager gm = Boot.Start();
-			using Device bob = new Device("bob-device");
-			SimpleJson.JSONNode leaders = null;
-			System.Collections.Generic.List<AllianceMember> rows = null;
-			Action<SimpleJson.JSONNode> onLeaders = l => leaders = l;
-			Action<System.Collections.Generic.List<AllianceMember>> onRows = r => rows = r;
-			GameManager.UpdateLeaderboardsLeaders += onLeaders;
-			GameManager.UpdateLeaderboardDetails += onRows;
-			try {
-				gm.GetLeaderboardsLeaders();
-				gm.GetLeaderboard(UILeaderboardButton.LeaderboardActionType.Power, UILeaderboardButton.LeaderboardRequestFor.Kingdom);
-				Assert.True(PlayerLoop.RunUntil(() => leaders != null && rows != null, 5));
-			} finally {
-				GameManager.UpdateLeaderboardsLeaders -= onLeaders;
-				GameManager.UpdateLeaderboardDetails -= onRows;
-			}
-			Assert.Equal(2, rows.Count);
-			Assert.True(rows[0].Value >= rows[1].Value);
-			Assert.Equal(Server(s => s.Players.OrderByDescending(s.Power).First().Name), rows[0].Name);
-			Assert.Equal(rows[0].Name, ConvertJson.ToString(leaders["playersByPower"]["name"]));
+			Start();
+			using Device bob = new Device();
+			bob.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Wolves", ["acronym"] = "WLF" });
+			string[] players = Server(s => s.Players.OrderByDescending(s.Power).Select(p => p.Name).ToArray());
+			Tap("More Button");
+			Tap("More Menu/contentGrid/Leaderboards Button");
+			Assert.Contains("/Players/Power/leaderName: " + players[0], Show("Leaderboards"));
+			Assert.Contains("/Alliances/Power/leaderName: <WLF>Wolves", Show("Leaderboards"));
+
+			Tap("Leaderboards/Players/Power");
+			string rows = Show("Leaderboard Details");
+			Assert.Contains("/pageTitle: RankingsPower", rows);
+			Assert.True(rows.IndexOf(players[0]) < rows.IndexOf(players[1]));
+			Assert.Contains("/myRankLabel: MyRankLeaderboard :  " + (Array.IndexOf(players, Game.Instance.User.Name) + 1), rows);
+			Tap("Leaderboard Details/Back Button");
+			Tap("Leaderboards/Alliances/Power");
+			Assert.True(PlayerLoop.RunUntil(() => Show("Leaderboard Details").Contains("/nameLabel: <WLF>Wolves"), 3), Show("Leaderboard Details"));
 		}
 
 		[Fact]
-		public void FacebookAndGooglePlaySignInAnswerNotSignedIn()
+		public void FacebookAndGooglePlayModalsAnswerWithTheClientsNotices()
 		{
-			GameManager gm = Boot.Start();
-			bool? facebook = null;
-			gm.CallFBLogin(ok => facebook = ok);
-			Assert.True(PlayerLoop.RunUntil(() => facebook != null, 5));
-			Assert.False(facebook);
-			gm.SocialAuthenticate();
-			Wait();
-			Assert.False(gm.isSocialAuthenticated);
+			Start();
+			Tap("More Button");
+			Tap("More Menu/contentGrid/Connectivity Button");
+			Assert.Contains("/windowTitle: Connectivity", Show("More Window"));
+			Tap("Facebook Signed Out/Connect Button");
+			Tap("Facebook Modal/container/Intro/Connect Button");
+			Assert.Contains("acceptPPandToSError", Show("Facebook Modal"));
+			Tap("Facebook Modal/container/Intro/termsTogle");
+			Tap("Facebook Modal/container/Intro/Connect Button");
+			Assert.Contains("FailedConnectedFacebook", Notices());
+			Tap("Facebook Modal/container/Confirm/Confirm Button");
+			Assert.Contains("city.facebookHandler.selectAccount", Routes());
+			Assert.DoesNotContain("city.facebookHandler.connect", Routes());
+
+			Tap("Google Play Signed Out/Connect Button");
+			Tap("Google Play Modal/container/Intro/termsTogle");
+			Tap("Google Play Modal/container/Intro/Connect Button");
 			Assert.Equal(1, PlayerPrefs.GetInt("declinedGooglePlayConnect"));
-			Assert.False(Server(_ => Boot.Server.Requests.Any(r => r.Route.StartsWith("city.facebookHandler") || r.Route.StartsWith("city.googlePlayHandler"))));
+			Tap("Google Play Modal/container/Switch Account/Switch Button");
+			Assert.True(GameManager.Instance.uiModals.GooglePlayModal.views.loseAccountView.activeSelf);
+			Tap("Google Play Modal/container/Lose Account/Continue Button");
+			Assert.Contains("FailedConnectedGooglePlay", Notices());
+			Assert.Equal(1, PlayerPrefs.GetInt("signOutGooglePlayConnect"));
+			Assert.DoesNotContain("city.googlePlayHandler.connect", Routes());
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Jobs E1-E8, K1, K2: items, store, black market, gold packs, subscriptions, coupons, VIP, gold mine, referrals.
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -119,33 +120,49 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void ANewPlayerEntersAFriendsReferralCode()
+		public void EnterAFriendsReferralCodeThenSeeWhoEnteredMine()
 		{
 			Boot.Start();
-			string code = Game.Instance.ReferralCode;
-			GameServer.Player friend = Me;
-			long friendGold = friend.Gold;
-			AccountManager.StartNewAccount();
-			Assert.True(Boot.InCity());
-			UIReferAFriend window = new GameObject("Refer A Friend").AddComponent<UIReferAFriend>();
-			PlayerLoop.RunFrame();
-			Assert.Equal(Game.Instance.ReferralCode, window.referralCode.text);
-			window.friendReferralCode.value = Game.Instance.ReferralCode;
-			Tap(window.verifyCode);
-			Assert.Equal(I2.Loc.ScriptLocalization.HimselfReferralError, window.friendReferralCodeStatusLabel.text);
-			window.friendReferralCode.value = code.ToLower();
-			Tap(window.verifyCode);
-			Assert.Equal(I2.Loc.ScriptLocalization.ReferralIDVerified, window.friendReferralCodeStatusLabel.text);
-			Assert.False(window.verifyCode.isEnabled);
+			using Device bob = new Device();
+			using Device carol = new Device();
+			long bobGold = bob.Player.Gold;
+			SocialTests.Tap("Select Player Side/Close Button");
+			SocialTests.Tap("More Button");
+			SocialTests.Tap("More Menu/contentGrid/Refer A Friend Button");
+			Assert.Contains("/referralCode: " + Game.Instance.ReferralCode, SocialTests.Show("Refer A Friend"));
+			SocialTests.Type("Refer A Friend/friendReferralCode", bob.Player.ReferralCode.ToLower());
+			SocialTests.Tap("Refer A Friend/verifyCode");
+			Assert.Contains("/friendReferralCodeStatusLabel: " + I2.Loc.ScriptLocalization.ReferralIDVerified, SocialTests.Show("Refer A Friend"));
+			Assert.False(Object.FindObjectOfType<UIReferAFriend>().verifyCode.isEnabled);
 			lock (Boot.Server.Sync) {
-				Assert.Equal(code, Me.Referrer);
-				Assert.Equal(friendGold + 100, friend.Gold);
+				Assert.Equal(bob.Player.ReferralCode, Me.Referrer);
+				Assert.Equal(bobGold + 100, bob.Player.Gold);
 			}
-			UIReferralsList referrals = null;
-			Answered(() => referrals = new GameObject("Referrals").AddComponent<UIReferralsList>());
-			Assert.Contains("city.facebookHandler.getReferrals", Routes());
-			Assert.True(referrals.noReferrals.activeSelf);
-			Assert.False(referrals.preloader.activeSelf);
+
+			carol.Request("city.facebookHandler.setReferrer", new JsonObject { ["referralCode"] = Game.Instance.ReferralCode });
+			SocialTests.Tap("Refer A Friend/Referrals Button");
+			Assert.Contains("/grid/" + carol.Id + "/playerName: " + carol.Player.Name, SocialTests.Show("Referrals"));
+			SocialTests.Tap("Referrals/grid/*/mailButton");
+			Assert.Contains("/playerNameInput/Label: " + carol.Player.Name, SocialTests.Show("Compose"));
+		}
+
+		[Fact]
+		public void AnEmptyABadOrTheOwnReferralCodeIsRefused()
+		{
+			Boot.Start();
+			SocialTests.Tap("Select Player Side/Close Button");
+			SocialTests.Tap("More Button");
+			SocialTests.Tap("More Menu/contentGrid/Refer A Friend Button");
+			UIReferAFriend window = Object.FindObjectOfType<UIReferAFriend>();
+			Assert.False(window.verifyCode.isEnabled);
+			foreach ((string code, string answer) in new[] { ("nope", I2.Loc.ScriptLocalization.ReferralIDError), (Game.Instance.ReferralCode, I2.Loc.ScriptLocalization.HimselfReferralError) }) {
+				SocialTests.Type("Refer A Friend/friendReferralCode", code);
+				SocialTests.Tap("Refer A Friend/verifyCode");
+				Assert.Contains("/friendReferralCodeStatusLabel: " + answer, SocialTests.Show("Refer A Friend"));
+			}
+			Assert.True(window.verifyCode.isEnabled);
+			lock (Boot.Server.Sync)
+				Assert.Null(Me.Referrer);
 		}
 
 		[Fact]
@@ -199,16 +216,24 @@ namespace ClientTests
 		public void TheGoldMineAsksForFacebookWhenNobodyIsSignedIn()
 		{
 			GameManager gm = Boot.Start();
-			Assert.False(AccountManager.IsFbAuthentificated);
-			UICamera.Notify(new GameObject("Collect Gold Button").AddComponent<UICollectGoldButton>().gameObject, "OnClick", null);
-			PlayerLoop.RunFrame();
+			SocialTests.Tap("Select Player Side/Close Button");
+			SocialTests.Tap("More Button");
+			SocialTests.Tap("More Menu/contentGrid/Gold Mine Button");
+			UIGoldMineWindow mine = gm.uiScripts.uiGoldMineWindow;
+			Assert.Equal(mine.GetComponent<UIPanel>(), UIWindow.current);
 			Assert.True(gm.uiModals.facebookModal.gameObject.activeInHierarchy);
-			UIGoldMineWindow mine = new GameObject("Gold Mine").AddComponent<UIGoldMineWindow>();
-			PlayerLoop.RunFrame();
 			Assert.True(mine.status.connectButton.gameObject.activeSelf);
 			Assert.False(mine.status.inviteButton.gameObject.activeSelf);
 			Assert.False(mine.giftAllButton.isEnabled);
-			Assert.StartsWith(I2.Loc.ScriptLocalization.GoldMineConnectFB.Split('{')[0], mine.status.description.text);
+			Assert.Contains("/description: " + I2.Loc.ScriptLocalization.GoldMineConnectFB.Split('{')[0], SocialTests.Show("Gold Mine"));
+			SocialTests.Tap("Facebook Modal/Close Button");
+			Assert.False(gm.uiModals.facebookModal.gameObject.activeInHierarchy);
+			SocialTests.Tap("Gold Mine/connectButton");
+			PlayerLoop.Run(0.3f);
+			Assert.True(gm.uiModals.facebookModal.gameObject.activeInHierarchy);
+			SocialTests.Tap("Facebook Modal/container/Intro/termsTogle");
+			SocialTests.Tap("Facebook Modal/container/Intro/Connect Button");
+			Assert.Contains(I2.Loc.ScriptLocalization.FailedConnectedFacebook, Notices());
 			Assert.DoesNotContain(Routes(), r => r.StartsWith("city.facebookHandler."));
 		}
 
