@@ -7,8 +7,9 @@ namespace Host
 {
 	public static partial class Scene
 	{
-		// The chat window's chatroom pages (a table in a scroll view each; the alliance page carries UIAllianceChat)
-		// and the mail window's views beside the mail window (a panel with its script each); the account screens.
+		// The connection-lost modal and the kicked panel; the account screens; the chat window's chatroom pages (a table
+		// in a scroll view each; the alliance page carries UIAllianceChat) and the HUD's chat preview; the mail window's
+		// views beside the mail window (a panel with its script each) and their rows; the user menu.
 		static void Social(GameManager gm, Transform root)
 		{
 			Transform prefabs = Root("Social Prefabs", false).transform;
@@ -23,15 +24,23 @@ namespace Host
 			// The account screens: views of the sign-in overlay, and the account window of the options.
 			UIAccountOverlay accounts = gm.uiWindows.signInOverlay.GetComponent<UIAccountOverlay>();
 			UIAccountSignIn signIn = accounts.signIn.GetComponent<UIAccountSignIn>();
+			UINewAccount newAccount = accounts.newAccount.GetComponent<UINewAccount>();
+			UIResetPassword reset = accounts.forgotPassword.GetComponent<UIResetPassword>();
+			foreach (MonoBehaviour form in new MonoBehaviour[] { signIn, newAccount, reset })
+				foreach (FieldInfo field in form.GetType().GetFields())
+					if (field.GetValue(form) is UIInput input) {
+						input.gameObject.SetActive(true);
+						input.label = Child(input.transform, "Label").AddComponent<UILabel>();
+					}
 			OnTap(accounts.signIn.transform, "Log In Button", signIn, "LogIn");
 			OnTap(accounts.signIn.transform, "New Game Button", signIn, "StartNewAccount");
 			OnTap(accounts.signIn.transform, "Facebook Button", signIn, "SubmitFacebook");
 			OnTap(accounts.signIn.transform, "Google Play Button", signIn, "SubmitGooglePlay");
 			OnTap(accounts.signIn.transform, "Forgot Password Button", accounts, "OpenView", accounts.forgotPassword);
-			UINewAccount newAccount = accounts.newAccount.GetComponent<UINewAccount>();
 			newAccount.termsTogle.gameObject.SetActive(true);
 			OnTap(accounts.newAccount.transform, "Submit Button", newAccount, "Submit");
-			UIResetPassword reset = accounts.forgotPassword.GetComponent<UIResetPassword>();
+			OnTap(newAccount.validationOverlay.transform, "Continue Button", newAccount, "ContinueGame");
+			OnTap(accounts.forgotPassword.transform, "Back Button", accounts, "OpenView", accounts.signIn);
 			reset.actionButton.gameObject.SetActive(true);
 			Wire(reset.actionButton, reset, "GoResetAccountPassword");
 			More(gm, root, prefabs);

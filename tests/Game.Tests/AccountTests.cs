@@ -1,4 +1,5 @@
-// Job A2: the e-mail account screens: create, log out, sign in (right and wrong), reset the password, start anew.
+// Job A2: the e-mail account screens from the More menu's account window and the sign-in overlay: create, log out,
+// sign in (right and wrong), start a new game, reset the password.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,49 +8,63 @@ namespace ClientTests
 {
 	public class AccountTests
 	{
+		static void Tap(string path) => SocialTests.Tap(path);
+
+		static void Type(string path, string text) => SocialTests.Type(path, text);
+
 		static UIAccountOverlay Accounts => GameManager.Instance.uiWindows.signInOverlay.GetComponent<UIAccountOverlay>();
 
-		static void Register(string email, string password)
+		// The account window of the More menu.
+		internal static void MyAccount()
 		{
-			UINewAccount form = Accounts.newAccount.GetComponent<UINewAccount>();
-			form.termsTogle.value = true;
-			form.email.value = email;
-			form.password.value = form.passwordRetype.value = password;
-			form.Submit();
-			PlayerLoop.Run(0.5f);
+			Tap("More Button");
+			Tap("More Menu/contentGrid/My Account Button");
 		}
 
-		static void SignIn(string email, string password)
+		internal static void Register(string email, string password)
 		{
-			UIAccountSignIn form = Accounts.signIn.GetComponent<UIAccountSignIn>();
-			form.email.value = email;
-			form.password.value = password;
-			form.LogIn();
-			PlayerLoop.RunFrame();
+			Type("signInOverlay/newAccount/email", email);
+			Type("signInOverlay/newAccount/password", password);
+			Type("signInOverlay/newAccount/passwordRetype", password);
+			Tap("signInOverlay/newAccount/Submit Button");
+		}
+
+		internal static void SignIn(string email, string password)
+		{
+			Type("signInOverlay/signIn/email", email);
+			Type("signInOverlay/signIn/password", password);
+			Tap("signInOverlay/signIn/Log In Button");
 			PlayerLoop.RunUntil(() => !GameManager.isInitialising, 10);
-			PlayerLoop.RunFrame();
 		}
 
 		[Fact]
-		public void CreateLogOutAndSignInAgain()
+		public void CreateLogOutStartANewGameAndSignInAgain()
 		{
 			Boot.Start();
+			Tap("Select Player Side/Close Button");
 			int first = Game.Instance.User.Id;
+			MyAccount();
+			Tap("My Account/loggedOut/Create Account Button");
+			Tap("signInOverlay/newAccount/termsTogle");
 			Register("alice@example.com", "secret1");
-			Assert.Equal("alice@example.com", AccountManager.accountEmail);
+			Assert.True(Accounts.newAccount.GetComponent<UINewAccount>().validationOverlay.activeSelf);
 			Assert.Equal("alice@example.com", Boot.Server.State.Find(first).Email);
+			Tap("validationOverlay/Continue Button");
 
-			AccountManager.LogOutOfAccountWithWindow();
-			PlayerLoop.Run(0.5f);
-			Assert.True(Accounts.gameObject.activeInHierarchy);
+			MyAccount();
+			Assert.Contains("/userEmail: alice@example.com", SocialTests.Show("My Account"));
+			Tap("My Account/loggedIn/Logout Button");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(Accounts.signIn.activeInHierarchy);
 
-			AccountManager.StartNewAccount();
+			Tap("signInOverlay/signIn/New Game Button");
+			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(Boot.InCity());
 			Assert.NotEqual(first, Game.Instance.User.Id);
-			Register("bob@example.com", "secret2");
-			AccountManager.LogOutOfAccount();
-			PlayerLoop.Run(0.5f);
-
+			Tap("Select Player Side/Close Button");
+			MyAccount();
+			Tap("My Account/loggedOut/Sign In Button");
+			Tap("generalModalWithConfirmation/okButton");
 			SignIn("alice@example.com", "secret1");
 			Assert.True(Boot.InCity());
 			Assert.Equal(first, Game.Instance.User.Id);
@@ -59,17 +74,24 @@ namespace ClientTests
 		public void FormsAnswerBadInputAsTheClientsScreensDo()
 		{
 			Boot.Start();
-			Register("alice@example.com", "secret1");
-			AccountManager.StartNewAccount();
-			Assert.True(Boot.InCity());
+			Tap("Select Player Side/Close Button");
+			MyAccount();
+			Tap("My Account/loggedOut/Create Account Button");
 			UINewAccount form = Accounts.newAccount.GetComponent<UINewAccount>();
 			Register("alice@example.com", "secret1");
-			Assert.Equal("Email already exists.", form.verificationInfo.text);
+			Assert.Contains("acceptPPandToSError", form.termsTogleLabel.text);
+			Tap("signInOverlay/newAccount/termsTogle");
 			Register("", "secret1");
 			Assert.Equal(I2.Loc.ScriptLocalization.EmailAddressNotValid, form.verificationInfo.text);
-			Register("carol@example.com", "short");
+			Register("alice@example.com", "short");
 			Assert.Equal(I2.Loc.ScriptLocalization.PasswordTooShort, form.verificationInfo.text);
+			Assert.Null(Boot.Server.State.Players.Single().Email);
 
+			Register("alice@example.com", "secret1");
+			Tap("validationOverlay/Continue Button");
+			MyAccount();
+			Tap("My Account/loggedIn/Logout Button");
+			Tap("generalModalWithConfirmation/okButton");
 			UIAccountSignIn signIn = Accounts.signIn.GetComponent<UIAccountSignIn>();
 			SignIn("", "secret1");
 			Assert.Equal(I2.Loc.ScriptLocalization.EmailAddressNotValid, signIn.infoData.text);
@@ -82,15 +104,22 @@ namespace ClientTests
 		public void ResetPasswordSucceedsForAKnownAddressOnly()
 		{
 			Boot.Start();
+			Tap("Select Player Side/Close Button");
+			MyAccount();
+			Tap("My Account/loggedOut/Create Account Button");
+			Tap("signInOverlay/newAccount/termsTogle");
 			Register("alice@example.com", "secret1");
+			Tap("validationOverlay/Continue Button");
+			MyAccount();
+			Tap("My Account/loggedIn/Sign In Button");
+			Tap("generalModalWithConfirmation/okButton");
+			Tap("signInOverlay/signIn/Forgot Password Button");
 			UIResetPassword reset = Accounts.forgotPassword.GetComponent<UIResetPassword>();
-			reset.account.value = "nobody@example.com";
-			reset.GoResetAccountPassword();
-			PlayerLoop.Run(0.5f);
+			Type("signInOverlay/forgotPassword/account", "nobody@example.com");
+			Tap("signInOverlay/forgotPassword/actionButton");
 			Assert.True(reset.actionButton.isEnabled);
-			reset.account.value = "alice@example.com";
-			reset.GoResetAccountPassword();
-			PlayerLoop.Run(0.5f);
+			Type("signInOverlay/forgotPassword/account", "alice@example.com");
+			Tap("signInOverlay/forgotPassword/actionButton");
 			Assert.False(reset.actionButton.isEnabled);
 		}
 	}

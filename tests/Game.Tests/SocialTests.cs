@@ -326,5 +326,33 @@ namespace ClientTests
 			Assert.Equal(1, PlayerPrefs.GetInt("signOutGooglePlayConnect"));
 			Assert.DoesNotContain("city.googlePlayHandler.connect", Routes());
 		}
+
+		[Fact]
+		public void ALinkedFacebookAccountIsDisconnectedFromTheConnectivityOptions()
+		{
+			Start();
+			AccountTests.MyAccount();
+			Tap("My Account/loggedOut/Create Account Button");
+			Tap("signInOverlay/newAccount/termsTogle");
+			AccountTests.Register("alice@example.com", "secret1");
+			Tap("validationOverlay/Continue Button");
+			lock (Boot.Server.Sync)
+				Me.FbId = "fb-alice";
+			AccountTests.MyAccount();
+			Tap("My Account/loggedIn/Logout Button");
+			Tap("generalModalWithConfirmation/okButton");
+			AccountTests.SignIn("alice@example.com", "secret1");
+			Assert.True(Boot.InCity());
+			Assert.True(AccountManager.IsFbAuthentificated);
+
+			Tap("More Button");
+			Tap("More Menu/contentGrid/Connectivity Button");
+			Assert.True(GameManager.Instance.uiScripts.uiMoreWindows.windows.connectivity.GetComponent<UIConnectivityOptions>().facebookOptions.loggedInState.activeSelf);
+			Tap("Facebook Signed In/Disconnect Button");
+			Assert.Null(Mine(p => p.FbId));
+			Assert.False(AccountManager.IsFbAuthentificated);
+			Assert.Contains("Facebook account disconnected", Notices());
+			Assert.True(GameManager.Instance.uiScripts.uiMoreWindows.windows.connectivity.GetComponent<UIConnectivityOptions>().facebookOptions.loggedOutState.activeSelf);
+		}
 	}
 }
