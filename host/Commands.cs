@@ -132,6 +132,16 @@ namespace Host
 
 		static GameObject Find(string path)
 		{
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name).
+			int mark = path.IndexOf('#');
+			if (mark > 0) {
+				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
+				Transform parent = Find(path.Substring(0, start - 1)).transform;
+				string name = path.Substring(start, mark - start);
+				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
+				GameObject row = parent.Cast<Transform>().Where(c => c.name == name).ElementAt(n - 1).gameObject;
+				return end < 0 ? row : row.transform.Find(path.Substring(end + 1))?.gameObject ?? throw new ArgumentException("no object at " + path);
+			}
 			GameObject go = GameObject.Find(path);
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));

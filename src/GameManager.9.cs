@@ -41,7 +41,7 @@ public partial class GameManager : MonoBehaviour
             // Counts every point removed so the available total can be changed by the same amount.
             // Example: {"3": "2", "7": "1"} removes two points from skill 3 and one from skill 7,
             // which leaves the count at 3, and then sets AvailableSkillPoints to its current value
-            // minus 3.
+            // plus 3.
             int numberSkillPointsUsed = 0;
             foreach (KeyValuePair<string, JSONNode> keyValuePair in skillPoints.NodesWithKeys)
             {
@@ -57,7 +57,7 @@ public partial class GameManager : MonoBehaviour
                 }
             }
 
-            m_GameInstance.HeroHandler.Hero.SetAvailableSkillPoints(m_GameInstance.HeroHandler.Hero.AvailableSkillPoints - numberSkillPointsUsed);
+            m_GameInstance.HeroHandler.Hero.SetAvailableSkillPoints(m_GameInstance.HeroHandler.Hero.AvailableSkillPoints + numberSkillPointsUsed);
         }
     }
 

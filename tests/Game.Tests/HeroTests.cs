@@ -9,27 +9,67 @@ namespace ClientTests
 	{
 		static GameServer.Player Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
-		[Fact]
-		public void SpendAHeroSkillPoint()
+		// A player's tap on the object at the path, then the frames that follow it.
+		internal static void Tap(string path)
 		{
-			GameManager gm = Boot.Start();
-			UIHeroSkillTree tree = gm.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>();
-			tree.gameObject.SetActive(true);
-			UIHeroSkillItem item = tree.container.GetComponentsInChildren<UIHeroSkillItem>(true).First(i => i.skillType == HeroSkillTypes.Type.Food_Production_1);
-			UICamera.Notify(item.gameObject, "OnClick", null);
-			Assert.True(tree.skillDetailedView.spendPointsButton.isEnabled);
-			tree.skillDetailedView.SpendPoint();
-			Assert.Equal(0, Game.Instance.HeroHandler.Hero.AvailableSkillPoints);
-			Assert.False(tree.skillDetailedView.spendPointsButton.isEnabled);
-			tree.gameObject.SetActive(false);
+			Assert.StartsWith("clicked", Boot.Run("click " + path));
+			PlayerLoop.Run(0.2f);
+		}
+
+		internal static string Show(string path) => Boot.Run("show " + path);
+
+		// The avatar opens the profile, whose skill points button opens the skill tree.
+		static void OpenSkillTree()
+		{
+			Tap("userAvatar");
+			Tap("userProfile/heroSkillPointsButton");
+		}
+
+		[Fact]
+		public void SpendHeroSkillPointsFromTheProfile()
+		{
+			Boot.Start();
+			OpenSkillTree();
+			Assert.Contains("SkillPointsAvailable: 2", Show("uiHeroSkillTree/skillPointsLeftLabel"));
+			Tap("container/Food_Production_1");
+			Tap("Skill Details/spendPointsButton");
+			Tap("container/Troop_Attack_1");
+			Tap("Skill Details/spendPointsButton");
+			Assert.Contains("levelLabel: 1/5", Show("container/Troop_Attack_1"));
+			Tap("uiHeroSkillTree/Back Button");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
 			PlayerLoop.Run(0.3f);
+			Assert.Contains("heroSkillPointsButtonLabel: 0", Show("userProfile"));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal(1, (int)Me.HeroSkills["1"]);
+				Assert.Equal(1, (int)Me.HeroSkills["2"]);
 				Assert.Equal(0, Me.HeroSp);
 			}
-			Assert.Equal(1, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1, false, 0));
+		}
+
+		// With no point left the spend button is off; points the server refuses go back to the hero to spend again.
+		[Fact]
+		public void RefusedSkillPointsAreGivenBack()
+		{
+			Boot.Start();
+			lock (Boot.Server.Sync)
+				Me.HeroSp = 1;
+			OpenSkillTree();
+			Tap("container/Construction_1");
+			Tap("Skill Details/spendPointsButton");
+			Tap("Skill Details/spendPointsButton");
+			Tap("container/Research_1");
+			Assert.False(GameManager.Instance.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>().skillDetailedView.spendPointsButton.isEnabled);
+			Tap("Skill Details/spendPointsButton");
+			Assert.Contains("levelLabel: 0/5", Show("container/Research_1"));
+			Tap("uiHeroSkillTree/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
+			PlayerLoop.Run(0.3f);
+			Assert.Equal(2, Game.Instance.HeroHandler.Hero.AvailableSkillPoints);
+			Assert.Equal(0, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(3));
+			lock (Boot.Server.Sync)
+				Assert.Null(Me.HeroSkills["3"]);
 		}
 
 		[Fact]
