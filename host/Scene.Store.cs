@@ -49,11 +49,60 @@ namespace Host
 			Opens(Child(tree.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			tree.skillDetailedView = Child(tree.transform, "Skill Details").AddComponent<UIHeroSkillDetailView>();
 			tree.skillDetailedView.gameObject.SetActive(false);
-			Wire(tree.skillDetailedView.spendPointsButton, tree.skillDetailedView, "SpendPoint");
+			Wire(tree.skillDetailedView.spendPointsButton.gameObject, tree.skillDetailedView, "SpendPoint");
+			// The profile shows the hero's equipment slots and supply slots; a tap on one opens its window.
+			UIHeroItems heroItems = gm.uiScripts.uiHeroItems = Child(profile.transform, "Hero Items").AddComponent<UIHeroItems>();
+			foreach (HeroEquipmentState.EquipmentItemSprite slot in HeroEquipmentState.EquipmentConfigurationSettings) {
+				GameObject icon = Child(heroItems.iconsVisualParent.transform, UIHeroItems.GetIconGameObjectName(slot.Item_key, slot.SlotId));
+				icon.AddComponent<BoxCollider>();
+				UIHeroItem item = icon.AddComponent<UIHeroItem>();
+				item.button = icon.AddComponent<UIButton>();
+				Wire(icon, item, "OnOpenEquipClick");
+			}
+			heroItems.iconsVisualParent.SetActive(true);
+			UIHeroSupplies heroSupplies = Child(profile.transform, "Hero Supplies").AddComponent<UIHeroSupplies>();
+			for (int slot = 1; slot <= 2; slot++) {
+				GameObject icon = Child(heroSupplies.suppliesVisualParent.transform, "Supply " + slot);
+				UIHeroSupply supply = icon.AddComponent<UIHeroSupply>();
+				supply.slotIndex = slot;
+				supply.button = icon.AddComponent<UIButton>();
+				Wire(icon, supply, "OnOpenEquipClick");
+			}
+			heroSupplies.suppliesVisualParent.SetActive(true);
+			// The equipment window's rows equip, remove and upgrade their own piece; its back button commits the changes.
+			UIHeroEquipmentWindow equipment = gm.uiScripts.uiHeroEquipmentWindow;
+			Opens(Child(equipment.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			foreach (UIGrid grid in new[] { equipment.itemsGrid, gm.uiScripts.uiUpgradeEquipmentOverlay.itemsGrid, gm.uiScripts.uiHeroCategorySuppliesWindow.itemsGrid,
+				gm.uiScripts.uiHeroSuppliesWindow.itemsGrid, gm.uiScripts.uiUpgradeSuppliesOverlay.itemsGrid })
+				grid.gameObject.SetActive(true);
+			UIHeroEquipmentListing listing = equipment.equipmentListingPrefab.GetComponent<UIHeroEquipmentListing>();
+			Wire(listing.equipButton, listing, "OnEquipClick");
+			Wire(listing.removeButton, listing, "OnRemoveClick");
+			Wire(listing.upgradeButton.gameObject, listing, "OnUpgradeClick");
+			UIUpgradeEquipmentOverlay upgradeEquipment = gm.uiScripts.uiUpgradeEquipmentOverlay;
+			Wire(upgradeEquipment.upgradeButton.gameObject, upgradeEquipment, "OnUpgradeClick");
+			Opens(Child(upgradeEquipment.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			// The supplies windows: a slot's categories, a supply's levels, the equip confirmation and the upgrade overlay.
+			foreach (GameObject prefab in new[] { gm.uiScripts.uiHeroCategorySuppliesWindow.suppliesListingPrefab, gm.uiScripts.uiHeroSuppliesWindow.suppliesListingPrefab }) {
+				UIHeroSuppliesListing supplies = prefab.GetComponent<UIHeroSuppliesListing>();
+				Wire(supplies.equipButton, supplies, "OnEquipClick");
+				Wire(supplies.quickEquipButton, supplies, "OnQuickEquipClick");
+				Wire(supplies.removeButton, supplies, "OnRemoveClick");
+				Wire(supplies.categoryRemoveButton, supplies, "OnRemoveClick");
+				Wire(supplies.detailsButton, supplies, "OnShowDetailsClick");
+				Wire(supplies.upgradeButton.gameObject, supplies, "OnUpgradeClick");
+			}
+			Opens(Child(gm.uiScripts.uiHeroCategorySuppliesWindow.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			Opens(Child(gm.uiScripts.uiHeroSuppliesWindow.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			UIEquipSuppliesConfirmationWindow confirm = gm.uiScripts.uiEquipSuppliesConfirmation;
+			Wire(Child(confirm.transform, "Continue Button"), confirm, "OnContinuePressed");
+			UIUpgradeSuppliesOverlay upgradeSupplies = gm.uiScripts.uiUpgradeSuppliesOverlay;
+			Wire(upgradeSupplies.upgradeButton.gameObject, upgradeSupplies, "OnUpgradeClick");
 			// Equipment and supplies detail rows carry their value label.
 			foreach (GameObject row in new[] { gm.uiScripts.uiUpgradeEquipmentOverlay.detailPrefab, gm.uiScripts.uiUpgradeSuppliesOverlay.detailPrefab,
 				gm.uiScripts.uiHeroEquipmentWindow.equipmentListingPrefab.GetComponent<UIHeroEquipmentListing>().detailItemPrefab,
-				gm.uiScripts.uiHeroSuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab })
+				gm.uiScripts.uiHeroSuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab,
+				gm.uiScripts.uiHeroCategorySuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab })
 				row.GetComponent<UIDetailRow>().rightValues = new[] { Child(row.transform, "Value").AddComponent<UILabel>() };
 		}
 
@@ -67,10 +116,10 @@ namespace Host
 		}
 
 		// A button whose tap calls the script's handler, as the prefab wires it.
-		static void Wire(UIButton button, MonoBehaviour script, string handler)
+		static void Wire(GameObject button, MonoBehaviour script, string handler)
 		{
-			button.gameObject.SetActive(true);
-			EventDelegate.Add(button.onClick, new EventDelegate(script, handler));
+			button.SetActive(true);
+			EventDelegate.Add((button.GetComponent<UIButton>() ?? button.AddComponent<UIButton>()).onClick, new EventDelegate(script, handler));
 		}
 	}
 }

@@ -72,54 +72,75 @@ namespace ClientTests
 				Assert.Null(Me.HeroSkills["3"]);
 		}
 
-		[Fact]
-		public void EquipUnequipAndUpgradeHeroEquipment()
+		// The server's record of an equipment piece.
+		static System.Text.Json.Nodes.JsonObject Piece(int id)
 		{
-			GameManager gm = Boot.Start();
-			UIHeroEquipmentWindow window = gm.uiScripts.uiHeroEquipmentWindow;
-			window.ShowAvailableEquipment("helmet");
-			UIHeroEquipmentListing listing = window.itemsGrid.GetComponentsInChildren<UIHeroEquipmentListing>(true).Single();
-			listing.OnEquipClick();
-			window.gameObject.SetActive(false);
-			PlayerLoop.Run(0.3f);
 			lock (Boot.Server.Sync)
-				Assert.True((bool)Me.Equipment.First(e => (int)e["id"] == 1)["equipped"]);
-			Assert.True(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1).IsEquipped);
-
-			window.ShowAvailableEquipment("helmet");
-			listing = window.itemsGrid.GetComponentsInChildren<UIHeroEquipmentListing>(true).Single();
-			listing.OnRemoveClick();
-			window.gameObject.SetActive(false);
-			PlayerLoop.Run(0.3f);
-			lock (Boot.Server.Sync)
-				Assert.False((bool)Me.Equipment.First(e => (int)e["id"] == 1)["equipped"]);
-
-			UIUpgradeEquipmentOverlay upgrade = gm.uiScripts.uiUpgradeEquipmentOverlay;
-			upgrade.ShowUpgradeOverlay(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1));
-			upgrade.OnUpgradeClick();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1).CurrentLevel == 2, 10));
-			lock (Boot.Server.Sync)
-				Assert.Equal(2, (int)Me.Equipment.First(e => (int)e["id"] == 1)["level"]);
+				return (System.Text.Json.Nodes.JsonObject)Me.Equipment.First(e => (int)e["id"] == id).DeepClone();
 		}
 
+		// The profile's equipment slots open the pieces for that slot; a row's buttons act on its own piece.
 		[Fact]
-		public void EquipUpgradeAndRemoveHeroSupplies()
+		public void EquipRemoveAndUpgradeHeroEquipmentFromTheProfile()
 		{
-			GameManager gm = Boot.Start();
-			SuppliesItemState stock = Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Single();
-			UIEquipSuppliesConfirmationWindow confirm = gm.uiScripts.uiEquipSuppliesConfirmation;
-			confirm.ShowConfirmationForItem(stock, 1);
-			confirm.OnContinuePressed();
+			Boot.Start();
+			Tap("userAvatar");
+			Tap("iconsVisualParent/hi_helmet");
+			Assert.Contains("titleLabel: Equipment_helmet1", Show("uiHeroEquipmentWindow/itemsGrid"));
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Tap("iconsVisualParent/hi_weapon");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Assert.True(PlayerLoop.RunUntil(() => (bool)Piece(3)["equipped"], 5));
+			Assert.True((bool)Piece(1)["equipped"]);
+			Tap("iconsVisualParent/hi_helmet");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/removeButton");
+			Tap("uiHeroEquipmentWindow/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => !(bool)Piece(1)["equipped"], 5));
+			Tap("iconsVisualParent/hi_helmet");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
+			Assert.Contains("ownedLabel: 3 / 2", Show("uiUpgradeEquipmentOverlay"));
+			Tap("uiUpgradeEquipmentOverlay/upgradeButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1).CurrentLevel == 2, 10));
+			Assert.Equal(2, (int)Piece(1)["level"]);
+		}
+
+		// A piece without the pieces its next level needs cannot be upgraded: the overlay's button is off.
+		[Fact]
+		public void EquipmentWithoutEnoughPiecesIsNotUpgraded()
+		{
+			Boot.Start();
+			Tap("userAvatar");
+			Tap("iconsVisualParent/hi_weapon");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
+			Assert.Contains("ownedLabel: 0 / 2", Show("uiUpgradeEquipmentOverlay"));
+			Assert.False(GameManager.Instance.uiScripts.uiUpgradeEquipmentOverlay.upgradeButton.isEnabled);
+			Tap("uiUpgradeEquipmentOverlay/upgradeButton");
+			PlayerLoop.Run(0.3f);
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.heroHandler.upgradeEquipment");
+		}
+
+		// The profile's supply slot opens its supplies: equip one, upgrade the stock from its details, then take it off.
+		[Fact]
+		public void EquipUpgradeAndRemoveHeroSuppliesFromTheProfile()
+		{
+			Boot.Start();
+			Tap("userAvatar");
+			Tap("suppliesVisualParent/Supply 1");
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/quickEquipButton");
+			Assert.Contains("titleLabel: SupplyItem1", Show("uiEquipSuppliesConfirmation"));
+			Tap("uiEquipSuppliesConfirmation/Continue Button");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 5));
 			lock (Boot.Server.Sync)
 				Assert.Contains(Me.Supplies, x => (int)x["slot"] == 1);
-
-			gm.uiScripts.uiHeroSuppliesWindow.ShowAvailableSupplies(Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.First(x => x.SlotId == 0), 1);
-			gm.uiScripts.uiHeroSuppliesWindow.itemsGrid.GetComponentsInChildren<UIHeroSuppliesListing>(true).First().OnUpgradeClick();
-			gm.uiScripts.uiUpgradeSuppliesOverlay.OnUpgradeClick();
+			Tap("suppliesVisualParent/Supply 1");
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#2/detailsButton");
+			Tap("uiHeroSuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/upgradeButton");
+			Assert.Contains("ownedLabel: 4 / 4", Show("uiUpgradeSuppliesOverlay"));
+			Tap("uiUpgradeSuppliesOverlay/upgradeButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.CurrentLevel == 2 && x.SlotId == 0), 10));
-
-			GameManager.Instance.UnequipSupply(Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.First(x => x.SlotId == 1), 1, true);
+			Tap("suppliesVisualParent/Supply 1");
+			Assert.Contains("levelLabel: Level 2", Show("uiHeroCategorySuppliesWindow/itemsGrid"));
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/categoryRemoveButton");
 			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 5));
 			lock (Boot.Server.Sync)
 			{
