@@ -46,9 +46,9 @@ namespace Host
 			selector.marchPresetHolder.grid = Child(selector.marchPresetHolder.transform, "Grid").AddComponent<UIGrid>();
 			// Prefabs are active objects kept under an inactive holder, so their copies start active.
 			Transform prefabs = Root("Map Prefabs", false).transform;
-			selector.marchPresetHolder.presetButtonPrefab = Child(prefabs, "presetButton");
-			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIWidget>();
-			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIPresetButton>();
+			selector.marchPresetHolder.presetButtonPrefab = PresetButton(prefabs);
+			Wire(selector.savePresetButton.gameObject, selector, "SaveMarchPreset");
+			Wire(selector.resetPresetButton.gameObject, selector, "ResetMarchPreset");
 			GameObject unit = Child(prefabs, "selectMarchTroopsItem");
 			unit.AddComponent<UIWidget>();
 			UISelectMarchTroopsItem item = unit.AddComponent<UISelectMarchTroopsItem>();

@@ -42,6 +42,7 @@ namespace Host
 			UIUserProfile profile = gm.uiWindows.userProfile.GetComponent<UIUserProfile>();
 			Opens(gm.uiComponents.userAvatar.gameObject, gm.uiWindows.userProfile);
 			Opens(profile.heroSkillPointsButton.gameObject, gm.uiWindows.uiHeroSkillTree);
+			Opens(Child(profile.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			UIHeroSkillTree tree = gm.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>();
 			foreach (HeroSkillTypes.Type skill in HeroSkillTypes.HeroSkillDetails.Keys)
 				Child(tree.container.transform, skill.ToString()).AddComponent<UIHeroSkillItem>().skillType = skill;
@@ -52,14 +53,7 @@ namespace Host
 			Wire(tree.skillDetailedView.spendPointsButton.gameObject, tree.skillDetailedView, "SpendPoint");
 			// The profile shows the hero's equipment slots and supply slots; a tap on one opens its window.
 			UIHeroItems heroItems = gm.uiScripts.uiHeroItems = Child(profile.transform, "Hero Items").AddComponent<UIHeroItems>();
-			foreach (HeroEquipmentState.EquipmentItemSprite slot in HeroEquipmentState.EquipmentConfigurationSettings) {
-				GameObject icon = Child(heroItems.iconsVisualParent.transform, UIHeroItems.GetIconGameObjectName(slot.Item_key, slot.SlotId));
-				icon.AddComponent<BoxCollider>();
-				UIHeroItem item = icon.AddComponent<UIHeroItem>();
-				item.button = icon.AddComponent<UIButton>();
-				Wire(icon, item, "OnOpenEquipClick");
-			}
-			heroItems.iconsVisualParent.SetActive(true);
+			EquipmentSlots(heroItems.iconsVisualParent);
 			UIHeroSupplies heroSupplies = Child(profile.transform, "Hero Supplies").AddComponent<UIHeroSupplies>();
 			for (int slot = 1; slot <= 2; slot++) {
 				GameObject icon = Child(heroSupplies.suppliesVisualParent.transform, "Supply " + slot);
@@ -98,12 +92,61 @@ namespace Host
 			Wire(Child(confirm.transform, "Continue Button"), confirm, "OnContinuePressed");
 			UIUpgradeSuppliesOverlay upgradeSupplies = gm.uiScripts.uiUpgradeSuppliesOverlay;
 			Wire(upgradeSupplies.upgradeButton.gameObject, upgradeSupplies, "OnUpgradeClick");
+			// The profile's preset shortcuts, and its presets button opening the presets window: a row a hero preset
+			// (its own equipment slots, skills, save, equip and reset buttons), then the march presets.
+			UIPresetsHolder shortcuts = Child(profile.transform, "Presets").AddComponent<UIPresetsHolder>();
+			shortcuts.grid = Child(shortcuts.transform, "Grid").AddComponent<UIGrid>();
+			Transform prefabs = Root("Hero Prefabs", false).transform;
+			shortcuts.presetButtonPrefab = PresetButton(prefabs);
+			Opens(Child(profile.transform, "Presets Button"), gm.uiWindows.uiHeroPresetsWindow);
+			UIHeroPresetsWindow presets = gm.uiWindows.uiHeroPresetsWindow.GetComponent<UIHeroPresetsWindow>();
+			presets.presetsTable.gameObject.SetActive(true);
+			Opens(Child(presets.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			UIHeroPresetItem preset = presets.presetPrefab.AddComponent<UIHeroPresetItem>();
+			presets.presetPrefab.AddComponent<UIWidget>();
+			EquipmentSlots(preset.equipmentGrid.gameObject);
+			Wire(preset.saveButton.gameObject, preset, "OnSaveClick");
+			Wire(preset.equipButton.gameObject, preset, "OnEquipClick");
+			Wire(preset.resetButton.gameObject, preset, "OnResetClick");
+			Wire(preset.skillPointsButton.gameObject, preset, "OnSkillsButtonClick");
+			presets.lockedPresetPrefab.AddComponent<UIWidget>();
+			presets.lockedPresetPrefab.AddComponent<UIHeroPresetItem>();
+			Child(presets.lockedPresetPrefab.transform, "Unlock Button").AddComponent<UIButton>();
+			UIMarchPresetsList marchPresets = Child(presets.transform, "March Presets").AddComponent<UIMarchPresetsList>();
+			marchPresets.grid = Child(marchPresets.transform, "Grid").AddComponent<UIGrid>();
+			marchPresets.marchPresetPrefab = Child(prefabs, "marchPreset");
+			marchPresets.marchPresetPrefab.AddComponent<UIWidget>();
+			Wire(marchPresets.marchPresetPrefab, marchPresets.marchPresetPrefab.AddComponent<UIMarchPresetItem>(), "OnOpenPresetClick");
 			// Equipment and supplies detail rows carry their value label.
 			foreach (GameObject row in new[] { gm.uiScripts.uiUpgradeEquipmentOverlay.detailPrefab, gm.uiScripts.uiUpgradeSuppliesOverlay.detailPrefab,
 				gm.uiScripts.uiHeroEquipmentWindow.equipmentListingPrefab.GetComponent<UIHeroEquipmentListing>().detailItemPrefab,
 				gm.uiScripts.uiHeroSuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab,
 				gm.uiScripts.uiHeroCategorySuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab })
 				row.GetComponent<UIDetailRow>().rightValues = new[] { Child(row.transform, "Value").AddComponent<UILabel>() };
+		}
+
+		// The hero's seven equipment slots under the parent, each opening the pieces for its slot.
+		static void EquipmentSlots(GameObject parent)
+		{
+			foreach (HeroEquipmentState.EquipmentItemSprite slot in HeroEquipmentState.EquipmentConfigurationSettings) {
+				GameObject icon = Child(parent.transform, UIHeroItems.GetIconGameObjectName(slot.Item_key, slot.SlotId));
+				icon.AddComponent<BoxCollider>();
+				UIHeroItem item = icon.AddComponent<UIHeroItem>();
+				item.button = icon.AddComponent<UIButton>();
+				Wire(icon, item, "OnOpenEquipClick");
+			}
+			parent.SetActive(true);
+		}
+
+		// A preset shortcut button, as the presets holders lay them out.
+		static GameObject PresetButton(Transform prefabs)
+		{
+			GameObject button = Child(prefabs, "presetButton");
+			button.AddComponent<UIWidget>();
+			button.AddComponent<UIButton>();
+			button.AddComponent<BoxCollider>();
+			button.AddComponent<UIPresetButton>();
+			return button;
 		}
 
 		// A button that shows a window (or goes back), as the prefabs' window buttons do.

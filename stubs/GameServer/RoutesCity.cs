@@ -404,7 +404,8 @@ public partial class Server
 			int slot = J.I(b["slot"]);
 			var preset = (JsonObject)(J.Node(b["preset"]) as JsonObject ?? new JsonObject()).DeepClone();
 			preset["name"] = J.S(b["name"]) ?? "";
-			if (type == "march") ((JsonObject)p.Presets["march"])[slot.ToString()] = preset;
+			// a march preset is kept as the client keeps its own: {type, name, slot, preset{troops, hero?}}
+			if (type == "march") ((JsonObject)p.Presets["march"])[slot.ToString()] = new JsonObject { ["type"] = type, ["name"] = preset["name"]?.DeepClone(), ["slot"] = slot, ["preset"] = J.Node(b["preset"])?.DeepClone() };
 			else if (type == "hero")
 			{
 				((JsonObject)p.Presets["equipment"])[slot.ToString()] = new JsonObject { ["name"] = preset["name"]?.DeepClone(), ["equipment"] = preset["equipment"]?.DeepClone() };

@@ -31,15 +31,21 @@ namespace ClientTests
 		public static GameManager Start(double timeScale = 0.001)
 		{
 			Server?.Stop();
+			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
+			StartServer(0, timeScale);
+			return Relaunch();
+		}
+
+		// The client started again on the same device (its PlayerPrefs kept) against the same server.
+		public static GameManager Relaunch()
+		{
 			PlayerLoop.Reset();
 			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
-			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
 			// The client's statics, as a new process has them.
 			GameManager.isGameInit = GameManager.isMailOpen = UIChangeCountryFlagModal.isAllianceCountryFlagSelector = false;
 			UIWindow.mHistory.Clear();
 			UIWindow.mFading.Clear();
 			UIWindow.SetActiveWindow(null);
-			StartServer(0, timeScale);
 			GameManager gm = Host.Scene.Build();
 			Assert.True(InCity(), "the client did not reach its city");
 			return gm;

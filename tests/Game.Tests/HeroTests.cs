@@ -149,20 +149,102 @@ namespace ClientTests
 			}
 		}
 
+		const string PresetRow = "presetsTable/presetPrefab(Clone)#1/";
+
+		// A hero preset from the profile's presets window: two pieces and two skill points, saved, equipped from the
+		// profile's shortcut (with the equip item), then reset from its row (with the reset item).
 		[Fact]
-		public void SaveAHeroPresetOnceTheResearchUnlocksIt()
+		public void SaveEquipAndResetAHeroPreset()
 		{
-			GameManager gm = Boot.Start();
-			TroopsTests.Research(ResearchTypes.Type.HERO_PRESET_SET, true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.HERO_PRESET_SET].CurrentLevel == 1, 5));
-			UIHeroPresetsWindow window = gm.uiWindows.uiHeroPresetsWindow.GetComponent<UIHeroPresetsWindow>();
-			window.gameObject.SetActive(true);
-			UIHeroPresetItem preset = window.presetsTable.GetComponentsInChildren<UIHeroPresetItem>(true).First();
-			preset.OnSaveClick();
-			TroopsTests.Tap(gm.uiModals.generalModalWithConfirmation.okButton);
+			Boot.Start();
+			Tap("userAvatar");
+			Tap("userProfile/Presets Button");
+			Tap(PresetRow + "equipmentGrid/hi_helmet");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Tap(PresetRow + "equipmentGrid/hi_weapon");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Tap(PresetRow + "skillPointsButton");
+			Tap("container/Food_Production_1");
+			Tap("Skill Details/spendPointsButton");
+			Tap("Skill Details/spendPointsButton");
+			Tap("uiHeroSkillTree/Back Button");
+			Assert.Contains("hi_weapon/levelLabel: LEVEL 1", Show("uiHeroPresetsWindow/presetsTable"));
+			Tap(PresetRow + "saveButton");
+			Assert.Contains("EquipmentOrSkillsMissingNotification", Show("generalModalWithConfirmation"));
+			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
+			PlayerLoop.Run(0.3f);
 			lock (Boot.Server.Sync)
-				Assert.NotNull(Me.Presets["skills"]["1"]);
+			{
+				Assert.Equal("2", (string)Me.Presets["skills"]["1"]["skills"]["1"]);
+				Assert.Equal(2, ((System.Text.Json.Nodes.JsonObject)Me.Presets["equipment"]["1"]["equipment"]).Count);
+			}
+			Tap("userProfile/Presets/Grid/presetButton(Clone)#1");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1) == 2, 5));
+			Assert.Contains(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems, e => e.EquipmentId == 3 && e.IsEquipped);
+			Tap("userProfile/Presets Button");
+			Tap(PresetRow + "resetButton");
+			Tap("generalModalWithConfirmation/okButton");
+			PlayerLoop.Run(0.3f);
+			lock (Boot.Server.Sync)
+			{
+				Assert.Null(Me.Presets["skills"]["1"]);
+				Assert.Equal(0, Me.Item("92"));
+				Assert.Equal(0, Me.Item("94"));
+			}
+		}
+
+		// A march preset: amounts typed into the troop selector's rows, saved, read back after the game starts again,
+		// then loaded into a march by the selector's preset button.
+		[Fact]
+		public void SaveAMarchPresetAndLoadItIntoAMarch()
+		{
+			Boot.Start();
+			Tap("userAvatar");
+			Tap("userProfile/Presets Button");
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel 120"));
+			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel 30"));
+			Assert.Contains("marchSizeLabel: 150 / 2,500", Show("uiSelectMarchTroops"));
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
+			PlayerLoop.Run(0.3f);
+			Boot.Relaunch();
+			Tap("userAvatar");
+			Tap("userProfile/Presets Button");
+			Assert.Contains("presetName: MarchPreset 1", Show("uiHeroPresetsWindow/March Presets"));
+
+			GameServer.Player other;
+			lock (Boot.Server.Sync)
+			{
+				other = Boot.Server.State.NewPlayer("second-device");
+				other.X = Me.X + 2;
+				other.Y = Me.Y;
+			}
+			Tap("uiHeroPresetsWindow/Back Button");
+			Tap("userProfile/Back Button");
+			MapTests.OpenKingdom();
+			MapTests.Tap(other.X, other.Y);
+			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
+			PlayerLoop.Run(0.3f);
+			Assert.Contains("availableNrOfSoldiersLabel: 500", Show("uiSelectMarchTroops/grid/8_1"));
+			Tap("marchPresetHolder/Grid/presetButton(Clone)#1");
+			Assert.Contains("availableNrOfSoldiersLabel: 380", Show("uiSelectMarchTroops/grid/8_1"));
+			Assert.Contains("marchSizeLabel: 150", Show("uiSelectMarchTroops"));
+		}
+
+		// With no troops chosen the selector's save button stays off, so no empty preset is sent.
+		[Fact]
+		public void AMarchPresetWithoutTroopsCannotBeSaved()
+		{
+			Boot.Start();
+			Tap("userAvatar");
+			Tap("userProfile/Presets Button");
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.savePresetButton.isEnabled);
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.presetsHandler.save");
 		}
 	}
 }
