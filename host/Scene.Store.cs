@@ -29,6 +29,28 @@ namespace Host
 			itemRow.AddComponent<UIWidget>();
 			itemRow.AddComponent<UIItem>();
 			showItems.itemPrefabGetAndUse = showItems.itemPrefabUse = showItems.itemPrefabGetLarge = itemRow;
+			// The items window (its button in the HUD): my items and the store, a tab of rows a category; the sub-tab
+			// buttons and the two toggles show their tab as the prefab's toggled objects do.
+			UIItems items = gm.uiScripts.uiItems = gm.uiWindows.items.GetComponent<UIItems>();
+			Opens(Child(gm.transform, "Items Button"), gm.uiWindows.items);
+			Opens(Child(items.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			items.itemPrefab = items.itemStorePrefab = itemRow;
+			ItemTabs(items.transform, "My Items - Tab Content", items.myItemsToggle, items.myItems);
+			ItemTabs(items.transform, "Store - Tab Content", items.storeToggle, items.storeItems);
+			items.myItemsToggle.group = items.storeToggle.group = 1;
+			items.myItemsToggle.startsActive = true;
+			// The boosts button in the HUD opens the boost menu; a boost's row opens the items for that boost.
+			UIBoostMenu boosts = gm.uiWindows.boostsWindow.GetComponent<UIBoostMenu>();
+			boosts.table.gameObject.SetActive(true);
+			foreach (GameObject prefab in new[] { boosts.prefab, boosts.categoryPrefab })
+				prefab.AddComponent<UIWidget>();
+			UIBoostMenuItem boost = boosts.prefab.AddComponent<UIBoostMenuItem>();
+			Wire(boost.getItemsButton.gameObject, boost, "OpenGetItemsWindow");
+			boosts.categoryPrefab.AddComponent<UIBoostCategory>();
+			gm.uiScripts.boostsButton.gameObject.SetActive(true);
+			Opens(gm.uiScripts.boostsButton.gameObject, gm.uiWindows.boostsWindow);
+			Opens(Child(boosts.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			Opens(Child(showItems.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);
@@ -123,6 +145,32 @@ namespace Host
 				gm.uiScripts.uiHeroSuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab,
 				gm.uiScripts.uiHeroCategorySuppliesWindow.suppliesListingPrefab.GetComponent<UIHeroSuppliesListing>().detailItemPrefab })
 				row.GetComponent<UIDetailRow>().rightValues = new[] { Child(row.transform, "Value").AddComponent<UILabel>() };
+		}
+
+		// A tab of the items window: a list a category (named as the list expects), the first one shown.
+		static void ItemTabs(Transform window, string name, UIToggle toggle, object group)
+		{
+			GameObject tab = Child(window, name);
+			string[] kinds = { "special", "resource", "speedUp", "war", "treasure" }, names = { "1. Special", "2. Resources", "3. Speed Ups", "4. War", "5. Treasures" };
+			GameObject[] lists = new GameObject[5];
+			for (int i = 0; i < 5; i++) {
+				GameObject list = lists[i] = Child(tab.transform, names[i]);
+				list.SetActive(false);
+				list.AddComponent<UIPanel>();
+				list.AddComponent<UIScrollView>();
+				Child(list.transform, "Grid").AddComponent<UIGrid>();
+				list.AddComponent<UIItemsTabContent>();
+				group.GetType().GetField(kinds[i] + "Items").SetValue(group, list);
+				UIButton button = Child(tab.transform, names[i].Substring(3) + " Button").AddComponent<UIButton>();
+				group.GetType().GetField(kinds[i] + "ItemsButton").SetValue(group, button);
+				EventDelegate.Add(button.onClick, () => {
+					foreach (GameObject other in lists)
+						other.SetActive(other == list);
+				});
+			}
+			lists[0].SetActive(true);
+			toggle.gameObject.SetActive(true);
+			EventDelegate.Add(toggle.onChange, () => tab.SetActive(toggle.value));
 		}
 
 		// The hero's seven equipment slots under the parent, each opening the pieces for its slot.
