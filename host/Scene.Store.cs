@@ -21,6 +21,12 @@ namespace Host
 			marketItem.AddComponent<UIItemBlackMarket>();
 			gm.uiScripts.uiBlackMarket.blackMarketItemPrefab = marketItem;
 			gm.uiScripts.uiBlackMarket.grid = Child(gm.uiScripts.uiBlackMarket.transform, "Grid").AddComponent<UIGrid>();
+			// The black market's building in the city opens it; its refresh button asks for new offers.
+			UIBlackMarketBuilding marketBuilding = gm.uiScripts.uiBlackMarketBuilding;
+			marketBuilding.gameObject.SetActive(true);
+			Wire(marketBuilding.gameObject, marketBuilding, "ShowBlackMarketWindow");
+			Wire(Child(gm.uiScripts.uiBlackMarket.transform, "Refresh Button"), gm.uiScripts.uiBlackMarket, "RefreshItems");
+			Opens(Child(gm.uiScripts.uiBlackMarket.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			// The items-for-a-need window is the showItems panel itself; its rows use and buy-and-use.
 			UIShowItems showItems = gm.uiWindows.showItems.gameObject.AddComponent<UIShowItems>();
 			gm.uiScripts.uiShowItems = showItems;

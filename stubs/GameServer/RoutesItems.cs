@@ -46,7 +46,8 @@ public partial class Server
 		{
 			var p = Me(s);
 			var cfg = Tables.Config["blackMarketStore"];
-			long cost = Math.Min(J.L(cfg?["maxCost"]), J.L(cfg?["step"]) * (p.BlackMarketRefreshes + 1));
+			// the first refresh is free, each one after it a step dearer, as the client shows
+			long cost = Math.Min(J.L(cfg?["maxCost"]), J.L(cfg?["step"]) * p.BlackMarketRefreshes);
 			if (!PayGold(p, cost)) return Short("gold");
 			p.BlackMarketRefreshes++;
 			NewBlackMarket(p);
