@@ -57,6 +57,23 @@ namespace Host
 			Opens(gm.uiScripts.boostsButton.gameObject, gm.uiWindows.boostsWindow);
 			Opens(Child(boosts.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			Opens(Child(showItems.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			// The gold button in the HUD opens the store, a row a pack with its buy button.
+			UIStore store = gm.uiScripts.store = gm.uiWindows.store.GetComponent<UIStore>();
+			gm.uiComponents.mainGoldButton.SetActive(true);
+			gm.uiComponents.mainGoldButton.AddComponent<UIGoldButton>();
+			Opens(Child(store.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			store.products.grid.gameObject.SetActive(true);
+			foreach (FieldInfo field in typeof(UIStoreProducts).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+				if (field.Name.StartsWith("storePack") && field.GetValue(store.products) is GameObject pack) {
+					pack.AddComponent<UIWidget>();
+					UIStoreIAPProduct product = pack.AddComponent<UIStoreIAPProduct>();
+					product.timerLabel.transform.SetParent(Child(pack.transform, "Timer").transform, false);
+					GameObject reward = product.addedRewardRow;
+					reward.AddComponent<UIWidget>();
+					Child(reward.transform, "Name").AddComponent<UILabel>();
+					Child(reward.transform, "Value").AddComponent<UILabel>();
+					Child(reward.transform, "Icon").AddComponent<UISprite>();
+				}
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);

@@ -170,6 +170,7 @@ public partial class Server
 			var p = Me(s);
 			var reply = J.Ok(new JsonObject { ["bookmarks"] = J.Arr(p.Bookmarks) });
 			if (p.BlackMarket != null) reply["blackMarket"] = BlackMarketNode(p);
+			Push(p, "onRefreshStorePacks", Tables.List("storePacks").DeepClone());
 			return reply;
 		});
 
