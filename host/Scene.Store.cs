@@ -74,6 +74,25 @@ namespace Host
 					Child(reward.transform, "Value").AddComponent<UILabel>();
 					Child(reward.transform, "Icon").AddComponent<UISprite>();
 				}
+			// The More menu's coupons button opens the coupon window, one of the menu's sub-windows.
+			UIMoreMenu more = gm.uiScripts.uiMoreMenu;
+			UIMoreWindows moreWindows = gm.uiScripts.uiMoreWindows;
+			gm.uiWindows.moreWindows = moreWindows.GetComponent<UIPanel>();
+			more.moreMenuListing.transform.SetParent(moreWindows.transform, false);
+			more.moreMenuListing.SetActive(true);
+			GameObject coupons = Child(more.moreMenuListing.transform, "Coupons");
+			coupons.SetActive(false);
+			UICoupon coupon = coupons.AddComponent<UICoupon>();
+			coupon.couponInput.gameObject.SetActive(true);
+			coupon.verifyButton.gameObject.SetActive(true);
+			coupon.verifyCouponCodeStatus.gameObject.AddComponent<UIButton>();
+			coupon.rewardDisplay.transform.SetParent(coupons.transform, false);
+			coupon.rewardPrefab.AddComponent<UIWidget>();
+			coupon.rewardPrefab.AddComponent<UIGameEventPrizeListing>();
+			more.couponsButton.SetActive(true);
+			EventDelegate link = new EventDelegate(more, "OpenWindow");
+			link.parameters[0].value = coupons;
+			EventDelegate.Add(more.couponsButton.AddComponent<UIButton>().onClick, link);
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);
@@ -85,7 +104,10 @@ namespace Host
 		{
 			// The avatar at the top left opens the profile; its skill points button opens the skill tree.
 			UIUserProfile profile = gm.uiWindows.userProfile.GetComponent<UIUserProfile>();
-			Opens(gm.uiComponents.userAvatar.gameObject, gm.uiWindows.userProfile);
+			profile.name = "User Profile";
+			GameObject avatarButton = Child(gm.transform, "Profile Button");
+			gm.uiComponents.userAvatar.transform.SetParent(avatarButton.transform, false);
+			Opens(avatarButton, gm.uiWindows.userProfile);
 			Opens(profile.heroSkillPointsButton.gameObject, gm.uiWindows.uiHeroSkillTree);
 			Opens(Child(profile.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			UIHeroSkillTree tree = gm.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>();

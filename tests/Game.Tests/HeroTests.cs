@@ -21,8 +21,8 @@ namespace ClientTests
 		// The avatar opens the profile, whose skill points button opens the skill tree.
 		static void OpenSkillTree()
 		{
-			Tap("userAvatar");
-			Tap("userProfile/heroSkillPointsButton");
+			Tap("Profile Button");
+			Tap("User Profile/heroSkillPointsButton");
 		}
 
 		[Fact]
@@ -39,7 +39,7 @@ namespace ClientTests
 			Tap("uiHeroSkillTree/Back Button");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
 			PlayerLoop.Run(0.3f);
-			Assert.Contains("heroSkillPointsButtonLabel: 0", Show("userProfile"));
+			Assert.Contains("heroSkillPointsButtonLabel: 0", Show("User Profile"));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal(1, (int)Me.HeroSkills["1"]);
@@ -84,7 +84,7 @@ namespace ClientTests
 		public void EquipRemoveAndUpgradeHeroEquipmentFromTheProfile()
 		{
 			Boot.Start();
-			Tap("userAvatar");
+			Tap("Profile Button");
 			Tap("iconsVisualParent/hi_helmet");
 			Assert.Contains("titleLabel: Equipment_helmet1", Show("uiHeroEquipmentWindow/itemsGrid"));
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
@@ -109,7 +109,7 @@ namespace ClientTests
 		public void EquipmentWithoutEnoughPiecesIsNotUpgraded()
 		{
 			Boot.Start();
-			Tap("userAvatar");
+			Tap("Profile Button");
 			Tap("iconsVisualParent/hi_weapon");
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
 			Assert.Contains("ownedLabel: 0 / 2", Show("uiUpgradeEquipmentOverlay"));
@@ -124,7 +124,7 @@ namespace ClientTests
 		public void EquipUpgradeAndRemoveHeroSuppliesFromTheProfile()
 		{
 			Boot.Start();
-			Tap("userAvatar");
+			Tap("Profile Button");
 			Tap("suppliesVisualParent/Supply 1");
 			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/quickEquipButton");
 			Assert.Contains("titleLabel: SupplyItem1", Show("uiEquipSuppliesConfirmation"));
@@ -157,8 +157,8 @@ namespace ClientTests
 		public void SaveEquipAndResetAHeroPreset()
 		{
 			Boot.Start();
-			Tap("userAvatar");
-			Tap("userProfile/Presets Button");
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
 			Tap(PresetRow + "equipmentGrid/hi_helmet");
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
 			Tap(PresetRow + "equipmentGrid/hi_weapon");
@@ -179,11 +179,11 @@ namespace ClientTests
 				Assert.Equal("2", (string)Me.Presets["skills"]["1"]["skills"]["1"]);
 				Assert.Equal(2, ((System.Text.Json.Nodes.JsonObject)Me.Presets["equipment"]["1"]["equipment"]).Count);
 			}
-			Tap("userProfile/Presets/Grid/presetButton(Clone)#1");
+			Tap("User Profile/Presets/Grid/presetButton(Clone)#1");
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1) == 2, 5));
 			Assert.Contains(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems, e => e.EquipmentId == 3 && e.IsEquipped);
-			Tap("userProfile/Presets Button");
+			Tap("User Profile/Presets Button");
 			Tap(PresetRow + "resetButton");
 			Tap("generalModalWithConfirmation/okButton");
 			PlayerLoop.Run(0.3f);
@@ -201,8 +201,8 @@ namespace ClientTests
 		public void SaveAMarchPresetAndLoadItIntoAMarch()
 		{
 			Boot.Start();
-			Tap("userAvatar");
-			Tap("userProfile/Presets Button");
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
 			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel 120"));
 			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel 30"));
@@ -211,8 +211,8 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
 			PlayerLoop.Run(0.3f);
 			Boot.Relaunch();
-			Tap("userAvatar");
-			Tap("userProfile/Presets Button");
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
 			Assert.Contains("presetName: MarchPreset 1", Show("uiHeroPresetsWindow/March Presets"));
 
 			GameServer.Player other;
@@ -223,7 +223,7 @@ namespace ClientTests
 				other.Y = Me.Y;
 			}
 			Tap("uiHeroPresetsWindow/Back Button");
-			Tap("userProfile/Back Button");
+			Tap("User Profile/Back Button");
 			MapTests.OpenKingdom();
 			MapTests.Tap(other.X, other.Y);
 			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
@@ -239,8 +239,8 @@ namespace ClientTests
 		public void AMarchPresetWithoutTroopsCannotBeSaved()
 		{
 			Boot.Start();
-			Tap("userAvatar");
-			Tap("userProfile/Presets Button");
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
 			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.savePresetButton.isEnabled);
 			Tap("uiSelectMarchTroops/savePresetButton");
