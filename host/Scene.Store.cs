@@ -93,6 +93,26 @@ namespace Host
 			EventDelegate link = new EventDelegate(more, "OpenWindow");
 			link.parameters[0].value = coupons;
 			EventDelegate.Add(more.couponsButton.AddComponent<UIButton>().onClick, link);
+			// The VIP indicator in the HUD opens the VIP view (the activate-VIP modal): its levels, the centred level's
+			// benefits, and its buttons for VIP time (activate) and points, which list the VIP items.
+			UIVIPView vip = gm.uiModals.activateVIPModal.GetComponent<UIVIPView>();
+			vip.levelsGrid.gameObject.SetActive(true);
+			vip.benefitsGrid.gameObject.SetActive(true);
+			vip.levelButtonPrefab.AddComponent<UIWidget>();
+			vip.levelButtonPrefab.AddComponent<UIVIPLevelBullet>();
+			vip.levelButtonPrefab.AddComponent<TweenScale>();
+			vip.levelButtonPrefab.AddComponent<UICenterOnClick>();
+			vip.benefitListingPrefab.AddComponent<UIWidget>();
+			vip.benefitListingPrefab.AddComponent<UIBenefitListing>();
+			GameObject activate = Child(vip.transform, "Activate Button");
+			vip.activateVIPButtonLabel.transform.SetParent(activate.transform, false);
+			Wire(activate, vip, "OpenGetTimeWindow");
+			Wire(Child(vip.transform, "Points Button"), vip, "OpenGetPointsWindow");
+			GameObject indicator = gm.uiScripts.uiVipIndicator.gameObject;
+			indicator.SetActive(true);
+			UIModalButton openVip = indicator.AddComponent<UIModalButton>();
+			openVip.view = vip.gameObject;
+			openVip.delayModal = 0;
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);

@@ -22,7 +22,7 @@ public class Player
 	public JsonObject HeroSkills = new();
 	public readonly List<JsonObject> Equipment = new(), Supplies = new();
 	public JsonObject Presets = new() { ["equipment"] = new JsonObject(), ["skills"] = new JsonObject(), ["march"] = new JsonObject() };
-	public int VipLevel, VipPoints, DaysInARow = 1, Stamina = 10000;
+	public int VipLevel = 1, VipPoints, DaysInARow = 1, Stamina = 10000;
 	public DateTime VipExpire = DateTime.MinValue, LastBonus = DateTime.MinValue;
 	public readonly Job[] Builders = new Job[3];
 	public Job ResearchJob, TrainJob, HealJob, EquipJob, SupplyJob, DailyJob, AllianceQuestJob, VipQuestJob;
