@@ -24,18 +24,6 @@ namespace ClientTests
 		static T Row<T>(GameObject list, System.Func<T, bool> which) where T : Component =>
 			list.GetComponentsInChildren<T>(true).First(which);
 
-		// A VIP at the given level, as the server tells the client at its next start.
-		static void BecomeVip(int level)
-		{
-			lock (Boot.Server.Sync)
-			{
-				Me.VipLevel = level;
-				Me.VipExpire = System.DateTime.UtcNow.AddDays(1);
-			}
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
-		}
-
 		[Fact]
 		public void CollectAndDismissCityQuests()
 		{
@@ -108,19 +96,28 @@ namespace ClientTests
 				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyQuest");
 		}
 
+		// VIP activated from the VIP view, then the VIP quests tab: a row's start button, then its collect button.
 		[Fact]
-		public void VipQuestsStartAndCollectAll()
+		public void VipQuestsStartAndCollect()
 		{
 			GameManager gm = Boot.Start();
-			BecomeVip(3);
+			HeroTests.Tap("uiVipIndicator");
+			HeroTests.Tap("activateVIPModal/Activate Button");
+			HeroTests.Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
+			HeroTests.Tap("uiBuyUserItemOverlay/More Items Slider/getItemButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 5));
+			HeroTests.Tap("showItems/Back Button");
 			PickTab(UIEmpireQuests.QuestsType.VipQuests);
-			GameObject window = gm.uiWindows.vipQuests.gameObject;
-			Row<UIVipQuestItem>(window, q => q.VipQuest.Id == 301).StartVipQuest();
+			HeroTests.Tap("vipQuests/grid/vipQuestPrefab(Clone)#1/startQuestButton");
 			Assert.True(PlayerLoop.RunUntil(() => gm.vipQuests.Single(q => q.Id == 301).QuestStatus == AllianceQuest.Status.Completed, 5));
-			window.GetComponent<UIVipQuests>().OnCollectAllPressed();
+			PlayerLoop.Run(0.3f);
+			HeroTests.Tap("vipQuests/grid/vipQuestPrefab(Clone)#1/collectQuestButton");
 			Assert.True(PlayerLoop.RunUntil(() => !gm.vipQuests.Any(q => q.Id == 301), 5));
 			lock (Boot.Server.Sync)
+			{
 				Assert.DoesNotContain(Me.VipQuests, q => (int)q["id"] == 301);
+				Assert.Equal(30, Me.HeroXp);
+			}
 		}
 
 		[Fact]

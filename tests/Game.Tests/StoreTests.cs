@@ -15,14 +15,6 @@ namespace ClientTests
 				return Me.Item(id);
 		}
 
-		// An item row as the items window lays it out.
-		static UIItem Row(string id)
-		{
-			UIItem row = new GameObject("Item " + id).AddComponent<UIItem>();
-			row.Item = System.Enum.GetValues<ItemsHandler.ItemCategory>().SelectMany(c => Game.Instance.Items.GetMyAndStoreItems(c)).First(i => i.Id == id);
-			return row;
-		}
-
 		static string Notices() => string.Join("|", UINotification.Instance.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
 
 		static string[] Routes()
@@ -42,80 +34,201 @@ namespace ClientTests
 
 		static void Tap(UIButton button) => Answered(() => UICamera.Notify(button.gameObject, "OnClick", null));
 
-		[Fact]
-		public void UsingResourceItemsFromTheSliderAddsTheResources()
-		{
-			GameManager gm = Boot.Start();
-			long food = (long)Game.Instance.getResource(ResourcesTypes.FOOD).Amount;
-			Row("10").UseItem();
-			UIMoreItemsSlider slider = gm.uiScripts.uiBuyUserItemOverlay.moreItemsSlider;
-			PlayerLoop.RunFrame();
-			Assert.True(slider.gameObject.activeInHierarchy);
-			slider.slider.value = 1;
-			Tap(slider.getItemButton);
-			Assert.Equal(0, Owned("10"));
-			Assert.Equal(0, Game.Instance.Items.GetItemsNoOwned("10"));
-			Assert.Equal(food + 2000, (long)Game.Instance.getResource(ResourcesTypes.FOOD).Amount);
-		}
+		static void Tap(string path) => HeroTests.Tap(path);
 
+		static string Show(string path) => HeroTests.Show(path);
+
+		const string Slider = "uiBuyUserItemOverlay/More Items Slider/getItemButton";
+
+		// My items: the resources tab's food row through the amount slider, then the lord XP row of the special tab.
 		[Fact]
-		public void UsingAPeaceShieldRaisesTheShield()
+		public void UseItemsFromMyItems()
 		{
 			Boot.Start();
-			Answered(Row("20").UseItem);
-			Assert.Contains(Game.Instance.ActiveBoosts, b => b.IsPeaceShield());
+			Tap("Items Button");
+			Tap("My Items - Tab Content/Resources Button");
+			Assert.Contains("title: 1,000 FoodResource", Show("My Items - Tab Content/2. Resources"));
+			Tap("My Items - Tab Content/2. Resources/Grid/Item(Clone)#1/useButton");
+			Tap(Slider);
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("m_FoodLabel: 30.9K", Show("Resources Bar"));
+			Tap("My Items - Tab Content/Special Button");
+			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#4"));
+			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#4/useButton");
+			PlayerLoop.Run(0.5f);
 			lock (Boot.Server.Sync) {
-				Assert.NotNull(Me.Boosts["peaceShield"]);
-				Assert.Equal(0, Me.Item("20"));
+				Assert.Equal(1, Me.Item("10"));
+				Assert.Equal(0, Me.Item("60"));
+				Assert.Equal(200, Me.HeroXp);
 			}
 		}
 
+		// The boost menu: the peace shield's row lists the owned shield to use, the attack boost's row one to buy and use.
 		[Fact]
-		public void BuyingAnItemSpendsGold()
-		{
-			GameManager gm = Boot.Start();
-			long gold = Game.Instance.GoldAmount;
-			Row("60").BuyItem();
-			Tap(gm.uiScripts.uiBuyUserItemOverlay.moreItemsSlider.getItemButton);
-			Assert.Equal(2, Owned("60"));
-			Assert.Equal(2, Game.Instance.Items.GetItemsNoOwned("60"));
-			Assert.Equal(gold - 50, Game.Instance.GoldAmount);
-		}
-
-		[Fact]
-		public void BlackMarketRefreshesForFreeThenSellsAnOffer()
-		{
-			GameManager gm = Boot.Start();
-			UIBlackMarket market = gm.uiScripts.uiBlackMarket;
-			market.gameObject.SetActive(true);
-			Answered(market.RefreshItems);
-			Assert.Equal(1u, Game.Instance.BlackMarketRefreshesCount);
-			Assert.Equal("10", market.refreshCost.text);
-			UIItemBlackMarket row = market.GetComponentsInChildren<UIItemBlackMarket>().First();
-			long gold = Game.Instance.GoldAmount;
-			string id = row.Item.Id;
-			int owned = Owned(id);
-			Tap(row.purchaseButton);
-			Assert.Equal(owned + 1, Owned(id));
-			Assert.Equal(gold - row.Item.GoldCost, Game.Instance.GoldAmount);
-			Assert.Equal(3, Game.Instance.BlackMarketItem.Count);
-		}
-
-		[Fact]
-		public void ACouponTheServerRefusesShowsTheErrorBadge()
+		public void UseAndBuyBoostsFromTheBoostMenu()
 		{
 			Boot.Start();
-			long gold = Game.Instance.GoldAmount;
-			UICoupon coupon = new GameObject("Coupon").AddComponent<UICoupon>();
-			PlayerLoop.RunFrame();
-			coupon.couponInput.value = "free-gold";
-			Assert.Equal("FREE-GOLD", coupon.couponInput.value);
-			Tap(coupon.verifyButton);
-			Assert.Equal(I2.Loc.ScriptLocalization.CouponError, coupon.verifyCouponCodeStatusLabel.text);
-			Assert.Equal("", coupon.couponInput.value);
-			Assert.Equal(gold, Game.Instance.GoldAmount);
+			Tap("boostsButton");
+			Assert.Contains("boostTitle: peaceShieldTitle", Show("boostsWindow/table/prefab(Clone)#1"));
+			Tap("boostsWindow/table/prefab(Clone)#1/getItemsButton");
+			Assert.Contains("amount: OwnItems: 1", Show("showItems/Grid"));
+			Tap("showItems/Grid/Item(Clone)#1/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveBoosts.Any(b => b.IsPeaceShield()), 5));
+			Tap("boostsWindow/table/prefab(Clone)#2/getItemsButton");
+			Assert.Contains("itemCost: 100", Show("showItems/Grid"));
+			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
+			Tap(Slider);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveBoosts.Count == 2, 5));
+			lock (Boot.Server.Sync) {
+				Assert.NotNull(Me.Boosts["peaceShield"]);
+				Assert.NotNull(Me.Boosts["troopAttack"]);
+				Assert.Equal(400, Me.Gold);
+			}
+		}
+
+		// The store tab: VIP points and lord XP bought with gold.
+		[Fact]
+		public void BuyItemsFromTheStore()
+		{
+			Boot.Start();
+			Tap("Items Button");
+			Tap("storeToggle");
+			Assert.Contains("vipPointsItemTitle", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#4"));
+			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#4/purchaseButton");
+			Assert.Contains("totalCostLabel: 100", Show("uiBuyUserItemOverlay"));
+			Tap(Slider);
+			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#6/purchaseButton");
+			Tap(Slider);
+			PlayerLoop.Run(0.5f);
+			Assert.Equal(350u, Game.Instance.GoldAmount);
+			lock (Boot.Server.Sync) {
+				Assert.Equal(1, Me.Item("50"));
+				Assert.Equal(2, Me.Item("60"));
+				Assert.Equal(350, Me.Gold);
+			}
+		}
+
+		// An item dearer than the player's gold is not bought: the client offers the gold store instead.
+		[Fact]
+		public void WithoutEnoughGoldBuyingOffersTheStoreInstead()
+		{
+			GameManager gm = Boot.Start();
+			Tap("Items Button");
+			Tap("storeToggle");
+			Assert.Contains("itemCost: 1000", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#1"));
+			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#1/purchaseButton");
+			Assert.Contains("headerLabel: NotEnoughGold", Show("generalModalWithConfirmation"));
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(gm.uiWindows.store.gameObject.activeInHierarchy);
+			Assert.DoesNotContain("city.storeItemsHandler.purchaseItem", Routes());
+			Assert.Equal(0, Owned("30"));
+		}
+
+		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10.
+		[Fact]
+		public void BlackMarketRefreshesThenSellsOffers()
+		{
+			Boot.Start();
 			lock (Boot.Server.Sync)
-				Assert.Equal(gold, Me.Gold);
+				Me.Castle.Level = 6;
+			Boot.Relaunch();
+			Tap("uiBlackMarketBuilding");
+			Assert.Contains("refreshCost: Free", Show("uiBlackMarket"));
+			Tap("uiBlackMarket/Refresh Button");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("refreshCost: 10", Show("uiBlackMarket"));
+			Assert.Contains("itemCost: 25", Show("uiBlackMarket/Grid/Black Market Item(Clone)#1"));
+			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/purchaseButton");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("itemCost: 60", Show("uiBlackMarket/Grid/Black Market Item(Clone)#2"));
+			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#2/purchaseButton");
+			PlayerLoop.Run(0.5f);
+			Tap("uiBlackMarket/Refresh Button");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("refreshCost: 20", Show("uiBlackMarket"));
+			lock (Boot.Server.Sync) {
+				Assert.Equal(500 - 25 - 60 - 10, Me.Gold);
+				Assert.Equal(1, Me.Item("13"));
+				Assert.Equal(1, Me.Item("50"));
+			}
+			Assert.Equal(405u, Game.Instance.GoldAmount);
+		}
+
+		// Below castle level 6 the black market stays shut.
+		[Fact]
+		public void TheBlackMarketIsLockedBelowCastleLevelSix()
+		{
+			Boot.Start();
+			Tap("uiBlackMarketBuilding");
+			Assert.Contains("BlackMarketLocked", Show("generalModal"));
+			Assert.False(GameManager.Instance.uiScripts.uiBlackMarket.gameObject.activeInHierarchy);
+		}
+
+		// The gold button opens the store with the server's packs; billing answers not paid and nothing is credited.
+		[Fact]
+		public void BuyingAGoldPackIsRefusedByBilling()
+		{
+			Boot.Start();
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.InAppPurchaseStoreItems.Count == 2, 5));
+			Tap("mainGoldButton");
+			Assert.True(PlayerLoop.RunUntil(() => Show("store/products/grid").Contains("titleLabel: 1,200 Gold"), 2));
+			Assert.Contains("city.trackingHandler.store", Routes());
+			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/buyButton");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains(I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault, Notices());
+			Assert.False(IAPStoreManager.Instance.IsTransactionInProgress);
+			Assert.Equal(500u, Game.Instance.GoldAmount);
+			Assert.DoesNotContain("city.paymentsHandler.validateTransaction", Routes());
+			lock (Boot.Server.Sync)
+				Assert.Equal(500, Me.Gold);
+		}
+
+		// A typed code is sent and refused; with the field empty the verify button is off and nothing is sent.
+		[Fact]
+		public void ACouponTheServerRefusesShowsTheError()
+		{
+			Boot.Start();
+			Tap("couponsButton");
+			Assert.False(GameManager.Instance.uiScripts.uiMoreMenu.moreMenuListing.GetComponentInChildren<UICoupon>().verifyButton.isEnabled);
+			Assert.StartsWith("typed", Boot.Run("input Coupons/couponInput free-gold"));
+			Tap("Coupons/verifyButton");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("verifyCouponCodeStatusLabel: " + I2.Loc.ScriptLocalization.CouponError, Show("Coupons"));
+			Tap("Coupons/verifyButton");
+			PlayerLoop.Run(0.5f);
+			lock (Boot.Server.Sync) {
+				Assert.Equal("FREE-GOLD", (string)Boot.Server.Requests.Single(r => r.Route == "city.couponsHandler.validate").Body["code"]);
+				Assert.Equal(500, Me.Gold);
+			}
+		}
+
+		// The VIP view: activate with a day of VIP time, then add points, each bought and used from the VIP items.
+		[Fact]
+		public void ActivateVipAndAddPointsFromTheVipView()
+		{
+			Boot.Start();
+			Tap("uiVipIndicator");
+			Assert.Contains("activateVIPStatusLabel: VipInactivePopupTitle", Show("activateVIPModal"));
+			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("nameLabel: FreeSpeedUp", Show("activateVIPModal/benefitsGrid"));
+			Tap("activateVIPModal/Activate Button");
+			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
+			Tap(Slider);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 5));
+			Tap("showItems/Back Button");
+			Tap("uiVipIndicator");
+			Tap("activateVIPModal/Points Button");
+			Assert.Contains("title: vipPointsItemTitle", Show("showItems/Grid"));
+			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
+			Tap(Slider);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Points == 100, 5));
+			Tap("showItems/Back Button");
+			Tap("uiVipIndicator");
+			Assert.Contains("vipPoints: 100 / 300", Show("activateVIPModal"));
+			Assert.Contains("activateVIPButtonLabel: VIPActiveButton", Show("activateVIPModal"));
+			lock (Boot.Server.Sync)
+				Assert.Equal(500 - 150 - 100, Me.Gold);
 		}
 
 		[Fact]
@@ -149,24 +262,6 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void BuyingGoldIsRefusedByBillingAndCreditsNothing()
-		{
-			GameManager gm = Boot.Start();
-			long gold = Game.Instance.GoldAmount;
-			Answered(() => UICamera.Notify(new GameObject("Gold Button").AddComponent<UIGoldButton>().gameObject, "OnClick", null));
-			Assert.True(gm.uiWindows.store.gameObject.activeInHierarchy);
-			Assert.Contains("city.trackingHandler.store", Routes());
-			gm.BuyProductWithId("gold_pack_1");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains(I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault, Notices());
-			Assert.False(IAPStoreManager.Instance.IsTransactionInProgress);
-			Assert.Equal(gold, Game.Instance.GoldAmount);
-			Assert.DoesNotContain("city.paymentsHandler.validateTransaction", Routes());
-			lock (Boot.Server.Sync)
-				Assert.Equal(gold, Me.Gold);
-		}
-
-		[Fact]
 		public void WithNoSubscriptionTheMonthlyChestStaysHidden()
 		{
 			GameManager gm = Boot.Start();
@@ -177,22 +272,6 @@ namespace ClientTests
 			Assert.Null(indicator.CurrentActiveSubscription);
 			Assert.False(indicator.gameObject.activeSelf);
 			Assert.DoesNotContain("city.cityHandler.collectDailySubscription", Routes());
-		}
-
-		[Fact]
-		public void VipTimeBoughtAndUsedFromTheVipViewActivatesVip()
-		{
-			GameManager gm = Boot.Start();
-			Assert.False(Game.Instance.VipState.IsActive);
-			new GameObject("VIP View").AddComponent<UIVIPView>().OpenGetTimeWindow();
-			PlayerLoop.Run(0.2f);
-			UIItem row = gm.uiScripts.uiShowItems.GetComponentsInChildren<UIItem>().Single(r => r.Item.Id == "51");
-			row.BuyAndUseItem();
-			Tap(gm.uiScripts.uiBuyUserItemOverlay.moreItemsSlider.getItemButton);
-			Assert.True(Game.Instance.VipState.IsActive);
-			lock (Boot.Server.Sync)
-				Assert.Equal(500 - 150, Me.Gold);
-			Assert.Equal(350u, Game.Instance.GoldAmount);
 		}
 
 		[Fact]
@@ -231,22 +310,6 @@ namespace ClientTests
 				Assert.True(Me.HeroLevel > 1);
 				Assert.Equal(Me.HeroLevel, Game.Instance.HeroHandler.Hero.Level);
 			}
-		}
-
-		[Fact]
-		public void WithoutEnoughGoldBuyingOffersTheStoreInstead()
-		{
-			GameManager gm = Boot.Start();
-			Row("30").BuyItem();
-			PlayerLoop.RunFrame();
-			UIGeneralModalWithConfirmation modal = gm.uiModals.generalModalWithConfirmation;
-			Assert.True(modal.gameObject.activeInHierarchy);
-			Assert.Equal(I2.Loc.ScriptLocalization.NotEnoughGold, modal.headerLabel.text);
-			Assert.False(gm.uiScripts.uiBuyUserItemOverlay.gameObject.activeSelf);
-			Tap(modal.okButton);
-			Assert.True(gm.uiWindows.store.gameObject.activeInHierarchy);
-			Assert.DoesNotContain("city.storeItemsHandler.purchaseItem", Routes());
-			Assert.Equal(0, Owned("30"));
 		}
 	}
 }
