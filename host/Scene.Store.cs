@@ -1,4 +1,4 @@
-// The start: the item, store and hero windows of the scene.
+// The start: the item, store, VIP and hero windows of the scene.
 using System;
 using System.Reflection;
 using UnityEngine;
