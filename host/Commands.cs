@@ -1,6 +1,7 @@
 // The start: the player's input as typed commands (wait, click, call, input, show, dump), run on the main thread.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -36,6 +37,8 @@ namespace Host
 					input.Submit();
 					PlayerLoop.RunFrame();
 					return "typed into " + Path(input.gameObject);
+				case "tap":
+					return Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				case "show":
 					return Show(string.Join(" ", words.Skip(1)));
 				case "dump":
@@ -46,6 +49,22 @@ namespace Host
 			} catch (Exception e) {
 				return "error: " + (e is TargetInvocationException ? e.InnerException : e);
 			}
+		}
+
+		// A player's tap on the kingdom map where it shows the map coordinate (x, y): the finger goes down and up there.
+		static string Tap(float x, float y)
+		{
+			KingdomGridHandler grid = KingdomGridHandler.Instance;
+			if (grid == null || !grid.gameObject.activeInHierarchy)
+				return "the kingdom map is not shown";
+			Vector3 screen = grid.KingdomCamera.WorldToScreenPoint(grid.transform.TransformPoint(GridHelperClass.Instance.GridToWorld(x, y)));
+			if (screen.x < 0 || screen.y < 0 || screen.x > Screen.width || screen.y > Screen.height)
+				return "(" + x + ", " + y + ") is not on the screen";
+			FingerGestures.Press(screen);
+			PlayerLoop.RunFrame();
+			FingerGestures.Release(screen);
+			PlayerLoop.RunFrame();
+			return "tapped the map at (" + x + ", " + y + ")";
 		}
 
 		// A live component of the type (inactive ones too), else the type's static Instance.
@@ -136,6 +155,16 @@ namespace Host
 		// ones first, in the order of their parent's children).
 		static GameObject Find(string path)
 		{
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name).
+			int mark = path.IndexOf('#');
+			if (mark > 0) {
+				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
+				Transform parent = Find(path.Substring(0, start - 1)).transform;
+				string name = path.Substring(start, mark - start);
+				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
+				GameObject row = parent.Cast<Transform>().Where(c => c.name == name).ElementAt(n - 1).gameObject;
+				return end < 0 ? row : row.transform.Find(path.Substring(end + 1))?.gameObject ?? throw new ArgumentException("no object at " + path);
+			}
 			GameObject go = GameObject.Find(path);
 			if (go == null && path.Contains('*')) {
 				Match nth = Regex.Match(path, "#([0-9]+)$");
