@@ -150,35 +150,31 @@ namespace Host
 			return go == null ? null : go.GetComponents<UIInput>().FirstOrDefault();
 		}
 
-		// An object by its path (or the end of its path). A * stands for any run of characters within a name, as in
-		// rows a window names after their data; PATH#N takes the N-th of the objects that match (#1 the first, active
-		// ones first, in the order of their parent's children).
 		static GameObject Find(string path)
 		{
-			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name).
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name); a * in a name
+			// stands for any run of characters (rows named after their data).
 			int mark = path.IndexOf('#');
 			if (mark > 0) {
 				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
 				Transform parent = Find(path.Substring(0, start - 1)).transform;
-				string name = path.Substring(start, mark - start);
+				Regex name = Names(path.Substring(start, mark - start), "^");
 				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
-				GameObject row = parent.Cast<Transform>().Where(c => c.name == name).ElementAt(n - 1).gameObject;
+				GameObject row = parent.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAt(n - 1).gameObject;
 				return end < 0 ? row : row.transform.Find(path.Substring(end + 1))?.gameObject ?? throw new ArgumentException("no object at " + path);
 			}
 			GameObject go = GameObject.Find(path);
-			if (go == null && path.Contains('*')) {
-				Match nth = Regex.Match(path, "#([0-9]+)$");
-				Regex names = new Regex("(^|/)" + string.Join("[^/]*", path.Substring(0, nth.Success ? nth.Index : path.Length).Split('*').Select(Regex.Escape)) + "$");
-				go = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => names.IsMatch(Path(o)))
-					.OrderBy(o => !o.activeInHierarchy).ThenBy(o => o.transform.GetSiblingIndex())
-					.ElementAtOrDefault(nth.Success ? int.Parse(nth.Groups[1].Value) - 1 : 0);
-			}
+			if (go == null && path.Contains('*'))
+				go = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => Names(path, "(^|/)").IsMatch(Path(o))).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;
 		}
+
+		// A pattern for names (or the end of a path) in which * stands for any run of characters within a name.
+		static Regex Names(string pattern, string start) => new Regex(start + string.Join("[^/]*", pattern.Split('*').Select(Regex.Escape)) + "$");
 
 		static string Path(GameObject go)
 		{

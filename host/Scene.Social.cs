@@ -16,9 +16,8 @@ namespace Host
 			// The connection-lost modal: its reconnect button (with its label) starts the game again; the kicked
 			// panel's try-again button does the same.
 			UIConnectionLostModal connectionLost = gm.uiModals.noInternetConnectionModal.AddComponent<UIConnectionLostModal>();
-			connectionLost.reconnectButton.gameObject.SetActive(true);
 			connectionLost.reconnectButtonLabel.transform.SetParent(connectionLost.reconnectButton.transform, false);
-			Wire(connectionLost.reconnectButton, connectionLost, "Reconnect");
+			Wire(connectionLost.reconnectButton.gameObject, connectionLost, "Reconnect");
 			OnTap(gm.uiModals.uiKickedFromServer.actualPanel.transform, "Try Again Button", gm.uiModals.uiKickedFromServer, "TryAgain");
 
 			// The account screens: views of the sign-in overlay, and the account window of the options.
@@ -41,8 +40,7 @@ namespace Host
 			OnTap(accounts.newAccount.transform, "Submit Button", newAccount, "Submit");
 			OnTap(newAccount.validationOverlay.transform, "Continue Button", newAccount, "ContinueGame");
 			OnTap(accounts.forgotPassword.transform, "Back Button", accounts, "OpenView", accounts.signIn);
-			reset.actionButton.gameObject.SetActive(true);
-			Wire(reset.actionButton, reset, "GoResetAccountPassword");
+			Wire(reset.actionButton.gameObject, reset, "GoResetAccountPassword");
 			More(gm, root, prefabs);
 
 			UIChat chat = gm.uiScripts.uiChat;
@@ -87,7 +85,7 @@ namespace Host
 			languages.languageButtonPrefab = Child(prefabs, "Language");
 			languages.languageButtonPrefab.AddComponent<UIWidget>();
 			languages.languageButtonPrefab.AddComponent<UIChangeLanguageChatButton>();
-			Opens(rooms.languageChatScrollView.transform, "Change Language Button", languageList);
+			Opens(Child(rooms.languageChatScrollView.transform, "Change Language Button"), languageList);
 
 			UIMail mail = gm.uiScripts.uiMail;
 			gm.uiWindows.mail = mail.GetComponent<UIPanel>();
@@ -100,14 +98,11 @@ namespace Host
 			// The HUD's mail button opens the mail window; its tabs show the inbox and the reports; its delete button
 			// deletes the selected mails.
 			gm.uiComponents.unreadMail.name = "Mail Button";
-			gm.uiComponents.unreadMail.SetActive(true);
-			Wire(gm.uiComponents.unreadMail.AddComponent<UIButton>(), gm, "OpenMail");
+			Wire(gm.uiComponents.unreadMail, gm, "OpenMail");
 			foreach (UIToggle tab in new[] { mail.mailTab, mail.reportsTab }) {
 				tab.gameObject.SetActive(true);
 				tab.group = 2;
-				UIWindowButton show = tab.gameObject.AddComponent<UIWindowButton>();
-				show.window = tab == mail.mailTab ? gm.uiWindows.inbox : gm.uiWindows.reports;
-				show.action = UIWindowButton.Action.Show;
+				Opens(tab.gameObject, tab == mail.mailTab ? gm.uiWindows.inbox : gm.uiWindows.reports);
 			}
 			mail.deleteMessagesButtonLabel.transform.SetParent(Child(mail.transform, "Delete Button").AddComponent<UIButton>().transform, false);
 			// A mail row (and a report row) is a button with its selection check box; system messages have rows of their own.
@@ -132,8 +127,7 @@ namespace Host
 			conversation.replyInput.gameObject.SetActive(true);
 			conversation.replyInput.gameObject.AddComponent<BoxCollider>();
 			conversation.replyInput.label = Child(conversation.replyInput.transform, "Label").AddComponent<UILabel>();
-			conversation.sendMessageButton.gameObject.SetActive(true);
-			Wire(conversation.sendMessageButton, conversation, "SendReply");
+			Wire(conversation.sendMessageButton.gameObject, conversation, "SendReply");
 			conversation.replyArea.SetActive(true);
 			UIMessageOptionsDropDown dropDown = conversation.dropDown;
 			foreach (UIButton option in new[] { dropDown.leaveConversationButton, dropDown.deleteMessagesButton, dropDown.blockUserButton, dropDown.unblockUserButton })
@@ -142,27 +136,26 @@ namespace Host
 			dropDown.deleteMessagesButton.gameObject.SetActive(true);
 			Child(conversation.transform, "Options Button").AddComponent<UIMessageOptions>().dropDown = dropDown;
 			foreach (GameObject view in new[] { mail.mailView.conversation, mail.mailView.compose, mail.mailView.reportDetails, gm.uiWindows.messageOverlay.gameObject })
-				Child(view.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+				Opens(Child(view.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			// The compose window: recipient, subject and body, and its send button.
 			UICompose compose = gm.uiScripts.uiCompose;
 			foreach (UIInput field in new[] { compose.playerNameInput, compose.subjectInput, compose.messageInput }) {
 				field.gameObject.SetActive(true);
 				field.label = Child(field.transform, "Label").AddComponent<UILabel>();
 			}
-			compose.sendMessageButton.gameObject.SetActive(true);
-			Wire(compose.sendMessageButton, compose, "StartConversation");
+			Wire(compose.sendMessageButton.gameObject, compose, "StartConversation");
 
 			// The user menu (a player tapped in chat, mail or a ranking): message, block, unblock, alliance actions.
 			UIUserMenu menu = gm.uiScripts.uiUserMenu;
 			gm.uiWindows.userMenuOverlay = menu.GetComponent<UIPanel>();
-			Wire(menu.blockUserButton, menu, "BlockUser");
-			Wire(menu.unblockUserButton, menu, "UnblockUser");
-			Wire(menu.joinAllianceButton, menu, "JoinAlliance");
-			Wire(menu.applyToAllianceButton, menu, "ApplyToAlliance");
-			Wire(menu.inviteInAllianceButton, menu, "InviteInAlliance");
+			Wire(menu.blockUserButton.gameObject, menu, "BlockUser");
+			Wire(menu.unblockUserButton.gameObject, menu, "UnblockUser");
+			Wire(menu.joinAllianceButton.gameObject, menu, "JoinAlliance");
+			Wire(menu.applyToAllianceButton.gameObject, menu, "ApplyToAlliance");
+			Wire(menu.inviteInAllianceButton.gameObject, menu, "InviteInAlliance");
 			OnTap(menu.transform, "Message Button", menu, "ComposeMessage");
 			OnTap(menu.transform, "Copy Button", menu, "CopyMessage");
-			Child(menu.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+			Opens(Child(menu.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 
 			Profile(gm, root, prefabs);
 			Rankings(gm, root, prefabs);
@@ -170,19 +163,17 @@ namespace Host
 		}
 
 		// The HUD's More button opens the More menu; its entries open the More window's sub-windows (connectivity,
-		// blocked users, my account) or windows of their own; the Facebook and Google Play modals with their views.
+		// blocked users, my account; the window and its listing are set up with the coupons, Scene.Store) or windows of
+		// their own; the Facebook and Google Play modals with their views.
 		static void More(GameManager gm, Transform root, Transform prefabs)
 		{
 			UIMoreMenu more = gm.uiScripts.uiMoreMenu;
 			more.name = "More Menu";
 			UIPanel moreMenu = more.gameObject.AddComponent<UIPanel>();
-			Opens(root, "More Button", moreMenu);
+			Opens(Child(root, "More Button"), moreMenu);
 			more.contentGrid.gameObject.SetActive(true);
 			UIMoreWindows moreWindows = gm.uiScripts.uiMoreWindows;
 			moreWindows.name = "More Window";
-			gm.uiWindows.moreWindows = moreWindows.GetComponent<UIPanel>();
-			more.moreMenuListing.transform.SetParent(moreWindows.transform, false);
-			more.moreMenuListing.SetActive(true);
 			MoreWindows windows = moreWindows.windows;
 			windows.connectivity.name = "Connectivity";
 			windows.blockedUsers.name = "Blocked Users";
@@ -242,7 +233,7 @@ namespace Host
 			// account, sign in).
 			UIMyAccount account = windows.myAccount.AddComponent<UIMyAccount>();
 			account.secureAccountButton.transform.SetParent(account.loggedIn.transform, false);
-			Wire(account.secureAccountButton.AddComponent<UIButton>(), account, "SecureAccount");
+			Wire(account.secureAccountButton, account, "SecureAccount");
 			OnTap(account.loggedIn.transform, "Sign In Button", account, "SignInAccount");
 			OnTap(account.loggedIn.transform, "Logout Button", account, "Logout");
 			OnTap(account.loggedOut.transform, "Create Account Button", account, "SecureAccount");
@@ -256,17 +247,11 @@ namespace Host
 			blocked.blockedUserPrefab = blockedRow.gameObject;
 		}
 
-		// The profile (from the HUD's avatar): name, avatar grid, country flag, side; the change-name window, the
-		// country list modal and the side selection panel.
+		// The profile (the HUD's Profile Button opens it, Scene.Store): name, avatar grid, country flag, side; the
+		// change-name window, the country list modal and the side selection panel.
 		static void Profile(GameManager gm, Transform root, Transform prefabs)
 		{
-			UIUserProfile profile = gm.uiWindows.userProfile.gameObject.AddComponent<UIUserProfile>();
-			profile.name = "User Profile";
-			GameObject avatarButton = Child(root, "Profile Button");
-			gm.uiComponents.userAvatar.transform.SetParent(avatarButton.transform, false);
-			UIWindowButton showProfile = avatarButton.AddComponent<UIWindowButton>();
-			showProfile.window = gm.uiWindows.userProfile;
-			showProfile.action = UIWindowButton.Action.Show;
+			UIUserProfile profile = gm.uiWindows.userProfile.GetComponent<UIUserProfile>();
 			// The avatar grid: one item an avatar type.
 			UISelectUserAvatar avatars = profile.changeUserAvatarPanel.gameObject.AddComponent<UISelectUserAvatar>();
 			gm.uiScripts.uiSelectUserAvatar = avatars;
@@ -295,14 +280,14 @@ namespace Host
 				flags.flagAtlas.spriteList.Add(new UISpriteData { name = country.countryCode });
 			// The change-name window: the name field (its label is the field the window reads), the check mark and send.
 			UIChangeUserName rename = View<UIChangeUserName>(root, "Change Name", out UIPanel renameWindow);
-			Opens(profile.transform, "Change Name Button", renameWindow);
+			Opens(Child(profile.transform, "Change Name Button"), renameWindow);
 			UIInput nameInput = Child(rename.transform, "Name Input").AddComponent<UIInput>();
 			rename.inputFieldLabel.transform.SetParent(nameInput.transform, false);
 			nameInput.label = rename.inputFieldLabel;
 			EventDelegate.Add(nameInput.onChange, new EventDelegate(rename, "OnValueChanged"));
 			EventDelegate.Add(nameInput.onSubmit, new EventDelegate(rename, "SubmitName"));
 			OnTap(rename.transform, "Submit Button", rename, "SubmitName");
-			Child(rename.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+			Opens(Child(rename.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			// The side selection is the selectPlayerSide panel: a button a side, the item's info, and its close button.
 			UISelectPlayerSide side = gm.uiWindows.selectPlayerSide.gameObject.AddComponent<UISelectPlayerSide>();
 			gm.uiScripts.uiSelectPlayerSide = side;
@@ -329,7 +314,7 @@ namespace Host
 			UILeaderboardDetails details = View<UILeaderboardDetails>(root, "Leaderboard Details", out UIPanel detailsWindow);
 			details.grid.gameObject.SetActive(true);
 			details.rowPrefab = Row<UIMemberStatsItem>(prefabs, "Leaderboard Row").gameObject;
-			Child(details.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+			Opens(Child(details.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			foreach (GameObject grid in new[] { boards.kingdomViewGrid, boards.allianceViewGrid }) {
 				grid.SetActive(true);
 				foreach (UILeaderboardButton.LeaderboardActionType type in Enum.GetValues(typeof(UILeaderboardButton.LeaderboardActionType))) {
@@ -341,7 +326,7 @@ namespace Host
 			}
 			boards.kingdomViewGrid.name = "Players";
 			boards.allianceViewGrid.name = "Alliances";
-			Opens(gm.uiScripts.uiMoreMenu.contentGrid.transform, "Leaderboards Button", boardsWindow);
+			Opens(Child(gm.uiScripts.uiMoreMenu.contentGrid.transform, "Leaderboards Button"), boardsWindow);
 		}
 
 		// The friends windows of the More menu: the Gold Mine (gifts to Facebook friends) and refer a friend (enter a
@@ -354,10 +339,10 @@ namespace Host
 			foreach (Component part in new Component[] { mine.status.connectButton, mine.status.inviteButton, mine.giftAllButton })
 				part.gameObject.SetActive(true);
 			mine.status.connectButton.gameObject.AddComponent<UIModalButton>().view = gm.uiModals.facebookModal.gameObject;
-			Wire(mine.giftAllButton, mine, "GiftAll");
+			Wire(mine.giftAllButton.gameObject, mine, "GiftAll");
 			mine.playingFriendsDisplay.grid.gameObject.SetActive(true);
 			mine.playingFriendsDisplay.prefab = Row<UIFBFriendListing>(prefabs, "Facebook Friend").gameObject;
-			Opens(gm.uiScripts.uiMoreMenu.contentGrid.transform, "Gold Mine Button", mineWindow);
+			Opens(Child(gm.uiScripts.uiMoreMenu.contentGrid.transform, "Gold Mine Button"), mineWindow);
 
 			UIReferAFriend refer = View<UIReferAFriend>(root, "Refer A Friend", out UIPanel referWindow);
 			foreach (Component part in new Component[] { refer.shareButton, refer.copyCode, refer.friendReferralCode, refer.verifyCode })
@@ -375,8 +360,8 @@ namespace Host
 			UIReferralListing referral = Row<UIReferralListing>(prefabs, "Referral");
 			referral.mailButton.gameObject.SetActive(true);
 			referrals.prefab = referral.gameObject;
-			Opens(refer.transform, "Referrals Button", referralsWindow);
-			Opens(gm.uiScripts.uiMoreMenu.contentGrid.transform, "Refer A Friend Button", referWindow);
+			Opens(Child(refer.transform, "Referrals Button"), referralsWindow);
+			Opens(Child(gm.uiScripts.uiMoreMenu.contentGrid.transform, "Refer A Friend Button"), referWindow);
 			// The HUD's collect-gold button (shown while friends' gifts wait) and its window.
 			gm.uiComponents.collectGoldButton = gm.uiScripts.uiCollectGoldButton.gameObject;
 			gm.uiWindows.collectGold = gm.uiScripts.uiCollectGold.GetComponent<UIPanel>();
@@ -425,28 +410,12 @@ namespace Host
 		}
 
 		// A button that calls the target's method (with those arguments) when tapped, as a prefab's button is wired.
-		static UIButton OnTap(Transform parent, string name, MonoBehaviour target, string method, params object[] args)
-		{
-			UIButton button = Child(parent, name).AddComponent<UIButton>();
-			Wire(button, target, method, args);
-			return button;
-		}
-
-		static void Wire(UIButton button, MonoBehaviour target, string method, params object[] args)
+		static void OnTap(Transform parent, string name, MonoBehaviour target, string method, params object[] args)
 		{
 			EventDelegate call = new EventDelegate(target, method);
 			for (int i = 0; i < args.Length; i++)
 				call.parameters[i].value = args[i];
-			EventDelegate.Add(button.onClick, call);
-		}
-
-		// A button that shows a window.
-		static UIWindowButton Opens(Transform parent, string name, UIPanel window)
-		{
-			UIWindowButton button = Child(parent, name).AddComponent<UIWindowButton>();
-			button.window = window;
-			button.action = UIWindowButton.Action.Show;
-			return button;
+			EventDelegate.Add(Child(parent, name).AddComponent<UIButton>().onClick, call);
 		}
 
 		// A button that shows (or hides) a modal.

@@ -27,6 +27,7 @@ public class UIChatPreview : MonoBehaviour
 	void OnDisable()
 	{
 		GameManager.UpdateChatMessage -= OnChatMessage;
+		GameManager.UpdateChatHistory -= GameManager.Instance.uiScripts.uiChat.OnChatHistory;
 	}
 
 	public void SetChatPreview(Game.Chatroom chatroom)

@@ -116,7 +116,7 @@ namespace ClientTests
 			Tap("Conversation View/Back Button");
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.inboxMessages.Count == 2, 5));
 			Tap("Inbox/grid/conversation_*/toggle");
-			Tap("Inbox/grid/conversation_*/toggle#2");
+			Tap("Inbox/grid/conversation_*#2/toggle");
 			Assert.Contains("Delete (2)", Show("uiMail"));
 			Tap("uiMail/Delete Button");
 			Assert.Empty(Server(s => s.Conversations.Where(c => c.Members.Contains(Game.Instance.User.Id))));
