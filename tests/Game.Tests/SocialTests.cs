@@ -236,7 +236,7 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void ANewPlayerChoosesASideThenChangesItWithTheItem()
+		public void ANewPlayerChoosesASideThenBuysTheItemAndChangesIt()
 		{
 			GameManager gm = Boot.Start();
 			Assert.Equal(gm.uiWindows.selectPlayerSide, UIWindow.current);
@@ -244,11 +244,17 @@ namespace ClientTests
 			Assert.Equal(PlayerSide.North, Game.Instance.User.PlayerSide);
 			Assert.Equal((int)PlayerSide.North, Mine(p => p.Side));
 
-			lock (Boot.Server.Sync) {
-				Me.Items["41"] = 1;
-				Boot.Server.Refresh(Me, "items");
-			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Items.GetMyItems(ItemsHandler.ItemCategory.Special).Any(i => i is ItemChangePlayerSide), 5));
+			Tap("Profile Button");
+			Tap("User Profile/Change Side Button");
+			Assert.Contains("ChangePlayerSideItemMissing", Show("Select Player Side"));
+			Tap("Select Player Side/South Side/Choose Button");
+			Assert.Equal(gm.uiWindows.items, UIWindow.current);
+			Assert.Contains("/title: ChangePlayerSideItemName", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#8"));
+			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#8/purchaseButton");
+			Tap("uiBuyUserItemOverlay/More Items Slider/getItemButton");
+			Assert.Equal(1, Mine(p => p.Item("41")));
+			Assert.Equal((int)PlayerSide.North, Mine(p => p.Side));
+
 			Tap("Profile Button");
 			Tap("User Profile/Change Side Button");
 			Assert.Contains("ChangePlayerSideUseItemInfo", Show("Select Player Side"));
@@ -259,21 +265,14 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void ClosingTheSideChoiceRunsWhatFollowsAChoiceAndWithoutTheItemTheStoreIsOffered()
+		public void ClosingTheSideChoiceRunsWhatFollowsAChoice()
 		{
 			GameManager gm = Boot.Start();
 			Tap("Select Player Side/Close Button");
 			Assert.Equal("true", PlayerPrefs.GetString("playerSideSelectionDisplayed"));
 			Assert.Equal(PlayerSide.None, Game.Instance.User.PlayerSide);
 			Assert.True(gm.uiScripts.uiOnboardingHolder.curentOnboarding.gameObject.activeSelf || gm.uiWindows.dailyRewardsModal.gameObject.activeSelf);
-
-			Tap("Select Player Side/South Side/Choose Button");
-			Tap("Profile Button");
-			Tap("User Profile/Change Side Button");
-			Assert.Contains("ChangePlayerSideItemMissing", Show("Select Player Side"));
-			Tap("Select Player Side/North Side/Choose Button");
-			Assert.Equal(gm.uiWindows.items, UIWindow.current);
-			Assert.Equal((int)PlayerSide.South, Mine(p => p.Side));
+			Assert.DoesNotContain("city.cityHandler.setSide", Routes());
 		}
 
 		[Fact]
