@@ -132,12 +132,22 @@ namespace Host
 
 		static GameObject Find(string path)
 		{
+			// PATH#N: the Nth object (in the order the hierarchy lists them) whose path ends with PATH, for rows that share a name.
+			int mark = path.LastIndexOf('#');
+			if (mark > 0 && int.TryParse(path.Substring(mark + 1), out int n))
+				return Resources.FindObjectsOfTypeAll<GameObject>().Where(o => Path(o).EndsWith(path.Substring(0, mark))).OrderBy(Order, StringComparer.Ordinal).ElementAtOrDefault(n - 1)
+					?? throw new ArgumentException("no object at " + path);
 			GameObject go = GameObject.Find(path);
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;
+		}
+
+		static string Order(GameObject go)
+		{
+			return go.transform.parent == null ? "" : Order(go.transform.parent.gameObject) + go.transform.GetSiblingIndex().ToString("D5") + "/";
 		}
 
 		static string Path(GameObject go)

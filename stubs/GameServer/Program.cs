@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the command line (dotnet run --project stubs/GameServer -- [--port 3014] [--time-scale 0.01] [--ntp-port N]).
+// Stand-in for the game's server: the command line (dotnet run --project stubs/GameServer -- [--port 3014] [--time-scale 0.01] [--ntp-port N]
+// [--start start|newPlayer] [--client-version V]).
 using System.Globalization;
 
 namespace GameServer;
@@ -9,15 +10,17 @@ public static class Program
 	{
 		int port = 3014, ntpPort = 123;
 		double timeScale = 1;
+		var server = new Server();
 		for (int i = 0; i + 1 < args.Length; i += 2)
 			switch (args[i])
 			{
 				case "--port": port = int.Parse(args[i + 1]); break;
 				case "--time-scale": timeScale = double.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
 				case "--ntp-port": ntpPort = int.Parse(args[i + 1]); break;
-				default: Console.Error.WriteLine("usage: GameServer [--port 3014] [--time-scale 1] [--ntp-port 123]"); return 2;
+				case "--start": server.Tables.StartName = args[i + 1]; break;
+				case "--client-version": server.ClientVersion = args[i + 1]; break;
+				default: Console.Error.WriteLine("usage: GameServer [--port 3014] [--time-scale 1] [--ntp-port 123] [--start start|newPlayer] [--client-version V]"); return 2;
 			}
-		var server = new Server();
 		server.Start(port, timeScale, ntpPort);
 		var done = new ManualResetEventSlim();
 		Console.CancelKeyPress += (_, e) => { e.Cancel = true; done.Set(); };

@@ -81,7 +81,12 @@ public partial class Server
 
 	void RegisterAccountRoutes()
 	{
-		On("gate.gateHandler.queryEntry", (s, b) => J.Ok(new JsonObject { ["host"] = "127.0.0.1", ["port"] = Port }));
+		On("gate.gateHandler.queryEntry", (s, b) =>
+		{
+			if (ClientVersion != null && Version.TryParse(J.S(b["clientVersion"]), out var v) && v < Version.Parse(ClientVersion))
+				return J.Err("client " + v + " is older than " + ClientVersion, 2003);
+			return J.Ok(new JsonObject { ["host"] = "127.0.0.1", ["port"] = Port });
+		});
 
 		On("connector.entryHandler.entry", (s, b) =>
 		{
@@ -193,8 +198,13 @@ public partial class Server
 		On("city.googleQuestsHandler.collect", (s, b) => J.Err("quest not completed"));
 
 		// Tracking: accepted and counted per route.
-		foreach (var route in new[] { "onboarding", "tutorial", "rateMyApp", "logGooglePlayServices" })
+		foreach (var route in new[] { "onboarding", "tutorial", "logGooglePlayServices" })
 			On("city.trackingHandler." + route, (s, b) => Track(s, route, b));
+		On("city.trackingHandler.rateMyApp", (s, b) =>
+		{
+			Me(s).RatedApp = J.S(b["rated"]);
+			return Track(s, "rateMyApp", b);
+		});
 		On("city.trackingHandler.store", (s, b) =>
 		{
 			if (b["receipt"] != null || b["purchaseData"] != null || b["paymentId"] != null)
@@ -319,6 +329,8 @@ public partial class Server
 		{
 			["countryCode"] = p.CountryCode,
 			["tutorialTypes"] = new JsonArray(),
+			["onboardingType"] = p.OnboardingType,
+			["shouldShowRateMyApp"] = p.RatedApp != "yes" && p.RatedApp != "no",
 			["referralCode"] = p.ReferralCode,
 			["counters"] = new JsonObject { ["troopsKilled"] = p.TroopsKilled, ["monstersKilled"] = p.MonstersKilled },
 			["boosts"] = ActiveBoosts(p),
@@ -358,6 +370,7 @@ public partial class Server
 		if (p.FbId != null) o["fbUserId"] = p.FbId;
 		if (p.Referrer != null) o["referrer"] = new JsonObject { ["code"] = p.Referrer };
 		if (p.Level(16) > 0) o["embassy"] = EmbassyNode(p);
+		if (KvkKingdoms().Contains(p.K)) o["kingdomEvent"] = KvkEventNode(p);
 		var a = State.Alliance(p.AllianceId);
 		if (a != null)
 		{

@@ -113,7 +113,8 @@ public partial class Server
 		On("city.cityHandler.collectSecretGift", (s, b) =>
 		{
 			var p = Me(s);
-			if (DateTime.UtcNow < p.SecretGiftAt) return J.Err("secret gift not ready");
+			// The client counts the first second of the wait at once, so it shows the chest open up to a second early.
+			if (DateTime.UtcNow.AddSeconds(1) < p.SecretGiftAt) return J.Err("secret gift not ready");
 			var gifts = Tables.List("secretGifts");
 			var gift = gifts[p.SecretGiftStep % Math.Max(1, gifts.Count)];
 			string item = J.S(gift?["itemId"]);
@@ -474,7 +475,7 @@ public partial class Server
 	{
 		var gifts = Tables.List("secretGifts");
 		var gift = gifts[p.SecretGiftStep % Math.Max(1, gifts.Count)];
-		return new JsonObject { ["timeLeft"] = (int)Math.Max(0, (p.SecretGiftAt - DateTime.UtcNow).TotalSeconds), ["itemId"] = J.S(gift?["itemId"]) ?? "0" };
+		return new JsonObject { ["timeLeft"] = (int)Math.Ceiling(Math.Max(0, (p.SecretGiftAt - DateTime.UtcNow).TotalSeconds)), ["itemId"] = J.S(gift?["itemId"]) ?? "0" };
 	}
 
 	static bool VipActive(Player p) => p.VipExpire > DateTime.UtcNow;

@@ -450,6 +450,7 @@ public partial class Server
 		}
 		Push(d, "onFinishIncomingMarch", IncomingNode(m));
 		Refresh(d, "troops", "injured", "resources");
+		EventPoints(a, d);
 	}
 
 	void TakeWonder(March m)
@@ -507,6 +508,7 @@ public partial class Server
 			PushTile(m.ToX, m.ToY, new JsonObject { ["emptyTile"] = new JsonObject { ["x"] = m.ToX, ["y"] = m.ToY } });
 			Push(p, "onRefreshKilledMonster", new JsonObject { ["level"] = level });
 			Refresh(p, "items", "counters");
+			EventPoints(p);
 			GiveAllianceGift(p, Math.Min(4, level));
 		}
 		AddXp(p, xp);

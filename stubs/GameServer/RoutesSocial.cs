@@ -322,7 +322,12 @@ public partial class Server
 		On("city.allianceHandler.clearExpiredGifts", (s, b) => { Me(s).AllianceGifts.RemoveAll(x => J.S(GiftNode(x)["status"]) != "available"); return J.Ok(); });
 
 		On("city.allianceHandler.eventMembers", (s, b) => EventMembers(Me(s)));
-		On("city.allianceHandler.kvkEventMembers", (s, b) => EventMembers(Me(s)));
+		On("city.allianceHandler.kvkEventMembers", (s, b) =>
+		{
+			var p = Me(s);
+			var members = MembersOf(p.AllianceId).Where(m => KvkKingdoms().Contains(m.K) && KvkPoints(m) > 0).OrderByDescending(KvkPoints);
+			return J.Ok(new JsonObject { ["members"] = J.Arr(members.Select(m => (JsonNode)new JsonObject { ["id"] = m.Id, ["name"] = m.Name, ["points"] = KvkPoints(m), ["avatarId"] = m.AvatarId })) });
+		});
 		foreach (var r in new[] { "city.allianceHandler.getEventsHistory", "city.cityHandler.getEventsHistory", "city.cityHandler.getKingdomEventsHistory" })
 			On(r, (s, b) => J.Ok(new JsonObject { ["events"] = J.Arr(Me(s).Reports.Where(x => J.S(x["type"])?.EndsWith("ventPrize") == true)) }));
 
@@ -485,6 +490,42 @@ public partial class Server
 		e["finishAt"] = J.Date(DateTime.UtcNow.AddDays(J.D(e["days"], 3)));
 		e["points"] = (kind == "event" ? new[] { p } : MembersOf(p.AllianceId)).Sum(m => m.TroopsKilled + m.MonstersKilled);
 		return e;
+	}
+
+	/// The kingdoms at war in the tables' KvK event (events.kingdomEvent.kingdoms).
+	int[] KvkKingdoms() => (Tables.Section("events")["kingdomEvent"]?["kingdoms"] as JsonArray ?? new JsonArray()).Select(k => J.I(k)).ToArray();
+
+	/// A player's KvK points: the troops they killed ("howToEarnPoints" {"troops":1}).
+	static long KvkPoints(Player m) => m.TroopsKilled;
+
+	/// The running KvK event of the tables: the two kingdoms, the player's points ("solo") and their alliance's in the two kingdoms ("alliance").
+	JsonObject KvkEventNode(Player p)
+	{
+		var e = (JsonObject)Tables.Section("events")["kingdomEvent"].DeepClone();
+		e["startAt"] = J.Date(DateTime.UtcNow.AddHours(-1));
+		e["finishAt"] = J.Date(DateTime.UtcNow.AddDays(J.D(e["days"], 3)));
+		e["solo"]!["points"] = KvkPoints(p);
+		e["alliance"]!["points"] = MembersOf(p.AllianceId).Where(m => KvkKingdoms().Contains(m.K)).Sum(KvkPoints);
+		return e;
+	}
+
+	/// After a fight: the player's event points, and their alliance's ("scope" "kvk" for the KvK event), as the client listens for them.
+	void EventPoints(params Player[] players)
+	{
+		foreach (var p in players)
+		{
+			bool atWar = KvkKingdoms().Contains(p.K);
+			Push(p, "onRefreshEvent", new JsonObject { ["points"] = EventNode(p, "event")["points"]!.DeepClone() });
+			if (atWar) Push(p, "onRefreshEvent", new JsonObject { ["points"] = KvkPoints(p), ["scope"] = "kvk" });
+			if (p.AllianceId == 0) continue;
+			var points = EventNode(p, "allianceEvent")["points"]!;
+			var kvk = atWar ? KvkEventNode(p)["alliance"]!["points"]! : null;
+			foreach (var m in MembersOf(p.AllianceId))
+			{
+				Push(m, "onRefreshAllianceEventPoints", new JsonObject { ["points"] = points.DeepClone() });
+				if (kvk != null && KvkKingdoms().Contains(m.K)) Push(m, "onRefreshAllianceEventPoints", new JsonObject { ["points"] = kvk.DeepClone(), ["scope"] = "kvk" });
+			}
+		}
 	}
 
 	/// Ranked rows for "playersBy…"/"alliancesBy…" boards, computed from the live state.

@@ -21,6 +21,8 @@ public partial class Server
 	public double TimeScale { get; private set; } = 1;
 	public int Port { get; private set; }
 	public int NtpPort { get; private set; }
+	/// The oldest client version the gate lets in (--client-version); an older client is told to update (code 2003).
+	public string ClientVersion;
 	public Action<string> Log = line => Console.WriteLine(line);
 	/// Every request handled: route and body, for tests and the log.
 	public readonly List<(string Route, JsonObject Body)> Requests = new();

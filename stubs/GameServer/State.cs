@@ -38,7 +38,8 @@ public class Player
 	public JsonObject PushSettings = new(), Boosts = new();
 	public readonly List<string> FbGoldReceived = new();
 	public readonly Dictionary<string, DateTime> FbGoldSent = new();
-	public int FbGoldCollected, SecretGiftStep;
+	public int FbGoldCollected, SecretGiftStep, OnboardingType = 1;
+	public string RatedApp;    // the player's answer to the rate prompt: yes, later or no
 	public DateTime SecretGiftAt;
 	public JsonObject BlackMarket;
 	public int BlackMarketRefreshes;
@@ -156,7 +157,8 @@ public class State
 		p.HeroLevel = J.I(start["heroLevel"], 1);
 		p.HeroSp = J.I(start["heroSp"]);
 		p.SecretGiftAt = DateTime.UtcNow.AddSeconds(m_Server.Scaled(J.D(m_Server.Tables.Section("economy")["secretGiftSeconds"], 600)));
-		p.LastBonus = DateTime.UtcNow;    // the first day's bonus counts as taken, so a new city boots without the reward window
+		p.OnboardingType = J.I(start["onboardingType"], 1);
+		if (J.B(start["bonusTaken"])) p.LastBonus = DateTime.UtcNow;    // the first day's bonus counts as taken, so the city boots without the reward window
 		p.DailyQuests = (JsonArray)(m_Server.Tables.List("dailyQuests").DeepClone());
 		p.AllianceQuests = (JsonArray)(m_Server.Tables.List("allianceQuests").DeepClone());
 		p.VipQuests = (JsonArray)(m_Server.Tables.List("vipQuests").DeepClone());

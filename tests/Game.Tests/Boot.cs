@@ -27,8 +27,9 @@ namespace ClientTests
 			return Server;
 		}
 
-		// A new server and a new install of the client (empty PlayerPrefs), started as the player starts it.
-		public static GameManager Start(double timeScale = 0.001)
+		// A new server (set up by setUp before anyone logs in) and a new install of the client (empty PlayerPrefs),
+		// started as the player starts it.
+		public static GameManager Start(double timeScale = 0.001, Action<Server> setUp = null)
 		{
 			Server?.Stop();
 			PlayerLoop.Reset();
@@ -40,6 +41,7 @@ namespace ClientTests
 			UIWindow.mFading.Clear();
 			UIWindow.SetActiveWindow(null);
 			StartServer(0, timeScale);
+			setUp?.Invoke(Server);
 			GameManager gm = Host.Scene.Build();
 			Assert.True(InCity(), "the client did not reach its city");
 			return gm;

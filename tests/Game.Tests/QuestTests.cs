@@ -1,8 +1,8 @@
 // Jobs F1-F7, M1, M2: quests, daily rewards, secret gift, timed events, onboarding and the quest guide.
 using System.Linq;
+using System.Text.Json.Nodes;
+using SecPlayerPrefs;
 using SPlayer = GameServer.Player;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using Xunit;
 
@@ -12,14 +12,23 @@ namespace ClientTests
 	{
 		static SPlayer Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
-		// A tap on a tab of the quests window.
-		static void PickTab(UIEmpireQuests.QuestsType type)
+		// The player's start, once its first frames have cleaned the view.
+		static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null)
 		{
-			UIQuestsTypePicker picker = new GameObject("Tab " + type).AddComponent<UIQuestsTypePicker>();
-			picker.QuestType = type;
-			UICamera.Notify(picker.gameObject, "OnClick", null);
-			PlayerLoop.RunFrame();
+			GameManager gm = Boot.Start(timeScale, setUp);
+			PlayerLoop.Run(0.5f);
+			return gm;
 		}
+
+		static string Click(string path)
+		{
+			string answer = Boot.Run("click " + path);
+			PlayerLoop.Run(0.3f);
+			return answer;
+		}
+
+		// The HUD's quests button, then a kind of quests.
+		static void PickTab(UIEmpireQuests.QuestsType type) => OpenQuests(type.ToString().Replace("Quests", " Quests"));
 
 		static T Row<T>(GameObject list, System.Func<T, bool> which) where T : Component =>
 			list.GetComponentsInChildren<T>(true).First(which);
@@ -36,82 +45,112 @@ namespace ClientTests
 			Assert.True(Boot.InCity());
 		}
 
-		[Fact]
-		public void CollectAndDismissCityQuests()
+		// The HUD's quests button, then one kind of quests.
+		static GameObject OpenQuests(string kind)
 		{
-			GameManager gm = Boot.Start();
-			PickTab(UIEmpireQuests.QuestsType.CityQuests);
-			GameObject window = gm.uiWindows.cityQuests.gameObject;
-			Assert.True(window.activeSelf);
-			long wood = (long)Game.Instance.getResource(ResourcesTypes.WOOD).Amount;
+			Click("questsButton");
+			Click(kind);
+			return GameManager.Instance.uiScripts.uiEmpireQuests.gameObject;
+		}
 
-			QuestDisplay done = Row<QuestDisplay>(window, q => q.quest?.GetID() == 4);
-			Assert.Equal(CityQuest.Category.Completed, done.questCategory);
-			UICamera.Notify(done.collectButton, "OnClick", null);
+		// The city quest row showing that quest.
+		static QuestDisplay CityQuestRow(int id) =>
+			GameManager.Instance.uiWindows.cityQuests.GetComponentsInChildren<QuestDisplay>().Single(q => q.quest?.GetID() == id && q.name.Contains("Prefab"));
+
+		// The player's own account on a second device creates an alliance; the server tells this device.
+		static void CreateAllianceOnAnotherDevice()
+		{
+			using Device tablet = new Device(SecurePlayerPrefs.GetString("newUid"));
+			tablet.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Wolves", ["acronym"] = "WLF" });
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
+		}
+
+		// A new player's first start: the onboarding opens; three quick taps on it skip it.
+		static GameManager StartAsANewPlayer()
+		{
+			GameManager gm = Start(setUp: s => s.Tables.StartName = "newPlayer");
+			Assert.True(GameManager.isOnboardingActive);
+			Assert.True(gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeInHierarchy);
+			for (int i = 0; i < 3; i++)
+				Boot.Run("click Onboarding Tutorial");
+			PlayerLoop.Run(0.3f);
+			return gm;
+		}
+
+		[Fact]
+		public void CityQuestRowsCollectAndDismissTheirQuests()
+		{
+			GameManager gm = Start();
+			OpenQuests("City Quests");
+			long wood = (long)Game.Instance.getResource(ResourcesTypes.WOOD).Amount;
+			Assert.Contains("0.1.A completedQuestPrefab/title: QuestShortDescription4", Boot.Run("show cityQuests"));
+			Click("0.1.A completedQuestPrefab/collectButton");
 			Assert.True(PlayerLoop.RunUntil(() => !gm.cityQuests.Any(q => q.GetID() == 4), 5));
-			lock (Boot.Server.Sync)
-				Assert.Contains(4, Me.QuestsCollected);
 			Assert.True(PlayerLoop.RunUntil(() => (long)Game.Instance.getResource(ResourcesTypes.WOOD).Amount >= wood + 500, 5));
 
-			QuestDisplay skippable = Row<QuestDisplay>(window, q => q.quest?.GetID() == 3);
-			Assert.True(skippable.dissmisButton.activeSelf);
-			UICamera.Notify(skippable.dissmisButton, "OnClick", null);
+			UICamera.Notify(CityQuestRow(3).dissmisButton, "OnClick", null);
 			Assert.True(PlayerLoop.RunUntil(() => !gm.cityQuests.Any(q => q.GetID() == 3), 5));
 			lock (Boot.Server.Sync)
-				Assert.Contains(3, Me.QuestsCollected);
-			Assert.False(Row<QuestDisplay>(window, q => q.quest?.GetID() == 1).dissmisButton.activeSelf);
+				Assert.Equal(new[] { 3, 4 }, Me.QuestsCollected.OrderBy(q => q));
+			Assert.DoesNotContain("QuestShortDescription4", Boot.Run("show cityQuests"));
+			// A quest that cannot be skipped has no dismiss button.
+			Assert.False(CityQuestRow(1).dissmisButton.activeSelf);
 		}
 
 		[Fact]
-		public void StartAndCollectADailyQuest()
+		public void DailyQuestRowsStartAndCollectTheirQuests()
 		{
-			GameManager gm = Boot.Start();
-			PickTab(UIEmpireQuests.QuestsType.DailyQuests);
-			GameObject window = gm.uiWindows.dailyQuests.gameObject;
-			Row<UIDailyQuestItem>(window, q => q.DailyQuest.Id == 101).StartDailyQuest();
-			Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Single(q => q.Id == 101).QuestStatus == DailyQuest.Status.Completed, 5));
-			long food = (long)Game.Instance.getResource(ResourcesTypes.FOOD).Amount;
-			Row<UIDailyQuestItem>(window, q => q.DailyQuest.Id == 101).CollectDailyQuest();
-			Assert.True(PlayerLoop.RunUntil(() => !gm.dailyQuests.Any(q => q.Id == 101), 5));
-			lock (Boot.Server.Sync)
-				Assert.DoesNotContain(Me.DailyQuests, q => (int)q["id"] == 101);
-			PlayerLoop.RunFrame();
-			Assert.Equal(2, window.GetComponentsInChildren<UIDailyQuestItem>(true).Length);
-		}
-
-		[Fact]
-		public void StartAndCollectAnAllianceQuest()
-		{
-			GameManager gm = Boot.Start();
-			gm.CreateAlliance("Wolves", "WLF", (node, ok) => { });
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
-			PickTab(UIEmpireQuests.QuestsType.AllianceQuests);
-			GameObject window = gm.uiWindows.allianceQuests.gameObject;
-			Row<UIAllianceQuestItem>(window, q => q.AllianceQuest.Id == 201).StartAllianceQuest();
-			Assert.True(PlayerLoop.RunUntil(() => gm.allianceQuests.Single(q => q.Id == 201).QuestStatus == AllianceQuest.Status.Completed, 5));
-			Row<UIAllianceQuestItem>(window, q => q.AllianceQuest.Id == 201).CollectAllianceQuest();
-			Assert.True(PlayerLoop.RunUntil(() => !gm.allianceQuests.Any(q => q.Id == 201), 5));
-			lock (Boot.Server.Sync)
-				Assert.Equal(20, Me.AlliancePoints);
+			GameManager gm = Start();
+			OpenQuests("Daily Quests");
+			foreach (int id in new[] { 101, 102 }) {
+				Click("dailyQuestPrefab(Clone)/startQuestButton#1");
+				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Single(q => q.Id == id).QuestStatus == DailyQuest.Status.Completed, 5));
+				PlayerLoop.Run(0.3f);
+				Click("dailyQuestPrefab(Clone)/collectQuestButton#1");
+				Assert.True(PlayerLoop.RunUntil(() => !gm.dailyQuests.Any(q => q.Id == id), 5));
+				lock (Boot.Server.Sync)
+					Assert.DoesNotContain(Me.DailyQuests, q => (int)q["id"] == id);
+			}
+			Assert.Single(gm.uiWindows.dailyQuests.GetComponentsInChildren<UIDailyQuestItem>());
 		}
 
 		[Fact]
 		public void CollectingAllDailyQuestsIsAVipBenefit()
 		{
-			GameManager gm = Boot.Start();
-			PickTab(UIEmpireQuests.QuestsType.DailyQuests);
-			gm.uiWindows.dailyQuests.GetComponent<UIDailyQuests>().OnCollectAllPressed();
-			PlayerLoop.Run(0.3f);
-			Assert.Equal(I2.Loc.ScriptLocalization.CollectAllQuestsButtonDescription, gm.uiModals.generalModal.messageLabel.text);
+			GameManager gm = Start();
+			OpenQuests("Daily Quests");
+			Click("dailyQuests/collectAll");
+			Assert.Contains("messageLabel: " + I2.Loc.ScriptLocalization.CollectAllQuestsButtonDescription, Boot.Run("show generalModal"));
 			Assert.Equal(3, gm.dailyQuests.Count);
 			lock (Boot.Server.Sync)
 				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyQuest");
 		}
 
 		[Fact]
+		public void AllianceQuestsWantAnAllianceThenStartAndCollect()
+		{
+			GameManager gm = Start();
+			OpenQuests("Alliance Quests");
+			Assert.Same(gm.uiWindows.joinAlliance, UIWindow.current);
+
+			CreateAllianceOnAnotherDevice();
+			OpenQuests("Alliance Quests");
+			Assert.True(gm.uiWindows.allianceQuests.gameObject.activeInHierarchy);
+			foreach ((int id, int points) in new[] { (201, 20), (202, 70) }) {
+				Click("allianceQuestPrefab(Clone)/startQuestButton#1");
+				Assert.True(PlayerLoop.RunUntil(() => gm.allianceQuests.Single(q => q.Id == id).QuestStatus == AllianceQuest.Status.Completed, 5));
+				PlayerLoop.Run(0.3f);
+				Click("allianceQuestPrefab(Clone)/collectQuestButton#1");
+				Assert.True(PlayerLoop.RunUntil(() => !gm.allianceQuests.Any(q => q.Id == id), 5));
+				lock (Boot.Server.Sync)
+					Assert.Equal(points, Me.AlliancePoints);
+			}
+		}
+
+		[Fact]
 		public void VipQuestsStartAndCollectAll()
 		{
-			GameManager gm = Boot.Start();
+			GameManager gm = Start();
 			BecomeVip(3);
 			PickTab(UIEmpireQuests.QuestsType.VipQuests);
 			GameObject window = gm.uiWindows.vipQuests.gameObject;
@@ -124,23 +163,34 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void DailyRewardCollectsOnceAndTheVideoAdBonusFails()
+		public void TheOnboardingOpensForANewPlayerAndItsSkipIsSavedAndLogged()
 		{
-			GameManager gm = Boot.Start();
+			GameManager gm = StartAsANewPlayer();
+			Assert.False(GameManager.isOnboardingActive);
+			Assert.False(gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeSelf);
+			Assert.Equal(1, PlayerPrefs.GetInt("onboardingCompleted"));
 			lock (Boot.Server.Sync)
-				Me.LastBonus = System.DateTime.UtcNow.AddDays(-1);
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
-			Assert.True(Game.Instance.isDailyBonusAvailable);
-			UIDailyRewardsModal modal = gm.uiScripts.uiDailyRewardsModal;
-			Assert.True(modal.gameObject.activeInHierarchy);
-			Assert.False(modal.threeButtons.gameObject.activeSelf);
-			Assert.True(modal.collectButton.isEnabled);
+				Assert.Contains(Boot.Server.Requests, r => r.Route == "city.trackingHandler.onboarding" && (string)r.Body["skip"] == "True" && (int)r.Body["onboardingType"] == 1);
+			// The daily reward follows the onboarding.
+			Assert.True(gm.uiScripts.uiDailyRewardsModal.gameObject.activeInHierarchy);
+		}
 
-			modal.ShowVideoAd();
-			PlayerLoop.Run(0.2f);
-			modal.CollectVideoAdReward();
-			PlayerLoop.Run(0.2f);
+		[Fact]
+		public void AGrownCityIsNotOnboarded()
+		{
+			GameManager gm = Start();
+			Assert.True(Game.Instance.User.Power > 37);
+			Assert.False(GameManager.isOnboardingActive);
+			Assert.False(gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheDailyRewardIsCollectedOnceAndItsVideoAdIsNotShown()
+		{
+			GameManager gm = StartAsANewPlayer();
+			UIDailyRewardsModal modal = gm.uiScripts.uiDailyRewardsModal;
+			Assert.Contains("Day: 1/dayLabel: Day 1", Boot.Run("show uiDailyRewardsModal"));
+			Click("twoButtons/Video Ad Button");
 			Assert.False(PlayerPrefs.HasKey(VideoAdHandler.videoDailyKey));
 			lock (Boot.Server.Sync)
 				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyBonus");
@@ -148,7 +198,7 @@ namespace ClientTests
 			long gold;
 			lock (Boot.Server.Sync)
 				gold = Me.Gold;
-			modal.CollectDailyReward();
+			Click("twoButtons/Collect Button");
 			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.isDailyBonusAvailable, 5));
 			lock (Boot.Server.Sync)
 			{
@@ -160,100 +210,124 @@ namespace ClientTests
 		}
 
 		[Fact]
-		public void SecretGiftOpensAndTheNextGiftIsShown()
+		public void TheSecretGiftOpensWhenItsTimeIsUpAndTheNextGiftFollows()
 		{
-			GameManager gm = Boot.Start();
-			UISecretGift gift = gm.uiScripts.uiSecretGift;
-			Assert.Equal("1", gift.RewardItem.Id);
+			GameManager gm = Start(0.005);
 			UISecretGiftModal modal = gm.uiModals.secretGiftModal;
-			modal.gameObject.SetActive(true);
-			PlayerLoop.RunFrame();
-			Assert.Equal("chest_open", modal.chestSprite.spriteName);
-			Assert.Equal(gift.RewardItem.GetTitle(), modal.rewardLabel.text);
-			int items;
-			lock (Boot.Server.Sync)
-				items = Me.Item("1");
-			PlayerLoop.Run(1f);
-			gm.CollectSecretGift();
-			Assert.True(PlayerLoop.RunUntil(() => gift.RewardItem.Id == "10", 5));
-			lock (Boot.Server.Sync)
-			{
-				Assert.Equal(items + 1, Me.Item("1"));
-				Assert.Equal(1, Me.SecretGiftStep);
+			foreach ((string item, string next, int step) in new[] { ("1", "10", 1), ("10", "2", 2) }) {
+				Click("uiSecretGift");
+				Assert.True(PlayerLoop.RunUntil(() => modal.gameObject.activeSelf, 2));
+				// The chest stays shut, its button off, while the gift's time runs.
+				Assert.Equal("chest_closed", modal.chestSprite.spriteName);
+				Assert.Equal(UIButtonColor.State.Disabled, modal.collectButton.state);
+				Assert.True(PlayerLoop.RunUntil(() => modal.chestSprite.spriteName == "chest_open", 6));
+				Assert.Equal(item, gm.uiScripts.uiSecretGift.RewardItem.Id);
+				int items;
+				lock (Boot.Server.Sync)
+					items = Me.Item(item);
+				Click("secretGiftModal/collectButton");
+				Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiSecretGift.RewardItem.Id == next && !modal.gameObject.activeSelf, 5));
+				lock (Boot.Server.Sync)
+				{
+					Assert.Equal(items + 1, Me.Item(item));
+					Assert.Equal(step, Me.SecretGiftStep);
+				}
 			}
 		}
 
 		[Fact]
-		public void OnboardingStepsAreLoggedUntilItIsCompleted()
+		public void TheQuestDetailsGuideToTheBuildingAndTheGuideCloses()
 		{
-			GameManager gm = Boot.Start();
-			GameObject tutorial = new GameObject("Onboarding Tutorial");
-			tutorial.SetActive(false);
-			PlayMakerFSM fsm = tutorial.AddComponent<PlayMakerFSM>();
-			fsm.Fsm.States = new[] {
-				new FsmState("Welcome") {
-					Actions = new FsmStateAction[] { new GA_Onboarding { stepNumber = 1, stepName = "Welcome" } },
-					Transitions = new[] { new FsmTransition { FsmEvent = FsmEvent.Finished, ToState = "Done" } },
-				},
-				new FsmState("Done") { Actions = new FsmStateAction[] { new OnboardingCompleted() } },
-			};
-			tutorial.AddComponent<UIOnboarding>().fsm = fsm;
-			tutorial.SetActive(true);
-			Assert.True(GameManager.isOnboardingActive);
+			GameManager gm = Start();
+			UIOnboardingHolder holder = gm.uiScripts.uiOnboardingHolder;
+			Click("uiRecommendedQuest");
+			Assert.Contains("shortDescription: QuestShortDescription1", Boot.Run("show uiQuestDetails"));
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.Same(holder.upgradeGuide, holder.currentGuide);
+			Assert.True(holder.upgradeGuide.gameObject.activeSelf);
+			Assert.Same(GameManager.cityTiles[0].transform, holder.upgradeGuide.targetTile);
+			Click("upgradeGuide/Close Button");
+			Assert.False(holder.upgradeGuide.gameObject.activeSelf);
+			Assert.False(GameManager.isGuideActive);
+
+			OpenQuests("City Quests");
+			UICamera.Notify(CityQuestRow(3).gameObject, "OnClick", null);
 			PlayerLoop.Run(0.3f);
+			Assert.Contains("shortDescription: QuestShortDescription3", Boot.Run("show uiQuestDetails"));
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.Same(holder.buildGuide, holder.currentGuide);
+			Assert.Equal(13, holder.buildGuide.buildingId);
+			Assert.Null(GameManager.buildingTiles[System.Array.IndexOf(GameManager.cityTiles, holder.buildGuide.targetTile.gameObject)]);
+			Click("buildGuide/Close Button");
+			Assert.False(GameManager.isGuideActive);
+		}
 
-			lock (Boot.Server.Sync)
-				Assert.Contains(Boot.Server.Requests, r => r.Route == "city.trackingHandler.onboarding" && (int)r.Body["onboardingStep"] == 1);
-			Assert.Equal(1, PlayerPrefs.GetInt("OnBoardingStep"));
-			Assert.True(UIOnboarding.IsOnboardCompleted());
-			Assert.False(GameManager.isOnboardingActive);
+		// Another player attacks the castle: the kills are the player's KvK points.
+		static void FightOffAnAttack(Device enemy)
+		{
+			enemy.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["finishCoordinateX"] = Game.Instance.User.X, ["finishCoordinateY"] = Game.Instance.User.Y, ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } } });
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.TroopsKilled > 0; }, 10));
+			PlayerLoop.Run(0.3f);
 		}
 
 		[Fact]
-		public void QuestGuidePointsAtTheBuildingToUpgrade()
+		public void TheKvkEventShowsPointsPrizesAndTheAlliancesFighters()
 		{
-			GameManager gm = Boot.Start();
-			CityQuest castle = gm.cityQuests.Single(q => q.GetID() == 1);
-			gm.uiScripts.uiQuestHelper.QuestGuide(castle);
-			PlayerLoop.RunFrame();
-			UIQuestGuide guide = gm.uiScripts.uiOnboardingHolder.upgradeGuide;
-			Assert.Same(guide, gm.uiScripts.uiOnboardingHolder.currentGuide);
-			Assert.True(guide.gameObject.activeSelf);
-			Assert.Same(GameManager.cityTiles[0].transform, guide.targetTile);
+			GameManager gm = Start();
+			CreateAllianceOnAnotherDevice();
+			using Device ally = new Device(), idle = new Device(), enemy = new Device();
+			foreach (Device member in new[] { ally, idle })
+				member.Request("city.allianceHandler.join", new JsonObject { ["id"] = Game.Instance.User.AllianceId });
+			lock (Boot.Server.Sync)
+				ally.Player.TroopsKilled = 7000;
+			FightOffAnAttack(enemy);
+			long kills;
+			lock (Boot.Server.Sync)
+				kills = Me.TroopsKilled;
 
-			gm.uiScripts.uiQuestHelper.QuestGuide(gm.cityQuests.Single(q => q.GetID() == 3));
-			PlayerLoop.RunFrame();
-			UIQuestGuide build = gm.uiScripts.uiOnboardingHolder.buildGuide;
-			Assert.Same(build, gm.uiScripts.uiOnboardingHolder.currentGuide);
-			Assert.Equal(13, build.buildingId);
-			Assert.Null(GameManager.buildingTiles[System.Array.IndexOf(GameManager.cityTiles, build.targetTile.gameObject)]);
+			Click("eventsButton");
+			Click("KvK Event");
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiGameEvent.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>().Length == 2, 5));
+			string screen = Boot.Run("show uiGameEvent");
+			Assert.Contains("windowTitle: " + I2.Loc.ScriptLocalization.KvkEventTitle, screen);
+			Assert.Contains("eventTimerPrefab(Clone)/eventPoints: " + Utils.FormatNumber(kills), screen);
+			Assert.Contains("step1Points: 1,000", screen);
+			Assert.Contains("step3Points: 80,000", screen);
+			// Only the alliance's members who fought are listed, the most points first.
+			UIGameEventAllianceMemberDisplay[] rows = gm.uiScripts.uiGameEvent.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>();
+			Assert.Equal(new[] { ally.Player.Name, Game.Instance.User.Name }, rows.Select(r => r.memberName.text));
+			Assert.Equal(new[] { "7,000", Utils.FormatNumber(kills) }, rows.Select(r => r.points.text));
 		}
 
 		[Fact]
-		public void AllianceEventShowsPrizesAndTopMembers()
+		public void ThePlayerAndAllianceEventsShowPointsPrizesAndTopMembers()
 		{
-			GameManager gm = Boot.Start();
-			gm.CreateAlliance("Wolves", "WLF", (node, ok) => { });
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
+			GameManager gm = Start();
+			CreateAllianceOnAnotherDevice();
+			using Device ally = new Device(), enemy = new Device();
+			ally.Request("city.allianceHandler.join", new JsonObject { ["id"] = Game.Instance.User.AllianceId });
+			FightOffAnAttack(enemy);
+			long kills;
 			lock (Boot.Server.Sync)
-			{
-				SPlayer other = Boot.Server.State.NewPlayer("other-device");
-				other.Name = "Hunter";
-				other.TroopsKilled = 700;
-				other.AllianceId = Me.AllianceId;
-				Boot.Server.State.Alliance(Me.AllianceId).Members.Add(other.Id);
-			}
-			UIEventTypePicker picker = new GameObject("Alliance Event").AddComponent<UIEventTypePicker>();
-			picker.GameEventType = GameEvent.EventType.AllianceEvent;
-			UICamera.Notify(picker.gameObject, "OnClick", null);
-			UIGameEventWindow window = gm.uiScripts.uiGameEvent;
-			window.gameObject.SetActive(true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.AllianceEventMembers != null, 5));
-			Assert.Equal("Hunter", (string)Game.Instance.AllianceEventMembers[0]["name"]);
-			UIGameEventAllianceMemberDisplay[] rows = window.scrollView.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>(true);
-			Assert.Equal(new[] { "Hunter", Game.Instance.User.Name }, rows.Select(r => r.memberName.text));
-			UIGameEventPoints points = window.scrollView.GetComponentsInChildren<UIGameEventPoints>(true).Single();
-			Assert.Equal(new[] { "500", "2,000", "8,000" }, new[] { points.step1Points.text, points.step2Points.text, points.step3Points.text });
+				kills = Me.TroopsKilled;
+
+			Click("eventsButton");
+			Click("Player Event");
+			string screen = Boot.Run("show uiGameEvent");
+			Assert.Contains("windowTitle: " + I2.Loc.ScriptLocalization.PlayerEventButton, screen);
+			Assert.Contains("eventPoints: " + Utils.FormatNumber(kills), screen);
+			foreach (string step in new[] { "step1Points: 100", "step2Points: 500", "step3Points: 2,000" })
+				Assert.Contains(step, screen);
+
+			Click("uiGameEvent/Back Button");
+			Click("eventsButton");
+			Click("Alliance Event");
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiGameEvent.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>().Length == 2, 5));
+			screen = Boot.Run("show uiGameEvent");
+			Assert.Contains("windowTitle: " + I2.Loc.ScriptLocalization.AllianceEventTitle, screen);
+			Assert.Contains("step3Points: 8,000", screen);
+			UIGameEventAllianceMemberDisplay[] rows = gm.uiScripts.uiGameEvent.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>();
+			Assert.Equal(new[] { Game.Instance.User.Name, ally.Player.Name }, rows.Select(r => r.memberName.text));
 		}
 	}
 }

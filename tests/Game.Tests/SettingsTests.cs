@@ -1,4 +1,4 @@
-// Jobs L1-L4: options, language, push settings, help and navigation.
+// Jobs L1-L4: options, language, push settings, support and the rate and update prompts, going to coordinates.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -8,88 +8,162 @@ namespace ClientTests
 {
 	public class SettingsTests
 	{
-		static T Server<T>(Func<GameServer.State, T> read)
+		static T Mine<T>(Func<GameServer.Player, T> read)
 		{
 			lock (Boot.Server.Sync)
-				return read(Boot.Server.State);
+				return read(Boot.Server.State.Find(Game.Instance.User.Id));
 		}
 
-		static T Mine<T>(Func<GameServer.Player, T> read) => Server(s => read(s.Find(Game.Instance.User.Id)));
+		// The player's start, once its first frames have cleaned the view.
+		static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null)
+		{
+			GameManager gm = Boot.Start(timeScale, setUp);
+			PlayerLoop.Run(0.5f);
+			return gm;
+		}
 
-		static void Wait(float seconds = 0.5f) => PlayerLoop.Run(seconds);
+		static string Click(string path)
+		{
+			string answer = Boot.Run("click " + path);
+			PlayerLoop.Run(0.3f);
+			return answer;
+		}
+
+		// The HUD's More button, then the menu's entry for that window.
+		static void OpenMore(string window)
+		{
+			Click("More Button");
+			Click(window + " Button");
+		}
 
 		[Fact]
-		public void OptionsToggleMusicSoundSnowAndSwitchLanguage()
+		public void OptionsToggleSoundAndSnowAndTheLanguageListSwitchesTheLanguage()
 		{
-			GameManager gm = Boot.Start();
-			UIOptions options = gm.uiScripts.uiOptions;
-			options.gameObject.SetActive(true);
-			PlayerLoop.RunFrame();
-			Assert.True(options.soundOptions.musicToggle.toggle.value);
+			Start();
+			OpenMore("Options");
+			Assert.Contains("Options/Language Button/currentLanguage: English", Boot.Run("show uiMoreWindows"));
 			// The snow toggle is not synced on opening (it shows off while snow is on), so it takes two taps to turn snow off.
-			foreach (UIToggleButtons toggle in new[] { options.soundOptions.musicToggle, options.soundOptions.soundFxToggle, options.miscOptions.snowFXToggle, options.miscOptions.snowFXToggle })
-				UICamera.Notify(toggle.toggle.gameObject, "OnClick", null);
+			foreach (string toggle in new[] { "musicToggle", "soundFxToggle", "snowFXToggle", "snowFXToggle" })
+				Click("Options/" + toggle + "/toggle");
 			Assert.False(SoundManager.Instance.IsGameMusicOn);
 			Assert.False(SoundManager.Instance.IsGameSFXOn);
 			Assert.False(GameManager.IsSnowFXOn);
 			Assert.Equal("False", PlayerPrefs.GetString("isGameMusicOn"));
 
-			UILanguageButton spanish = new GameObject("Spanish").AddComponent<UILanguageButton>();
-			spanish.realLanguage = "Spanish";
-			UICamera.Notify(spanish.gameObject, "OnClick", null);
-			Assert.Equal("Spanish", I2.Loc.LocalizationManager.CurrentLanguage);
+			Click("Options/Language Button");
+			Assert.Contains("Grid/German/Label: German", Boot.Run("show Language"));
+			Click("Language/Grid/Spanish");
 			Assert.True(Boot.InCity());
+			PlayerLoop.Run(0.5f);
+			OpenMore("Options");
+			Assert.Contains("currentLanguage: Español", Boot.Run("show uiMoreWindows"));
 		}
 
 		[Fact]
-		public void PushSettingsChangesAreSentWhenTheViewCloses()
+		public void PushSettingsChangedInTheirViewAreSentWhenItCloses()
 		{
-			Boot.Start();
-			Assert.NotEmpty(Game.Instance.PushSettings);
-			GameObject window = new GameObject("Push Settings");
-			window.SetActive(false);
-			UIPushSettingsView view = window.AddComponent<UIPushSettingsView>();
-			view.table.gameObject.SetActive(true);
-			window.SetActive(true);
-			PlayerLoop.RunFrame();
-			UIPushSettingsCategory category = view.table.transform.GetChild(0).GetComponent<UIPushSettingsCategory>();
-			if (category.grid.transform.childCount == 0)
-				category.AddItems();
-			UIPushSettingsItem row = category.grid.transform.GetChild(0).GetComponent<UIPushSettingsItem>();
-			row.offToggle.value = true;
-			row.textToggle.value = row.textSoundToggle.value = false;
-			row.ToggleSettingsChanged();
-			view.gameObject.SetActive(false);
-			Wait();
-			Assert.Equal("off", Server(s => (string)s.Find(Game.Instance.User.Id).PushSettings[row.PushSettingItem.ItemId.ToString()]));
+			Start();
+			OpenMore("Notifications");
+			UIPushSettingsItem[] rows = GameManager.Instance.uiScripts.uiMoreWindows.GetComponentsInChildren<UIPushSettingsItem>();
+			Assert.Equal(Game.Instance.PushSettings.Count(p => p.CategoryId == rows[0].PushSettingItem.CategoryId), rows.Length);
+			Click("Push Setting(Clone)/offToggle#1");
+			Click("Push Setting(Clone)/textToggle#2");
+			Click("uiMoreWindows/Back Button");
+			PlayerLoop.Run(0.5f);
+			Assert.Equal("off", Mine(p => (string)p.PushSettings[rows[0].PushSettingItem.ItemId.ToString()]));
+			Assert.Equal("textOnly", Mine(p => (string)p.PushSettings[rows[1].PushSettingItem.ItemId.ToString()]));
 		}
 
 		[Fact]
-		public void HelpShowsTheServersFrequentlyAskedQuestions()
+		public void SupportListsTheServersQuestionsAndOpensTheirAnswers()
 		{
-			GameManager gm = Boot.Start();
-			SimpleJson.JSONArray faq = null;
-			Action<SimpleJson.JSONArray> onFaq = f => faq = f;
-			GameManager.UpdateFrequentlyAskedQuestions += onFaq;
-			try {
-				gm.GetFrequentlyAskedQuestions();
-				Assert.True(PlayerLoop.RunUntil(() => faq != null, 5));
-			} finally {
-				GameManager.UpdateFrequentlyAskedQuestions -= onFaq;
+			Start();
+			OpenMore("Support");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Support").Contains("FAQ(Clone)/questionLabel"), 5));
+			string[] questions = Boot.Server.Tables.List("faq").Select(f => (string)f["question"]).ToArray();
+			Assert.Equal(questions.Select(q => "questionLabel: " + q), Boot.Run("show Support").Split('\n').Where(l => l.Contains("questionLabel")).Select(l => l.Substring(l.IndexOf("questionLabel"))));
+			Click("FAQ(Clone)#2");
+			Assert.Contains("questionLabel: " + questions[1], Boot.Run("show faqOverlay"));
+			Assert.False(GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf);
+		}
+
+		[Fact]
+		public void TheRatePromptSendsTheAnswerAndStopsOnceRated()
+		{
+			Start();
+			Click("More Button");
+			Assert.True(GameManager.Instance.uiScripts.uiMoreMenu.rateMyAppButton.activeSelf);
+			Click("rateMyAppButton");
+			Boot.Run("call MNRateUsPopup Tap REMIND");
+			PlayerLoop.Run(0.3f);
+			Assert.Equal("later", Mine(p => p.RatedApp));
+			Assert.True(GameManager.shouldShowRateMyApp);
+			Click("rateMyAppButton");
+			Boot.Run("call MNRateUsPopup Tap RATED");
+			PlayerLoop.Run(0.3f);
+			Assert.Equal("yes", Mine(p => p.RatedApp));
+			Assert.False(GameManager.shouldShowRateMyApp);
+
+			// The server asks no more at the next start.
+			Click("Options Button");
+			Click("Options/Language Button");
+			Click("Language/Grid/English");
+			Assert.True(Boot.InCity());
+			Assert.False(GameManager.shouldShowRateMyApp);
+		}
+
+		[Fact]
+		public void AClientOlderThanTheServerWantsIsAskedToUpdate()
+		{
+			Start();
+			Boot.Server.ClientVersion = "1.1";
+			OpenMore("Options");
+			Click("Options/Language Button");
+			Click("Language/Grid/English");
+			Assert.True(PlayerLoop.RunUntil(() => MNPopup.Shown != null, 10));
+			Assert.False(GameManager.isGameInit);
+			Boot.Run("call MNPopup Tap 0");
+			Assert.Null(MNPopup.Shown);
+		}
+
+		[Fact]
+		public void TheKingdomViewCentresOnTheCastleTheLandmarksAndTypedCoordinates()
+		{
+			Start();
+			MapTests.OpenKingdom();
+			Transform map = KingdomGridHandler.Instance.scrollView.transform;
+			Click("Castle Button");
+			Assert.Contains($"outputLabel: S: 1   X: {Game.Instance.User.DisplayCoordinates.x}   Y: {Game.Instance.User.DisplayCoordinates.y}", Boot.Run("show kingdomViewTopMenu"));
+			Assert.Equal(-GridHelperClass.Instance.GridToWorld(Game.Instance.User.X, Game.Instance.User.Y), map.localPosition);
+			foreach (Landmark landmark in Game.KingdomLandmarks.Take(2)) {
+				Click("Landmark Button");
+				Assert.Contains($"X: {landmark.DisplayCoordinates.x}   Y: {landmark.DisplayCoordinates.y}", Boot.Run("show kingdomViewTopMenu"));
 			}
-			Assert.Equal(Boot.Server.Tables.List("faq").Count, faq.Count);
+
+			Click("Go To Button");
+			PlayerLoop.Run(0.6f);
+			Boot.Run("input Go To Coordinates/xInput 100");
+			Boot.Run("input Go To Coordinates/yInput 200");
+			Click("Go Button");
+			Assert.Contains("outputLabel: S: 1   X: 100   Y: 200", Boot.Run("show kingdomViewTopMenu"));
+			Assert.Equal(-GridHelperClass.Instance.GridToWorld(Game.Instance.Kingdoms.GetGridPosition(100, 200, 1)), map.localPosition);
 		}
 
 		[Fact]
-		public void SwitchToTheKingdomAndCopyTheCastleCoordinates()
+		public void GoingToCoordinatesWantsAllThreeFieldsAndAKnownKingdom()
 		{
-			GameManager gm = Boot.Start();
-			gm.uiComponents.switchViewButton.GetComponent<UISwitchViewButton>().SwitchGameView();
-			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView, 5));
-			Vector2 castle = new Vector2(Game.Instance.User.X, Game.Instance.User.Y);
-			gm.CopyCoordinates(castle);
-			Assert.Equal(Game.Instance.Kingdoms.Get3DCoordinatesForChat(castle), UniPasteBoard.GetClipBoardString());
-			Assert.Contains(Mine(p => p.K).ToString(), UniPasteBoard.GetClipBoardString());
+			Start();
+			MapTests.OpenKingdom();
+			Click("Go To Button");
+			PlayerLoop.Run(0.6f);
+			Boot.Run("input Go To Coordinates/xInput 100");
+			Click("Go Button");
+			Assert.Contains("errorOutput: " + I2.Loc.ScriptLocalization.EnterValidCoordinates, Boot.Run("show Go To Coordinates"));
+			Boot.Run("input Go To Coordinates/yInput 200");
+			Boot.Run("input Go To Coordinates/kingdomInput 9");
+			Click("Go Button");
+			Assert.Contains("messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage, Boot.Run("show generalModal"));
+			Assert.True(GameManager.Instance.uiComponents.kingdomViewTopMenu.GetComponent<UIKingdomViewTopMenu>().coordinatesNotification.outputLabel.text == "");
 		}
 	}
 }

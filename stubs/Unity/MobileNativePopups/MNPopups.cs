@@ -1,25 +1,47 @@
-// Stand-in for Stan's Mobile Native Popups: a popup is logged and, there being no one to tap it, dismissed on the next frame.
+// Stand-in for Stan's Mobile Native Popups: a popup is logged and stays shown until the player taps one of its buttons
+// (`call MNPopup Tap N`, `call MNRateUsPopup Tap RATED|REMIND|DECLINED|CLOSE_BUTTON`); the next popup replaces it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum MNDialogResult { CLOSED, RATED, REMIND, DECLINED, CLOSE_BUTTON, ACTION_1, ACTION_2, ACTION_3, ACTION_4 }
+// A rate-us button answers the same value as the dialog's action in that place: rate = ACTION_2, remind = ACTION_3,
+// decline = ACTION_4; the close button is a plain close.
+public enum MNDialogResult { CLOSED, ACTION_1, ACTION_2, ACTION_3, ACTION_4, CLOSE_BUTTON = CLOSED, RATED = ACTION_2, REMIND = ACTION_3, DECLINED = ACTION_4 }
 
 public class MNPopup
 {
+	// The popup on screen, if any.
+	public static MNPopup Shown;
+
 	readonly string title, message;
 	readonly List<(string title, Action callback)> actions = new List<(string, Action)>();
 
 	public MNPopup(string title, string message) { this.title = title; this.message = message; }
 
-	// An action runs when its button is tapped; a dismissed popup taps none.
+	// An action runs when its button is tapped.
 	public void AddAction(string title, Action callback) => actions.Add((title, callback));
-	public void Show() => Debug.Log($"Native popup: '{title}' '{message}' [{string.Join(", ", actions.Select(a => a.title))}] dismissed");
+
+	public void Show()
+	{
+		Shown = this;
+		Debug.Log($"Native popup: '{title}' '{message}' [{string.Join(", ", actions.Select((a, i) => i + ": " + a.title))}]");
+	}
+
+	// The player taps the button at that place; the popup closes.
+	public static void Tap(int button)
+	{
+		MNPopup popup = Shown;
+		Shown = null;
+		popup.actions[button].callback();
+	}
 }
 
 public class MNRateUsPopup
 {
+	// The popup on screen, if any.
+	public static MNRateUsPopup Shown;
+
 	readonly string title, message, rate, remind, decline;
 	string appleId, androidAppUrl;
 	readonly List<(MNDialogResult result, Action callback)> listeners = new List<(MNDialogResult, Action)>();
@@ -38,7 +60,17 @@ public class MNRateUsPopup
 
 	public void Show()
 	{
-		Debug.Log($"Native rate-us popup: '{title}' '{message}' [{rate}, {remind}, {decline}] ({androidAppUrl}) dismissed");
-		PlayerLoop.Post(() => listeners.Where(l => l.result == MNDialogResult.CLOSE_BUTTON).ToList().ForEach(l => l.callback()));
+		Shown = this;
+		Debug.Log($"Native rate-us popup: '{title}' '{message}' [RATED: {rate}, REMIND: {remind}, DECLINED: {decline}, CLOSE_BUTTON] ({androidAppUrl})");
+	}
+
+	// The player taps a button (the close button is CLOSE_BUTTON); rating opens the store page; the popup closes.
+	public static void Tap(MNDialogResult button)
+	{
+		MNRateUsPopup popup = Shown;
+		Shown = null;
+		if (button == MNDialogResult.RATED)
+			Application.OpenURL(popup.androidAppUrl);
+		popup.listeners.Where(l => l.result == button).ToList().ForEach(l => l.callback());
 	}
 }

@@ -139,5 +139,6 @@ public class UICamera : MonoBehaviour
 	public static void Notify (GameObject go, string funcName, object obj)
 	{
 		if (go != null) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		if (funcName == "OnClick") Input.s_PressedFrame = Time.frameCount;
 	}
 }

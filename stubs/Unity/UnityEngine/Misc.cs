@@ -88,12 +88,13 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	// Nothing is ever pressed or touched.
+	// Nothing is touched; a tap (UICamera.Notify "OnClick") presses the first mouse button for the frame that follows.
 	public static class Input
 	{
+		internal static int s_PressedFrame = -1;
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool GetMouseButton(int button) => false;
-		public static bool GetMouseButtonDown(int button) => false;
+		public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == s_PressedFrame;
 		public static bool GetKeyDown(KeyCode key) => false;
 		public static Touch[] touches => new Touch[0];
 		public static int touchCount => 0;
