@@ -13,7 +13,7 @@ namespace Host
 		{
 			Transform prefabs = Root("Settings Prefabs", false).transform;
 			More(gm, root, prefabs);
-			Quests(gm, root);
+			Quests(gm);
 			Rewards(gm);
 			Events(gm, root, prefabs);
 			Onboarding(gm);
@@ -26,10 +26,10 @@ namespace Host
 		{
 			UIMoreMenu menu = gm.uiScripts.uiMoreMenu;
 			UIPanel menuPanel = menu.gameObject.AddComponent<UIPanel>();
-			Button(root, "More Button").AddComponent<UIWindowButton>().Shows(menuPanel);
+			Tappable(root, "More Button").AddComponent<UIWindowButton>().Shows(menuPanel);
 			UIMoreWindows more = gm.uiScripts.uiMoreWindows;
 			gm.uiWindows.moreWindows = more.gameObject.AddComponent<UIPanel>();
-			Button(more.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+			Tappable(more.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 			menu.moreMenuListing = Child(more.transform, "Listing");
 			MoreWindows windows = more.windows;
 			foreach ((GameObject window, string name) in new[] { (windows.options, "Options"), (windows.about, "About"), (windows.connectivity, "Connectivity"), (windows.blockedUsers, "Blocked Users"), (windows.myAccount, "My Account") }) {
@@ -49,9 +49,9 @@ namespace Host
 			selector.languageButtonPrefab = Child(prefabs, "Language Button");
 			selector.languageButtonPrefab.AddComponent<UIWidget>();
 			selector.languageButtonPrefab.AddComponent<UILanguageButton>().languageName = Child(selector.languageButtonPrefab.transform, "Label").AddComponent<UILabel>();
-			GameObject language = Button(options.transform, "Language Button");
+			GameObject language = Tappable(options.transform, "Language Button");
 			options.languageOptions.currentLanguage.transform.SetParent(language.transform, false);
-			OpenWindow(language, menu, languages);
+			OpensMoreWindow(language, menu, languages);
 			// The notification settings: a header row a category, opening onto a row a setting with its three toggles.
 			GameObject notifications = Child(menu.moreMenuListing.transform, "Notifications");
 			notifications.SetActive(false);
@@ -84,7 +84,7 @@ namespace Host
 			gm.uiWindows.faqOverlay.gameObject.AddComponent<UIFAQOverlay>();
 			windows.about.AddComponent<UIAbout>();
 			foreach (GameObject window in new[] { windows.options, notifications, supportWindow, windows.about })
-				OpenWindow(Button(menu.contentGrid.transform, window.name + " Button"), menu, window);
+				OpensMoreWindow(Tappable(menu.contentGrid.transform, window.name + " Button"), menu, window);
 			// The rate entry shows while the server asks for the rating; it brings the native rating prompt.
 			EventDelegate.Add(menu.rateMyAppButton.AddComponent<UIButton>().onClick, new EventDelegate(gm, "RateMyAppNativePopUp"));
 		}
@@ -92,7 +92,7 @@ namespace Host
 		// The HUD's quests button opens the quest kinds; each kind opens the quests window on its list. A city quest row
 		// opens the quest details, whose help button starts the quest guide. The daily and alliance quest rows carry
 		// their start and collect buttons.
-		static void Quests(GameManager gm, Transform root)
+		static void Quests(GameManager gm)
 		{
 			UIRecommendedQuests kinds = gm.uiScripts.uiRecommendedQuests;
 			gm.uiWindows.recommendedQuests = kinds.gameObject.AddComponent<UIPanel>();
@@ -160,12 +160,12 @@ namespace Host
 				EventDelegate.Add(Child(buttons.transform, "Video Ad Button").AddComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "ShowVideoAd"));
 			}
 			EventDelegate.Add(Child(dailyRewards.threeButtons.transform, "Like Button").AddComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "LikeDailyReward"));
-			EventDelegate.Add(Button(dailyRewards.transform, "Close Button").GetComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "CloseAndCollectDailyReward"));
+			EventDelegate.Add(Tappable(dailyRewards.transform, "Close Button").GetComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "CloseAndCollectDailyReward"));
 			UISecretGiftModal giftModal = gm.uiModals.secretGiftModal;
 			giftModal.gameObject.AddComponent<UIPanel>();
-			ModalButton(gm.uiScripts.uiSecretGift.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Show);
+			OpensModal(gm.uiScripts.uiSecretGift.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Show);
 			EventDelegate.Add(giftModal.collectButton.onClick, new EventDelegate(gm, "CollectSecretGift"));
-			ModalButton(giftModal.collectButton.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Hide);
+			OpensModal(giftModal.collectButton.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Hide);
 		}
 
 		// The HUD's events button opens the list of running events; an entry opens the event window on its event.
@@ -175,7 +175,7 @@ namespace Host
 			UIGameEventWindow window = gm.uiScripts.uiGameEvent;
 			gm.uiWindows.eventWindow = window.gameObject.AddComponent<UIPanel>();
 			window.scrollView.gameObject.SetActive(true);
-			Button(window.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+			Tappable(window.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 			foreach (FieldInfo field in typeof(UIGameEventWindow).GetFields())
 				if (field.Name.EndsWith("Prefab")) {
 					GameObject block = Child(prefabs, field.Name);
@@ -191,7 +191,7 @@ namespace Host
 			gm.uiComponents.eventsButton.AddComponent<UIButton>();
 			gm.uiComponents.eventsButton.AddComponent<UIWindowButton>().Shows(listPanel);
 			foreach ((string name, GameEvent.EventType type) in new[] { ("Player Event", GameEvent.EventType.UserEvent), ("Alliance Event", GameEvent.EventType.AllianceEvent), ("KvK Event", GameEvent.EventType.KVKEvent) }) {
-				GameObject entry = Button(list.transform, name);
+				GameObject entry = Tappable(list.transform, name);
 				entry.AddComponent<UIEventTypePicker>().GameEventType = type;
 				entry.AddComponent<UIWindowButton>().Shows(gm.uiWindows.eventWindow);
 			}
@@ -205,14 +205,17 @@ namespace Host
 			holder.gameObject.SetActive(true);
 			holder.onboardingTutorial.gameObject.name = "Onboarding Tutorial";
 			holder.onboardingTutorial.gameObject.AddComponent<SkipOnboarding>();
+			holder.onboardingTutorial.fsm = holder.onboardingTutorial.gameObject.AddComponent<PlayMakerFSM>();
 			holder.train.gameObject.name = "Train";
 			holder.research.gameObject.name = "Research";
 			gm.uiComponents.overlayHolder.AddComponent<UIPanel>();
 			gm.uiComponents.notificationHolder.AddComponent<UIPanel>();
 			gm.uiComponents.kindomScrollView = gm.uiComponents.kingdomView.transform.Find("Kingdom Scroll View").gameObject;
 			gm.uiScripts.cityViewPinchZoom = Camera.main.gameObject.AddComponent<TBPinchZoom>();
-			foreach (UIQuestGuide guide in new[] { holder.buildGuide, holder.upgradeGuide, holder.trainGuide, holder.researchGuide, holder.speedUpGuide })
-				EventDelegate.Add(Button(guide.transform, "Close Button").GetComponent<UIButton>().onClick, new EventDelegate(guide, "CloseGuide"));
+			foreach (UIQuestGuide guide in new[] { holder.buildGuide, holder.upgradeGuide, holder.trainGuide, holder.researchGuide, holder.speedUpGuide }) {
+				guide.fsm = guide.gameObject.AddComponent<PlayMakerFSM>();
+				EventDelegate.Add(Tappable(guide.transform, "Close Button").GetComponent<UIButton>().onClick, new EventDelegate(guide, "CloseGuide"));
+			}
 		}
 
 		// The kingdom view's top menu: centre on the castle, jump to the next landmark, and the go-to-coordinates modal
@@ -220,20 +223,20 @@ namespace Host
 		static void GoToCoordinates(GameManager gm, Transform root)
 		{
 			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = gm.uiComponents.kingdomViewTopMenu.AddComponent<UIKingdomViewTopMenu>();
-			EventDelegate.Add(Button(top.transform, "Castle Button").GetComponent<UIButton>().onClick, new EventDelegate(top, "CenterOnCastle"));
-			EventDelegate.Add(Button(top.transform, "Landmark Button").GetComponent<UIButton>().onClick, new EventDelegate(top, "JumpToLandmark"));
+			EventDelegate.Add(Tappable(top.transform, "Castle Button").GetComponent<UIButton>().onClick, new EventDelegate(top, "CenterOnCastle"));
+			EventDelegate.Add(Tappable(top.transform, "Landmark Button").GetComponent<UIButton>().onClick, new EventDelegate(top, "JumpToLandmark"));
 			GameObject modal = Child(root, "Go To Coordinates");
 			modal.SetActive(false);
 			modal.AddComponent<UIPanel>();
 			UIModalGoToCoordinates goTo = modal.AddComponent<UIModalGoToCoordinates>();
 			foreach (UIInput input in new[] { goTo.xInput, goTo.yInput, goTo.kingdomInput })
 				input.gameObject.SetActive(true);
-			EventDelegate.Add(Button(modal.transform, "Go Button").GetComponent<UIButton>().onClick, new EventDelegate(goTo, "GoToCoordinates"));
-			ModalButton(Button(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
+			EventDelegate.Add(Tappable(modal.transform, "Go Button").GetComponent<UIButton>().onClick, new EventDelegate(goTo, "GoToCoordinates"));
+			OpensModal(Tappable(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
 		}
 
 		// A button of the scene: an active object with its UIButton.
-		static GameObject Button(Transform parent, string name)
+		static GameObject Tappable(Transform parent, string name)
 		{
 			GameObject button = Child(parent, name);
 			button.AddComponent<UIButton>();
@@ -241,14 +244,14 @@ namespace Host
 		}
 
 		// A button that opens one of the More window's windows.
-		static void OpenWindow(GameObject button, UIMoreMenu menu, GameObject window)
+		static void OpensMoreWindow(GameObject button, UIMoreMenu menu, GameObject window)
 		{
 			EventDelegate open = new EventDelegate(menu, "OpenWindow");
 			open.parameters[0].value = window;
 			EventDelegate.Add(button.GetComponent<UIButton>().onClick, open);
 		}
 
-		static void ModalButton(GameObject button, GameObject view, UIModalButton.ModalAction action)
+		static void OpensModal(GameObject button, GameObject view, UIModalButton.ModalAction action)
 		{
 			UIModalButton modal = button.AddComponent<UIModalButton>();
 			modal.view = view;

@@ -135,7 +135,8 @@ namespace ClientTests
 			Click("Castle Button");
 			Assert.Contains($"outputLabel: S: 1   X: {Game.Instance.User.DisplayCoordinates.x}   Y: {Game.Instance.User.DisplayCoordinates.y}", Boot.Run("show kingdomViewTopMenu"));
 			Assert.Equal(-GridHelperClass.Instance.GridToWorld(Game.Instance.User.X, Game.Instance.User.Y), map.localPosition);
-			foreach (Landmark landmark in Game.KingdomLandmarks.Take(2)) {
+			// The landmark button goes through the kingdom's four landmarks, then starts over.
+			foreach (Landmark landmark in Game.KingdomLandmarks.Append(Game.KingdomLandmarks[0])) {
 				Click("Landmark Button");
 				Assert.Contains($"X: {landmark.DisplayCoordinates.x}   Y: {landmark.DisplayCoordinates.y}", Boot.Run("show kingdomViewTopMenu"));
 			}
@@ -163,7 +164,7 @@ namespace ClientTests
 			Boot.Run("input Go To Coordinates/kingdomInput 9");
 			Click("Go Button");
 			Assert.Contains("messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage, Boot.Run("show generalModal"));
-			Assert.True(GameManager.Instance.uiComponents.kingdomViewTopMenu.GetComponent<UIKingdomViewTopMenu>().coordinatesNotification.outputLabel.text == "");
+			Assert.DoesNotContain("outputLabel", Boot.Run("show kingdomViewTopMenu"));
 		}
 	}
 }
