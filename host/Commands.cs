@@ -28,8 +28,8 @@ namespace Host
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
-					// The path is the longest run of words that names an input; the rest is the text.
-					int end = Enumerable.Range(3, Math.Max(0, words.Length - 3)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
+					// The path is the longest run of words that names an input; the rest is the text (it may be empty).
+					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
 					input.value = string.Join(" ", words.Skip(end));
 					input.Submit();
@@ -135,9 +135,28 @@ namespace Host
 			GameObject go = GameObject.Find(path);
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
+			if (go == null && path.Contains("]"))
+				go = Indexed(path);
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;
+		}
+
+		// A path whose segment NAME[n] picks the n-th child called NAME (from 1), e.g. one of the rows a grid fills from one layout.
+		static GameObject Indexed(string path)
+		{
+			string[] parts = path.Split('/');
+			int first = Array.FindIndex(parts, p => p.EndsWith("]"));
+			Transform t = Find(string.Join("/", parts.Take(first))).transform;
+			foreach (string part in parts.Skip(first)) {
+				int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+				string name = open > 0 ? part.Substring(0, open) : part;
+				int n = open > 0 ? int.Parse(part.Substring(open + 1, part.Length - open - 2)) : 1;
+				t = t.Cast<Transform>().Where(c => c.name == name).ElementAtOrDefault(n - 1);
+				if (t == null)
+					return null;
+			}
+			return t.gameObject;
 		}
 
 		static string Path(GameObject go)

@@ -237,6 +237,7 @@ public partial class Server
 			return J.Ok();
 		});
 
+		// A knight serves for its table duration, in minutes (the unit the client shows in hours).
 		On("city.cityHandler.hireKnight", (s, b) =>
 		{
 			var p = Me(s);
@@ -245,7 +246,7 @@ public partial class Server
 			if (knight == null) return J.Err("unknown knight");
 			if (p.Knights.TryGetValue(id, out var until) && until > DateTime.UtcNow) return J.Err("knight already hired");
 			if (!PayGold(p, J.L(knight["cost"]))) return Short("gold");
-			var job = Schedule(Scaled(J.D(knight["duration"])), _ =>
+			var job = Schedule(Scaled(J.D(knight["duration"]) * 60), _ =>
 			{
 				p.Knights.Remove(id);
 				Push(p, "onRemoveKnight", new JsonObject { ["knight"] = new JsonObject { ["id"] = id } });

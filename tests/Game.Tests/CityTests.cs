@@ -1,7 +1,6 @@
-// Jobs B1–B5, B9 and L5: build, upgrade, demolish, speed up, alliance help, knights, and the queue's timer bars.
+// Jobs B1–B5, B9 and L5 from the player's taps: the building window of a tile, build, upgrade, demolish, speed up, alliance
+// help, knights, the information overlay and the queue's timer bars.
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,96 +9,161 @@ namespace ClientTests
 {
 	public class CityTests
 	{
-		// Boot.Start with the server's timers at the given scale (1 = the tables' real durations).
-		static void Tap(Component button)
+		// A tap on the scene's object at that path, as the host's click does, and the frame after it.
+		internal static void Tap(string path)
 		{
-			UICamera.Notify(button.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.2f);
+			Assert.StartsWith("clicked", Boot.Run("click " + path));
+			PlayerLoop.RunFrame();
 		}
 
-		static GameServer.Player Me()
+		internal static GameServer.Player Me()
 		{
 			lock (Boot.Server.Sync)
 				return Boot.Server.State.Players.Single();
 		}
 
-		static UIBuildingRequirements Requirements => GameManager.Instance.uiWindows.buildingRequirements.GetComponent<UIBuildingRequirements>();
-
-		// The upgrade button of a built tile's window: select the tile, show the next level's requirements, press Build.
-		static void Upgrade(int tile)
+		// The building window of a tile, then its upgrade button: the requirements of the next level.
+		static void OpenUpgrade(int tile)
 		{
-			Boot.Run("click Tile " + tile + "/Collider");
-			Requirements.ShowConstructionRequirements(GameManager.buildingTiles[tile].Level);
-			UIWindow.Show(GameManager.Instance.uiWindows.buildingRequirements, true);
-			PlayerLoop.Run(0.2f);
-			Tap(Requirements.header.buildButton);
+			Tap("Tile " + tile + "/Collider");
+			Tap("Building Details/upgradeButton");
+		}
+
+		static UpgradeBuildingTimer BuildTimer()
+		{
+			UpgradeBuildingTimer timer = null;
+			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
+			return timer;
 		}
 
 		static UIQueueTimer Bar(QueueTimer timer) =>
 			GameManager.Instance.uiScripts.uiQueue.GetComponentsInChildren<UIQueueTimer>().FirstOrDefault(b => b.QueueTimer == timer);
 
 		[Fact]
+		public void TappingABuiltTileOpensItsBuildingWindow()
+		{
+			Boot.Start();
+			foreach (int tile in new[] { 3, 4 }) {
+				Tap("Tile " + tile + "/Collider");
+				Building building = GameManager.buildingTiles[tile];
+				string window = Boot.Run("show Building Details");
+				Assert.Contains("windowTitle: " + building.Name, window);
+				Assert.Contains("buildingLevel: " + I2.Loc.ScriptLocalization.Level + " " + building.Level + "/" + Game.constructionMaxLevel, window);
+				Tap("Building Details/Back");
+			}
+		}
+
+		[Fact]
 		public void ConstructAStorehouseOnAnEmptyTile()
 		{
 			GameManager gm = Boot.Start();
 			int tile = Enumerable.Range(2, 25).First(i => GameManager.buildingTiles[i] == null);
-			Boot.Run("click Tile " + tile + "/Collider");
-			Assert.Equal(tile, GameManager.activeTileId);
+			Tap("Tile " + tile + "/Collider");
 			Assert.True(gm.uiWindows.constructBuildingList.gameObject.activeInHierarchy);
-			Boot.Run("click Construct Building/storehouse");
-			PlayerLoop.Run(0.2f);
-			Assert.Equal(BuildingsTypes.STOREHOUSE, Requirements.selectedType);
-			Tap(Requirements.header.buildButton);
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[tile]?.Level == 1 && !Game.Instance.IsBuilding(), 10));
-			Assert.True(Game.Instance.hasStorehouseBuilding);
+			Tap("Construct Building/storehouse");
+			Assert.Contains("windowTitle: " + BuildingsTypes.names[BuildingsTypes.STOREHOUSE], Boot.Run("show Building Requirements"));
+			Tap("Building Requirements/buildButton");
+			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.IsBuilding() && Boot.Run("show Tile " + tile).Contains("Level/Label: 1"), 10));
 			Assert.Equal(BuildingsTypes.STOREHOUSE, Me().Buildings[tile].Type);
 		}
 
 		[Fact]
-		public void UpgradeTheHouse()
+		public void UpgradeTheHouseAndInstantlyTheCastle()
 		{
 			Boot.Start();
-			int level = GameManager.buildingTiles[3].Level;
-			Upgrade(3);
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3].Level == level + 1 && !Game.Instance.IsBuilding(), 10));
-			Assert.Equal(level + 1, Me().Buildings[3].Level);
-			Assert.Contains("Level/Label: " + (level + 1), Boot.Run("show Tile 3"));
+			OpenUpgrade(3);
+			Assert.Contains("buildButtonLabel: " + I2.Loc.ScriptLocalization.Upgrade, Boot.Run("show Building Requirements"));
+			Tap("Building Requirements/buildButton");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3].Level == 4 && !Game.Instance.IsBuilding(), 10));
+			Assert.Contains("Level/Label: 4", Boot.Run("show Tile 3"));
+			long gold = Me().Gold;
+			OpenUpgrade(0);
+			Tap("Building Requirements/instantBuildButton");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[0].Level == 6, 5));
+			Assert.Equal(4, Me().Buildings[3].Level);
+			Assert.Equal(6, Me().Buildings[0].Level);
+			Assert.True(Me().Gold < gold + 60);
 		}
 
 		[Fact]
 		public void DemolishTheHouseAfterConfirming()
 		{
-			GameManager gm = Boot.Start();
+			Boot.Start();
 			long gold = Me().Gold;
-			Boot.Run("click Tile 3/Collider");
-			gm.uiScripts.uiBuildingDetails.DemolishButton();
-			Tap(gm.uiModals.generalModalWithConfirmation.okButton);
+			Tap("Tile 3/Collider");
+			Tap("Building Details/demolishButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.Demolish), 2));
+			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3] == null, 5));
 			Assert.Null(Me().Buildings[3]);
 			Assert.Equal(gold - 1, Me().Gold);
 		}
 
 		[Fact]
-		public void HireAKnightFromTheOverlay()
+		public void TheInformationOverlayListsTheLevelsOfTheHouseAndTheFarm()
 		{
 			Boot.Start();
-			UIKnightsSelectionOverlay overlay = (UIKnightsSelectionOverlay)Host.Commands.Live(typeof(UIKnightsSelectionOverlay));
-			overlay.gameObject.SetActive(true);
+			foreach (int tile in new[] { 3, 27 }) {
+				Tap("Tile " + tile + "/Collider");
+				Tap("Building Details/defaultMoreInfoButton");
+				string overlay = Boot.Run("show Building Information");
+				Assert.Contains(tile == 3 ? "Heading 1: " + I2.Loc.ScriptLocalization.HourlyIncome : "singleColumnHeading: " + I2.Loc.ScriptLocalization.FoodCapacity, overlay);
+				Assert.Equal(Game.constructionMaxLevel, overlay.Split('\n').Count(l => l.Contains("/Levels/Rows/") && l.Contains("/leftValue: ")));
+				Tap("Building Information/Back");
+				Tap("Building Details/Back");
+			}
+		}
+
+		[Fact]
+		public void HireAKnightFromTheCastle()
+		{
+			Boot.Start();
 			long gold = Me().Gold;
-			Tap(overlay.knight1.hireButton);
+			Tap("Tile 0/Collider");
+			Tap("Castle/Knights");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Knights Overlay").Contains("Knight 2/name: "), 2));
+			string overlay = Boot.Run("show Knights Overlay");
+			Assert.Contains("Knight 1/duration: 24 " + I2.Loc.ScriptLocalization.Hour, overlay);
+			Assert.Contains("Knight 2/cost: " + Game.Instance.Knights[2].Cost + " " + I2.Loc.ScriptLocalization.Gold, overlay);
+			Tap("Knights Overlay/Knight 1/hireButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Knights[1].IsHired, 5));
 			Assert.True(Me().Knights.ContainsKey(1));
 			Assert.Equal(gold - Game.Instance.Knights[1].Cost, Me().Gold);
-			Assert.False(overlay.knight2.hireButton.isEnabled);
+			Assert.False(GameManager.Instance.GetComponentsInChildren<UIKnightsSelectionOverlay>(true).Single().knight2.hireButton.isEnabled);
+		}
+
+		// Too little gold: the client offers the store and sends nothing, for an instant upgrade and for a knight.
+		[Fact]
+		public void TooLittleGoldOffersTheStoreAndSendsNothing()
+		{
+			Boot.Start();
+			lock (Boot.Server.Sync) {
+				Me().Gold = 3;
+				Boot.Server.Refresh(Me(), "gold");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.GoldAmount == 3, 5));
+			OpenUpgrade(0);
+			Tap("Building Requirements/instantBuildButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.NotEnoughGold), 2));
+			Tap("Building Requirements/Back");
+			Tap("Building Details/Back");
+			Tap("Tile 0/Collider");
+			Tap("Castle/Knights");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Knights Overlay").Contains("Knight 1/name: "), 2));
+			Tap("Knights Overlay/Knight 1/hireButton");
+			PlayerLoop.Run(0.3f);
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.instantBuild" || r.Route == "city.cityHandler.hireKnight");
+			Assert.Equal(5, Me().Buildings[0].Level);
+			Assert.Equal(3, Me().Gold);
 		}
 
 		[Fact]
 		public void QueueBarFollowsTheCastleUpgrade()
 		{
-			GameManager gm = Boot.Start(1);
-			Upgrade(0);
-			UpgradeBuildingTimer timer = null;
-			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
+			Boot.Start(1);
+			OpenUpgrade(0);
+			Tap("Building Requirements/buildButton");
+			UpgradeBuildingTimer timer = BuildTimer();
 			UIQueueTimer bar = Bar(timer);
 			Assert.NotNull(bar);
 			Assert.Equal(timer.Description, bar.timerNameLabel.text);
@@ -116,41 +180,57 @@ namespace ClientTests
 		public void FreeSpeedUpFinishesAShortUpgrade()
 		{
 			Boot.Start(1);
-			Upgrade(3);
-			UpgradeBuildingTimer timer = null;
-			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
-			UIQueueTimer bar = Bar(timer);
+			OpenUpgrade(3);
+			Tap("Building Requirements/buildButton");
+			UIQueueTimer bar = Bar(BuildTimer());
 			PlayerLoop.Run(1.2f);
 			Assert.True(bar.freeSpeedUpButton.gameObject.activeSelf);
-			Tap(bar.freeSpeedUpButton);
+			UICamera.Notify(bar.freeSpeedUpButton.gameObject, "OnClick", null);
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3].Level == 4 && !Game.Instance.IsBuilding(), 5));
 			Assert.Equal(4, Me().Buildings[3].Level);
 		}
 
+		// The queue bar's speed-up button opens the speed-up items: two owned items take their time off; the video row
+		// gets no ad (the ads stand-in has none), so no reward is asked for.
 		[Fact]
-		public void SpeedUpItemsTakeTimeOffAndTheVideoAdFails()
+		public void SpeedUpTheCastleUpgradeWithOwnedItems()
 		{
-			GameManager gm = Boot.Start(1);
-			Upgrade(0);
-			UpgradeBuildingTimer timer = null;
-			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
-			UIQueueTimer bar = Bar(timer);
-			Tap(bar.speedUpButton);
-			Assert.Same(timer, UISpeedUpItems.timerPressed);
-			Assert.True(PlayerLoop.RunUntil(() => gm.uiWindows.speedUpItems.gameObject.activeInHierarchy, 2));
-			PlayerLoop.Run(0.2f);
-			// The window's item rows need their prefabs; use the item as its row's UIItem.UseItem does.
-			Item item = Game.Instance.Items.GetMyAndStoreItems(ItemsHandler.ItemCategory.Speedup).First(i => i.Id == "2" && i.ItemKind == ItemKind.MyItem);
+			Boot.Start(1);
+			OpenUpgrade(0);
+			Tap("Building Requirements/buildButton");
+			UpgradeBuildingTimer timer = BuildTimer();
+			GameObject speedUp = Bar(timer).speedUpButton.gameObject;
+			Assert.True(PlayerLoop.RunUntil(() => speedUp.activeInHierarchy, 2));
+			UICamera.Notify(speedUp, "OnClick", null);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
 			long left = timer.TimeLeft;
-			int owned = Me().Items["2"];
-			gm.UseItem(item, 1, UISpeedUpItems.timerPressed);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 250, 5));
-			Assert.Equal(owned - 1, Me().Items["2"]);
-
-			VideoAdHandler.ShowSpeedUpVideoAd(timer);
+			int[] owned = { Me().Items["1"], Me().Items["2"] };
+			Tap("Speed Up Items/Grid/My Item(Clone)[1]/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 50, 5));
+			Tap("Speed Up Items/Grid/My Item(Clone)[2]/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 350, 5));
+			Assert.Equal(owned[0] - 1, Me().Items["1"]);
+			Assert.Equal(owned[1] - 1, Me().Items["2"]);
+			Tap("Speed Up Items/Grid/_item_video/normalButton");
 			PlayerLoop.Run(0.5f);
-			Assert.False(PlayerPrefs.HasKey(VideoAdHandler.videoAdSpeedupKey));
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.rewardVideoAdd");
+		}
+
+		// A busy builder: Build offers the speed-up of the running upgrade instead of a second one.
+		[Fact]
+		public void ABusyBuilderOffersTheSpeedUp()
+		{
+			Boot.Start(1);
+			OpenUpgrade(3);
+			Tap("Building Requirements/buildButton");
+			UpgradeBuildingTimer timer = BuildTimer();
+			OpenUpgrade(4);
+			Tap("Building Requirements/buildButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.BuildingInProgress), 2));
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("timerNameLabel: " + timer.Description), 2));
+			Assert.Same(timer, UISpeedUpItems.timerPressed);
+			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startUpgrade");
 		}
 
 		[Fact]
@@ -159,13 +239,13 @@ namespace ClientTests
 			GameManager gm = Boot.Start(1);
 			gm.CreateAlliance("Builders", "BLD", (error, first) => Assert.Null(error));
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
-			Upgrade(0);
-			UpgradeBuildingTimer timer = null;
-			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
+			OpenUpgrade(0);
+			Tap("Building Requirements/buildButton");
+			UpgradeBuildingTimer timer = BuildTimer();
 			UIQueueTimer bar = Bar(timer);
 			PlayerLoop.Run(1.2f);
 			Assert.True(bar.requestHelpButton.gameObject.activeSelf);
-			Tap(bar.requestHelpButton);
+			UICamera.Notify(bar.requestHelpButton.gameObject, "OnClick", null);
 			Assert.True(PlayerLoop.RunUntil(() => timer.isHelpRequested(), 5));
 			lock (Boot.Server.Sync)
 				Assert.Equal((int)timer.HelpsRequested, (int)Me().Builders[1].Info["helps_requested"]);

@@ -1,4 +1,4 @@
-// Jobs B6–B8: train and heal troops, and research.
+// Jobs B6–B8 from the player's taps: train troops in the barracks, heal them in the hospital, research in the university.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,55 +7,9 @@ namespace ClientTests
 {
 	public class TroopsTests
 	{
-		static GameServer.Player Me => Boot.Server.State.Find(Game.Instance.User.Id);
+		static GameServer.Player Me => CityTests.Me();
 
-		static long Count(SimpleJson.JSONNode troops, int tier, int type) =>
-			troops?[tier.ToString()] != null && troops[tier.ToString()].TryGetValue(type.ToString(), out object n) ? ConvertJson.ToUInt32(n) : 0;
-
-		[Fact]
-		public void TrainTroopsFromTheBarracks()
-		{
-			GameManager gm = Boot.Start();
-			long before = Count(Game.Instance.UserTroops, 1, 1);
-			gm.uiScripts.uiBarracks.SetBarracks();
-			GameObject button = UIBarracksWindow.troopMenuEntries.First(e => e.Value.Tier == 1 && e.Value.Type == 1).Key;
-			UITrainTroopsMenu menu = gm.uiScripts.uiTrainTroopsMenu;
-			UICamera.Notify(button, "OnClick", null);
-			Assert.True(menu.gameObject.activeSelf);
-			menu.StartTrain();
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.isTrainingTroopsInProgress, 5));
-			long ordered;
-			lock (Boot.Server.Sync)
-				ordered = GameServer.Server.TimerNode(Me.TrainJob)["amount"].GetValue<long>();
-			Assert.True(ordered > 0);
-			Assert.True(PlayerLoop.RunUntil(() => !GameManager.isTrainingTroopsInProgress, 10));
-			PlayerLoop.Run(0.3f);
-			Assert.Equal(before + ordered, Count(Game.Instance.UserTroops, 1, 1));
-			lock (Boot.Server.Sync)
-				Assert.Equal(before + ordered, Me.Count(1, 1));
-		}
-
-		[Fact]
-		public void HealInjuredTroopsInTheHospital()
-		{
-			GameManager gm = Boot.Start();
-			UIHospital hospital = gm.uiScripts.uiHospital;
-			hospital.gameObject.SetActive(true);
-			Assert.Equal(2, UIHospital.troopMenuEntries.Count);
-			hospital.QueueAll();
-			hospital.Heal();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HealTimer != null, 5));
-			Assert.True(PlayerLoop.RunUntil(() => !GameManager.isHealingTroopsInProgress && Game.Instance.UserInjuredTroops.Count == 0, 10));
-			PlayerLoop.Run(0.3f);
-			Assert.Equal(0, Game.Instance.UserInjuredTroops.Count);
-			lock (Boot.Server.Sync)
-			{
-				Assert.DoesNotContain(Me.Injured, t => t.Value > 0);
-				Assert.Equal(540, Me.Count(1, 1));
-			}
-		}
-
-		static UIBuildingRequirements Requirements => GameManager.Instance.uiWindows.buildingRequirements.GetComponent<UIBuildingRequirements>();
+		static void Tap(string path) => CityTests.Tap(path);
 
 		internal static void Tap(Component button)
 		{
@@ -63,32 +17,139 @@ namespace ClientTests
 			PlayerLoop.Run(0.2f);
 		}
 
-		// The research tree's item opens its requirements window; the header's buttons start it (timed or for gold).
-		internal static void Research(ResearchTypes.Type type, bool instant)
+		// The university's category button, then the tree's item of the research: its requirements.
+		static void OpenResearch(ResearchTypes.Type type)
 		{
-			Requirements.ShowResearchRequirements(type);
-			UIWindow.Show(GameManager.Instance.uiWindows.buildingRequirements, true);
-			PlayerLoop.Run(0.2f);
-			Tap(instant ? Requirements.header.instantBuildButton : Requirements.header.buildButton);
+			string category = ResearchTypes.categories[(int)type].ToString();
+			Tap("Tile 5/Collider");
+			Tap("University/" + category);
+			Tap("Research Trees/content/" + category + "/" + type);
 		}
 
+		// A research's requirements, then Research or Instant Research.
+		internal static void Research(ResearchTypes.Type type, bool instant)
+		{
+			OpenResearch(type);
+			Tap(instant ? "Building Requirements/instantBuildButton" : "Building Requirements/buildButton");
+		}
+
+		static long Ordered()
+		{
+			lock (Boot.Server.Sync)
+				return Me.TrainJob == null ? 0 : GameServer.Server.TimerNode(Me.TrainJob)["amount"].GetValue<long>();
+		}
+
+		// The barracks' row of a troop opens its train menu; the amount is typed into the menu's input. The menu is a
+		// toggle that stays open from the last training, so then the first tap on a row closes it.
+		static void TrainMenu(int type, string amount, bool menuLeftOpen = false)
+		{
+			Tap("Tile 4/Collider");
+			if (menuLeftOpen)
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+			Tap("Barracks/Troops/Tier: 1 Type: " + type);
+			Assert.Contains("name: " + GameManager.Instance.troops.First(t => t.Tier == 1 && t.Type == type).Name, Boot.Run("show Train Troops Menu"));
+			Assert.StartsWith("typed", Boot.Run("input Train Troops Menu/amount " + amount));
+		}
+
+		[Fact]
+		public void TrainRangedAndCavalryInTheBarracks()
+		{
+			Boot.Start();
+			long[] before = { Me.Count(1, 2), Me.Count(1, 3) };
+			TrainMenu(2, "20");
+			Assert.Contains("amount/label: 20", Boot.Run("show Train Troops Menu"));
+			Tap("Train Troops Menu/trainButton");
+			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 2) == before[0] + 20 && !GameManager.isTrainingTroopsInProgress, 10));
+			TrainMenu(3, "10", true);
+			Tap("Train Troops Menu/trainButton");
+			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 3) == before[1] + 10 && !GameManager.isTrainingTroopsInProgress, 10));
+			PlayerLoop.Run(0.3f);
+			Tap("Tile 4/Collider");
+			Assert.Contains("Tier: 1 Type: 3/troopAmount: " + Utils.FormatNumber(before[1] + 10), Boot.Run("show Barracks/Troops"));
+		}
+
+		// An empty amount trains the most the menu allows, a zero amount one troop.
+		[Fact]
+		public void AnEmptyAmountTrainsTheMostAndZeroTrainsOne()
+		{
+			Boot.Start();
+			TrainMenu(1, "5");
+			Assert.StartsWith("typed", Boot.Run("input Train Troops Menu/amount"));
+			Assert.Contains("amount/label: " + Utils.FormatNumber(Game.Instance.TrainCapacity), Boot.Run("show Train Troops Menu"));
+			Assert.StartsWith("typed", Boot.Run("input Train Troops Menu/amount 0"));
+			Assert.Contains("amount/label: 1", Boot.Run("show Train Troops Menu"));
+			Tap("Train Troops Menu/trainButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.startTrain"), 5));
+			Assert.Equal(1, (long)Boot.Server.Requests.Single(r => r.Route == "city.cityHandler.startTrain").Body["amount"]);
+		}
+
+		// Training while a training runs offers its speed-up; an owned item from the speed-up window takes time off it.
+		[Fact]
+		public void TrainingWhileTrainingOffersTheSpeedUpAndAnItemTakesTimeOff()
+		{
+			Boot.Start(1);
+			TrainMenu(1, "20");
+			Tap("Train Troops Menu/trainButton");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.isTrainingTroopsInProgress, 5));
+			TrainMenu(2, "20", true);
+			Tap("Train Troops Menu/trainButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.TrainingInProgress), 2));
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
+			Assert.Same(Game.Instance.TrainTimer, UISpeedUpItems.timerPressed);
+			long left = Game.Instance.TrainTimer.TimeLeft;
+			int owned = Me.Items["1"];
+			Tap("Speed Up Items/Grid/My Item(Clone)[1]/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.TrainTimer.TimeLeft < left - 50, 5));
+			Assert.Equal(owned - 1, Me.Items["1"]);
+			Assert.Equal(20, Ordered());
+			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
+		}
+
+		// Ten infantry healed at once for gold from the infantry's heal menu, then the rest queued and healed over time.
+		[Fact]
+		public void HealInstantlyAndQueuedInTheHospital()
+		{
+			Boot.Start();
+			long gold = Me.Gold, infantry = Me.Count(1, 1), ranged = Me.Count(1, 2);
+			Tap("Tile 6/Collider");
+			Tap("Hospital/Injured/Tier: 1 Type: 1");
+			Assert.StartsWith("typed", Boot.Run("input Heal Troops Menu/amount 10"));
+			Tap("Heal Troops Menu/queueHealButton");
+			Assert.Contains("selectedHealLabel: 10", Boot.Run("show detailsHolder/Hospital"));
+			Tap("Hospital/instantHealButton");
+			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 1) == infantry + 10, 5));
+			Assert.True(Me.Gold < gold);
+			Tap("Tile 6/Collider");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show detailsHolder/Hospital").Contains("progressBarLabel: 50/"), 2));
+			Tap("Hospital/queueAllButton");
+			Assert.Contains("selectedHealLabel: 50", Boot.Run("show detailsHolder/Hospital"));
+			Tap("Hospital/healButton");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.isHealingTroopsInProgress && Game.Instance.UserInjuredTroops.Count == 0, 10));
+			lock (Boot.Server.Sync) {
+				Assert.DoesNotContain(Me.Injured, t => t.Value > 0);
+				Assert.Equal(infantry + 40, Me.Count(1, 1));
+				Assert.Equal(ranged + 20, Me.Count(1, 2));
+			}
+		}
+
+		// A research tree's item opens the research's requirements; Research starts it, Instant Research buys it.
 		[Fact]
 		public void ResearchTimedAndForGold()
 		{
 			Boot.Start();
-			long gold = Game.Instance.GoldAmount;
-			Research(ResearchTypes.Type.Economy_Construction, false);
-			Assert.Contains(Boot.Server.Requests, r => r.Route == "city.researchHandler.start");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Economy_Construction].CurrentLevel == 1 && !GameManager.isResearchInProgress, 10));
+			long gold = Me.Gold;
+			OpenResearch(ResearchTypes.Type.Economy_Construction);
+			Assert.Contains("windowTitle: " + ResearchTypes.names[1], Boot.Run("show Building Requirements"));
+			Tap("Building Requirements/buildButton");
+			Assert.True(PlayerLoop.RunUntil(() => Me.Research(1) == 1 && !GameManager.isResearchInProgress, 10));
 			Research(ResearchTypes.Type.Economy_FoodProduction, true);
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Economy_FoodProduction].CurrentLevel == 1, 5));
-			Assert.True(Game.Instance.GoldAmount < gold);
-			lock (Boot.Server.Sync)
-			{
-				Assert.Equal(1, Me.Research(1));
-				Assert.Equal(1, Me.Research(2));
-				Assert.Equal(Me.Gold, Game.Instance.GoldAmount);
-			}
+			Assert.Equal(1, Me.Research(2));
+			Assert.True(Me.Gold < gold);
+			Tap("Tile 5/Collider");
+			Tap("University/Economy");
+			Assert.Contains("Economy_FoodProduction/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/5", Boot.Run("show Research Trees"));
 		}
 	}
 }
