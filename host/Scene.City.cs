@@ -97,7 +97,7 @@ namespace Host
 			barracks.transform.SetParent(holder, false);
 			barracks.gameObject.AddComponent<UITroopsTabContent>();
 			barracks.grid = Child(barracks.transform, "Troops").AddComponent<UIGrid>();
-			barracks.timerDisplay = TimerBar(barracks.transform, "Training");
+			barracks.timerDisplay = TimerBar(barracks.transform, "Training", true);
 			barracks.timerDisplay.gameObject.SetActive(false);
 			GameObject troop = barracks.troopButtonPrefab = Child(prefabs, "Troop");
 			troop.AddComponent<UIButton>();
@@ -280,14 +280,16 @@ namespace Host
 			return row;
 		}
 
-		// A window's timer bar, display only: when its timer ends it hides itself (the parent of its progress bar).
-		static UIQueueTimer TimerBar(Transform parent, string name)
+		// A window's timer bar, display only: when its timer ends it hides the parent of its progress bar and goes back.
+		// That parent is the holder the window shows the bar in, or the bar itself where the window shows the bar.
+		static UIQueueTimer TimerBar(Transform parent, string name, bool hidesItself = false)
 		{
 			GameObject bar = Child(parent, name);
 			bar.AddComponent<UIWidget>();
+			UIProgressBar progress = hidesItself ? Child(bar.transform, "Progress Bar").AddComponent<UIProgressBar>() : bar.AddComponent<UIProgressBar>();
 			UIQueueTimer timer = bar.AddComponent<UIQueueTimer>();
 			timer.isDisplayOnly = true;
-			timer.progressBar = Child(bar.transform, "Progress Bar").AddComponent<UIProgressBar>();
+			timer.progressBar = progress;
 			timer.speedUpButton.gameObject.AddComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
 			timer.freeVideoAdButton.gameObject.AddComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
 			return timer;
