@@ -357,7 +357,7 @@ public partial class Server
 		if (p.Email != null) o["accountEmail"] = p.Email;
 		if (p.FbId != null) o["fbUserId"] = p.FbId;
 		if (p.Referrer != null) o["referrer"] = new JsonObject { ["code"] = p.Referrer };
-		if (p.Level(16) > 0) o["embassy"] = EmbassyNode(p);
+		o["embassy"] = EmbassyNode(p);
 		var a = State.Alliance(p.AllianceId);
 		if (a != null)
 		{
