@@ -151,31 +151,22 @@ namespace Host
 
 		static GameObject Find(string path)
 		{
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name).
+			int mark = path.IndexOf('#');
+			if (mark > 0) {
+				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
+				Transform parent = Find(path.Substring(0, start - 1)).transform;
+				string name = path.Substring(start, mark - start);
+				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
+				GameObject row = parent.Cast<Transform>().Where(c => c.name == name).ElementAt(n - 1).gameObject;
+				return end < 0 ? row : row.transform.Find(path.Substring(end + 1))?.gameObject ?? throw new ArgumentException("no object at " + path);
+			}
 			GameObject go = GameObject.Find(path);
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
-			if (go == null && path.Contains("]"))
-				go = Indexed(path);
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;
-		}
-
-		// A path whose segment NAME[n] picks the n-th child called NAME (from 1), e.g. one of the rows a grid fills from one layout.
-		static GameObject Indexed(string path)
-		{
-			string[] parts = path.Split('/');
-			int first = Array.FindIndex(parts, p => p.EndsWith("]"));
-			Transform t = Find(string.Join("/", parts.Take(first))).transform;
-			foreach (string part in parts.Skip(first)) {
-				int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
-				string name = open > 0 ? part.Substring(0, open) : part;
-				int n = open > 0 ? int.Parse(part.Substring(open + 1, part.Length - open - 2)) : 1;
-				t = t.Cast<Transform>().Where(c => c.name == name).ElementAtOrDefault(n - 1);
-				if (t == null)
-					return null;
-			}
-			return t.gameObject;
 		}
 
 		static string Path(GameObject go)

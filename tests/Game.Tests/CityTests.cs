@@ -205,9 +205,9 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
 			long left = timer.TimeLeft;
 			int[] owned = { Me().Items["1"], Me().Items["2"] };
-			Tap("Speed Up Items/Grid/My Item(Clone)[1]/useButton");
+			Tap("Speed Up Items/Grid/My Item(Clone)#1/useButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 50, 5));
-			Tap("Speed Up Items/Grid/My Item(Clone)[2]/useButton");
+			Tap("Speed Up Items/Grid/My Item(Clone)#2/useButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 350, 5));
 			Assert.Equal(owned[0] - 1, Me().Items["1"]);
 			Assert.Equal(owned[1] - 1, Me().Items["2"]);

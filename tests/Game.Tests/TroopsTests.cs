@@ -99,7 +99,7 @@ namespace ClientTests
 			Assert.Same(Game.Instance.TrainTimer, UISpeedUpItems.timerPressed);
 			long left = Game.Instance.TrainTimer.TimeLeft;
 			int owned = Me.Items["1"];
-			Tap("Speed Up Items/Grid/My Item(Clone)[1]/useButton");
+			Tap("Speed Up Items/Grid/My Item(Clone)#1/useButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.TrainTimer.TimeLeft < left - 50, 5));
 			Assert.Equal(owned - 1, Me.Items["1"]);
 			Assert.Equal(20, Ordered());
