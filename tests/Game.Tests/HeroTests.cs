@@ -9,77 +9,138 @@ namespace ClientTests
 	{
 		static GameServer.Player Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
-		[Fact]
-		public void SpendAHeroSkillPoint()
+		// A player's tap on the object at the path, then the frames that follow it.
+		internal static void Tap(string path)
 		{
-			GameManager gm = Boot.Start();
-			UIHeroSkillTree tree = gm.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>();
-			tree.gameObject.SetActive(true);
-			UIHeroSkillItem item = tree.container.GetComponentsInChildren<UIHeroSkillItem>(true).First(i => i.skillType == HeroSkillTypes.Type.Food_Production_1);
-			UICamera.Notify(item.gameObject, "OnClick", null);
-			Assert.True(tree.skillDetailedView.spendPointsButton.isEnabled);
-			tree.skillDetailedView.SpendPoint();
-			Assert.Equal(0, Game.Instance.HeroHandler.Hero.AvailableSkillPoints);
-			Assert.False(tree.skillDetailedView.spendPointsButton.isEnabled);
-			tree.gameObject.SetActive(false);
+			Assert.StartsWith("clicked", Boot.Run("click " + path));
+			PlayerLoop.Run(0.2f);
+		}
+
+		internal static string Show(string path) => Boot.Run("show " + path);
+
+		// The avatar opens the profile, whose skill points button opens the skill tree.
+		static void OpenSkillTree()
+		{
+			Tap("Profile Button");
+			Tap("User Profile/heroSkillPointsButton");
+		}
+
+		[Fact]
+		public void SpendHeroSkillPointsFromTheProfile()
+		{
+			Boot.Start();
+			OpenSkillTree();
+			Assert.Contains("SkillPointsAvailable: 2", Show("uiHeroSkillTree/skillPointsLeftLabel"));
+			Tap("container/Food_Production_1");
+			Tap("Skill Details/spendPointsButton");
+			Tap("container/Troop_Attack_1");
+			Tap("Skill Details/spendPointsButton");
+			Assert.Contains("levelLabel: 1/5", Show("container/Troop_Attack_1"));
+			Tap("uiHeroSkillTree/Back Button");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
 			PlayerLoop.Run(0.3f);
+			Assert.Contains("heroSkillPointsButtonLabel: 0", Show("User Profile"));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal(1, (int)Me.HeroSkills["1"]);
+				Assert.Equal(1, (int)Me.HeroSkills["2"]);
 				Assert.Equal(0, Me.HeroSp);
 			}
-			Assert.Equal(1, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1, false, 0));
 		}
 
+		// With no point left the spend button is off; points the server refuses go back to the hero to spend again.
 		[Fact]
-		public void EquipUnequipAndUpgradeHeroEquipment()
+		public void RefusedSkillPointsAreGivenBack()
 		{
-			GameManager gm = Boot.Start();
-			UIHeroEquipmentWindow window = gm.uiScripts.uiHeroEquipmentWindow;
-			window.ShowAvailableEquipment("helmet");
-			UIHeroEquipmentListing listing = window.itemsGrid.GetComponentsInChildren<UIHeroEquipmentListing>(true).Single();
-			listing.OnEquipClick();
-			window.gameObject.SetActive(false);
-			PlayerLoop.Run(0.3f);
+			Boot.Start();
 			lock (Boot.Server.Sync)
-				Assert.True((bool)Me.Equipment.First(e => (int)e["id"] == 1)["equipped"]);
-			Assert.True(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1).IsEquipped);
-
-			window.ShowAvailableEquipment("helmet");
-			listing = window.itemsGrid.GetComponentsInChildren<UIHeroEquipmentListing>(true).Single();
-			listing.OnRemoveClick();
-			window.gameObject.SetActive(false);
+				Me.HeroSp = 1;
+			OpenSkillTree();
+			Tap("container/Construction_1");
+			Tap("Skill Details/spendPointsButton");
+			Tap("Skill Details/spendPointsButton");
+			Tap("container/Research_1");
+			Assert.False(GameManager.Instance.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>().skillDetailedView.spendPointsButton.isEnabled);
+			Tap("Skill Details/spendPointsButton");
+			Assert.Contains("levelLabel: 0/5", Show("container/Research_1"));
+			Tap("uiHeroSkillTree/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
 			PlayerLoop.Run(0.3f);
+			Assert.Equal(2, Game.Instance.HeroHandler.Hero.AvailableSkillPoints);
+			Assert.Equal(0, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(3));
 			lock (Boot.Server.Sync)
-				Assert.False((bool)Me.Equipment.First(e => (int)e["id"] == 1)["equipped"]);
+				Assert.Null(Me.HeroSkills["3"]);
+		}
 
-			UIUpgradeEquipmentOverlay upgrade = gm.uiScripts.uiUpgradeEquipmentOverlay;
-			upgrade.ShowUpgradeOverlay(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1));
-			upgrade.OnUpgradeClick();
+		// The server's record of an equipment piece.
+		static System.Text.Json.Nodes.JsonObject Piece(int id)
+		{
+			lock (Boot.Server.Sync)
+				return (System.Text.Json.Nodes.JsonObject)Me.Equipment.First(e => (int)e["id"] == id).DeepClone();
+		}
+
+		// The profile's equipment slots open the pieces for that slot; a row's buttons act on its own piece.
+		[Fact]
+		public void EquipRemoveAndUpgradeHeroEquipmentFromTheProfile()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("iconsVisualParent/hi_helmet");
+			Assert.Contains("titleLabel: Equipment_helmet1", Show("uiHeroEquipmentWindow/itemsGrid"));
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Tap("iconsVisualParent/hi_weapon");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Assert.True(PlayerLoop.RunUntil(() => (bool)Piece(3)["equipped"], 5));
+			Assert.True((bool)Piece(1)["equipped"]);
+			Tap("iconsVisualParent/hi_helmet");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/removeButton");
+			Tap("uiHeroEquipmentWindow/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => !(bool)Piece(1)["equipped"], 5));
+			Tap("iconsVisualParent/hi_helmet");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
+			Assert.Contains("ownedLabel: 3 / 2", Show("uiUpgradeEquipmentOverlay"));
+			Tap("uiUpgradeEquipmentOverlay/upgradeButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 1).CurrentLevel == 2, 10));
-			lock (Boot.Server.Sync)
-				Assert.Equal(2, (int)Me.Equipment.First(e => (int)e["id"] == 1)["level"]);
+			Assert.Equal(2, (int)Piece(1)["level"]);
 		}
 
+		// A piece without the pieces its next level needs cannot be upgraded: the overlay's button is off.
 		[Fact]
-		public void EquipUpgradeAndRemoveHeroSupplies()
+		public void EquipmentWithoutEnoughPiecesIsNotUpgraded()
 		{
-			GameManager gm = Boot.Start();
-			SuppliesItemState stock = Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Single();
-			UIEquipSuppliesConfirmationWindow confirm = gm.uiScripts.uiEquipSuppliesConfirmation;
-			confirm.ShowConfirmationForItem(stock, 1);
-			confirm.OnContinuePressed();
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("iconsVisualParent/hi_weapon");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
+			Assert.Contains("ownedLabel: 0 / 2", Show("uiUpgradeEquipmentOverlay"));
+			Assert.False(GameManager.Instance.uiScripts.uiUpgradeEquipmentOverlay.upgradeButton.isEnabled);
+			Tap("uiUpgradeEquipmentOverlay/upgradeButton");
+			PlayerLoop.Run(0.3f);
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.heroHandler.upgradeEquipment");
+		}
+
+		// The profile's supply slot opens its supplies: equip one, upgrade the stock from its details, then take it off.
+		[Fact]
+		public void EquipUpgradeAndRemoveHeroSuppliesFromTheProfile()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("suppliesVisualParent/Supply 1");
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/quickEquipButton");
+			Assert.Contains("titleLabel: SupplyItem1", Show("uiEquipSuppliesConfirmation"));
+			Tap("uiEquipSuppliesConfirmation/Continue Button");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 5));
 			lock (Boot.Server.Sync)
 				Assert.Contains(Me.Supplies, x => (int)x["slot"] == 1);
-
-			gm.uiScripts.uiHeroSuppliesWindow.ShowAvailableSupplies(Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.First(x => x.SlotId == 0), 1);
-			gm.uiScripts.uiHeroSuppliesWindow.itemsGrid.GetComponentsInChildren<UIHeroSuppliesListing>(true).First().OnUpgradeClick();
-			gm.uiScripts.uiUpgradeSuppliesOverlay.OnUpgradeClick();
+			Tap("suppliesVisualParent/Supply 1");
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#2/detailsButton");
+			Tap("uiHeroSuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/upgradeButton");
+			Assert.Contains("ownedLabel: 4 / 4", Show("uiUpgradeSuppliesOverlay"));
+			Tap("uiUpgradeSuppliesOverlay/upgradeButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.CurrentLevel == 2 && x.SlotId == 0), 10));
-
-			GameManager.Instance.UnequipSupply(Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.First(x => x.SlotId == 1), 1, true);
+			Tap("suppliesVisualParent/Supply 1");
+			Assert.Contains("levelLabel: Level 2", Show("uiHeroCategorySuppliesWindow/itemsGrid"));
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/categoryRemoveButton");
 			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 5));
 			lock (Boot.Server.Sync)
 			{
@@ -88,20 +149,102 @@ namespace ClientTests
 			}
 		}
 
+		const string PresetRow = "presetsTable/presetPrefab(Clone)#1/";
+
+		// A hero preset from the profile's presets window: two pieces and two skill points, saved, equipped from the
+		// profile's shortcut (with the equip item), then reset from its row (with the reset item).
 		[Fact]
-		public void SaveAHeroPresetOnceTheResearchUnlocksIt()
+		public void SaveEquipAndResetAHeroPreset()
 		{
-			GameManager gm = Boot.Start();
-			TroopsTests.Research(ResearchTypes.Type.HERO_PRESET_SET, true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.HERO_PRESET_SET].CurrentLevel == 1, 5));
-			UIHeroPresetsWindow window = gm.uiWindows.uiHeroPresetsWindow.GetComponent<UIHeroPresetsWindow>();
-			window.gameObject.SetActive(true);
-			UIHeroPresetItem preset = window.presetsTable.GetComponentsInChildren<UIHeroPresetItem>(true).First();
-			preset.OnSaveClick();
-			TroopsTests.Tap(gm.uiModals.generalModalWithConfirmation.okButton);
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
+			Tap(PresetRow + "equipmentGrid/hi_helmet");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Tap(PresetRow + "equipmentGrid/hi_weapon");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Tap(PresetRow + "skillPointsButton");
+			Tap("container/Food_Production_1");
+			Tap("Skill Details/spendPointsButton");
+			Tap("Skill Details/spendPointsButton");
+			Tap("uiHeroSkillTree/Back Button");
+			Assert.Contains("hi_weapon/levelLabel: LEVEL 1", Show("uiHeroPresetsWindow/presetsTable"));
+			Tap(PresetRow + "saveButton");
+			Assert.Contains("EquipmentOrSkillsMissingNotification", Show("generalModalWithConfirmation"));
+			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
+			PlayerLoop.Run(0.3f);
 			lock (Boot.Server.Sync)
-				Assert.NotNull(Me.Presets["skills"]["1"]);
+			{
+				Assert.Equal("2", (string)Me.Presets["skills"]["1"]["skills"]["1"]);
+				Assert.Equal(2, ((System.Text.Json.Nodes.JsonObject)Me.Presets["equipment"]["1"]["equipment"]).Count);
+			}
+			Tap("User Profile/Presets/Grid/presetButton(Clone)#1");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1) == 2, 5));
+			Assert.Contains(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems, e => e.EquipmentId == 3 && e.IsEquipped);
+			Tap("User Profile/Presets Button");
+			Tap(PresetRow + "resetButton");
+			Tap("generalModalWithConfirmation/okButton");
+			PlayerLoop.Run(0.3f);
+			lock (Boot.Server.Sync)
+			{
+				Assert.Null(Me.Presets["skills"]["1"]);
+				Assert.Equal(0, Me.Item("92"));
+				Assert.Equal(0, Me.Item("94"));
+			}
+		}
+
+		// A march preset: amounts typed into the troop selector's rows, saved, read back after the game starts again,
+		// then loaded into a march by the selector's preset button.
+		[Fact]
+		public void SaveAMarchPresetAndLoadItIntoAMarch()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel 120"));
+			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel 30"));
+			Assert.Contains("marchSizeLabel: 150 / 2,500", Show("uiSelectMarchTroops"));
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
+			PlayerLoop.Run(0.3f);
+			Boot.Relaunch();
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
+			Assert.Contains("presetName: MarchPreset 1", Show("uiHeroPresetsWindow/March Presets"));
+
+			GameServer.Player other;
+			lock (Boot.Server.Sync)
+			{
+				other = Boot.Server.State.NewPlayer("second-device");
+				other.X = Me.X + 2;
+				other.Y = Me.Y;
+			}
+			Tap("uiHeroPresetsWindow/Back Button");
+			Tap("User Profile/Back Button");
+			MapTests.OpenKingdom();
+			MapTests.Tap(other.X, other.Y);
+			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
+			PlayerLoop.Run(0.3f);
+			Assert.Contains("availableNrOfSoldiersLabel: 500", Show("uiSelectMarchTroops/grid/8_1"));
+			Tap("marchPresetHolder/Grid/presetButton(Clone)#1");
+			Assert.Contains("availableNrOfSoldiersLabel: 380", Show("uiSelectMarchTroops/grid/8_1"));
+			Assert.Contains("marchSizeLabel: 150", Show("uiSelectMarchTroops"));
+		}
+
+		// With no troops chosen the selector's save button stays off, so no empty preset is sent.
+		[Fact]
+		public void AMarchPresetWithoutTroopsCannotBeSaved()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.savePresetButton.isEnabled);
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.presetsHandler.save");
 		}
 	}
 }
