@@ -2,6 +2,7 @@
 // help, knights, the information overlay and the queue's timer bars.
 using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -78,11 +79,15 @@ namespace ClientTests
 			Assert.Contains("Level/Label: 4", Boot.Run("show Tile 3"));
 			long gold = Me().Gold;
 			OpenUpgrade(0);
+			// The window shows the instant price and the level's reward of 60 gold.
+			string window = Boot.Run("show Building Requirements");
+			Assert.Contains("Gold: 60", window);
+			long price = long.Parse(window.Split('\n').Single(l => l.StartsWith("/instantBuildCostButtonLabel: ")).Split(": ")[1]);
 			Tap("Building Requirements/instantBuildButton");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[0].Level == 6, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Tile 0").Contains("Level/Label: 6"), 5));
 			Assert.Equal(4, Me().Buildings[3].Level);
 			Assert.Equal(6, Me().Buildings[0].Level);
-			Assert.True(Me().Gold < gold + 60);
+			Assert.Equal(gold - price + 60, Me().Gold);
 		}
 
 		[Fact]
@@ -233,19 +238,25 @@ namespace ClientTests
 			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startUpgrade");
 		}
 
+		// The player made an alliance on another device of theirs and starts the game again; the castle's window asks
+		// the alliance for help on its upgrade.
 		[Fact]
 		public void AskTheAllianceForHelpOnTheCastleUpgrade()
 		{
-			GameManager gm = Boot.Start(1);
-			gm.CreateAlliance("Builders", "BLD", (error, first) => Assert.Null(error));
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
+			Boot.Start(1);
+			string uid;
+			lock (Boot.Server.Sync)
+				uid = Me().Uids.First();
+			using (Device other = new Device(uid))
+				Assert.Equal(200, (int)other.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Builders", ["acronym"] = "BLD" })["code"]);
+			Boot.Relaunch();
+			Assert.True(Game.Instance.User.IsInAlliance);
 			OpenUpgrade(0);
 			Tap("Building Requirements/buildButton");
 			UpgradeBuildingTimer timer = BuildTimer();
-			UIQueueTimer bar = Bar(timer);
-			PlayerLoop.Run(1.2f);
-			Assert.True(bar.requestHelpButton.gameObject.activeSelf);
-			UICamera.Notify(bar.requestHelpButton.gameObject, "OnClick", null);
+			Tap("Tile 0/Collider");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiBuildingDetails.header.requestHelpButton.gameObject.activeInHierarchy, 2));
+			Tap("Building Details/requestHelpButton");
 			Assert.True(PlayerLoop.RunUntil(() => timer.isHelpRequested(), 5));
 			lock (Boot.Server.Sync)
 				Assert.Equal((int)timer.HelpsRequested, (int)Me().Builders[1].Info["helps_requested"]);

@@ -11,12 +11,6 @@ namespace ClientTests
 
 		static void Tap(string path) => CityTests.Tap(path);
 
-		internal static void Tap(Component button)
-		{
-			UICamera.Notify(button.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.2f);
-		}
-
 		// The university's category button, then the tree's item of the research: its requirements.
 		static void OpenResearch(ResearchTypes.Type type)
 		{
@@ -27,7 +21,7 @@ namespace ClientTests
 		}
 
 		// A research's requirements, then Research or Instant Research.
-		internal static void Research(ResearchTypes.Type type, bool instant)
+		static void Research(ResearchTypes.Type type, bool instant)
 		{
 			OpenResearch(type);
 			Tap(instant ? "Building Requirements/instantBuildButton" : "Building Requirements/buildButton");
