@@ -20,21 +20,19 @@ namespace Host
 			GoToCoordinates(gm, root);
 		}
 
-		// The HUD's More button opens the More menu; its entries open the More window on one of its windows, as
-		// UIMoreMenu.OpenWindow does. The windows lie under the window's listing.
+		// The HUD's More button opens the More menu; its entries open the More window (set up with its listing in the
+		// store's part) on one of the listing's windows, as UIMoreMenu.OpenWindow does.
 		static void More(GameManager gm, Transform root, Transform prefabs)
 		{
 			UIMoreMenu menu = gm.uiScripts.uiMoreMenu;
-			UIPanel menuPanel = menu.gameObject.AddComponent<UIPanel>();
-			Tappable(root, "More Button").AddComponent<UIWindowButton>().Shows(menuPanel);
+			Opens(Child(root, "More Button"), menu.GetComponent<UIPanel>());
 			UIMoreWindows more = gm.uiScripts.uiMoreWindows;
-			gm.uiWindows.moreWindows = more.gameObject.AddComponent<UIPanel>();
-			Tappable(more.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
-			menu.moreMenuListing = Child(more.transform, "Listing");
+			Opens(Child(more.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			Transform listing = menu.moreMenuListing.transform;
 			MoreWindows windows = more.windows;
 			foreach ((GameObject window, string name) in new[] { (windows.options, "Options"), (windows.about, "About"), (windows.connectivity, "Connectivity"), (windows.blockedUsers, "Blocked Users"), (windows.myAccount, "My Account") }) {
 				window.name = name;
-				window.transform.SetParent(menu.moreMenuListing.transform, false);
+				window.transform.SetParent(listing, false);
 			}
 			// The options: sound, music and snow toggles, and the language row that opens the language list.
 			UIOptions options = gm.uiScripts.uiOptions = windows.options.AddComponent<UIOptions>();
@@ -42,18 +40,18 @@ namespace Host
 				buttons.gameObject.SetActive(true);
 				buttons.toggle.gameObject.SetActive(true);
 			}
-			GameObject languages = Child(menu.moreMenuListing.transform, "Language");
+			GameObject languages = Child(listing, "Language");
 			languages.SetActive(false);
 			UILanguageSelector selector = languages.AddComponent<UILanguageSelector>();
 			selector.languageGrid = Child(languages.transform, "Grid").AddComponent<UIGrid>();
 			selector.languageButtonPrefab = Child(prefabs, "Language Button");
 			selector.languageButtonPrefab.AddComponent<UIWidget>();
 			selector.languageButtonPrefab.AddComponent<UILanguageButton>().languageName = Child(selector.languageButtonPrefab.transform, "Label").AddComponent<UILabel>();
-			GameObject language = Tappable(options.transform, "Language Button");
+			GameObject language = Child(options.transform, "Language Button");
 			options.languageOptions.currentLanguage.transform.SetParent(language.transform, false);
 			OpensMoreWindow(language, menu, languages);
 			// The notification settings: a header row a category, opening onto a row a setting with its three toggles.
-			GameObject notifications = Child(menu.moreMenuListing.transform, "Notifications");
+			GameObject notifications = Child(listing, "Notifications");
 			notifications.SetActive(false);
 			UIPushSettingsView push = notifications.AddComponent<UIPushSettingsView>();
 			push.table.gameObject.SetActive(true);
@@ -70,23 +68,22 @@ namespace Host
 				EventDelegate.Add(toggle.onChange, new EventDelegate(setting, "ToggleSettingsChanged"));
 			}
 			// Support: the four mail buttons and the FAQ rows, each opening the FAQ overlay.
-			GameObject supportWindow = Child(menu.moreMenuListing.transform, "Support");
+			GameObject supportWindow = Child(listing, "Support");
 			supportWindow.SetActive(false);
 			UISupport support = supportWindow.AddComponent<UISupport>();
 			foreach ((UIButton button, string method) in new[] { (support.paymentIssues, "SendPaymentsMail"), (support.lostAccount, "SendLostAccountMail"), (support.reportABug, "SendReportABugMail"), (support.feedback, "SendFeedbackMail") })
-				EventDelegate.Add(button.onClick, new EventDelegate(support, method));
+				Wire(button.gameObject, support, method);
 			support.faqGrid.transform.SetParent(support.faqContent.transform, false);
 			support.faqGrid.gameObject.SetActive(true);
 			support.faqPrefab = Child(prefabs, "FAQ");
 			support.faqPrefab.AddComponent<UIWidget>();
-			UIFrequentlyAskedQuestion faq = support.faqPrefab.AddComponent<UIFrequentlyAskedQuestion>();
-			EventDelegate.Add(support.faqPrefab.AddComponent<UIButton>().onClick, new EventDelegate(faq, "ShowFAQOverlay"));
+			Wire(support.faqPrefab, support.faqPrefab.AddComponent<UIFrequentlyAskedQuestion>(), "ShowFAQOverlay");
 			gm.uiWindows.faqOverlay.gameObject.AddComponent<UIFAQOverlay>();
 			windows.about.AddComponent<UIAbout>();
 			foreach (GameObject window in new[] { windows.options, notifications, supportWindow, windows.about })
-				OpensMoreWindow(Tappable(menu.contentGrid.transform, window.name + " Button"), menu, window);
+				OpensMoreWindow(Child(menu.contentGrid.transform, window.name + " Button"), menu, window);
 			// The rate entry shows while the server asks for the rating; it brings the native rating prompt.
-			EventDelegate.Add(menu.rateMyAppButton.AddComponent<UIButton>().onClick, new EventDelegate(gm, "RateMyAppNativePopUp"));
+			Wire(menu.rateMyAppButton, gm, "RateMyAppNativePopUp");
 		}
 
 		// The HUD's quests button opens the quest kinds; each kind opens the quests window on its list. A city quest row
@@ -95,19 +92,16 @@ namespace Host
 		static void Quests(GameManager gm)
 		{
 			UIRecommendedQuests kinds = gm.uiScripts.uiRecommendedQuests;
-			gm.uiWindows.recommendedQuests = kinds.gameObject.AddComponent<UIPanel>();
-			gm.uiComponents.questsButton.SetActive(true);
-			gm.uiComponents.questsButton.AddComponent<UIButton>();
-			gm.uiComponents.questsButton.AddComponent<UIWindowButton>().Shows(gm.uiWindows.recommendedQuests);
+			gm.uiWindows.recommendedQuests = kinds.GetComponent<UIPanel>();
+			Opens(gm.uiComponents.questsButton, gm.uiWindows.recommendedQuests);
 			UIEmpireQuests empireQuests = gm.uiScripts.uiEmpireQuests;
-			gm.uiWindows.empireQuests = empireQuests.gameObject.AddComponent<UIPanel>();
+			gm.uiWindows.empireQuests = empireQuests.GetComponent<UIPanel>();
 			foreach ((GameObject kind, UIEmpireQuests.QuestsType type) in new[] { (kinds.empireQuests, UIEmpireQuests.QuestsType.CityQuests), (kinds.dailyQuests, UIEmpireQuests.QuestsType.DailyQuests),
 				(kinds.allianceQuests, UIEmpireQuests.QuestsType.AllianceQuests), (kinds.VIPQuests, UIEmpireQuests.QuestsType.VipQuests) }) {
 				kind.name = type.ToString().Replace("Quests", " Quests");
-				kind.SetActive(true);
 				kind.AddComponent<UIQuestsTypePicker>().QuestType = type;
 				kind.AddComponent<UIButton>();
-				kind.AddComponent<UIWindowButton>().Shows(gm.uiWindows.empireQuests);
+				Opens(kind, gm.uiWindows.empireQuests);
 			}
 			// The quests window's four tabs are the quest list windows.
 			UICityQuests cityQuests = gm.uiWindows.cityQuests.GetComponent<UICityQuests>();
@@ -125,20 +119,18 @@ namespace Host
 			daily.grid.gameObject.SetActive(true);
 			alliance.grid.gameObject.SetActive(true);
 			UIDailyQuestItem dailyRow = daily.dailyQuestPrefab.GetComponent<UIDailyQuestItem>();
-			dailyRow.startQuestButton.gameObject.SetActive(true);
 			dailyRow.startQuestButtonLabel.transform.SetParent(dailyRow.startQuestButton.transform, false);
-			EventDelegate.Add(dailyRow.startQuestButton.onClick, new EventDelegate(dailyRow, "StartDailyQuest"));
+			Wire(dailyRow.startQuestButton.gameObject, dailyRow, "StartDailyQuest");
 			EventDelegate.Add(dailyRow.collectQuestButton.onClick, new EventDelegate(dailyRow, "CollectDailyQuest"));
 			EventDelegate.Add(daily.collectAll.onClick, new EventDelegate(daily, "OnCollectAllPressed"));
 			UIAllianceQuestItem allianceRow = alliance.allianceQuestPrefab.GetComponent<UIAllianceQuestItem>();
-			allianceRow.startQuestButton.gameObject.SetActive(true);
 			allianceRow.startQuestButtonLabel.transform.SetParent(allianceRow.startQuestButton.transform, false);
-			EventDelegate.Add(allianceRow.startQuestButton.onClick, new EventDelegate(allianceRow, "StartAllianceQuest"));
+			Wire(allianceRow.startQuestButton.gameObject, allianceRow, "StartAllianceQuest");
 			EventDelegate.Add(allianceRow.collectQuestButton.onClick, new EventDelegate(allianceRow, "CollectAllianceQuest"));
 			EventDelegate.Add(alliance.collectAll.onClick, new EventDelegate(alliance, "OnCollectAllPressed"));
 			// The quest details window; its help button guides the player to the quest's building.
 			UIQuestDetails details = gm.uiScripts.uiQuestDetails;
-			gm.uiWindows.questDetails = details.gameObject.AddComponent<UIPanel>();
+			gm.uiWindows.questDetails = details.GetComponent<UIPanel>();
 			details.collectButton.AddComponent<UIButton>();
 			EventDelegate.Add(details.helpQuestButton.AddComponent<UIButton>().onClick, () => gm.uiScripts.uiQuestHelper.QuestGuide(details.quest));
 			// The adviser on the city view with the recommended quest in its speech bubble.
@@ -156,13 +148,12 @@ namespace Host
 			gm.uiWindows.dailyRewardsModal = dailyRewards.GetComponent<UIPanel>();
 			dailyRewards.grid.gameObject.SetActive(true);
 			foreach (UIWidget buttons in new[] { dailyRewards.twoButtons, dailyRewards.threeButtons }) {
-				EventDelegate.Add(Child(buttons.transform, "Collect Button").AddComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "CollectDailyReward"));
-				EventDelegate.Add(Child(buttons.transform, "Video Ad Button").AddComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "ShowVideoAd"));
+				Wire(Child(buttons.transform, "Collect Button"), dailyRewards, "CollectDailyReward");
+				Wire(Child(buttons.transform, "Video Ad Button"), dailyRewards, "ShowVideoAd");
 			}
-			EventDelegate.Add(Child(dailyRewards.threeButtons.transform, "Like Button").AddComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "LikeDailyReward"));
-			EventDelegate.Add(Tappable(dailyRewards.transform, "Close Button").GetComponent<UIButton>().onClick, new EventDelegate(dailyRewards, "CloseAndCollectDailyReward"));
+			Wire(Child(dailyRewards.threeButtons.transform, "Like Button"), dailyRewards, "LikeDailyReward");
+			Wire(Child(dailyRewards.transform, "Close Button"), dailyRewards, "CloseAndCollectDailyReward");
 			UISecretGiftModal giftModal = gm.uiModals.secretGiftModal;
-			giftModal.gameObject.AddComponent<UIPanel>();
 			OpensModal(gm.uiScripts.uiSecretGift.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Show);
 			EventDelegate.Add(giftModal.collectButton.onClick, new EventDelegate(gm, "CollectSecretGift"));
 			OpensModal(giftModal.collectButton.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Hide);
@@ -173,9 +164,9 @@ namespace Host
 		static void Events(GameManager gm, Transform root, Transform prefabs)
 		{
 			UIGameEventWindow window = gm.uiScripts.uiGameEvent;
-			gm.uiWindows.eventWindow = window.gameObject.AddComponent<UIPanel>();
+			gm.uiWindows.eventWindow = window.GetComponent<UIPanel>();
 			window.scrollView.gameObject.SetActive(true);
-			Tappable(window.transform, "Back Button").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+			Opens(Child(window.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			foreach (FieldInfo field in typeof(UIGameEventWindow).GetFields())
 				if (field.Name.EndsWith("Prefab")) {
 					GameObject block = Child(prefabs, field.Name);
@@ -189,11 +180,12 @@ namespace Host
 			UIPanel listPanel = list.AddComponent<UIPanel>();
 			gm.uiComponents.eventsButton.AddComponent<UIGameEventMainScreenButton>();
 			gm.uiComponents.eventsButton.AddComponent<UIButton>();
-			gm.uiComponents.eventsButton.AddComponent<UIWindowButton>().Shows(listPanel);
+			Opens(gm.uiComponents.eventsButton, listPanel);
+			gm.uiComponents.eventsButton.SetActive(false);
 			foreach ((string name, GameEvent.EventType type) in new[] { ("Player Event", GameEvent.EventType.UserEvent), ("Alliance Event", GameEvent.EventType.AllianceEvent), ("KvK Event", GameEvent.EventType.KVKEvent) }) {
-				GameObject entry = Tappable(list.transform, name);
+				GameObject entry = Child(list.transform, name);
 				entry.AddComponent<UIEventTypePicker>().GameEventType = type;
-				entry.AddComponent<UIWindowButton>().Shows(gm.uiWindows.eventWindow);
+				Opens(entry, gm.uiWindows.eventWindow);
 			}
 		}
 
@@ -214,7 +206,7 @@ namespace Host
 			gm.uiScripts.cityViewPinchZoom = Camera.main.gameObject.AddComponent<TBPinchZoom>();
 			foreach (UIQuestGuide guide in new[] { holder.buildGuide, holder.upgradeGuide, holder.trainGuide, holder.researchGuide, holder.speedUpGuide }) {
 				guide.fsm = guide.gameObject.AddComponent<PlayMakerFSM>();
-				EventDelegate.Add(Tappable(guide.transform, "Close Button").GetComponent<UIButton>().onClick, new EventDelegate(guide, "CloseGuide"));
+				Wire(Child(guide.transform, "Close Button"), guide, "CloseGuide");
 			}
 		}
 
@@ -223,24 +215,16 @@ namespace Host
 		static void GoToCoordinates(GameManager gm, Transform root)
 		{
 			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = gm.uiComponents.kingdomViewTopMenu.AddComponent<UIKingdomViewTopMenu>();
-			EventDelegate.Add(Tappable(top.transform, "Castle Button").GetComponent<UIButton>().onClick, new EventDelegate(top, "CenterOnCastle"));
-			EventDelegate.Add(Tappable(top.transform, "Landmark Button").GetComponent<UIButton>().onClick, new EventDelegate(top, "JumpToLandmark"));
+			Wire(Child(top.transform, "Castle Button"), top, "CenterOnCastle");
+			Wire(Child(top.transform, "Landmark Button"), top, "JumpToLandmark");
 			GameObject modal = Child(root, "Go To Coordinates");
 			modal.SetActive(false);
 			modal.AddComponent<UIPanel>();
 			UIModalGoToCoordinates goTo = modal.AddComponent<UIModalGoToCoordinates>();
 			foreach (UIInput input in new[] { goTo.xInput, goTo.yInput, goTo.kingdomInput })
 				input.gameObject.SetActive(true);
-			EventDelegate.Add(Tappable(modal.transform, "Go Button").GetComponent<UIButton>().onClick, new EventDelegate(goTo, "GoToCoordinates"));
-			OpensModal(Tappable(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
-		}
-
-		// A button of the scene: an active object with its UIButton.
-		static GameObject Tappable(Transform parent, string name)
-		{
-			GameObject button = Child(parent, name);
-			button.AddComponent<UIButton>();
-			return button;
+			Wire(Child(modal.transform, "Go Button"), goTo, "GoToCoordinates");
+			OpensModal(Child(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
 		}
 
 		// A button that opens one of the More window's windows.
@@ -248,20 +232,15 @@ namespace Host
 		{
 			EventDelegate open = new EventDelegate(menu, "OpenWindow");
 			open.parameters[0].value = window;
-			EventDelegate.Add(button.GetComponent<UIButton>().onClick, open);
+			EventDelegate.Add(button.AddComponent<UIButton>().onClick, open);
 		}
 
+		// A button that shows or hides a modal, as the prefabs' modal buttons do.
 		static void OpensModal(GameObject button, GameObject view, UIModalButton.ModalAction action)
 		{
 			UIModalButton modal = button.AddComponent<UIModalButton>();
 			modal.view = view;
 			modal.mAction = action;
-		}
-
-		static void Shows(this UIWindowButton button, UIPanel window)
-		{
-			button.window = window;
-			button.action = UIWindowButton.Action.Show;
 		}
 	}
 }

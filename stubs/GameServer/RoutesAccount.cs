@@ -175,6 +175,7 @@ public partial class Server
 			var p = Me(s);
 			var reply = J.Ok(new JsonObject { ["bookmarks"] = J.Arr(p.Bookmarks) });
 			if (p.BlackMarket != null) reply["blackMarket"] = BlackMarketNode(p);
+			Push(p, "onRefreshStorePacks", Tables.List("storePacks").DeepClone());
 			return reply;
 		});
 
@@ -369,7 +370,7 @@ public partial class Server
 		if (p.Email != null) o["accountEmail"] = p.Email;
 		if (p.FbId != null) o["fbUserId"] = p.FbId;
 		if (p.Referrer != null) o["referrer"] = new JsonObject { ["code"] = p.Referrer };
-		if (p.Level(16) > 0) o["embassy"] = EmbassyNode(p);
+		o["embassy"] = EmbassyNode(p);
 		if (KvkKingdoms().Contains(p.K)) o["kingdomEvent"] = KvkEventNode(p);
 		var a = State.Alliance(p.AllianceId);
 		if (a != null)

@@ -30,21 +30,6 @@ namespace ClientTests
 		// The HUD's quests button, then a kind of quests.
 		static void PickTab(UIEmpireQuests.QuestsType type) => OpenQuests(type.ToString().Replace("Quests", " Quests"));
 
-		static T Row<T>(GameObject list, System.Func<T, bool> which) where T : Component =>
-			list.GetComponentsInChildren<T>(true).First(which);
-
-		// A VIP at the given level, as the server tells the client at its next start.
-		static void BecomeVip(int level)
-		{
-			lock (Boot.Server.Sync)
-			{
-				Me.VipLevel = level;
-				Me.VipExpire = System.DateTime.UtcNow.AddDays(1);
-			}
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
-		}
-
 		// The HUD's quests button, then one kind of quests.
 		static GameObject OpenQuests(string kind)
 		{
@@ -103,10 +88,10 @@ namespace ClientTests
 			GameManager gm = Start();
 			OpenQuests("Daily Quests");
 			foreach (int id in new[] { 101, 102 }) {
-				Click("dailyQuestPrefab(Clone)/startQuestButton#1");
+				Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1/startQuestButton");
 				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Single(q => q.Id == id).QuestStatus == DailyQuest.Status.Completed, 5));
 				PlayerLoop.Run(0.3f);
-				Click("dailyQuestPrefab(Clone)/collectQuestButton#1");
+				Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1/collectQuestButton");
 				Assert.True(PlayerLoop.RunUntil(() => !gm.dailyQuests.Any(q => q.Id == id), 5));
 				lock (Boot.Server.Sync)
 					Assert.DoesNotContain(Me.DailyQuests, q => (int)q["id"] == id);
@@ -137,29 +122,38 @@ namespace ClientTests
 			OpenQuests("Alliance Quests");
 			Assert.True(gm.uiWindows.allianceQuests.gameObject.activeInHierarchy);
 			foreach ((int id, int points) in new[] { (201, 20), (202, 70) }) {
-				Click("allianceQuestPrefab(Clone)/startQuestButton#1");
+				Click("allianceQuests/grid/allianceQuestPrefab(Clone)#1/startQuestButton");
 				Assert.True(PlayerLoop.RunUntil(() => gm.allianceQuests.Single(q => q.Id == id).QuestStatus == AllianceQuest.Status.Completed, 5));
 				PlayerLoop.Run(0.3f);
-				Click("allianceQuestPrefab(Clone)/collectQuestButton#1");
+				Click("allianceQuests/grid/allianceQuestPrefab(Clone)#1/collectQuestButton");
 				Assert.True(PlayerLoop.RunUntil(() => !gm.allianceQuests.Any(q => q.Id == id), 5));
 				lock (Boot.Server.Sync)
 					Assert.Equal(points, Me.AlliancePoints);
 			}
 		}
 
+		// VIP activated from the VIP view, then the VIP quests tab: a row's start button, then its collect button.
 		[Fact]
-		public void VipQuestsStartAndCollectAll()
+		public void VipQuestsStartAndCollect()
 		{
-			GameManager gm = Start();
-			BecomeVip(3);
+			GameManager gm = Boot.Start();
+			HeroTests.Tap("uiVipIndicator");
+			HeroTests.Tap("activateVIPModal/Activate Button");
+			HeroTests.Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
+			HeroTests.Tap("uiBuyUserItemOverlay/More Items Slider/getItemButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 5));
+			HeroTests.Tap("showItems/Back Button");
 			PickTab(UIEmpireQuests.QuestsType.VipQuests);
-			GameObject window = gm.uiWindows.vipQuests.gameObject;
-			Row<UIVipQuestItem>(window, q => q.VipQuest.Id == 301).StartVipQuest();
+			HeroTests.Tap("vipQuests/grid/vipQuestPrefab(Clone)#1/startQuestButton");
 			Assert.True(PlayerLoop.RunUntil(() => gm.vipQuests.Single(q => q.Id == 301).QuestStatus == AllianceQuest.Status.Completed, 5));
-			window.GetComponent<UIVipQuests>().OnCollectAllPressed();
+			PlayerLoop.Run(0.3f);
+			HeroTests.Tap("vipQuests/grid/vipQuestPrefab(Clone)#1/collectQuestButton");
 			Assert.True(PlayerLoop.RunUntil(() => !gm.vipQuests.Any(q => q.Id == 301), 5));
 			lock (Boot.Server.Sync)
+			{
 				Assert.DoesNotContain(Me.VipQuests, q => (int)q["id"] == 301);
+				Assert.Equal(30, Me.HeroXp);
+			}
 		}
 
 		[Fact]

@@ -66,8 +66,8 @@ namespace ClientTests
 			OpenMore("Notifications");
 			UIPushSettingsItem[] rows = GameManager.Instance.uiScripts.uiMoreWindows.GetComponentsInChildren<UIPushSettingsItem>();
 			Assert.Equal(Game.Instance.PushSettings.Count(p => p.CategoryId == rows[0].PushSettingItem.CategoryId), rows.Length);
-			Click("Push Setting(Clone)/offToggle#1");
-			Click("Push Setting(Clone)/textToggle#2");
+			Click("Notifications/table/Push Category(Clone)#1/grid/Push Setting(Clone)#1/offToggle");
+			Click("Notifications/table/Push Category(Clone)#1/grid/Push Setting(Clone)#2/textToggle");
 			Click("uiMoreWindows/Back Button");
 			PlayerLoop.Run(0.5f);
 			Assert.Equal("off", Mine(p => (string)p.PushSettings[rows[0].PushSettingItem.ItemId.ToString()]));
@@ -82,7 +82,7 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Support").Contains("FAQ(Clone)/questionLabel"), 5));
 			string[] questions = Boot.Server.Tables.List("faq").Select(f => (string)f["question"]).ToArray();
 			Assert.Equal(questions.Select(q => "questionLabel: " + q), Boot.Run("show Support").Split('\n').Where(l => l.Contains("questionLabel")).Select(l => l.Substring(l.IndexOf("questionLabel"))));
-			Click("FAQ(Clone)#2");
+			Click("faqGrid/FAQ(Clone)#2");
 			Assert.Contains("questionLabel: " + questions[1], Boot.Run("show faqOverlay"));
 			Assert.False(GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf);
 		}
