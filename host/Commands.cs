@@ -30,7 +30,7 @@ namespace Host
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
-					// The path is the longest run of words that names an input; the rest is the text (none clears the field).
+					// The path is the longest run of words that names an input; the rest is the text (it may be empty).
 					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
 					input.value = string.Join(" ", words.Skip(end));
@@ -161,7 +161,7 @@ namespace Host
 				Regex name = Names(path.Substring(start, mark - start), "^");
 				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
 				GameObject row = parent.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAt(n - 1).gameObject;
-				return end < 0 ? row : row.transform.Find(path.Substring(end + 1))?.gameObject ?? throw new ArgumentException("no object at " + path);
+				return end < 0 ? row : Below(row.transform, path.Substring(end + 1));
 			}
 			GameObject go = GameObject.Find(path);
 			if (go == null && path.Contains('*'))
@@ -175,6 +175,18 @@ namespace Host
 
 		// A pattern for names (or the end of a path) in which * stands for any run of characters within a name.
 		static Regex Names(string pattern, string start) => new Regex(start + string.Join("[^/]*", pattern.Split('*').Select(Regex.Escape)) + "$");
+
+		// The object at PATH under the row, a step NAME#N picking the N-th child of that name.
+		static GameObject Below(Transform row, string path)
+		{
+			foreach (string step in path.Split('/')) {
+				int mark = step.IndexOf('#');
+				Regex name = Names(mark < 0 ? step : step.Substring(0, mark), "^");
+				row = row.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAtOrDefault(mark < 0 ? 0 : int.Parse(step.Substring(mark + 1)) - 1)
+					?? throw new ArgumentException("no object at " + path);
+			}
+			return row.gameObject;
+		}
 
 		static string Path(GameObject go)
 		{

@@ -41,7 +41,7 @@ namespace Host
 			OnTap(newAccount.validationOverlay.transform, "Continue Button", newAccount, "ContinueGame");
 			OnTap(accounts.forgotPassword.transform, "Back Button", accounts, "OpenView", accounts.signIn);
 			Wire(reset.actionButton.gameObject, reset, "GoResetAccountPassword");
-			More(gm, root, prefabs);
+			Connectivity(gm, prefabs);
 
 			UIChat chat = gm.uiScripts.uiChat;
 			gm.uiWindows.chat = chat.GetComponent<UIPanel>();
@@ -162,26 +162,15 @@ namespace Host
 			Friends(gm, root, prefabs);
 		}
 
-		// The HUD's More button opens the More menu; its entries open the More window's sub-windows (connectivity,
-		// blocked users, my account; the window and its listing are set up with the coupons, Scene.Store) or windows of
-		// their own; the Facebook and Google Play modals with their views.
-		static void More(GameManager gm, Transform root, Transform prefabs)
+		// The More menu's entries for the connectivity options, blocked users and my account (windows of the More
+		// window's listing, Scene.Settings); the Facebook and Google Play modals with their views.
+		static void Connectivity(GameManager gm, Transform prefabs)
 		{
 			UIMoreMenu more = gm.uiScripts.uiMoreMenu;
-			more.name = "More Menu";
-			UIPanel moreMenu = more.gameObject.AddComponent<UIPanel>();
-			Opens(Child(root, "More Button"), moreMenu);
 			more.contentGrid.gameObject.SetActive(true);
-			UIMoreWindows moreWindows = gm.uiScripts.uiMoreWindows;
-			moreWindows.name = "More Window";
-			MoreWindows windows = moreWindows.windows;
-			windows.connectivity.name = "Connectivity";
-			windows.blockedUsers.name = "Blocked Users";
-			windows.myAccount.name = "My Account";
-			foreach (GameObject window in new[] { windows.connectivity, windows.blockedUsers, windows.myAccount }) {
-				window.transform.SetParent(more.moreMenuListing.transform, false);
-				OnTap(more.contentGrid.transform, window.name + " Button", more, "OpenWindow", window);
-			}
+			MoreWindows windows = gm.uiScripts.uiMoreWindows.windows;
+			foreach ((GameObject window, string name) in new[] { (windows.connectivity, "Connectivity"), (windows.blockedUsers, "Blocked Users"), (windows.myAccount, "My Account") })
+				OpensMoreWindow(Child(more.contentGrid.transform, name + " Button"), more, window);
 
 			// The connectivity options: connect (the sign-in modal) when signed out, disconnect when signed in.
 			UIConnectivityOptions connectivity = windows.connectivity.AddComponent<UIConnectivityOptions>();

@@ -18,7 +18,7 @@ namespace ClientTests
 		internal static void MyAccount()
 		{
 			Tap("More Button");
-			Tap("More Menu/contentGrid/My Account Button");
+			Tap("uiMoreMenu/contentGrid/My Account Button");
 		}
 
 		internal static void Register(string email, string password)

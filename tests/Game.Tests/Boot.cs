@@ -27,12 +27,14 @@ namespace ClientTests
 			return Server;
 		}
 
-		// A new server and a new install of the client (empty PlayerPrefs), started as the player starts it.
-		public static GameManager Start(double timeScale = 0.001)
+		// A new server (set up by setUp before anyone logs in) and a new install of the client (empty PlayerPrefs),
+		// started as the player starts it.
+		public static GameManager Start(double timeScale = 0.001, Action<Server> setUp = null)
 		{
 			Server?.Stop();
 			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
 			StartServer(0, timeScale);
+			setUp?.Invoke(Server);
 			return Relaunch();
 		}
 

@@ -129,7 +129,7 @@ namespace ClientTests
 			Start();
 			using Device bob = new Device();
 			Tap("More Button");
-			Tap("More Menu/contentGrid/Leaderboards Button");
+			Tap("uiMoreMenu/contentGrid/Leaderboards Button");
 			Tap("Leaderboards/Players/Power");
 			Tap("Leaderboard Details/grid/*#" + (1 + Server(s => s.Players.OrderByDescending(s.Power).ToList().FindIndex(p => p.Id == bob.Id))));
 			Tap("uiUserMenu/Message Button");
@@ -184,7 +184,7 @@ namespace ClientTests
 			Assert.NotEqual(200, (int)bob.Request("city.messagesHandler.startConversation", new JsonObject { ["recipientId"] = Game.Instance.User.Id, ["subject"] = "Hi", ["body"] = "?" })["code"]);
 
 			Tap("More Button");
-			Tap("More Menu/contentGrid/Blocked Users Button");
+			Tap("uiMoreMenu/contentGrid/Blocked Users Button");
 			Assert.Contains("/" + bob.Player.Name + "/userName: " + bob.Player.Name, Show("Blocked Users"));
 			Tap("Blocked Users/grid/*/unblockButton");
 			Tap("generalModalWithConfirmation/okButton");
@@ -283,7 +283,7 @@ namespace ClientTests
 			bob.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Wolves", ["acronym"] = "WLF" });
 			string[] players = Server(s => s.Players.OrderByDescending(s.Power).Select(p => p.Name).ToArray());
 			Tap("More Button");
-			Tap("More Menu/contentGrid/Leaderboards Button");
+			Tap("uiMoreMenu/contentGrid/Leaderboards Button");
 			Assert.Contains("/Players/Power/leaderName: " + players[0], Show("Leaderboards"));
 			Assert.Contains("/Alliances/Power/leaderName: <WLF>Wolves", Show("Leaderboards"));
 
@@ -302,8 +302,8 @@ namespace ClientTests
 		{
 			Start();
 			Tap("More Button");
-			Tap("More Menu/contentGrid/Connectivity Button");
-			Assert.Contains("/windowTitle: Connectivity", Show("More Window"));
+			Tap("uiMoreMenu/contentGrid/Connectivity Button");
+			Assert.Contains("/windowTitle: Connectivity", Show("uiMoreWindows"));
 			Tap("Facebook Signed Out/Connect Button");
 			Tap("Facebook Modal/container/Intro/Connect Button");
 			Assert.Contains("acceptPPandToSError", Show("Facebook Modal"));
@@ -345,7 +345,7 @@ namespace ClientTests
 			Assert.True(AccountManager.IsFbAuthentificated);
 
 			Tap("More Button");
-			Tap("More Menu/contentGrid/Connectivity Button");
+			Tap("uiMoreMenu/contentGrid/Connectivity Button");
 			Assert.True(GameManager.Instance.uiScripts.uiMoreWindows.windows.connectivity.GetComponent<UIConnectivityOptions>().facebookOptions.loggedInState.activeSelf);
 			Tap("Facebook Signed In/Disconnect Button");
 			Assert.Null(Mine(p => p.FbId));

@@ -241,7 +241,7 @@ namespace ClientTests
 			long bobGold = bob.Player.Gold;
 			SocialTests.Tap("Select Player Side/Close Button");
 			SocialTests.Tap("More Button");
-			SocialTests.Tap("More Menu/contentGrid/Refer A Friend Button");
+			SocialTests.Tap("uiMoreMenu/contentGrid/Refer A Friend Button");
 			Assert.Contains("/referralCode: " + Game.Instance.ReferralCode, SocialTests.Show("Refer A Friend"));
 			SocialTests.Type("Refer A Friend/friendReferralCode", bob.Player.ReferralCode.ToLower());
 			SocialTests.Tap("Refer A Friend/verifyCode");
@@ -265,7 +265,7 @@ namespace ClientTests
 			Boot.Start();
 			SocialTests.Tap("Select Player Side/Close Button");
 			SocialTests.Tap("More Button");
-			SocialTests.Tap("More Menu/contentGrid/Refer A Friend Button");
+			SocialTests.Tap("uiMoreMenu/contentGrid/Refer A Friend Button");
 			UIReferAFriend window = Object.FindObjectOfType<UIReferAFriend>();
 			Assert.False(window.verifyCode.isEnabled);
 			foreach ((string code, string answer) in new[] { ("nope", I2.Loc.ScriptLocalization.ReferralIDError), (Game.Instance.ReferralCode, I2.Loc.ScriptLocalization.HimselfReferralError) }) {
@@ -297,7 +297,7 @@ namespace ClientTests
 			GameManager gm = Boot.Start();
 			SocialTests.Tap("Select Player Side/Close Button");
 			SocialTests.Tap("More Button");
-			SocialTests.Tap("More Menu/contentGrid/Gold Mine Button");
+			SocialTests.Tap("uiMoreMenu/contentGrid/Gold Mine Button");
 			UIGoldMineWindow mine = gm.uiScripts.uiGoldMineWindow;
 			Assert.Equal(mine.GetComponent<UIPanel>(), UIWindow.current);
 			Assert.True(gm.uiModals.facebookModal.gameObject.activeInHierarchy);

@@ -88,13 +88,15 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 	}
 
-	// No keys or buttons; the pointer is where the last finger touched (the FingerGestures stand-in sets it).
+	// No keys; the pointer is where the last finger touched (the FingerGestures stand-in sets it), and a tap
+	// (UICamera.Notify "OnClick") presses the first mouse button for the frame that follows.
 	public static class Input
 	{
 		internal static Vector3 s_MousePosition;
+		internal static int s_PressedFrame = -1;
 		public static Vector3 mousePosition => s_MousePosition;
 		public static bool GetMouseButton(int button) => false;
-		public static bool GetMouseButtonDown(int button) => false;
+		public static bool GetMouseButtonDown(int button) => button == 0 && Time.frameCount == s_PressedFrame;
 		public static bool GetKeyDown(KeyCode key) => false;
 		public static Touch[] touches => new Touch[0];
 		public static int touchCount => 0;
