@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Host
@@ -31,8 +32,8 @@ namespace Host
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
-					// The path is the longest run of words that names an input; the rest is the text.
-					int end = Enumerable.Range(3, Math.Max(0, words.Length - 3)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
+					// The path is the longest run of words that names an input; the rest is the text (it may be empty).
+					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
 					if (!input.gameObject.activeInHierarchy)
 						return Path(input.gameObject) + " is not shown";
@@ -155,12 +156,40 @@ namespace Host
 
 		static GameObject Find(string path)
 		{
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name); a * in a name
+			// stands for any run of characters (rows named after their data).
+			int mark = path.IndexOf('#');
+			if (mark > 0) {
+				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
+				Transform parent = Find(path.Substring(0, start - 1)).transform;
+				Regex name = Names(path.Substring(start, mark - start), "^");
+				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
+				GameObject row = parent.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAt(n - 1).gameObject;
+				return end < 0 ? row : Below(row.transform, path.Substring(end + 1));
+			}
 			GameObject go = GameObject.Find(path);
+			if (go == null && path.Contains('*'))
+				go = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => Names(path, "(^|/)").IsMatch(Path(o))).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;
+		}
+
+		// A pattern for names (or the end of a path) in which * stands for any run of characters within a name.
+		static Regex Names(string pattern, string start) => new Regex(start + string.Join("[^/]*", pattern.Split('*').Select(Regex.Escape)) + "$");
+
+		// The object at PATH under the row, a step NAME#N picking the N-th child of that name.
+		static GameObject Below(Transform row, string path)
+		{
+			foreach (string step in path.Split('/')) {
+				int mark = step.IndexOf('#');
+				Regex name = Names(mark < 0 ? step : step.Substring(0, mark), "^");
+				row = row.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAtOrDefault(mark < 0 ? 0 : int.Parse(step.Substring(mark + 1)) - 1)
+					?? throw new ArgumentException("no object at " + path);
+			}
+			return row.gameObject;
 		}
 
 		static string Path(GameObject go)

@@ -53,7 +53,6 @@ namespace Host
 			march.marchCollider.size = new Vector3(96, 96, 1);
 			// Prefabs are active objects kept under an inactive holder, so their copies start active.
 			Transform prefabs = Root("Map Prefabs", false).transform;
-			TopMenu(gm, root);
 			TileWindows(gm, prefabs);
 			// The troop selector window is the panel of its script; max fills the march, start sends it.
 			UISelectMarchTroops selector = gm.uiScripts.uiSelectMarchTroops;
@@ -64,9 +63,9 @@ namespace Host
 			selector.troopSelectorOverlay.startMarchButton = selector.startMarchButton;
 			selector.troopSelectorOverlay.autoSelectTroopsButton = selector.queueMaxButton;
 			selector.marchPresetHolder.grid = Child(selector.marchPresetHolder.transform, "Grid").AddComponent<UIGrid>();
-			selector.marchPresetHolder.presetButtonPrefab = Child(prefabs, "presetButton");
-			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIWidget>();
-			selector.marchPresetHolder.presetButtonPrefab.AddComponent<UIPresetButton>();
+			selector.marchPresetHolder.presetButtonPrefab = PresetButton(prefabs);
+			Wire(selector.savePresetButton.gameObject, selector, "SaveMarchPreset");
+			Wire(selector.resetPresetButton.gameObject, selector, "ResetMarchPreset");
 			GameObject unit = Child(prefabs, "selectMarchTroopsItem");
 			unit.AddComponent<UIWidget>();
 			UISelectMarchTroopsItem item = unit.AddComponent<UISelectMarchTroopsItem>();
@@ -82,24 +81,6 @@ namespace Host
 			MapButton(scout.scoutButton.gameObject, scout, "StartScout");
 			Marches(gm, prefabs);
 			Bookmarks(gm, prefabs);
-		}
-
-		// The kingdom view's top menu: the bookmarks list, the go-to-coordinates window and the way home.
-		static void TopMenu(GameManager gm, Transform root)
-		{
-			GameObject menu = gm.uiComponents.kingdomViewTopMenu;
-			menu.name = "Kingdom Top Menu";
-			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = menu.GetComponent<UIKingdomViewTopMenu>();
-			MapButton(menu.transform, "Bookmarks", top, "OpenBookmarksWindow");
-			MapButton(menu.transform, "Castle", top, "CenterOnCastle");
-			GameObject goTo = Child(root, "Go To Coordinates");
-			goTo.SetActive(false);
-			UIModalGoToCoordinates coordinates = goTo.AddComponent<UIModalGoToCoordinates>();
-			MapOpen(Child(menu.transform, "Coordinates"), goTo.AddComponent<UIPanel>());
-			foreach (UIInput input in new[] { coordinates.xInput, coordinates.yInput, coordinates.kingdomInput })
-				input.gameObject.SetActive(true);
-			MapButton(goTo.transform, "Go", coordinates, "GoToCoordinates");
-			MapBack(coordinates);
 		}
 
 		// The tile windows a tap on the map opens, each on its modal panel, with the buttons of its prefab.
@@ -214,6 +195,9 @@ namespace Host
 				avatar.AddComponent<UISprite>();
 				avatar.AddComponent<UIBookmarkAvatar>().index = (int)kind;
 			}
+			// The kingdom view's top menu opens the list (its script is put on the menu with the menu's other buttons).
+			GameObject list = Child(gm.uiComponents.kingdomViewTopMenu.transform, "Bookmarks Button");
+			EventDelegate.Add(list.AddComponent<UIButton>().onClick, () => gm.uiScripts.uiKingdomViewTopMenu.OpenBookmarksWindow());
 			UIBookmarksWindow window = gm.uiWindows.uiBookmarksWindow.GetComponent<UIBookmarksWindow>();
 			MapBack(window);
 			// One tab a kind, named as the window reads them; All is on when it opens.

@@ -81,7 +81,12 @@ public partial class Server
 
 	void RegisterAccountRoutes()
 	{
-		On("gate.gateHandler.queryEntry", (s, b) => J.Ok(new JsonObject { ["host"] = "127.0.0.1", ["port"] = Port }));
+		On("gate.gateHandler.queryEntry", (s, b) =>
+		{
+			if (ClientVersion != null && Version.TryParse(J.S(b["clientVersion"]), out var v) && v < Version.Parse(ClientVersion))
+				return J.Err("client " + v + " is older than " + ClientVersion, 2003);
+			return J.Ok(new JsonObject { ["host"] = "127.0.0.1", ["port"] = Port });
+		});
 
 		On("connector.entryHandler.entry", (s, b) =>
 		{
@@ -170,6 +175,7 @@ public partial class Server
 			var p = Me(s);
 			var reply = J.Ok(new JsonObject { ["bookmarks"] = J.Arr(p.Bookmarks) });
 			if (p.BlackMarket != null) reply["blackMarket"] = BlackMarketNode(p);
+			Push(p, "onRefreshStorePacks", Tables.List("storePacks").DeepClone());
 			return reply;
 		});
 
@@ -193,8 +199,13 @@ public partial class Server
 		On("city.googleQuestsHandler.collect", (s, b) => J.Err("quest not completed"));
 
 		// Tracking: accepted and counted per route.
-		foreach (var route in new[] { "onboarding", "tutorial", "rateMyApp", "logGooglePlayServices" })
+		foreach (var route in new[] { "onboarding", "tutorial", "logGooglePlayServices" })
 			On("city.trackingHandler." + route, (s, b) => Track(s, route, b));
+		On("city.trackingHandler.rateMyApp", (s, b) =>
+		{
+			Me(s).RatedApp = J.S(b["rated"]);
+			return Track(s, "rateMyApp", b);
+		});
 		On("city.trackingHandler.store", (s, b) =>
 		{
 			if (b["receipt"] != null || b["purchaseData"] != null || b["paymentId"] != null)
@@ -230,7 +241,7 @@ public partial class Server
 		On("city.facebookHandler.getReferrals", (s, b) =>
 		{
 			var p = Me(s);
-			return J.Ok(new JsonObject { ["referrals"] = J.Arr(State.Players.Where(o => o.Referrer == p.ReferralCode).Select(o => (JsonNode)new JsonObject { ["id"] = o.Id, ["name"] = o.Name, ["power"] = State.Power(o), ["level"] = o.Castle?.Level ?? 1 })) });
+			return J.Ok(new JsonObject { ["referrals"] = J.Arr(State.Players.Where(o => o.Referrer == p.ReferralCode).Select(o => { var n = ReferralNode(o); n["castleLevel"] = o.Castle?.Level ?? 1; return (JsonNode)n; })) });
 		});
 		On("city.facebookHandler.logInviteRequest", (s, b) => Track(s, "invite", b));
 		On("city.facebookHandler.getGoldSent", (s, b) => J.Ok(new JsonObject { ["goldSent"] = GoldSent(Me(s)) }));
@@ -259,6 +270,9 @@ public partial class Server
 			return J.Ok(new JsonObject { ["collectCount"] = count });
 		});
 	}
+
+	// A player as the referral windows show him: name, alliance acronym and castle level.
+	JsonObject ReferralNode(Player o) => new JsonObject { ["id"] = o.Id, ["name"] = o.Name, ["allianceAcronym"] = State.Alliance(o.AllianceId)?.Acronym ?? "", ["castle"] = new JsonObject { ["level"] = o.Castle?.Level ?? 1 } };
 
 	JsonArray GoldSent(Player p) => J.Arr(p.FbGoldSent.Where(x => x.Value > DateTime.UtcNow).Select(x => (JsonNode)new JsonObject { ["receiverId"] = x.Key, ["timeLeft"] = (int)(x.Value - DateTime.UtcNow).TotalSeconds }));
 
@@ -319,6 +333,8 @@ public partial class Server
 		{
 			["countryCode"] = p.CountryCode,
 			["tutorialTypes"] = new JsonArray(),
+			["onboardingType"] = p.OnboardingType,
+			["shouldShowRateMyApp"] = p.RatedApp != "yes" && p.RatedApp != "no",
 			["referralCode"] = p.ReferralCode,
 			["counters"] = new JsonObject { ["troopsKilled"] = p.TroopsKilled, ["monstersKilled"] = p.MonstersKilled },
 			["boosts"] = ActiveBoosts(p),
@@ -356,8 +372,9 @@ public partial class Server
 		};
 		if (p.Email != null) o["accountEmail"] = p.Email;
 		if (p.FbId != null) o["fbUserId"] = p.FbId;
-		if (p.Referrer != null) o["referrer"] = new JsonObject { ["code"] = p.Referrer };
-		if (p.Level(16) > 0) o["embassy"] = EmbassyNode(p);
+		if (State.Players.FirstOrDefault(x => p.Referrer != null && x.ReferralCode == p.Referrer) is { } referrer) o["referrer"] = ReferralNode(referrer);
+		o["embassy"] = EmbassyNode(p);
+		if (KvkKingdoms().Contains(p.K)) o["kingdomEvent"] = KvkEventNode(p);
 		var a = State.Alliance(p.AllianceId);
 		if (a != null)
 		{

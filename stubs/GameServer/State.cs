@@ -22,7 +22,7 @@ public class Player
 	public JsonObject HeroSkills = new();
 	public readonly List<JsonObject> Equipment = new(), Supplies = new();
 	public JsonObject Presets = new() { ["equipment"] = new JsonObject(), ["skills"] = new JsonObject(), ["march"] = new JsonObject() };
-	public int VipLevel, VipPoints, DaysInARow = 1, Stamina = 10000;
+	public int VipLevel = 1, VipPoints, DaysInARow = 1, Stamina = 10000;
 	public DateTime VipExpire = DateTime.MinValue, LastBonus = DateTime.MinValue;
 	public readonly Job[] Builders = new Job[3];
 	public Job ResearchJob, TrainJob, HealJob, EquipJob, SupplyJob, DailyJob, AllianceQuestJob, VipQuestJob;
@@ -38,7 +38,8 @@ public class Player
 	public JsonObject PushSettings = new(), Boosts = new();
 	public readonly List<string> FbGoldReceived = new();
 	public readonly Dictionary<string, DateTime> FbGoldSent = new();
-	public int FbGoldCollected, SecretGiftStep;
+	public int FbGoldCollected, SecretGiftStep, OnboardingType = 1;
+	public string RatedApp;    // the player's answer to the rate prompt: yes, later or no
 	public DateTime SecretGiftAt;
 	public JsonObject BlackMarket;
 	public int BlackMarketRefreshes;
@@ -131,11 +132,11 @@ public class State
 		return c;
 	}
 
-	/// A new city from tables.start: castle on grid 0, walls on grid 1, a few buildings, resources, troops and items.
+	/// A new city from tables.start (no side chosen yet): castle on grid 0, walls on grid 1, a few buildings, resources, troops and items.
 	public Player NewPlayer(string uid)
 	{
 		var start = m_Server.Tables.Start;
-		var p = new Player { Id = m_NextPlayer++, Side = J.I(start["side"], 1) };
+		var p = new Player { Id = m_NextPlayer++ };
 		p.Name = "Lord" + p.Id;
 		p.ReferralCode = "R" + p.Id;
 		if (!string.IsNullOrEmpty(uid)) p.Uids.Add(uid);
@@ -156,7 +157,8 @@ public class State
 		p.HeroLevel = J.I(start["heroLevel"], 1);
 		p.HeroSp = J.I(start["heroSp"]);
 		p.SecretGiftAt = DateTime.UtcNow.AddSeconds(m_Server.Scaled(J.D(m_Server.Tables.Section("economy")["secretGiftSeconds"], 600)));
-		p.LastBonus = DateTime.UtcNow;    // the first day's bonus counts as taken, so a new city boots without the reward window
+		p.OnboardingType = J.I(start["onboardingType"], 1);
+		if (J.B(start["bonusTaken"])) p.LastBonus = DateTime.UtcNow;    // the first day's bonus counts as taken, so the city boots without the reward window
 		p.DailyQuests = (JsonArray)(m_Server.Tables.List("dailyQuests").DeepClone());
 		p.AllianceQuests = (JsonArray)(m_Server.Tables.List("allianceQuests").DeepClone());
 		p.VipQuests = (JsonArray)(m_Server.Tables.List("vipQuests").DeepClone());

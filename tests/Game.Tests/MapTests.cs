@@ -121,11 +121,11 @@ namespace ClientTests
 			OpenKingdom();
 			int x = Me.X > 800 ? Me.X - 40 : Me.X + 40;
 			Assert.Contains("is not on the screen", Boot.Run($"tap {x} {Me.Y}"));
-			Click("Kingdom Top Menu/Coordinates");
+			Click("Go To Button", 0.6f);
 			Boot.Run("input Go To Coordinates/xInput " + (x - 512));
 			Boot.Run("input Go To Coordinates/yInput " + Me.Y);
-			Click("Go To Coordinates/Go");
-			Assert.Contains("X: " + (x - 512) + "   Y: " + Me.Y, Show("Kingdom Top Menu"));
+			Click("Go Button");
+			Assert.Contains("X: " + (x - 512) + "   Y: " + Me.Y, Show("kingdomViewTopMenu"));
 			Assert.Equal(new Vector2(x, Me.Y), Tap(x, Me.Y).GetGridPosition());
 			Assert.True(GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf);
 		}
@@ -292,7 +292,7 @@ namespace ClientTests
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
 			SendMaxTroops();
-			Click("Kingdom Top Menu/Castle", 2);
+			Click("Castle Button", 2);
 			March march = MarchManager.Instance.Marches.Single();
 			Vector2 drawn = GridHelperClass.Instance.WorldToGrid(march.animator.transform.localPosition);
 			Tap(drawn.x, drawn.y);
@@ -379,7 +379,7 @@ namespace ClientTests
 			Click("bookmarksModal/confirmButton", 0.5f);
 			lock (Boot.Server.Sync)
 				Assert.Equal("Camp", (string)Me.Bookmarks.Single()["name"]);
-			Click("Kingdom Top Menu/Bookmarks", 1.5f);
+			Click("Bookmarks Button", 1.5f);
 			Assert.Contains("nameLabel: Camp", Show("uiBookmarksWindow"));
 			Click("Bookmark(Clone)/Edit", 0.5f);
 			Boot.Run("input bookmarksModal/nameInput Old camp");
