@@ -28,14 +28,18 @@ namespace ClientTests
 		}
 
 		// A new server (set up by setUp before anyone logs in) and a new install of the client (empty PlayerPrefs),
-		// started as the player starts it.
-		public static GameManager Start(double timeScale = 0.001, Action<Server> setUp = null)
+		// started as the player starts it; the first side choice is closed as the player closes it, unless the test
+		// is about it.
+		public static GameManager Start(double timeScale = 0.001, Action<Server> setUp = null, bool sideChoice = false)
 		{
 			Server?.Stop();
 			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
 			StartServer(0, timeScale);
 			setUp?.Invoke(Server);
-			return Relaunch();
+			GameManager gm = Relaunch();
+			if (!sideChoice && gm.uiWindows.selectPlayerSide.gameObject.activeInHierarchy)
+				Assert.StartsWith("clicked", Run("click Select Player Side/Close Button"));
+			return gm;
 		}
 
 		// The client started again on the same device (its PlayerPrefs kept) against the same server.

@@ -172,7 +172,8 @@ namespace ClientTests
 		[Fact]
 		public void AGrownCityIsNotOnboarded()
 		{
-			GameManager gm = Start();
+			GameManager gm = Boot.Start(sideChoice: true);
+			PlayerLoop.Run(0.5f);
 			Assert.True(Game.Instance.User.Power > 37);
 			Assert.False(GameManager.isOnboardingActive);
 			Assert.False(gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeSelf);

@@ -45,12 +45,7 @@ namespace ClientTests
 		static string Notices() => string.Join("|", UINotification.Instance.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
 
 		// A new install, started; the first side choice is closed as the player closes it.
-		static GameManager Start()
-		{
-			GameManager gm = Boot.Start();
-			Tap("Select Player Side/Close Button");
-			return gm;
-		}
+		static GameManager Start() => Boot.Start();
 
 		[Fact]
 		public void ChatInTheKingdomAndLanguageChatrooms()
@@ -195,7 +190,7 @@ namespace ClientTests
 		[Fact]
 		public void ProfileNameAvatarAndCountryFlag()
 		{
-			GameManager gm = Boot.Start();
+			GameManager gm = Boot.Start(sideChoice: true);
 			Tap("Select Player Side/South Side/Choose Button");
 			Tap("Profile Button");
 			Tap("User Profile/Change Name Button");
@@ -238,7 +233,7 @@ namespace ClientTests
 		[Fact]
 		public void ANewPlayerChoosesASideThenBuysTheItemAndChangesIt()
 		{
-			GameManager gm = Boot.Start();
+			GameManager gm = Boot.Start(sideChoice: true);
 			Assert.Equal(gm.uiWindows.selectPlayerSide, UIWindow.current);
 			Tap("Select Player Side/North Side/Choose Button");
 			Assert.Equal(PlayerSide.North, Game.Instance.User.PlayerSide);
@@ -267,7 +262,7 @@ namespace ClientTests
 		[Fact]
 		public void ClosingTheSideChoiceRunsWhatFollowsAChoice()
 		{
-			GameManager gm = Boot.Start();
+			GameManager gm = Boot.Start(sideChoice: true);
 			Tap("Select Player Side/Close Button");
 			Assert.Equal("true", PlayerPrefs.GetString("playerSideSelectionDisplayed"));
 			Assert.Equal(PlayerSide.None, Game.Instance.User.PlayerSide);
