@@ -121,7 +121,7 @@ namespace ClientTests
 			OpenKingdom();
 			int x = Me.X > 800 ? Me.X - 40 : Me.X + 40;
 			Assert.Contains("is not on the screen", Boot.Run($"tap {x} {Me.Y}"));
-			Click("Go To Button", 0.6f);
+			Click("Go To Button", 0.8f);
 			Boot.Run("input Go To Coordinates/xInput " + (x - 512));
 			Boot.Run("input Go To Coordinates/yInput " + Me.Y);
 			Click("Go Button");
