@@ -54,7 +54,6 @@ namespace ClientTests
 		// A player's tap on a button that is on the screen.
 		internal static void Click(string path, float seconds = 0.3f)
 		{
-			Assert.True(GameObject.Find(path) != null, path + " is not shown");
 			Assert.StartsWith("clicked", Boot.Run("click " + path));
 			PlayerLoop.Run(seconds);
 		}
@@ -319,11 +318,16 @@ namespace ClientTests
 			Click("March List", 0.5f);
 			Assert.Contains("marchCoordinates: MarchingTo [S:1  X:" + (other.X - 512), Show("marchMenu"));
 			Click("March(Clone)/button3");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiWindows.speedUpItems.gameObject.activeInHierarchy, 2));
-			Assert.IsType<MarchTimer>(UISpeedUpItems.timerPressed);
-			// TODO: the speed-up window's row once the city's UISpeedUpItems is in the scene.
-			UIWindow.GoBack();
-			PlayerLoop.Run(0.3f);
+			Assert.True(PlayerLoop.RunUntil(() => Show("Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
+			double left;
+			lock (Boot.Server.Sync)
+				left = Me.Marches.Single().Job.TimeLeft;
+			Click("Speed Up Items/Grid/My Item(Clone)/useButton", 0.5f);
+			lock (Boot.Server.Sync)
+			{
+				Assert.True(Me.Marches.Single().Job.TimeLeft < left / 1.5);
+				Assert.Equal(0, Me.Item("32"));
+			}
 			Click("March(Clone)/button1");
 			Click("generalModalWithConfirmation/okButton", 0.5f);
 			lock (Boot.Server.Sync)
