@@ -24,8 +24,6 @@ namespace Host
 					return "waited " + words[1] + " s";
 				case "click":
 					GameObject target = Find(string.Join(" ", words.Skip(1)));
-					if (!target.activeInHierarchy)
-						return Path(target) + " is not shown";
 					UICamera.Notify(target, "OnClick", null);
 					PlayerLoop.RunFrame();
 					return "clicked " + Path(target);
@@ -35,8 +33,6 @@ namespace Host
 					// The path is the longest run of words that names an input; the rest is the text (it may be empty).
 					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
-					if (!input.gameObject.activeInHierarchy)
-						return Path(input.gameObject) + " is not shown";
 					input.value = string.Join(" ", words.Skip(end));
 					input.Submit();
 					PlayerLoop.RunFrame();

@@ -107,7 +107,7 @@ namespace ClientTests
 			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
 			Tap(Me.X + 1, Me.Y + 1);
-			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0", Show("terrainTileDetails"));
+			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
 			Tap(Me.X + 1, Me.Y - 1);
 			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
@@ -342,10 +342,10 @@ namespace ClientTests
 		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			Restart(me => me.Items["30"] = 1);
+			OpenKingdom();
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
-			Assert.Contains("NumberOfTeleportsAvailable: 1", Show("terrainTileDetails"));
+			Assert.Contains("NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
 			Click("terrainTileDetails/teleportButton");
 			Assert.Contains("AreYouSureTeleportPopUp", Show("generalModalWithConfirmation"));
 			Click("generalModalWithConfirmation/okButton");
@@ -353,7 +353,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal((x, y), (Me.X, Me.Y));
-				Assert.Equal(0, Me.Item("30"));
+				Assert.Equal(1, Me.Item("33"));
 			}
 		}
 
@@ -361,7 +361,7 @@ namespace ClientTests
 		public void NoTeleportWithoutItsItem()
 		{
 			Boot.Start();
-			OpenKingdom();
+			Restart(me => me.Items.Remove("33"));
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Click("terrainTileDetails/teleportButton");
@@ -369,6 +369,23 @@ namespace ClientTests
 			Assert.Contains("YouDoNotHaveATeleportItem", Show("generalModal"));
 			lock (Boot.Server.Sync)
 				Assert.NotEqual(x, Me.X);
+		}
+
+		[Fact]
+		public void NoTeleportWhileAMarchIsOut()
+		{
+			Boot.Start(1);
+			AddTile("monster", 2);
+			OpenKingdom();
+			Tap(Me.X + 2, Me.Y);
+			Click("monsterTileDetails/attackButton");
+			SendMaxTroops();
+			Tap(Me.X + 3, Me.Y + 1);
+			Click("terrainTileDetails/teleportButton");
+			Click("generalModalWithConfirmation/okButton", 0.5f);
+			Assert.Contains("ActiveMarchesTeleportPopUp", Show("generalModal"));
+			lock (Boot.Server.Sync)
+				Assert.Equal(2, Me.Item("33"));
 		}
 
 		[Fact]
