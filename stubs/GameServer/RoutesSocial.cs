@@ -92,14 +92,15 @@ public partial class Server
 	{
 		var a = State.Alliance(from.AllianceId);
 		if (a == null) return;
-		a.GiftPoints += giftType * 10;
+		int points = J.I(Tables.Config["allianceGifts"]?[giftType.ToString()]?["points"]);
+		a.GiftPoints += points;
 		if (a.GiftPoints >= a.GiftLevel * 100) { a.GiftPoints -= a.GiftLevel * 100; a.GiftLevel++; }
 		var level = new JsonObject { ["level"] = a.GiftLevel, ["points"] = a.GiftPoints, ["pointsRequired"] = a.GiftLevel * 100 };
 		foreach (var m in MembersOf(a.Id))
 		{
 			var gift = new JsonObject
 			{
-				["id"] = State.NextMessageId(), ["giftType"] = giftType, ["level"] = a.GiftLevel, ["name"] = from.Name, ["points"] = giftType * 10, ["status"] = "available",
+				["id"] = State.NextMessageId(), ["giftType"] = giftType, ["level"] = a.GiftLevel, ["name"] = from.Name, ["points"] = points, ["status"] = "available",
 				["expireAt"] = J.Date(DateTime.UtcNow.AddSeconds(Scaled(86400))), ["hiddenReward"] = new JsonObject { ["itemId"] = giftType >= 3 ? "2" : "1" },
 			};
 			m.AllianceGifts.Add(gift);
@@ -464,10 +465,11 @@ public partial class Server
 		return J.Ok();
 	}
 
-	/// A sent invite carries who invited and when it expires; an application only the applicant.
+	/// A sent invite carries who invited and when it expires; an application only the applicant. Coordinates are the
+	/// castle's grid position as one number (row × the map's 32 × 512 columns + column), as the client reads them.
 	JsonObject InviteRow(Player u, Alliance a, bool invite = true)
 	{
-		var o = new JsonObject { ["id"] = u.Id, ["name"] = u.Name, ["power"] = State.Power(u), ["troopsDestroyed"] = u.TroopsKilled, ["coordinates"] = At(u.X, u.Y, u.K) };
+		var o = new JsonObject { ["id"] = u.Id, ["name"] = u.Name, ["power"] = State.Power(u), ["troopsDestroyed"] = u.TroopsKilled, ["coordinates"] = u.Y * 32 * 512 + u.X };
 		if (invite) { o["alliance_member_id"] = a.LeaderId; o["alliance_member_name"] = State.Find(a.LeaderId)?.Name ?? ""; o["expireAt"] = J.Date(DateTime.UtcNow.AddDays(7)); }
 		return o;
 	}

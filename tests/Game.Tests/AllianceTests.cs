@@ -1,10 +1,12 @@
-// Jobs G1-G8 and J1: alliances (create, join, officers, members, profile, leave, gifts, store) and the wonder's titles.
+// Jobs G1-G8, B5 (helping members) and J1: alliances (create, join, officers, members, profile, leave, gifts, store, help)
+// and the wonder's titles; each job starts from the HUD's alliance button.
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
+using I2.Loc;
 using SPlayer = GameServer.Player;
 using SAlliance = GameServer.Alliance;
 using UnityEngine;
@@ -14,238 +16,329 @@ namespace ClientTests
 {
 	public class AllianceTests
 	{
-		// A window of the alliance screens as its prefab would bring it: the component on an active object.
-		static T Window<T>() where T : MonoBehaviour => new GameObject(typeof(T).Name).AddComponent<T>();
-
 		// The rows a list window added under its grid (the grid's placeholder object stays inactive here).
 		static T[] Rows<T>(Component grid) where T : Component =>
 			grid.GetComponentsInChildren<T>(true).Where(c => c.gameObject != grid.gameObject && c.gameObject.activeSelf).ToArray();
 
 		static SPlayer Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
-		static JsonObject CreateAlliance(Device device, string name) => device.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = name, ["acronym"] = name.Substring(0, 3).ToUpper() });
+		static SAlliance Alliance(int id) { lock (Boot.Server.Sync) return Boot.Server.State.Alliance(id); }
 
-		static void JoinAlliance(Device device, int allianceId) => device.Request("city.allianceHandler.join", new JsonObject { ["id"] = allianceId });
+		static int Requests(string route) { lock (Boot.Server.Sync) return Boot.Server.Requests.Count(r => r.Route == route); }
 
-		static SAlliance Create(string name, string acronym)
+		// A player's tap on the object at that path, then a moment for the server's answer.
+		static void Tap(string path, float seconds = 0.4f)
 		{
-			UICreateAlliance form = Window<UICreateAlliance>();
-			form.allianceName.text = name;
-			form.AllianceNameChanged();
-			form.allianceAcronym.text = acronym;
-			form.AllianceAcronymChanged();
+			Assert.StartsWith("clicked", Boot.Run("click " + path));
+			PlayerLoop.Run(seconds);
+		}
+
+		// A tap on one of a list's rows (they share their prefab's names).
+		static void Tap(Component button, float seconds = 0.6f)
+		{
+			UICamera.Notify(button.gameObject, "OnClick", null);
+			PlayerLoop.Run(seconds);
+		}
+
+		static string Show(string path) => Boot.Run("show " + path);
+
+		// The HUD's alliance button: the join window for a player outside an alliance, else the alliance's profile.
+		internal static void OpenAlliance() => Tap("Alliance Button", 0.6f);
+
+		// The second player's alliance, made on the second device.
+		static int Found(Device device, string name, string status = "open")
+		{
+			device.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = name, ["acronym"] = name.Substring(0, 3).ToUpper() });
+			device.Request("city.allianceHandler.setStatus", new JsonObject { ["status"] = status });
+			return device.Player.AllianceId;
+		}
+
+		static void Join(Device device, int allianceId) => device.Request("city.allianceHandler.join", new JsonObject { ["id"] = allianceId });
+
+		// The create form of the join window, filled in and submitted as the player does.
+		internal static SAlliance Create(string name, string acronym)
+		{
+			OpenAlliance();
+			Boot.Run("input Create Alliance/allianceName " + name);
+			Boot.Run("input Create Alliance/allianceAcronym " + acronym);
 			PlayerLoop.Run(1f);
-			form.Submit();
-			PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5);
-			lock (Boot.Server.Sync)
-				return Boot.Server.State.Alliance(Me.AllianceId);
+			Tap("Create Alliance/Create Button");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
+			return Alliance(Game.Instance.User.AllianceId);
 		}
 
 		[Fact]
-		public void CreateAnAlliance()
+		public void CreateAnAllianceFromTheJoinWindow()
 		{
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
-			Assert.NotNull(a);
 			Assert.Equal("WLF", a.Acronym);
 			Assert.Equal(Game.Instance.User.Id, a.LeaderId);
-			Assert.Equal(a.Id, Game.Instance.User.AllianceId);
 			Assert.Equal(5, Game.Instance.User.AllianceRank);
+			Assert.Contains("messageLabel: Notice100Gold", Show("generalModal"));
+			OpenAlliance();
+			Assert.Contains("allianceName: <WLF>Wolves", Show("allianceProfile"));
+			Assert.Contains("allianceLeader: " + Game.Instance.User.Name, Show("allianceProfile"));
 		}
 
 		[Fact]
-		public void TakenNamesAreRefusedBeforeSubmitting()
+		public void TheCreateFormRefusesEmptyFieldsAndTakenNames()
 		{
 			Boot.Start();
 			using Device bob = new Device();
-			CreateAlliance(bob, "Wolves");
-			UICreateAlliance form = Window<UICreateAlliance>();
-			form.allianceName.text = "wolves";
-			form.AllianceNameChanged();
+			Found(bob, "Wolves");
+			OpenAlliance();
+			Boot.Run("input Create Alliance/allianceName Bears");
 			PlayerLoop.Run(1f);
-			Assert.Equal("[D8004CFF]" + I2.Loc.ScriptLocalization.AllianceNameTaken, form.allianceNameFeedback.text);
-			form.allianceAcronym.text = "AB";
-			form.AllianceAcronymChanged();
+			Tap("Create Alliance/Create Button");
+			Assert.Contains("messageLabel: " + ScriptLocalization.FieldIsEmpty, Show("generalModal"));
+			Boot.Run("input Create Alliance/allianceName wolves");
+			Boot.Run("input Create Alliance/allianceAcronym BRS");
 			PlayerLoop.Run(1f);
-			Assert.Equal("[D8004CFF]" + I2.Loc.ScriptLocalization.TextTooShort, form.allianceAcronymFeedback.text);
-			form.Submit();
-			PlayerLoop.Run(0.5f);
-			Assert.Single(Boot.Server.Requests, r => r.Route == "city.allianceHandler.createAlliance");
+			Assert.Contains("allianceNameFeedback: [D8004CFF]" + ScriptLocalization.AllianceNameTaken, Show("Create Alliance"));
+			Boot.Run("input Create Alliance/allianceAcronym AB");
+			PlayerLoop.Run(1f);
+			Assert.Contains("allianceAcronymFeedback: [D8004CFF]" + ScriptLocalization.TextTooShort, Show("Create Alliance"));
+			Tap("Create Alliance/Create Button");
+			Assert.Equal(1, Requests("city.allianceHandler.createAlliance"));
+			Assert.False(Game.Instance.User.IsInAlliance);
 		}
 
 		[Fact]
-		public void FindAndJoinAnOpenAlliance()
+		public void FindAnAllianceAndJoinItFromItsRow()
 		{
 			Boot.Start();
-			using Device bob = new Device();
-			CreateAlliance(bob, "Bears");
-			SPlayer leader = bob.Player;
+			using Device bob = new Device(), carl = new Device();
+			Found(bob, "Bears");
+			int cats = Found(carl, "Cats");
 			long gold = Me.Gold;
-			Window<UIJoinAllianceTab>();
-			PlayerLoop.RunUntil(() => Game.Instance.Alliances != null && Game.Instance.Alliances.Count > 0, 5);
-			Assert.Equal("Bears", Game.Instance.Alliances.Single().Name);
-			UIJoinAllianceItem row = Window<UIJoinAllianceItem>();
-			row.allianceID = leader.AllianceId;
-			row.JoinAlliance();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == leader.AllianceId, 5));
+			OpenAlliance();
+			string list = Show("joinAllianceTab/grid");
+			Assert.Contains("<BEA>Bears", list);
+			Assert.Contains("<CAT>Cats", list);
+			Boot.Run("input Search/inputBox ca");
+			Tap("Search/searchButton");
+			Assert.Equal(0, Requests("city.allianceHandler.getByName"));
+			Boot.Run("input Search/inputBox cat");
+			Tap("Search/searchButton");
+			list = Show("joinAllianceTab/grid");
+			Assert.DoesNotContain("Bears", list);
+			Tap("allianceRowPrefab(Clone)/joinButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == cats, 5));
 			lock (Boot.Server.Sync)
 			{
-				Assert.Contains(Me.Id, Boot.Server.State.Alliance(leader.AllianceId).Members);
+				Assert.Contains(Me.Id, Boot.Server.State.Alliance(cats).Members);
 				Assert.Equal(gold + 100, Me.Gold);
 			}
 		}
 
+		// The inbox row of the newest conversation, opened as the player taps it in the mail window.
+		static void OpenNewestConversation()
+		{
+			UIInbox inbox = GameManager.Instance.uiScripts.uiInbox;
+			int count = inbox.conversations.Count;
+			Boot.Run("call GameManager OpenMail");
+			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count > count || count > 0 && inbox.gameObject.activeInHierarchy, 5));
+			PlayerLoop.Run(0.3f);
+			string row = inbox.messageGameObject.grid.transform.Cast<Transform>().Select(t => t.name).Where(n => n.StartsWith("conversation_")).Max();
+			Tap(inbox.messageGameObject.grid.name + "/" + row, 0.6f);
+		}
+
 		[Fact]
-		public void ApplyToAClosedAllianceAndAnswerAnInvitation()
+		public void ApplyToAClosedAllianceAndAnswerInvitations()
+		{
+			Boot.Start();
+			using Device bob = new Device(), carl = new Device();
+			int bears = Found(bob, "Bears", "join");
+			int cats = Found(carl, "Cats", "closed");
+			OpenAlliance();
+			Tap("allianceRowPrefab(Clone)/applyButton");
+			Assert.Contains(Me.Id, Alliance(bears).Applications);
+			Assert.False(Game.Instance.User.IsInAlliance);
+
+			carl.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = Me.Id });
+			OpenNewestConversation();
+			Tap("invitationButtonsArea/Reject");
+			Assert.DoesNotContain(Me.Id, Alliance(cats).Invites);
+			bob.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = Me.Id });
+			OpenNewestConversation();
+			Tap("invitationButtonsArea/Accept");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == bears, 5));
+		}
+
+		[Fact]
+		public void ApplyingToAFullListIsRefused()
 		{
 			Boot.Start();
 			using Device bob = new Device();
-			CreateAlliance(bob, "Bears");
-			SPlayer leader = bob.Player;
-			bob.Request("city.allianceHandler.setStatus", new JsonObject { ["status"] = "join" });
-			UIJoinAllianceItem row = Window<UIJoinAllianceItem>();
-			row.allianceID = leader.AllianceId;
-			row.ApplyToAlliance();
-			PlayerLoop.Run(0.5f);
+			int bears = Found(bob, "Bears", "join");
 			lock (Boot.Server.Sync)
-				Assert.Contains(Me.Id, Boot.Server.State.Alliance(leader.AllianceId).Applications);
-			Assert.False(Game.Instance.User.IsInAlliance);
+				Boot.Server.State.Alliance(bears).Applications.AddRange(Enumerable.Range(10000, 50));
+			OpenAlliance();
+			Tap("allianceRowPrefab(Clone)/applyButton");
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains(ScriptLocalization.AllianceApplicationListFullErrorText), 5));
+			Assert.DoesNotContain(Me.Id, Alliance(bears).Applications);
+		}
 
-			bob.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = Me.Id });
-			GameManager.Instance.OpenMail();
-			UIInbox inbox = GameManager.Instance.uiScripts.uiInbox;
-			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count == 1, 5));
-			inbox.GetConversation(inbox.conversations[0].Id);
-			GameManager.Instance.uiScripts.uiConversation.AcceptAllianceInvite();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == leader.AllianceId, 5));
+		// Another player's castle on the map, two tiles east of the player's.
+		static void Neighbour(Device device, int dx)
+		{
+			lock (Boot.Server.Sync)
+			{
+				device.Player.X = Me.X + dx;
+				device.Player.Y = Me.Y;
+			}
 		}
 
 		[Fact]
-		public void OfficersInviteAndHandleApplications()
+		public void OfficersInvitePlayersAndHandleApplicationsAndInvites()
 		{
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
-			using Device friend = new Device(), applicant = new Device();
-			UIUserMenu menu = GameManager.Instance.uiWindows.userMenuOverlay.GetComponent<UIUserMenu>();
-			menu.ShowUserMenu(1, "", friend.Player.Name, friend.Id);
-			menu.InviteInAlliance();
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Contains(friend.Id, a.Invites);
-			applicant.Request("city.allianceHandler.playerManagement", new JsonObject { ["action"] = "apply", ["allianceId"] = a.Id });
+			using Device ann = new Device(), ben = new Device(), cid = new Device(), dan = new Device();
+			Neighbour(cid, 2);
+			Neighbour(dan, 4);
+			MapTests.OpenKingdom();
+			foreach (Device invited in new[] { cid, dan }) {
+				MapTests.Tap(invited.Player.X, invited.Player.Y);
+				Tap("buttonsForOtherCities/Invite", 0.6f);
+			}
+			Assert.Equal(new[] { cid.Id, dan.Id }, Alliance(a.Id).Invites);
+			foreach (Device applicant in new[] { ann, ben })
+				applicant.Request("city.allianceHandler.playerManagement", new JsonObject { ["action"] = "apply", ["allianceId"] = a.Id });
+			OpenAlliance();
+			Tap("allianceProfile/manageAllianceButton");
+			Tap("Manage Alliance/applicants", 0.6f);
+			string rows = Show("uiAllianceInvites/grid");
+			Assert.Contains("LordOfPlayerName: " + ann.Player.Name, rows);
+			Assert.Contains("KingdomCoord: X: " + ann.Player.X % 512 + " Y: " + ann.Player.Y % 1024, rows);
+			Tap(InviteRow(ann.Id).inviteButton);
+			Assert.Equal(a.Id, ann.Player.AllianceId);
+			Tap(InviteRow(ben.Id).rejectButton);
+			Assert.Empty(Alliance(a.Id).Applications);
+			Assert.Equal(0, ben.Player.AllianceId);
 
-			UIManageAllianceWindow manage = Window<UIManageAllianceWindow>();
-			manage.allianceInvitesWindow = GameManager.Instance.uiScripts.uiAllianceInvites.gameObject;
-			EventDelegate.Add(manage.sentInvites.onClick, manage.OpenSentInvitesWindow);
-			EventDelegate.Add(manage.applicants.onClick, manage.OpenApplicantsWindow);
-			UIManageAllianceInvitesWindow list = GameManager.Instance.uiScripts.uiAllianceInvites;
-			UICamera.Notify(manage.sentInvites.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			UIAllianceInvitesListItem invite = Rows<UIAllianceInvitesListItem>(list.grid).Single();
-			Assert.Equal(friend.Id, invite.Id);
-			UICamera.Notify(invite.rejectButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Empty(a.Invites);
+			Tap("Manage Alliance/sentInvites", 0.6f);
+			Tap(InviteRow(cid.Id).rejectButton);
+			Tap(InviteRow(dan.Id).inviteButton);
+			Assert.Equal(new[] { dan.Id }, Alliance(a.Id).Invites);
+			Assert.Single(Rows<UIAllianceInvitesListItem>(GameManager.Instance.uiScripts.uiAllianceInvites.grid));
+		}
 
-			UICamera.Notify(manage.applicants.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			UIAllianceInvitesListItem application = Rows<UIAllianceInvitesListItem>(list.grid).Single();
-			Assert.Equal(applicant.Id, application.Id);
-			UICamera.Notify(application.inviteButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Equal(a.Id, applicant.Player.AllianceId);
+		static UIAllianceInvitesListItem InviteRow(int id) =>
+			Rows<UIAllianceInvitesListItem>(GameManager.Instance.uiScripts.uiAllianceInvites.grid).Single(r => r.Id == id);
+
+		// The profile's members button, then the manage button of that member's row.
+		static void ManageMember(int userId)
+		{
+			OpenAlliance();
+			Tap("menuHolderGrid/Members", 0.6f);
+			UIMembersView view = GameManager.Instance.uiScripts.uiMembersView;
+			Tap(Rows<UIMemberStatsItem>(view.grid).Single(r => r.allianceMember?.UserId == userId).button, 0.3f);
 		}
 
 		[Fact]
-		public void ManageMembersPromoteTransferAndKick()
+		public void ManageMembersPromoteKickAndTransferLeadership()
 		{
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
 			using Device bob = new Device(), carl = new Device();
-			JoinAlliance(bob, a.Id);
-			JoinAlliance(carl, a.Id);
-			UIMembersView view = GameManager.Instance.uiScripts.uiMembersView;
-			view.gameObject.SetActive(true);
-			PlayerLoop.Run(0.5f);
-			UIMemberStatsItem[] rows = Rows<UIMemberStatsItem>(view.grid).Where(r => r.allianceMember != null).ToArray();
-			Assert.Equal(3, rows.Length);
+			Join(bob, a.Id);
+			Join(carl, a.Id);
+			OpenAlliance();
+			Tap("menuHolderGrid/Members", 0.6f);
+			string list = Show("uiMembersView/grid");
+			Assert.Contains("nameLabel: " + bob.Player.Name, list);
+			Assert.Contains("nameLabel: Rank 1 - ", list);
 
-			Window<UIAllianceProfile>();
-			PlayerLoop.Run(0.3f);
-			UIManageAllianceMemberModal modal = GameManager.Instance.uiModals.manageAllianceMemberModal;
-			UIGeneralModalWithConfirmation confirm = GameManager.Instance.uiModals.generalModalWithConfirmation;
-			rows.Single(r => r.allianceMember.UserId == bob.Id).ManageUser();
-			modal.PromoteOrDemoteUser();
-			UIAllianceChangeUserRankModal rank = GameManager.Instance.uiModals.changeAllianceUserRankModal;
-			rank.RankPressed(rank.ranksButtons[2]);
-			rank.SetRank();
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Equal(3, bob.Player.AllianceRank);
+			ManageMember(bob.Id);
+			Tap("manageAllianceMemberModal/promoteOrDemoteButton");
+			Tap("changeAllianceUserRankModal/Rank 3");
+			Tap("changeAllianceUserRankModal/Set Rank", 0.6f);
+			Assert.Equal(3, bob.Player.AllianceRank);
+			Assert.Contains("nameLabel: Rank 3 - ", Show("uiMembersView/grid"));
 
-			modal.KickUser();
-			UICamera.Notify(confirm.okButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.DoesNotContain(bob.Id, a.Members);
+			ManageMember(carl.Id);
+			Tap("manageAllianceMemberModal/kickButton");
+			Tap("generalModalWithConfirmation/okButton", 0.6f);
+			Assert.Equal(0, carl.Player.AllianceId);
 
-			rows.Single(r => r.allianceMember.UserId == carl.Id).ManageUser();
-			modal.TransferLeadershipToUser();
-			UICamera.Notify(confirm.okButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Equal(carl.Id, a.LeaderId);
+			ManageMember(bob.Id);
+			Tap("manageAllianceMemberModal/transferLeadership");
+			Tap("generalModalWithConfirmation/okButton", 0.6f);
+			Assert.Equal(bob.Id, Alliance(a.Id).LeaderId);
 			Assert.Equal(4, Game.Instance.User.AllianceRank);
 		}
 
 		[Fact]
-		public void ProfileShowsTheAllianceAndTheLeaderChangesItsSettings()
-		{
-			Boot.Start();
-			SAlliance a = Create("Wolves", "WLF");
-			UIAllianceProfile profile = Window<UIAllianceProfile>();
-			PlayerLoop.Run(0.5f);
-			Assert.Equal("<WLF>Wolves", profile.allianceName.text);
-			Assert.Equal(Game.Instance.User.Name, profile.allianceLeader.text);
-
-			UIAllianceRecruitment recruitment = new GameObject("Recruitment").AddComponent<UIAllianceRecruitment>();
-			string[] names = { "Open", "Join", "Closed" };
-			for (int i = 0; i < 3; i++)
-			{
-				recruitment.toggles[i].gameObject.name = names[i];
-				recruitment.toggles[i].gameObject.SetActive(true);
-			}
-			PlayerLoop.Run(1.5f);
-			UICamera.Notify(recruitment.toggles[2].gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Equal("closed", a.Status);
-
-			UICamera.Notify(profile.countryFlagButton.gameObject, "OnClick", null);
-			UICountryFlagSelection flag = new GameObject("DE").AddComponent<UICountryFlagSelection>();
-			flag.Set(new CountryInfo { countryCode = "DE", countryName = "Germany" });
-			UICamera.Notify(flag.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			lock (Boot.Server.Sync)
-				Assert.Equal("DE", a.CountryCode);
-		}
-
-		[Fact]
-		public void LeaveTheAlliance()
+		public void ARankMustBeChosenBeforeSettingIt()
 		{
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
 			using Device bob = new Device();
-			JoinAlliance(bob, a.Id);
-			GameManager.Instance.LeaveAlliance();
-			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.User.IsInAlliance, 5));
-			lock (Boot.Server.Sync)
-			{
-				Assert.DoesNotContain(Me.Id, a.Members);
-				Assert.Equal(bob.Id, a.LeaderId);
-			}
+			Join(bob, a.Id);
+			ManageMember(bob.Id);
+			Tap("manageAllianceMemberModal/promoteOrDemoteButton");
+			Tap("changeAllianceUserRankModal/Set Rank");
+			Assert.Contains("subTitleLabel: " + ScriptLocalization.PleaseSelectNewRankFirst, Show("generalModal"));
+			Assert.Equal(0, Requests("city.allianceHandler.setUserRank"));
+		}
+
+		[Fact]
+		public void ProfileRecruitmentAndFlagOfTheAlliance()
+		{
+			Boot.Start();
+			SAlliance a = Create("Wolves", "WLF");
+			OpenAlliance();
+			Assert.Contains("members: 1", Show("allianceProfile"));
+			Tap("allianceProfile/manageAllianceButton");
+			Tap("Manage Alliance/allianceRecruitment", 1.2f);
+			Tap("Recruitment/Closed");
+			Assert.Equal("closed", Alliance(a.Id).Status);
+			Tap("Recruitment/Join");
+			Assert.Equal("join", Alliance(a.Id).Status);
+
+			OpenAlliance();
+			Tap("allianceProfile/countryFlagButton", 0.6f);
+			Tap("changeCountryFlag/grid/Germany");
+			Assert.True(PlayerLoop.RunUntil(() => Alliance(a.Id).CountryCode == "DE", 5));
+			Assert.Equal("DE", ((UIAllianceProfile)Host.Commands.Live(typeof(UIAllianceProfile))).countryFlag.spriteName);
+
+			Tap("menuHolderGrid/Mail All");
+			Assert.True(GameManager.Instance.uiScripts.uiCompose.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void OnlyTheLeaderChangesTheFlagAndOfficersManage()
+		{
+			Boot.Start();
+			using Device bob = new Device();
+			int bears = Found(bob, "Bears");
+			OpenAlliance();
+			Tap("allianceRowPrefab(Clone)/joinButton", 0.6f);
+			OpenAlliance();
+			UIAllianceProfile profile = (UIAllianceProfile)Host.Commands.Live(typeof(UIAllianceProfile));
+			Assert.False(profile.countryFlagButton.isEnabled);
+			Assert.False(profile.manageAllianceButton.gameObject.activeSelf);
+			Tap("allianceProfile/countryFlagButton");
+			Assert.False(GameManager.Instance.uiComponentsSpecific.changeCountryFlag.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void LeaveTheAllianceFromTheProfile()
+		{
+			Boot.Start();
+			SAlliance a = Create("Wolves", "WLF");
+			using Device bob = new Device();
+			Join(bob, a.Id);
+			OpenAlliance();
+			Tap("menuHolderGrid/Leave", 0.6f);
+			Assert.False(Game.Instance.User.IsInAlliance);
+			Assert.DoesNotContain(Me.Id, Alliance(a.Id).Members);
+			Assert.Equal(bob.Id, Alliance(a.Id).LeaderId);
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains("description: " + ScriptLocalization.LeaveAllianceSuccess), 5));
+			OpenAlliance();
+			Assert.True(GameManager.Instance.uiWindows.joinAlliance.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -255,39 +348,42 @@ namespace ClientTests
 			Create("Wolves", "WLF");
 			lock (Boot.Server.Sync)
 				Boot.Server.Kings[Me.K] = Me;
-			GameManager.Instance.LeaveAlliance();
-			PlayerLoop.Run(0.5f);
+			OpenAlliance();
+			Tap("menuHolderGrid/Leave", 0.6f);
 			Assert.True(Game.Instance.User.IsInAlliance);
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _UINotification").Contains(I2.Loc.ScriptLocalization.ErrorWonderKingCannotLeaveAlliance), 10));
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains(ScriptLocalization.ErrorWonderKingCannotLeaveAlliance), 10));
 		}
 
 		[Fact]
-		public void OpenAndClearAllianceGifts()
+		public void OpenClearAndCollectAllianceGifts()
 		{
 			Boot.Start();
 			SAlliance a = Create("Wolves", "WLF");
+			using Device bob = new Device();
+			Join(bob, a.Id);
 			lock (Boot.Server.Sync)
 			{
-				Boot.Server.GiveAllianceGift(Me, 1);
-				Boot.Server.GiveAllianceGift(Me, 2);
+				Boot.Server.GiveAllianceGift(bob.Player, 1);
+				Boot.Server.GiveAllianceGift(bob.Player, 2);
 			}
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.PlayerAllianceGifts.Count == 2, 5));
+			OpenAlliance();
+			Tap("menuHolderGrid/Gifts", 0.6f);
 			UIAllianceGifts window = GameManager.Instance.uiScripts.uiAllianceGifts;
-			window.gameObject.SetActive(true);
-			PlayerLoop.Run(0.3f);
 			UIAllianceGift[] gifts = Rows<UIAllianceGift>(window.grid);
-			Assert.Equal(2, gifts.Length);
+			Assert.Equal(new[] { "10 Gift Points", "20 Gift Points" }, gifts.Select(g => g.giftPoints.text).OrderBy(t => t));
 			int items = Me.Item("1");
-			UICamera.Notify(gifts[0].openGiftButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
+			Tap(gifts[0].openGiftButton);
 			Assert.False(gifts[0].isAvailable);
-			lock (Boot.Server.Sync)
-				Assert.Equal(items + 1, Me.Item("1"));
-			UICamera.Notify(window.clearButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			Assert.Single(Game.Instance.PlayerAllianceGifts);
+			Assert.Equal(items + 1, Me.Item("1"));
+			Tap(gifts[0].clearGiftButton);
+			Assert.Single(Rows<UIAllianceGift>(window.grid));
 			lock (Boot.Server.Sync)
 				Assert.Single(Me.AllianceGifts);
+
+			Tap("uiAllianceGifts/Collect All");
+			Assert.True(gifts[1].isAvailable);
+			Assert.Equal(0, Requests("city.allianceHandler.collectAllGifts"));
 		}
 
 		[Fact]
@@ -297,23 +393,67 @@ namespace ClientTests
 			Create("Wolves", "WLF");
 			lock (Boot.Server.Sync)
 			{
-				Me.AlliancePoints = 120;
+				Me.AlliancePoints = 300;
 				Boot.Server.Refresh(Me, "alliancePoints");
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.AlliancePoints == 120, 5));
-			UIAllianceStore store = Window<UIAllianceStore>();
-			store.grid.gameObject.SetActive(true);
-			UIAllianceStoreItem row = Rows<UIAllianceStoreItem>(store.grid).Single(r => r.cost.text == "50");
-			int had = Me.Item("1");
-			UICamera.Notify(row.gameObject, "OnClick", null);
-			PlayerLoop.RunFrame();
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.AlliancePoints == 300, 5));
+			OpenAlliance();
+			Tap("menuHolderGrid/Store", 0.6f);
+			UIAllianceStore store = GameObject.Find("Alliance Store").GetComponent<UIAllianceStore>();
 			UIMoreItemsSlider slider = GameManager.Instance.uiScripts.uiBuyUserItemOverlay.moreItemsSlider;
-			slider.slider.value = 1;
-			UICamera.Notify(slider.getItemButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
-			Assert.Equal(20, Game.Instance.AlliancePoints);
+			int[] had = { Me.Item("1"), Me.Item("2") };
+			foreach (string cost in new[] { "50", "200" }) {
+				Tap(Rows<UIAllianceStoreItem>(store.grid).Single(r => r.cost.text == cost), 0.1f);
+				Tap(slider.getItemButton);
+			}
+			Assert.Equal(50, Game.Instance.AlliancePoints);
+			Assert.Equal(new[] { had[0] + 1, had[1] + 1 }, new[] { Me.Item("1"), Me.Item("2") });
+			Assert.Contains("AlliancePoints: [b]50[/b]", Show("Alliance Store"));
+
+			UIAllianceStoreItem dear = Rows<UIAllianceStoreItem>(store.grid).Single(r => r.cost.text == "300");
+			Assert.Equal(Color.red, dear.cost.color);
+			Tap(dear, 0.1f);
+			Tap(slider.getItemButton);
+			Assert.Equal(2, Requests("city.storeItemsHandler.purchaseItem"));
+		}
+
+		[Fact]
+		public void TradingNeedsAMarketplace()
+		{
+			Boot.Start();
+			Create("Wolves", "WLF");
+			OpenAlliance();
+			Tap("menuHolderGrid/Trade");
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains("title: " + ScriptLocalization.NoTradeHouseTitle), 5));
+			Assert.False(GameManager.Instance.uiWindows.buildingDetails.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void HelpAllianceMembersFromTheHelpRequests()
+		{
+			Boot.Start(1);
+			SAlliance a = Create("Wolves", "WLF");
+			using Device bob = new Device(), carl = new Device();
+			foreach (Device member in new[] { bob, carl }) {
+				Join(member, a.Id);
+				member.Request("city.cityHandler.startUpgrade", new JsonObject { ["tile_id"] = 3, ["type_id"] = 5, ["slot"] = 1 });
+				member.Request("city.cityHandler.requestHelp", new JsonObject { ["type"] = "upgrade" });
+			}
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.helpAllButton.activeSelf, 5));
+			OpenAlliance();
+			Tap("menuHolderGrid/Help", 0.6f);
+			UIHelpRequestsView view = GameManager.Instance.uiScripts.uiHelpRequestView;
+			Assert.Contains("userName: " + bob.Player.Name, Show("uiHelpRequestView/grid"));
+			Tap(Rows<UIHelpRequest>(view.grid).Single(r => r.userId == bob.Id).helpButton);
 			lock (Boot.Server.Sync)
-				Assert.Equal(had + 2, Me.Item("1"));
+				Assert.Equal(1, (int)bob.Player.Builders[1].Info["helps_received"]);
+			Tap("helpAllButton");
+			lock (Boot.Server.Sync)
+			{
+				Assert.Equal(1, (int)carl.Player.Builders[1].Info["helps_received"]);
+				Assert.Equal(20, Me.AlliancePoints);
+			}
+			Assert.False(GameManager.Instance.uiComponents.helpAllButton.activeSelf);
 		}
 
 		// The kingdom view opened with the switch button, then a tap on the tile at x/y (the tile becomes active).

@@ -243,29 +243,36 @@ namespace ClientTests
 		public void TradeSendsResourcesToAnAlly()
 		{
 			Boot.Start();
-			GameServer.Player other = Neighbour(2, 0);
+			Boot.Run("click Tile 2/Collider");
+			Boot.Run("click Construct Building/marketplace");
+			PlayerLoop.Run(0.2f);
+			UICamera.Notify(GameManager.Instance.uiWindows.buildingRequirements.GetComponent<UIBuildingRequirements>().header.buildButton.gameObject, "OnClick", null);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.hasMarketplaceBuilding, 5));
+			GameServer.Alliance a = AllianceTests.Create("Wolves", "WLF");
+			using Device ally = new Device();
+			ally.Request("city.allianceHandler.join", new System.Text.Json.Nodes.JsonObject { ["id"] = a.Id });
+			GameServer.Player other = ally.Player;
 			lock (Boot.Server.Sync)
-			{
-				GameServer.Alliance a = Boot.Server.State.NewAlliance("Wolves", "WLF", other);
-				a.Members.AddRange(new[] { other.Id, Me.Id });
-				other.AllianceId = Me.AllianceId = a.Id;
-				Me.Buildings[20] = new GameServer.Bld { Type = BuildingsTypes.MARKETPLACE, Level = 1 };
-			}
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
-			OpenKingdom();
-			Tap(other.X, other.Y);
-			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowSendResourcesWindow();
+				(other.X, other.Y) = (Me.X + 2, Me.Y);
+			Boot.Run("click Alliance Button");
+			PlayerLoop.Run(0.5f);
+			Boot.Run("click menuHolderGrid/Trade");
+			PlayerLoop.Run(0.5f);
+			Assert.Contains("nameLabel: " + other.Name, Boot.Run("show marketplace/grid"));
+			Boot.Run("click marketplace/grid/" + other.Name + "/button");
 			PlayerLoop.Run(0.3f);
 			UISendResources window = GameManager.Instance.uiScripts.uiSendResources;
-			Assert.True(window.gameObject.activeInHierarchy);
+			Assert.Contains("destinationInfo: " + I2.Loc.ScriptLocalization.SendingResourceTo + ": [fff4b8]" + other.Name, Boot.Run("show uiSendResources"));
 			window.resourceSelectors[0].slider.value = 1;
 			PlayerLoop.RunFrame();
-			UICamera.Notify(window.startMarchButton.gameObject, "OnClick", null);
+			Boot.Run("click uiSendResources/startMarchButton");
 			PlayerLoop.Run(0.5f);
-			Assert.True(Sent((int)March.Type.Trade)["resources"]["1"].GetValue<int>() > 0);
+			System.Text.Json.Nodes.JsonObject march = Sent((int)March.Type.Trade);
+			Assert.True(march["resources"]["1"].GetValue<int>() > 0);
+			Assert.Equal(new[] { other.X, other.Y }, new[] { (int)march["finishCoordinateX"].GetValue<double>(), (int)march["finishCoordinateY"].GetValue<double>() });
 			lock (Boot.Server.Sync)
 				Assert.Equal("trade", (string)other.Reports.First()["type"]);
 		}
+
 	}
 }

@@ -1,11 +1,12 @@
 // Replacement for the NGUI infinite-list add-on (InfiniteListPopulator, InfiniteItemBehavior): keeps the values and does the work without drawing.
+// The add-on is the project's own copy (its populator hands each entry to the client's row), so it is built with the client.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Shows a long data list through a small pool of rows: one row (a copy of itemPrefab under table)
-/// per data entry, up to poolSize, each told which entry it shows.
+/// per data entry, up to poolSize, each told which entry it shows and handed that entry.
 /// </summary>
 public class InfiniteListPopulator : MonoBehaviour
 {
@@ -34,8 +35,18 @@ public class InfiniteListPopulator : MonoBehaviour
 			b.listPopulator = this;
 			b.itemDataIndex = i;
 			b.itemNumber = i;
+			PopulateListItemWithIndex(item, i);
 		}
 		table.Reposition();
+	}
+
+	/// <summary>Hands the entry to its row: an alliance to the join list's row.</summary>
+	void PopulateListItemWithIndex (Transform item, int dataIndex)
+	{
+		Alliance alliance = mData[dataIndex] as Alliance;
+		UIJoinAllianceItem row = item.GetComponent<UIJoinAllianceItem>();
+		if (alliance != null && row != null)
+			row.SetAlliance(alliance.Leader, alliance.Name, alliance.Acronym, alliance.ID, alliance.CountryCode, alliance);
 	}
 }
 

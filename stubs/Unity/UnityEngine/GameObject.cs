@@ -157,8 +157,9 @@ namespace UnityEngine
 			m_Dying = true;
 			if (was) Lifecycle.Deactivated(this);
 			foreach (Transform ch in m_Transform.m_Children.ToArray()) ch.gameObject.DestroyNow();
-			foreach (Component c in m_Components.ToArray()) c.Remove();
+			// Leaves its parent while its transform still counts as alive (a removed transform equals null).
 			m_Transform.SetParent(null, false);
+			foreach (Component c in m_Components.ToArray()) c.Remove();
 			m_Destroyed = true;
 			s_Live.Remove(this);
 		}
