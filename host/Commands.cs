@@ -1,6 +1,7 @@
 // The start: the player's input as typed commands (wait, click, call, input, show, dump), run on the main thread.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -28,13 +29,15 @@ namespace Host
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
-					// The path is the longest run of words that names an input; the rest is the text.
-					int end = Enumerable.Range(3, Math.Max(0, words.Length - 3)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
+					// The path is the longest run of words that names an input; the rest is the text (it may be empty).
+					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
 					input.value = string.Join(" ", words.Skip(end));
 					input.Submit();
 					PlayerLoop.RunFrame();
 					return "typed into " + Path(input.gameObject);
+				case "tap":
+					return Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				case "show":
 					return Show(string.Join(" ", words.Skip(1)));
 				case "dump":
@@ -45,6 +48,22 @@ namespace Host
 			} catch (Exception e) {
 				return "error: " + (e is TargetInvocationException ? e.InnerException : e);
 			}
+		}
+
+		// A player's tap on the kingdom map where it shows the map coordinate (x, y): the finger goes down and up there.
+		static string Tap(float x, float y)
+		{
+			KingdomGridHandler grid = KingdomGridHandler.Instance;
+			if (grid == null || !grid.gameObject.activeInHierarchy)
+				return "the kingdom map is not shown";
+			Vector3 screen = grid.KingdomCamera.WorldToScreenPoint(grid.transform.TransformPoint(GridHelperClass.Instance.GridToWorld(x, y)));
+			if (screen.x < 0 || screen.y < 0 || screen.x > Screen.width || screen.y > Screen.height)
+				return "(" + x + ", " + y + ") is not on the screen";
+			FingerGestures.Press(screen);
+			PlayerLoop.RunFrame();
+			FingerGestures.Release(screen);
+			PlayerLoop.RunFrame();
+			return "tapped the map at (" + x + ", " + y + ")";
 		}
 
 		// A live component of the type (inactive ones too), else the type's static Instance.
@@ -132,12 +151,34 @@ namespace Host
 
 		static GameObject Find(string path)
 		{
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name).
+			int mark = path.IndexOf('#');
+			if (mark > 0) {
+				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
+				Transform parent = Find(path.Substring(0, start - 1)).transform;
+				string name = path.Substring(start, mark - start);
+				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
+				GameObject row = parent.Cast<Transform>().Where(c => c.name == name).ElementAt(n - 1).gameObject;
+				return end < 0 ? row : Below(row.transform, path.Substring(end + 1));
+			}
 			GameObject go = GameObject.Find(path);
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;
+		}
+
+		// The object at PATH under the row, a step NAME#N picking the N-th child of that name.
+		static GameObject Below(Transform row, string path)
+		{
+			foreach (string step in path.Split('/')) {
+				int mark = step.IndexOf('#');
+				string name = mark < 0 ? step : step.Substring(0, mark);
+				row = row.Cast<Transform>().Where(c => c.name == name).ElementAtOrDefault(mark < 0 ? 0 : int.Parse(step.Substring(mark + 1)) - 1)
+					?? throw new ArgumentException("no object at " + path);
+			}
+			return row.gameObject;
 		}
 
 		static string Path(GameObject go)

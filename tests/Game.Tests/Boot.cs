@@ -27,19 +27,27 @@ namespace ClientTests
 			return Server;
 		}
 
-		// A new server and a new install of the client (empty PlayerPrefs), started as the player starts it.
-		public static GameManager Start(double timeScale = 0.001)
+		// A new server (set up by setUp before anyone logs in) and a new install of the client (empty PlayerPrefs),
+		// started as the player starts it.
+		public static GameManager Start(double timeScale = 0.001, Action<Server> setUp = null)
 		{
 			Server?.Stop();
+			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
+			StartServer(0, timeScale);
+			setUp?.Invoke(Server);
+			return Relaunch();
+		}
+
+		// The client started again on the same device (its PlayerPrefs kept) against the same server.
+		public static GameManager Relaunch()
+		{
 			PlayerLoop.Reset();
 			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
-			PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid() + ".json");
 			// The client's statics, as a new process has them.
 			GameManager.isGameInit = GameManager.isMailOpen = UIChangeCountryFlagModal.isAllianceCountryFlagSelector = false;
 			UIWindow.mHistory.Clear();
 			UIWindow.mFading.Clear();
 			UIWindow.SetActiveWindow(null);
-			StartServer(0, timeScale);
 			GameManager gm = Host.Scene.Build();
 			Assert.True(InCity(), "the client did not reach its city");
 			return gm;
