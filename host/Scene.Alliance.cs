@@ -10,9 +10,9 @@ namespace Host
 	{
 		// The alliance windows, opened from the HUD's alliance button: the join window (its list with the search and
 		// the create form), the profile with its menu (members, manage, gifts, store, help, trade, mail all, leave),
-		// the member and rank modals, the manage window with its invites and recruitment pages, the flag modal; the
-		// user menu's alliance buttons and the invitation buttons of a conversation; the marketplace's member list and
-		// the send-resources window with one selector per resource.
+		// the member and rank modals, the manage window with its invites and recruitment pages, the flag modal; a
+		// castle's invite button and the invitation buttons of a conversation; the marketplace's member list and the
+		// send-resources window with one selector per resource.
 		static void Alliance(GameManager gm)
 		{
 			Transform root = gm.transform;
@@ -172,17 +172,12 @@ namespace Host
 			Wired(request.helpButton, request, "HelpUser");
 			EventDelegate.Add(gm.uiComponents.helpAllButton.AddComponent<UIButton>().onClick, new EventDelegate(help, "HelpAllUsers"));
 
-			// Each window closes with its close button.
+			// Each window goes back with its back button.
 			foreach (UIPanel window in new[] { join, gm.uiWindows.allianceProfile, gm.uiWindows.allianceMembersViews, manageWindow.GetComponent<UIPanel>(),
 				gm.uiWindows.allianceManagementWindows, gifts.GetComponent<UIPanel>(), storeWindow.GetComponent<UIPanel>(), gm.uiWindows.helpRequests })
-				Child(window.transform, "Close").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
+				Child(window.transform, "Back").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 
-			// The user menu's and a castle's invite buttons; a conversation's invitation buttons.
-			UIUserMenu userMenu = gm.uiScripts.uiUserMenu;
-			gm.uiWindows.userMenuOverlay = userMenu.GetComponent<UIPanel>();
-			Wired(userMenu.joinAllianceButton, userMenu, "JoinAlliance");
-			Wired(userMenu.applyToAllianceButton, userMenu, "ApplyToAlliance");
-			Wired(userMenu.inviteInAllianceButton, userMenu, "InviteInAlliance");
+			// A castle's invite button; a conversation's invitation buttons.
 			KingdomTileDetailsWindow castle = gm.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>();
 			ButtonTo(castle.buttonsForOtherCities.transform, "Invite", castle, "InviteInAlliance");
 			UIConversation conversation = gm.uiScripts.uiConversation;
@@ -190,7 +185,6 @@ namespace Host
 			ButtonTo(conversation.invitationButtonsArea.transform, "Reject", conversation, "RejectAllianceInvite");
 
 			// Trade: the marketplace's page of the building window lists the members, a row's button sends resources.
-			gm.uiWindows.buildingDetails = gm.uiScripts.uiBuildingDetails.GetComponent<UIPanel>();
 			UIMembersViewMarketplace market = gm.uiScripts.uiBuildingDetails.contentType.marketplace.GetComponent<UIMembersViewMarketplace>();
 			market.grid.gameObject.SetActive(true);
 			UIMemberStatsItem ally = market.rowPrefab.GetComponent<UIMemberStatsItem>();

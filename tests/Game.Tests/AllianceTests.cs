@@ -180,7 +180,7 @@ namespace ClientTests
 			Assert.DoesNotContain(Me.Id, Alliance(bears).Applications);
 		}
 
-		// Another player's castle on the map, two tiles east of the player's.
+		// Another player's castle on the map, dx tiles east of the player's.
 		static void Neighbour(Device device, int dx)
 		{
 			lock (Boot.Server.Sync)
@@ -197,7 +197,7 @@ namespace ClientTests
 			SAlliance a = Create("Wolves", "WLF");
 			using Device ann = new Device(), ben = new Device(), cid = new Device(), dan = new Device();
 			Neighbour(cid, 2);
-			Neighbour(dan, 4);
+			Neighbour(dan, -2);
 			MapTests.OpenKingdom();
 			foreach (Device invited in new[] { cid, dan }) {
 				MapTests.Tap(invited.Player.X, invited.Player.Y);
@@ -300,7 +300,7 @@ namespace ClientTests
 
 			OpenAlliance();
 			Tap("allianceProfile/countryFlagButton", 0.6f);
-			Tap("changeCountryFlag/grid/Germany");
+			Tap("grid/Germany");
 			Assert.True(PlayerLoop.RunUntil(() => Alliance(a.Id).CountryCode == "DE", 5));
 			Assert.Equal("DE", ((UIAllianceProfile)Host.Commands.Live(typeof(UIAllianceProfile))).countryFlag.spriteName);
 
