@@ -73,13 +73,16 @@ namespace Host
 			allianceFlag.flag = profile.countryFlag;
 			allianceFlag.isAlliance = true;
 
-			// The members list: its pages are under the view holder; member rows' button manages the member; the rank
-			// header rows carry no flag or avatar.
+			// The members list: its pages (members, a rank's privileges) are under the view holder; member rows' button
+			// manages the member; the rank header rows carry no flag or avatar.
 			members.viewHolder.SetActive(true);
 			UIMembersView view = gm.uiScripts.uiMembersView;
 			view.transform.SetParent(members.viewHolder.transform, false);
 			view.GetComponent<UIPanel>();
 			members.MemberView = view.gameObject;
+			UIAllianceRankDescription ranks = gm.uiWindows.allianceRankPrivileges.GetComponent<UIAllianceRankDescription>();
+			ranks.transform.SetParent(members.viewHolder.transform, false);
+			members.AllianceRankPrivilegesDescription = ranks.gameObject;
 			view.grid.gameObject.SetActive(true);
 			UIMemberStatsItem member = view.rowPrefab.GetComponent<UIMemberStatsItem>();
 			member.gameObject.AddComponent<UIWidget>();
@@ -198,6 +201,7 @@ namespace Host
 				UIResourceSelector resource = Child(send.transform, type.ToString()).AddComponent<UIResourceSelector>();
 				resource.resourceType = type;
 				resource.slider = Child(resource.transform, "Slider").AddComponent<UISlider>();
+				resource.input.gameObject.SetActive(true);
 				foreach (Component part in new Component[] { resource.slider, resource.slider.thumb, resource.slider.backgroundWidget })
 					part.gameObject.AddComponent<BoxCollider>();
 				send.resourceSelectors.Add(resource);

@@ -1,10 +1,8 @@
 // Jobs G1-G8, B5 (helping members) and J1: alliances (create, join, officers, members, profile, leave, gifts, store, help)
 // and the wonder's titles; each job starts from the HUD's alliance button.
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using I2.Loc;
 using SPlayer = GameServer.Player;
@@ -132,7 +130,8 @@ namespace ClientTests
 			}
 		}
 
-		// The inbox row of the newest conversation, opened as the player taps it in the mail window.
+		// The HUD's mail button (its handler: the button is laid out with the mail windows), then a tap on the inbox row
+		// of the newest conversation.
 		static void OpenNewestConversation()
 		{
 			UIInbox inbox = GameManager.Instance.uiScripts.uiInbox;
