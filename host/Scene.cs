@@ -72,7 +72,7 @@ namespace Host
 			GameObject switchView = Child(root.transform, "Switch View Button");
 			Child(switchView.transform, "Sprite").AddComponent<UISprite>();
 			Child(switchView.transform, "Label").AddComponent<UILabel>();
-			switchView.AddComponent<UISwitchViewButton>();
+			EventDelegate.Add(switchView.AddComponent<UIButton>().onClick, new EventDelegate(switchView.AddComponent<UISwitchViewButton>(), "SwitchGameView"));
 			gm.uiComponents.switchViewButton = switchView;
 			// The HUD parts that are on screen from the start.
 			gm.uiScripts.uiQueue.gameObject.SetActive(true);
