@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Host
@@ -151,17 +152,20 @@ namespace Host
 
 		static GameObject Find(string path)
 		{
-			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name).
+			// A step NAME#N is the N-th child of that name (rows laid out from one prefab share their name); a * in a name
+			// stands for any run of characters (rows named after their data).
 			int mark = path.IndexOf('#');
 			if (mark > 0) {
 				int start = path.LastIndexOf('/', mark) + 1, end = path.IndexOf('/', mark);
 				Transform parent = Find(path.Substring(0, start - 1)).transform;
-				string name = path.Substring(start, mark - start);
+				Regex name = Names(path.Substring(start, mark - start), "^");
 				int n = int.Parse(path.Substring(mark + 1, (end < 0 ? path.Length : end) - mark - 1));
-				GameObject row = parent.Cast<Transform>().Where(c => c.name == name).ElementAt(n - 1).gameObject;
+				GameObject row = parent.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAt(n - 1).gameObject;
 				return end < 0 ? row : Below(row.transform, path.Substring(end + 1));
 			}
 			GameObject go = GameObject.Find(path);
+			if (go == null && path.Contains('*'))
+				go = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => Names(path, "(^|/)").IsMatch(Path(o))).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 			if (go == null)
 				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)
@@ -169,13 +173,16 @@ namespace Host
 			return go;
 		}
 
+		// A pattern for names (or the end of a path) in which * stands for any run of characters within a name.
+		static Regex Names(string pattern, string start) => new Regex(start + string.Join("[^/]*", pattern.Split('*').Select(Regex.Escape)) + "$");
+
 		// The object at PATH under the row, a step NAME#N picking the N-th child of that name.
 		static GameObject Below(Transform row, string path)
 		{
 			foreach (string step in path.Split('/')) {
 				int mark = step.IndexOf('#');
-				string name = mark < 0 ? step : step.Substring(0, mark);
-				row = row.Cast<Transform>().Where(c => c.name == name).ElementAtOrDefault(mark < 0 ? 0 : int.Parse(step.Substring(mark + 1)) - 1)
+				Regex name = Names(mark < 0 ? step : step.Substring(0, mark), "^");
+				row = row.Cast<Transform>().Where(c => name.IsMatch(c.name)).ElementAtOrDefault(mark < 0 ? 0 : int.Parse(step.Substring(mark + 1)) - 1)
 					?? throw new ArgumentException("no object at " + path);
 			}
 			return row.gameObject;
