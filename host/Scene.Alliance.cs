@@ -1,6 +1,5 @@
 // The start: the alliance windows of the scene.
 using System;
-using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
@@ -10,8 +9,8 @@ namespace Host
 	{
 		// The alliance windows, opened from the HUD's alliance button: the join window (its list with the search and
 		// the create form), the profile with its menu (members, manage, gifts, store, help, trade, mail all, leave),
-		// the member and rank modals, the manage window with its invites and recruitment pages, the flag modal; a
-		// castle's invite button and the invitation buttons of a conversation; the marketplace's member list and the
+		// the member and rank modals, the manage window with its invites and recruitment pages (the flag modal is the
+		// social scene's); a castle's invite button and the invitation buttons of a conversation; the marketplace's member list and the
 		// send-resources window with one selector per resource.
 		static void Alliance(GameManager gm)
 		{
@@ -140,16 +139,6 @@ namespace Host
 			invite.gameObject.AddComponent<UIWidget>();
 			invite.inviteButton.gameObject.SetActive(true);
 			invite.rejectButton.gameObject.SetActive(true);
-
-			// The flag modal lists a row per flag of its atlas (a sprite per country the system knows, and the unknown "XX").
-			UIChangeCountryFlagModal flags = gm.uiComponentsSpecific.changeCountryFlag.GetComponent<UIChangeCountryFlagModal>();
-			gm.uiComponentsSpecific.countryDetection.gameObject.SetActive(true);
-			flags.grid.gameObject.SetActive(true);
-			flags.countrySelection.GetComponent<UICountryFlagSelection>();
-			flags.countrySelection.AddComponent<UIWidget>();
-			flags.flagAtlas.spriteList.Add(new UISpriteData { name = "XX" });
-			foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
-				flags.flagAtlas.spriteList.Add(new UISpriteData { name = new RegionInfo(culture.Name).TwoLetterISORegionName });
 
 			// The gifts window: a row per gift (open, then clear), clear-all and collect-all; the HUD's gifts badge is on.
 			gm.uiScripts.uiAllianceGiftsNotify.gameObject.SetActive(true);

@@ -130,13 +130,12 @@ namespace ClientTests
 			}
 		}
 
-		// The HUD's mail button (its handler: the button is laid out with the mail windows), then a tap on the inbox row
-		// of the newest conversation.
+		// The HUD's mail button, then a tap on the inbox row of the newest conversation.
 		static void OpenNewestConversation()
 		{
 			UIInbox inbox = GameManager.Instance.uiScripts.uiInbox;
 			int count = inbox.conversations.Count;
-			Boot.Run("call GameManager OpenMail");
+			Tap("Mail Button", 0.1f);
 			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count > count || count > 0 && inbox.gameObject.activeInHierarchy, 5));
 			PlayerLoop.Run(0.3f);
 			string row = inbox.messageGameObject.grid.transform.Cast<Transform>().Select(t => t.name).Where(n => n.StartsWith("conversation_")).Max();
