@@ -9,6 +9,7 @@ public partial class Server
 	public readonly Dictionary<int, Player> Kings = new();                        // kingdom -> holder of its wonder
 	public readonly Dictionary<int, Dictionary<int, int>> Titles = new();         // kingdom -> title -> user
 	readonly Dictionary<int, JsonObject> m_Rallies = new();                       // owner id -> rally
+	readonly Dictionary<int, DateTime> m_WonderProtected = new();                 // kingdom -> end of its wonder's protection
 
 	static int CellOf(int x, int y) => y / CellH * CellsPerRow + x / CellW;
 	static JsonObject At(int x, int y, int k) => new() { ["x"] = x, ["y"] = y, ["k"] = k };
@@ -50,17 +51,23 @@ public partial class Server
 			return J.Ok();
 		});
 
+		// A castle without an embassy answers level 0; the wonder's embassy is its garrison.
 		On("city.cityHandler.getTargetEmbassy", (s, b) =>
 		{
-			var target = State.Players.FirstOrDefault(p => p.X == J.I(b["x"]) && p.Y == J.I(b["y"]));
-			if (target == null || target.Level(16) == 0) return J.Err("target has no embassy");
+			int x = J.I(b["x"]), y = J.I(b["y"]);
+			if (IsWonder(x, y)) return J.Ok(EmbassyNode(x, y, 1, WonderCapacity(x, y)));
+			var target = State.Players.FirstOrDefault(p => p.X == x && p.Y == y);
+			if (target == null) return J.Err("no castle there");
 			return J.Ok(EmbassyNode(target));
 		});
 
+		// By the ally's id, or by the kingdom for the troops in its wonder.
 		On("city.cityHandler.recallReinforcements", (s, b) =>
 		{
 			var p = Me(s);
-			var m = p.Marches.FirstOrDefault(x => x.Type == 11 && x.Phase == "stationed" && State.Players.Any(t => t.Id == J.I(b["playerId"]) && t.X == x.ToX && t.Y == x.ToY));
+			var wonder = b["playerId"] == null ? Tables.List("wonders").FirstOrDefault(w => J.I(w["k"]) == J.I(b["kingdomId"])) : null;
+			var m = p.Marches.FirstOrDefault(x => x.Type == 11 && x.Phase == "stationed" && (wonder != null ? J.I(wonder["x"]) == x.ToX && J.I(wonder["y"]) == x.ToY
+				: State.Players.Any(t => t.Id == J.I(b["playerId"]) && t.X == x.ToX && t.Y == x.ToY)));
 			if (m == null) return J.Err("no reinforcements there");
 			Recall(m);
 			return J.Ok();
@@ -69,8 +76,12 @@ public partial class Server
 		On("city.cityHandler.releaseReinforcements", (s, b) =>
 		{
 			var p = Me(s);
+			// Each owner's entry for this castle empties (a recall by the owner drops it on the owner's side).
 			foreach (var m in State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.Phase == "stationed" && m.ToX == p.X && m.ToY == p.Y).ToList())
+			{
+				Push(m.Owner, "onRefreshReinforcementsSent", ReinforcementNode(m, 0));
 				Recall(m);
+			}
 			return J.Ok();
 		});
 
@@ -87,12 +98,12 @@ public partial class Server
 			var rally = new JsonObject
 			{
 				["owner"] = RallyPlayer(p), ["target"] = new JsonObject { ["item"] = target != null ? RallyPlayer(target) : null,
-					["coordinates2D"] = new JsonObject { ["x"] = x, ["y"] = y }, ["coordinates3D"] = new JsonObject { ["x"] = x, ["y"] = y, ["k"] = p.K } },
+					["coordinates2D"] = new JsonObject { ["x"] = x, ["y"] = y }, ["coordinates3D"] = new JsonObject { ["x"] = x % 512, ["y"] = y % 1024, ["k"] = target?.K ?? p.K } },
 				["minutes"] = minutes, ["troopsCapacity"] = J.I(State.Level(17, p.Level(17))?["totalRallyCapacity"], 2000),
 				["members"] = new JsonArray(new JsonObject { ["player"] = RallyPlayer(p), ["troops"] = troops.DeepClone() }),
 			};
 			var job = Schedule(Scaled(minutes * 60), _ => LaunchRally(p));
-			rally["startAt"] = J.Date(DateTime.UtcNow.AddSeconds(minutes * 60));
+			rally["startAt"] = J.Date(DateTime.UtcNow.AddSeconds(Scaled(minutes * 60)));
 			m_Rallies[p.Id] = rally;
 			m_RallyJobs[p.Id] = job;
 			PushRally(p, rally);
@@ -112,7 +123,7 @@ public partial class Server
 				State.AddTroops(owner.Troops, member["troops"]);
 				Refresh(owner, "troops");
 			}
-			foreach (var m in MembersOf(p.AllianceId)) Push(m, "onRefreshRally", new JsonObject { ["cancelled"] = true, ["owner"] = RallyPlayer(p) });
+			foreach (var m in RallyAudience(p, rally)) Push(m, "onRefreshRally", new JsonObject { ["cancelled"] = true, ["owner"] = RallyPlayer(p) });
 			return J.Ok();
 		});
 
@@ -151,9 +162,14 @@ public partial class Server
 			if (!Kings.TryGetValue(k, out var king) || king != p) return J.Err("only the king can assign titles");
 			if (holder == null || Tables.Config["kingdomTitles"]?[titleId.ToString()] == null) return J.Err("unknown player or title");
 			if (!Titles.TryGetValue(k, out var titles)) Titles[k] = titles = new();
+			var before = State.Find(titles.GetValueOrDefault(titleId));
 			foreach (var t in titles.Where(t => t.Value == holder.Id).ToList()) titles.Remove(t.Key);
 			titles[titleId] = holder.Id;
 			Refresh(holder, "user");
+			if (before != null && before != holder) Refresh(before, "user");
+			// The castles that gain or lose the title show it on the map.
+			foreach (var c in new[] { holder, before }.Where(c => c != null).Distinct())
+				PushTile(c.X, c.Y, new JsonObject { ["castle"] = CastleNode(c) });
 			foreach (var o in State.Players.Where(o => o.K == k))
 				Push(o, "onRefreshTitle", new JsonObject { ["id"] = titleId, ["ownerName"] = holder.Name, ["ownerAllianceAcronym"] = State.Alliance(holder.AllianceId)?.Acronym ?? "" });
 			return J.Ok();
@@ -170,16 +186,66 @@ public partial class Server
 		["allianceId"] = p.AllianceId, ["allianceRank"] = p.AllianceRank, ["avatarId"] = p.AvatarId, ["x"] = p.X, ["y"] = p.Y,
 	};
 
-	void PushRally(Player owner, JsonObject rally)
+	/// The rally as its side sees it: the attackers its members and their troops; the defenders the troops stationed
+	/// with the target, who sent them, and the room left in its embassy (or the wonder).
+	JsonObject RallyNode(JsonObject rally, bool offensive)
 	{
 		var node = (JsonObject)rally.DeepClone();
-		node["troopsRallied"] = ((JsonArray)rally["members"]).Sum(m => State.TroopCount(m["troops"]));
-		foreach (var m in MembersOf(owner.AllianceId)) Push(m, "onRefreshRally", node);
+		if (!offensive)
+		{
+			int x = J.I(rally["target"]?["coordinates2D"]?["x"]), y = J.I(rally["target"]?["coordinates2D"]?["y"]);
+			var target = State.Players.FirstOrDefault(o => o.X == x && o.Y == y);
+			node["members"] = J.Arr(State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.Phase == "stationed" && m.ToX == x && m.ToY == y)
+				.Select(m => (JsonNode)new JsonObject { ["player"] = RallyPlayer(m.Owner), ["troops"] = m.Troops.DeepClone() }));
+			node["troopsCapacity"] = target != null ? J.L(State.Level(16, target.Level(16))?["totalReinforceCapacity"]) : WonderCapacity(x, y);
+		}
+		node["troopsRallied"] = ((JsonArray)node["members"]).Sum(m => State.TroopCount(m["troops"]));
+		return node;
 	}
 
+	static bool Attacks(Player p, Player owner) => p == owner || p.AllianceId != 0 && p.AllianceId == owner.AllianceId;
+
+	/// The rally's defender: the target's castle, or the king holding the wonder it marches on.
+	Player Defender(JsonObject rally) =>
+		State.Find(J.I(rally["target"]?["item"]?["id"])) ?? Kings.GetValueOrDefault(J.I(rally["target"]?["coordinates3D"]?["k"]));
+
+	/// Who follows a rally: the owner's alliance (offensive) and the defender's (defensive), or the defender alone.
+	bool Follows(Player p, Player owner, JsonObject rally)
+	{
+		var defender = Defender(rally);
+		return Attacks(p, owner) || p == defender || defender != null && p.AllianceId != 0 && p.AllianceId == defender.AllianceId;
+	}
+
+	IEnumerable<Player> RallyAudience(Player owner, JsonObject rally) => State.Players.Where(p => Follows(p, owner, rally)).ToList();
+
+	void PushRally(Player owner, JsonObject rally)
+	{
+		foreach (var m in RallyAudience(owner, rally)) Push(m, "onRefreshRally", RallyNode(rally, Attacks(m, owner)));
+	}
+
+	/// The defenders of a castle or wonder see who reinforces it, and with how many, in the rallies against it.
+	void PushDefense(March stationed, int x, int y, bool removed)
+	{
+		foreach (var r in m_Rallies.Where(r => J.I(r.Value["target"]?["coordinates2D"]?["x"]) == x && J.I(r.Value["target"]?["coordinates2D"]?["y"]) == y).ToList())
+		{
+			var owner = State.Find(r.Key);
+			var member = new JsonObject { ["rallyId"] = owner.Id, ["member"] = new JsonObject { ["player"] = RallyPlayer(stationed.Owner), ["troops"] = stationed.Troops.DeepClone() } };
+			if (removed) member["isRemoved"] = true;
+			foreach (var a in RallyAudience(owner, r.Value).Where(a => !Attacks(a, owner))) Push(a, "onRefreshRallyMember", member);
+			PushRally(owner, r.Value);
+		}
+	}
+
+	/// A player's rallies at start: the ones of the alliance, and the ones against it.
+	JsonArray RalliesFor(Player p, bool offensive) =>
+		J.Arr(m_Rallies.Where(r => State.Find(r.Key) is { } owner && Follows(p, owner, r.Value) && Attacks(p, owner) == offensive)
+			.Select(r => (JsonNode)RallyNode(r.Value, offensive)));
+
+	/// When its time is up the rally marches out: its followers drop it (the owner's march list shows the rally march).
 	void LaunchRally(Player owner)
 	{
 		if (!m_Rallies.Remove(owner.Id, out var rally)) return;
+		foreach (var a in RallyAudience(owner, rally)) Push(a, "onRefreshRally", new JsonObject { ["cancelled"] = false, ["owner"] = RallyPlayer(owner) });
 		var all = new SortedDictionary<(int, int), long>();
 		foreach (var member in ((JsonArray)rally["members"]).OfType<JsonObject>()) State.AddTroops(all, member["troops"]);
 		var m = NewMarch(owner, 14, J.I(rally["target"]?["coordinates2D"]?["x"]), J.I(rally["target"]?["coordinates2D"]?["y"]), State.TroopsNode(all), null);
@@ -200,16 +266,18 @@ public partial class Server
 			return J.Err("March size is bigger than troop(s) capacity");
 		var target = State.Players.FirstOrDefault(o => o.X == x && o.Y == y);
 		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == x && J.I(t["y"]) == y);
+		bool wonder = IsWonder(x, y);
 		switch (type)
 		{
 			case 3 when tile == null || J.S(tile["kind"]) != "resource": return J.Err("no resource field there");
 			case 3 when State.Players.SelectMany(o => o.Marches).Any(m => m.Type == 3 && m.ToX == x && m.ToY == y): return J.Err("ER_DUP_ENTRY: field already occupied");
 			case 9 when tile == null || J.S(tile["kind"]) != "monster": return J.Err("no monster there");
 			case 9 when p.Stamina < 2000: return J.Err("not enough stamina");
-			case 7 or 11 or 13 when target == null || target == p || target.AllianceId != p.AllianceId || p.AllianceId == 0: return J.Err("target is not an ally");
-			case 4 when target == null && tile == null && !IsWonder(x, y): return J.Err("nothing to scout");
+			case 11 when wonder && (p.AllianceId == 0 || WonderKing(x, y)?.AllianceId != p.AllianceId): return J.Err("the wonder is not the alliance's");
+			case 7 or 11 or 13 when !(type == 11 && wonder) && (target == null || target == p || target.AllianceId != p.AllianceId || p.AllianceId == 0): return J.Err("target is not an ally");
+			case 4 when target == null && tile == null && !wonder: return J.Err("nothing to scout");
 			case 13 when !m_Rallies.ContainsKey(target.Id): return J.Err("no rally there");
-			case 11 when ReinforcementsAt(target) + count > J.L(State.Level(16, target.Level(16))?["totalReinforceCapacity"]): return J.Err("embassy is full");
+			case 11 when ReinforcementsAt(x, y) + count > (wonder ? WonderCapacity(x, y) : J.L(State.Level(16, target.Level(16))?["totalReinforceCapacity"])): return J.Err("March size is bigger than troop capacity: the embassy is full");
 		}
 		if ((type == 1 || type == 4) && target != null && ActiveBoosts(target).ContainsKey("peaceShield")) return J.Err("target is protected by a peace shield");
 		if (type == 1) p.Boosts.Remove("peaceShield");
@@ -229,13 +297,20 @@ public partial class Server
 		var castle = State.CastleTile(p);
 		if (p.AllianceId == 0) castle.Remove("allianceAcronym");
 		if (ActiveBoosts(p).ContainsKey("peaceShield")) castle["castleState"] = "shield";
+		castle["titles"] = new JsonObject(Titles.Where(k => k.Value.ContainsValue(p.Id)).Select(k => KeyValuePair.Create(k.Key.ToString(), (JsonNode)k.Value.First(t => t.Value == p.Id).Key)));
 		return castle;
 	}
 
-	bool IsWonder(int x, int y) => Tables.List("wonders").Any(w => J.I(w["x"]) == x && J.I(w["y"]) == y);
+	JsonObject Wonder(int x, int y) => Tables.List("wonders").OfType<JsonObject>().FirstOrDefault(w => J.I(w["x"]) == x && J.I(w["y"]) == y);
 
-	long ReinforcementsAt(Player target) =>
-		State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.ToX == target.X && m.ToY == target.Y).Sum(m => State.TroopCount(m.Troops));
+	bool IsWonder(int x, int y) => Wonder(x, y) != null;
+
+	Player WonderKing(int x, int y) => Kings.GetValueOrDefault(J.I(Wonder(x, y)?["k"]));
+
+	long WonderCapacity(int x, int y) => J.L(Wonder(x, y)?["reinforceCapacity"]);
+
+	long ReinforcementsAt(int x, int y) =>
+		State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.ToX == x && m.ToY == y).Sum(m => State.TroopCount(m.Troops));
 
 	March NewMarch(Player p, int type, int x, int y, JsonNode troops, JsonNode resources)
 	{
@@ -300,18 +375,33 @@ public partial class Server
 			case 9 when tile != null:
 				FightMonster(m, tile);
 				break;
-			case 11 when target != null:
-				m.Phase = "stationed";
+			case 11 when target != null || IsWonder(m.ToX, m.ToY):
 				Push(p, "onRefreshMarch", new JsonObject { ["id"] = m.Id, ["time_left"] = 0 });
-				Push(p, "onReinforcementsSent", ReinforcementNode(m));
-				Push(target, "onReinforcementsReceived", EmbassyNode(target));
+				// One entry a player and target: troops joining the ones already stationed there are added to them.
+				var stationed = p.Marches.FirstOrDefault(x => x != m && x.Type == 11 && x.Phase == "stationed" && x.ToX == m.ToX && x.ToY == m.ToY);
+				if (stationed != null)
+				{
+					var all = new SortedDictionary<(int, int), long>();
+					State.AddTroops(all, stationed.Troops);
+					State.AddTroops(all, m.Troops);
+					stationed.Troops = State.TroopsNode(all);
+					p.Marches.Remove(m);
+					Push(p, "onRefreshReinforcementsSent", ReinforcementNode(stationed));
+				}
+				else
+				{
+					m.Phase = "stationed";
+					Push(p, "onReinforcementsSent", ReinforcementNode(m));
+				}
+				if (target != null) Push(target, "onReinforcementsReceived", EmbassyNode(target));
+				PushDefense(stationed ?? m, m.ToX, m.ToY, false);
 				return;
 			case 13 when target != null && m_Rallies.TryGetValue(target.Id, out var rally):
 				var member = new JsonObject { ["player"] = RallyPlayer(p), ["troops"] = m.Troops.DeepClone(), ["march"] = new JsonObject { ["id"] = m.Id } };
 				((JsonArray)rally["members"]).Add(member);
 				p.Marches.Remove(m);
 				Push(p, "onRefreshMarch", new JsonObject { ["id"] = m.Id, ["time_left"] = 0 });
-				foreach (var a in MembersOf(target.AllianceId)) Push(a, "onRefreshRallyMember", new JsonObject { ["rallyId"] = target.Id, ["member"] = member.DeepClone() });
+				foreach (var a in RallyAudience(target, rally).Where(a => Attacks(a, target))) Push(a, "onRefreshRallyMember", new JsonObject { ["rallyId"] = target.Id, ["member"] = member.DeepClone() });
 				PushRally(target, rally);
 				return;
 		}
@@ -359,9 +449,10 @@ public partial class Server
 		if (m.Type == 11 && m.Phase == "stationed")
 		{
 			var target = State.Players.FirstOrDefault(o => o.X == m.ToX && o.Y == m.ToY);
+			(int x, int y) = (m.ToX, m.ToY);
 			GoHome(m);
-			Push(m.Owner, "onRefreshReinforcementsSent", ReinforcementNode(m, 0));
 			if (target != null) Push(target, "onReinforcementsReleased", EmbassyNode(target));
+			PushDefense(m, x, y, true);
 			return;
 		}
 		double done = (DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds);
@@ -496,7 +587,9 @@ public partial class Server
 		Kings[p.K] = p;
 		if (!Titles.TryGetValue(p.K, out var titles)) Titles[p.K] = titles = new();
 		titles[1] = p.Id;                                                            // title 1 is the king's
+		m_WonderProtected[p.K] = DateTime.UtcNow.AddSeconds(Scaled(J.D(Tables.Section("economy")["wonderProtectionSeconds"], 86400)));
 		Refresh(p, "user");
+		if (Wonder(m.ToX, m.ToY) is { } w) PushTile(m.ToX, m.ToY, new JsonObject { ["wonder"] = WonderNode(w) });
 		var att = Who(p); att["members"] = Members(m, new JsonObject());
 		Report(p, "attack", new JsonObject { ["attacker"] = att, ["defender"] = new JsonObject { ["id"] = 0, ["name"] = "", ["location"] = At(m.ToX, m.ToY, p.K) }, ["battleAt"] = At(m.ToX, m.ToY, p.K), ["winner"] = "attacker", ["targetType"] = "Wonder" });
 		foreach (var o in State.Players.Where(o => o.K == p.K))
@@ -592,37 +685,50 @@ public partial class Server
 	JsonArray IncomingFor(Player p) =>
 		J.Arr(State.Players.SelectMany(o => o.Marches).Where(m => (m.Type == 1 || m.Type == 4) && m.Phase == "going" && m.ToX == p.X && m.ToY == p.Y).Select(m => (JsonNode)IncomingNode(m)));
 
+	/// A wonder's entry is keyed by its kingdom (the client turns it negative).
 	JsonObject ReinforcementNode(March m, long? troops = null)
 	{
 		var target = State.Players.FirstOrDefault(o => o.X == m.ToX && o.Y == m.ToY);
+		var wonder = Wonder(m.ToX, m.ToY);
 		return new JsonObject
 		{
-			["playerId"] = target?.Id ?? 0, ["player"] = target?.Name ?? "", ["allianceAcronym"] = State.Alliance(target?.AllianceId ?? 0)?.Acronym ?? "",
-			["k"] = target?.K ?? 1, ["x"] = m.ToX % 512, ["y"] = m.ToY % 1024, ["troopCount"] = troops ?? State.TroopCount(m.Troops),
+			["playerId"] = target?.Id ?? J.I(wonder?["k"]), ["player"] = target?.Name ?? J.S(wonder?["name"]) ?? "", ["allianceAcronym"] = State.Alliance(target?.AllianceId ?? 0)?.Acronym ?? "",
+			["k"] = target?.K ?? J.I(wonder?["k"], 1), ["x"] = m.ToX % 512, ["y"] = m.ToY % 1024, ["troopCount"] = troops ?? State.TroopCount(m.Troops),
 		};
 	}
 
-	JsonObject EmbassyNode(Player p)
+	JsonObject EmbassyNode(Player p) => EmbassyNode(p.X, p.Y, p.Level(16), J.L(State.Level(16, p.Level(16))?["totalReinforceCapacity"]), p);
+
+	JsonObject EmbassyNode(int x, int y, int level, long capacity, Player owner = null)
 	{
 		var received = new SortedDictionary<(int, int), long>();
 		var sent = new SortedDictionary<(int, int), long>();
 		foreach (var m in State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.Phase == "stationed"))
 		{
-			if (m.ToX == p.X && m.ToY == p.Y) State.AddTroops(received, m.Troops);
-			if (m.Owner == p) State.AddTroops(sent, m.Troops);
+			if (m.ToX == x && m.ToY == y) State.AddTroops(received, m.Troops);
+			if (m.Owner == owner) State.AddTroops(sent, m.Troops);
 		}
 		return new JsonObject
 		{
-			["level"] = p.Level(16), ["troopCapacity"] = J.L(State.Level(16, p.Level(16))?["totalReinforceCapacity"]),
+			["level"] = level, ["troopCapacity"] = capacity,
 			["totalReinforcements"] = new JsonObject { ["received"] = received.Values.Sum(), ["sent"] = sent.Values.Sum() },
 			["reinforcements"] = new JsonObject { ["received"] = State.TroopsNode(received), ["sent"] = State.TroopsNode(sent) },
 		};
 	}
 
+	/// The wonder's tile: protected for a while after it is taken, else contested; its king by name, castle and alliance.
 	JsonObject WonderNode(JsonObject w)
 	{
 		var o = (JsonObject)w.DeepClone();
-		if (Kings.TryGetValue(J.I(w["k"]), out var king)) { o["kingName"] = king.Name; o["kingId"] = king.Id; o["allianceAcronym"] = State.Alliance(king.AllianceId)?.Acronym ?? ""; }
+		int k = J.I(w["k"]);
+		bool protectedNow = m_WonderProtected.TryGetValue(k, out var until) && until > DateTime.UtcNow;
+		o["status"] = protectedNow ? "protected" : "contested";
+		if (protectedNow) o["expireAt"] = J.Date(until);
+		if (Kings.TryGetValue(k, out var king))
+		{
+			o["kingId"] = king.Id; o["name"] = king.Name; o["avatarId"] = king.AvatarId; o["kingX"] = king.X % 512; o["kingY"] = king.Y % 1024; o["kingK"] = king.K;
+			o["allianceId"] = king.AllianceId; o["allianceAcronym"] = State.Alliance(king.AllianceId)?.Acronym ?? ""; o["allianceName"] = State.Alliance(king.AllianceId)?.Name ?? "";
+		}
 		return o;
 	}
 }

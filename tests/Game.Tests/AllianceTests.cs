@@ -468,40 +468,36 @@ namespace ClientTests
 			return tile;
 		}
 
+		// J1: the player takes the wonder with a rally; its titles window shows him king; an ally's castle by the wonder
+		// tapped, its assign title button, a title's row: the ally holds that title.
 		[Fact]
 		public void TheKingSeesTheWonderAndGivesATitle()
 		{
 			Boot.Start();
-			using Device bob = new Device();
+			using Device bob = RallyTests.Ally();
 			lock (Boot.Server.Sync)
-			{
-				Me.X = 770;
-				Me.Y = 512;
-				bob.Player.X = 772;
-				bob.Player.Y = 512;
-				typeof(GameServer.Server).GetMethod("TakeWonder", BindingFlags.NonPublic | BindingFlags.Instance)
-					.Invoke(Boot.Server, new object[] { new GameServer.March { Owner = Me, ToX = 768, ToY = 512 } });
-			}
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
-			Assert.Contains(Game.Instance.User.MyWonderTitles, t => t.Key == 1 && t.Value == 1);
-
-			TapOnMap(768, 512);
-			GameObject details = new GameObject("Wonder Tile Details");
-			details.AddComponent<UIPanel>();
-			details.AddComponent<WonderTileDetailsWindow>().OpenTitlesView();
-			UIWonder wonder = GameManager.Instance.uiWindows.uiWonderView.GetComponent<UIWonder>();
-			Assert.True(PlayerLoop.RunUntil(() => wonder.kingNameLabel.text.EndsWith(Game.Instance.User.Name), 5));
-
-			TapOnMap(772, 512);
-			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().AssignTitle();
+				(bob.Player.X, bob.Player.Y) = (770, 512);
+			RallyTests.TakeTheWonder();
+			MapTests.Tap(768, 512);
+			RallyTests.Click("Wonder Tile Details/ownedButtonsHolder/Titles");
+			Assert.Contains("kingNameLabel: " + I2.Loc.ScriptLocalization.Get("TheKing") + ": <WLF>" + Game.Instance.User.Name, Boot.Run("show Wonder"));
+			RallyTests.Click("Wonder/Back");
+			MapTests.Tap(770, 512);
+			RallyTests.Click("kingdomTileDetails/assignTitleButton");
 			UIWonderAssignTitles titles = GameManager.Instance.uiWindows.uiWonderAssignTitlesView.GetComponent<UIWonderAssignTitles>();
-			PlayerLoop.Run(0.5f);
-			UIWonderTitleItem title = Rows<UIWonderTitleItem>(titles.grid).First();
-			UICamera.Notify(title.assignButton.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.5f);
+			UIWonderTitleItem title = titles.grid.GetComponentsInChildren<UIWonderTitleItem>().First();
+			RallyTests.Tap(title.assignButton);
 			lock (Boot.Server.Sync)
 				Assert.Contains(Boot.Server.Titles[1], t => t.Key != 1 && t.Value == bob.Id);
+			Assert.True(PlayerLoop.RunUntil(() => titles.grid.GetComponentsInChildren<UIWonderTitleItem>().Any(t => t.assignedPlayerLabel.text == "<WLF>" + bob.Player.Name), 5));
+			// The ally's castle now shows its title, and offers no other.
+			RallyTests.Click("Assign Titles/Back");
+			MapTests.Tap(770, 512);
+			int given;
+			lock (Boot.Server.Sync)
+				given = Boot.Server.Titles[1].Single(t => t.Value == bob.Id).Key;
+			Assert.Contains("wonderTitleLabel: " + I2.Loc.ScriptLocalization.Get("The" + (WonderTitleKind)given).ToUpper(), Boot.Run("show kingdomTileDetails"));
+			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().assignTitleButton.gameObject.activeSelf);
 		}
 	}
 }
