@@ -107,7 +107,7 @@ namespace ClientTests
 			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
 			Tap(Me.X + 1, Me.Y + 1);
-			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
+			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0", Show("terrainTileDetails"));
 			Tap(Me.X + 1, Me.Y - 1);
 			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
@@ -342,7 +342,7 @@ namespace ClientTests
 		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			OpenKingdom();
+			Restart(me => me.Items["33"] = 2);
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Assert.Contains("NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
@@ -361,7 +361,7 @@ namespace ClientTests
 		public void NoTeleportWithoutItsItem()
 		{
 			Boot.Start();
-			Restart(me => me.Items.Remove("33"));
+			OpenKingdom();
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Click("terrainTileDetails/teleportButton");
@@ -380,12 +380,13 @@ namespace ClientTests
 			Tap(Me.X + 2, Me.Y);
 			Click("monsterTileDetails/attackButton");
 			SendMaxTroops();
-			Tap(Me.X + 3, Me.Y + 1);
+			int x = Me.X + 3;
+			Tap(x, Me.Y + 1);
 			Click("terrainTileDetails/teleportButton");
 			Click("generalModalWithConfirmation/okButton", 0.5f);
 			Assert.Contains("ActiveMarchesTeleportPopUp", Show("generalModal"));
 			lock (Boot.Server.Sync)
-				Assert.Equal(2, Me.Item("33"));
+				Assert.NotEqual(x, Me.X);
 		}
 
 		[Fact]
