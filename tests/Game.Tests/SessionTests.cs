@@ -19,6 +19,12 @@ namespace ClientTests
 			Assert.Equal(BuildingsTypes.CASTLE, GameManager.buildingTiles[0].Type);
 			Assert.True(Game.Instance.getResource(ResourcesTypes.FOOD).Amount > 0);
 			Assert.Contains("Level/Label: " + GameManager.buildingTiles[0].Level, Boot.Run("show Tile 0"));
+			// No blank twin: each of the client's scripts the scene wires is the one a `call` on its type reaches.
+			GameManager gm = GameManager.Instance;
+			foreach (object holder in new object[] { gm.uiScripts, gm.uiWindows, gm.uiModals, gm.uiComponents })
+				foreach (System.Reflection.FieldInfo field in holder.GetType().GetFields())
+					if (field.GetValue(holder) is Component c && c.GetType().Assembly == typeof(GameManager).Assembly)
+						Assert.Same(c, Host.Commands.Live(c.GetType()));
 		}
 
 		[Fact]
