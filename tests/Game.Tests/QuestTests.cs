@@ -13,14 +13,14 @@ namespace ClientTests
 		static SPlayer Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
 		// The player's start, once its first frames have cleaned the view.
-		static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null)
+		internal static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null)
 		{
 			GameManager gm = Boot.Start(timeScale, setUp);
 			PlayerLoop.Run(0.5f);
 			return gm;
 		}
 
-		static string Click(string path)
+		internal static string Click(string path)
 		{
 			string answer = Boot.Run("click " + path);
 			PlayerLoop.Run(0.3f);

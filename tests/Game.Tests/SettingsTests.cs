@@ -14,20 +14,9 @@ namespace ClientTests
 				return read(Boot.Server.State.Find(Game.Instance.User.Id));
 		}
 
-		// The player's start, once its first frames have cleaned the view.
-		static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null)
-		{
-			GameManager gm = Boot.Start(timeScale, setUp);
-			PlayerLoop.Run(0.5f);
-			return gm;
-		}
+		static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null) => QuestTests.Start(timeScale, setUp);
 
-		static string Click(string path)
-		{
-			string answer = Boot.Run("click " + path);
-			PlayerLoop.Run(0.3f);
-			return answer;
-		}
+		static string Click(string path) => QuestTests.Click(path);
 
 		// The HUD's More button, then the menu's entry for that window.
 		static void OpenMore(string window)
