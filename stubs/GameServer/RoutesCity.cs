@@ -472,7 +472,7 @@ public partial class Server
 	}
 
 	int FreeSeconds(Player p) =>
-		J.I(Tables.Config["vipLevels"]?[VipActive(p) ? p.VipLevel.ToString() : "0"]?["benefits"]?["freeSpeedUp"], J.I(Tables.Section("economy")["freeSpeedUpSeconds"], 300));
+		60 * J.I(Tables.Config["vipLevels"]?[VipActive(p) ? p.VipLevel.ToString() : "0"]?["benefits"]?["freeSpeedUp"], J.I(Tables.Section("economy")["freeSpeedUpSeconds"], 300) / 60);
 
 	void BroadcastHelp(Player owner, string type, Job job)
 	{

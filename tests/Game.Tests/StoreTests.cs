@@ -212,7 +212,8 @@ namespace ClientTests
 			Assert.Contains("activateVIPStatusLabel: VipInactivePopupTitle", Show("activateVIPModal"));
 			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
 			PlayerLoop.Run(0.5f);
-			Assert.Contains("nameLabel: FreeSpeedUp", Show("activateVIPModal/benefitsGrid"));
+			// Level 3 speeds up the last 8 minutes of a timer for free.
+			Assert.Contains("nameLabel: FreeSpeedUp\n/benefitListingPrefab(Clone)/amountLabel: 8m", Show("activateVIPModal/benefitsGrid"));
 			Tap("activateVIPModal/Activate Button");
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Tap(Slider);
