@@ -144,6 +144,9 @@ namespace ClientTests
 			string details = Show("incomingMarchDetails");
 			Assert.Contains("playerName: UserName: " + rival.Player.Name, details);
 			Assert.Contains("marchType: MarchType: MarchTypeAttack", details);
+			// The attack lands: the city's background flashes red.
+			UI2DSprite background = Utils.GetTransform("City View Background", GameManager.Instance.uiComponents.cityScrollView.transform).GetComponent<UI2DSprite>();
+			Assert.True(PlayerLoop.RunUntil(() => background.color.g < 0.5f, 15));
 		}
 
 		[Fact]
