@@ -454,20 +454,6 @@ namespace ClientTests
 			Assert.False(GameManager.Instance.uiComponents.helpAllButton.activeSelf);
 		}
 
-		// The kingdom view opened with the switch button, then a tap on the tile at x/y (the tile becomes active).
-		static WorldTile TapOnMap(int x, int y)
-		{
-			if (GameManager.inCityView)
-			{
-				GameManager.Instance.uiComponents.switchViewButton.GetComponent<UISwitchViewButton>().SwitchGameView();
-				Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && CellSubscriptionManager.GetSubscribedCellsCount() > 0, 10));
-				PlayerLoop.Run(0.3f);
-			}
-			WorldTile tile = KingdomGridHandler.Instance.GetWorldTile(new Vector2(x, y));
-			GameManager.Instance.activeKingdomTile = tile;
-			return tile;
-		}
-
 		// J1: the player takes the wonder with a rally; its titles window shows him king; an ally's castle by the wonder
 		// tapped, its assign title button, a title's row: the ally holds that title.
 		[Fact]
