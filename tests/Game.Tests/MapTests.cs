@@ -86,8 +86,7 @@ namespace ClientTests
 		{
 			lock (Boot.Server.Sync)
 				change(Me);
-			GameManager.Instance.InitGame(null, true);
-			Assert.True(Boot.InCity());
+			Boot.Relaunch();
 			OpenKingdom();
 		}
 
