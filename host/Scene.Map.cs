@@ -58,8 +58,8 @@ namespace Host
 			UISelectMarchTroops selector = gm.uiScripts.uiSelectMarchTroops;
 			gm.uiWindows.marchTroopSelector = selector.GetComponent<UIPanel>();
 			Child(selector.startMarchButton.transform, "Label").AddComponent<UILabel>();
-			MapButton(selector.startMarchButton.gameObject, selector, "BeginMarch");
-			MapButton(selector.queueMaxButton.gameObject, selector, "QueueMax");
+			Wire(selector.startMarchButton.gameObject, selector, "BeginMarch");
+			Wire(selector.queueMaxButton.gameObject, selector, "QueueMax");
 			selector.troopSelectorOverlay.startMarchButton = selector.startMarchButton;
 			selector.troopSelectorOverlay.autoSelectTroopsButton = selector.queueMaxButton;
 			selector.marchPresetHolder.grid = Child(selector.marchPresetHolder.transform, "Grid").AddComponent<UIGrid>();
@@ -78,7 +78,7 @@ namespace Host
 			gm.uiModals.generalModalWithConfirmation.okButton.gameObject.SetActive(true);
 			gm.uiModals.generalModalWithConfirmation.cancelButton.gameObject.SetActive(true);
 			UIScoutModal scout = gm.uiModals.scoutModal;
-			MapButton(scout.scoutButton.gameObject, scout, "StartScout");
+			Wire(scout.scoutButton.gameObject, scout, "StartScout");
 			Marches(gm, prefabs);
 			Bookmarks(gm, prefabs);
 		}
@@ -99,13 +99,13 @@ namespace Host
 			MapButton(castle.twoButtonsContainer.transform, "Message", castle, "ComposeMessage");
 			MapButton(castle.twoButtonsContainer.transform, "Invite", castle, "InviteInAlliance");
 			MapButton(castle.transform, "Copy", castle, "CopyCoordinates");
-			MapButton(castle.bookmarkButton.gameObject, castle, "OpenBookmarkModal");
-			MapButton(castle.assignTitleButton.gameObject, castle, "AssignTitle");
+			Wire(castle.bookmarkButton.gameObject, castle, "OpenBookmarkModal");
+			Wire(castle.assignTitleButton.gameObject, castle, "AssignTitle");
 			TerrainTileDetailsWindow terrain = gm.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>();
-			MapButton(terrain.teleportButton.gameObject, terrain, "StartTeleport");
-			MapButton(terrain.bookmarkButton.gameObject, terrain, "OpenBookmarkModal");
+			Wire(terrain.teleportButton.gameObject, terrain, "StartTeleport");
+			Wire(terrain.bookmarkButton.gameObject, terrain, "OpenBookmarkModal");
 			MonsterTileDetailsWindow monster = gm.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>();
-			MapButton(monster.attackButton.gameObject, monster, "ShowAttackSelectTroops");
+			Wire(monster.attackButton.gameObject, monster, "ShowAttackSelectTroops");
 			MapButton(monster.transform, "Copy", monster, "CopyCoordinates");
 			// A reward row is a label beside its icon.
 			for (int i = 0; i < monster.listOfRewards.Length; i++) {
@@ -119,10 +119,10 @@ namespace Host
 			GameObject load = Child(field.transform, "Total Load");
 			field.totalLoadLabel.transform.SetParent(load.transform, false);
 			field.totalLoadAvailable.transform.SetParent(load.transform, false);
-			MapButton(field.recallGatheringTroopsButton, field, "RecallGatheringTroops");
-			MapButton(field.attackGatheringTroopsButton, field, "AttackGatheringTroops");
-			MapButton(field.scoutGatheringTroopsButton, field, "StartScout");
-			MapButton(field.bookmarkButton.gameObject, field, "OpenBookmarkModal");
+			Wire(field.recallGatheringTroopsButton, field, "RecallGatheringTroops");
+			Wire(field.attackGatheringTroopsButton, field, "AttackGatheringTroops");
+			Wire(field.scoutGatheringTroopsButton, field, "StartScout");
+			Wire(field.bookmarkButton.gameObject, field, "OpenBookmarkModal");
 			MapButton(field.transform, "Copy", field, "CopyCoordinates");
 		}
 
@@ -131,9 +131,9 @@ namespace Host
 		static void Marches(GameManager gm, Transform prefabs)
 		{
 			UIMarchMenu menu = gm.uiWindows.marchMenu.GetComponent<UIMarchMenu>();
-			MapBack(menu);
+			Back(menu.gameObject);
 			gm.uiComponents.marchMenuButton.name = "March List";
-			MapOpen(gm.uiComponents.marchMenuButton, gm.uiWindows.marchMenu);
+			Open(gm.uiComponents.marchMenuButton, gm.uiWindows.marchMenu);
 			menu.grid.transform.SetParent(menu.scrollView.transform, false);
 			menu.scrollView.gameObject.SetActive(true);
 			menu.grid.gameObject.SetActive(true);
@@ -147,8 +147,8 @@ namespace Host
 			MarchDetailsWindow details = gm.uiModals.marchDetails.GetComponent<MarchDetailsWindow>();
 			details.marchRecallButton.transform.SetParent(details.myUserButtonsContainer.transform, false);
 			details.speedUpButton.transform.SetParent(details.myUserButtonsContainer.transform, false);
-			MapButton(details.marchRecallButton, details, "StartMarchRecall");
-			MapButton(details.speedUpButton, details, "ShowMarchSpeedUps");
+			Wire(details.marchRecallButton, details, "StartMarchRecall");
+			Wire(details.speedUpButton, details, "ShowMarchSpeedUps");
 			// The watchtower is the building window's part for that building.
 			GameObject incoming = gm.uiComponents.incomingMarchButton;
 			incoming.name = "Incoming Marches";
@@ -168,7 +168,7 @@ namespace Host
 			threatRow.incomingMarchButton = threat.AddComponent<UIButton>();
 			threat.AddComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
 			UIIncomingMarchDetails march = gm.uiWindows.incomingMarchDetails.GetComponent<UIIncomingMarchDetails>();
-			MapBack(march);
+			Back(march.gameObject);
 			GameObject troops = Child(march.transform, "Troops");
 			troops.AddComponent<UIScrollView>();
 			march.grid.transform.SetParent(troops.transform, false);
@@ -177,7 +177,7 @@ namespace Host
 			troop.transform.SetParent(prefabs, false);
 			troop.AddComponent<UIWidget>();
 			troop.GetComponent<UIRowListing>();
-			MapButton(march.seeEnemyButton.gameObject, march, "ShowEnemyOnMap");
+			Wire(march.seeEnemyButton.gameObject, march, "ShowEnemyOnMap");
 		}
 
 		// The bookmark modal (name, one avatar a kind, save) and the bookmarks window with its kind tabs and a row a bookmark.
@@ -188,7 +188,7 @@ namespace Host
 			name.label = Child(name.transform, "Label").AddComponent<UILabel>();
 			name.gameObject.SetActive(true);
 			EventDelegate.Add(name.onChange, new EventDelegate(modal, "UpdateCharsLeftLabel"));
-			MapButton(modal.confirmButton.gameObject, modal, "SaveBookmark");
+			Wire(modal.confirmButton.gameObject, modal, "SaveBookmark");
 			modal.grid.gameObject.SetActive(true);
 			foreach (Bookmark.AvatarType kind in new[] { Bookmark.AvatarType.Favourite, Bookmark.AvatarType.Friend, Bookmark.AvatarType.Enemy }) {
 				GameObject avatar = Child(modal.grid.transform, kind.ToString());
@@ -199,7 +199,7 @@ namespace Host
 			GameObject list = Child(gm.uiComponents.kingdomViewTopMenu.transform, "Bookmarks Button");
 			EventDelegate.Add(list.AddComponent<UIButton>().onClick, () => gm.uiScripts.uiKingdomViewTopMenu.OpenBookmarksWindow());
 			UIBookmarksWindow window = gm.uiWindows.uiBookmarksWindow.GetComponent<UIBookmarksWindow>();
-			MapBack(window);
+			Back(window.gameObject);
 			// One tab a kind, named as the window reads them; All is on when it opens.
 			foreach (UIToggle tab in new[] { window.allToggle, window.favouriteToggle, window.friendToggle, window.enemyToggle }) {
 				tab.name = tab.name.Substring(0, 1).ToUpper() + tab.name.Substring(1).Replace("Toggle", "");
@@ -227,28 +227,8 @@ namespace Host
 		static GameObject MapButton(Transform parent, string name, MonoBehaviour target, string method)
 		{
 			GameObject button = Child(parent, name);
-			MapButton(button, target, method);
+			Wire(button, target, method);
 			return button;
-		}
-
-		static void MapButton(GameObject button, MonoBehaviour target, string method)
-		{
-			button.SetActive(true);
-			EventDelegate.Add((button.GetComponent<UIButton>() ?? button.AddComponent<UIButton>()).onClick, new EventDelegate(target, method));
-		}
-
-		// A button that shows a window.
-		static void MapOpen(GameObject button, UIPanel window)
-		{
-			UIWindowButton open = button.AddComponent<UIWindowButton>();
-			open.window = window;
-			open.action = UIWindowButton.Action.Show;
-		}
-
-		// A window's back button.
-		static void MapBack(Component window)
-		{
-			Child(window.transform, "Back").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 		}
 	}
 }
