@@ -284,8 +284,8 @@ namespace ClientTests
 			Assert.False(GameManager.Instance.uiModals.scoutModal.gameObject.activeSelf);
 		}
 
-		[Fact]
-		public void TapAMarchInFlightThenRecallIt()
+		// A neighbour's castle tapped, its attack button, all troops: the march is on its way (at the real time scale).
+		static GameServer.Player AttackANeighbour()
 		{
 			Boot.Start(1);
 			GameServer.Player other = Neighbour(3, 1);
@@ -293,6 +293,13 @@ namespace ClientTests
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
 			SendMaxTroops();
+			return other;
+		}
+
+		[Fact]
+		public void TapAMarchInFlightThenRecallIt()
+		{
+			AttackANeighbour();
 			Click("Castle Button", 2);
 			March march = MarchManager.Instance.Marches.Single();
 			Vector2 drawn = GridHelperClass.Instance.WorldToGrid(march.animator.transform.localPosition);
@@ -311,12 +318,7 @@ namespace ClientTests
 		[Fact]
 		public void MarchListSpeedsUpThenRecallsAMarch()
 		{
-			Boot.Start(1);
-			GameServer.Player other = Neighbour(3, 1);
-			OpenKingdom();
-			Tap(other.X, other.Y);
-			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
-			SendMaxTroops();
+			GameServer.Player other = AttackANeighbour();
 			Click("March List", 0.5f);
 			Assert.Contains("marchCoordinates: MarchingTo [S:1  X:" + (other.X - 512), Show("marchMenu"));
 			Click("March(Clone)/button3");
