@@ -23,16 +23,15 @@ namespace Host
 					PlayerLoop.Run(float.Parse(words[1]));
 					return "waited " + words[1] + " s";
 				case "click":
-					GameObject target = Find(string.Join(" ", words.Skip(1)));
-					UICamera.Notify(target, "OnClick", null);
-					PlayerLoop.RunFrame();
-					return "clicked " + Path(target);
+					return Click(Find(string.Join(" ", words.Skip(1))));
 				case "call":
 					return Call(words[1], words[2], words.Skip(3).ToArray());
 				case "input":
 					// The path is the longest run of words that names an input; the rest is the text (it may be empty).
 					int end = Enumerable.Range(3, Math.Max(0, words.Length - 2)).Reverse().FirstOrDefault(n => Input(string.Join(" ", words.Skip(1).Take(n - 1))) != null, 2);
 					UIInput input = Input(string.Join(" ", words.Skip(1).Take(end - 1))) ?? Find(words[1]).GetComponent<UIInput>();
+					if (Untappable(input.gameObject) is string off)
+						return off;
 					input.value = string.Join(" ", words.Skip(end));
 					input.Submit();
 					PlayerLoop.RunFrame();
@@ -67,10 +66,40 @@ namespace Host
 			return "tapped the map at (" + x + ", " + y + ")";
 		}
 
-		// A live component of the type (inactive ones too), else the type's static Instance.
+		// A player's tap on the object, where a player could tap it.
+		public static string Click(GameObject target)
+		{
+			if (Untappable(target) is string refused)
+				return refused;
+			UICamera.Notify(target, "OnClick", null);
+			PlayerLoop.RunFrame();
+			return "clicked " + Path(target);
+		}
+
+		// What keeps a player from tapping the object at the path (null: nothing).
+		public static string Untappable(string path)
+		{
+			try {
+				return Untappable(Find(path));
+			} catch (ArgumentException e) {
+				return e.Message;
+			}
+		}
+
+		// What keeps a player from tapping the object: it is not shown, or its collider or button is off (as NGUI has it).
+		public static string Untappable(GameObject go)
+		{
+			if (!go.activeInHierarchy)
+				return Path(go) + " is not shown";
+			if (go.GetComponents<Collider>().Any(c => !c.enabled) || go.GetComponents<UIButton>().Any(b => !b.isEnabled))
+				return Path(go) + " is off";
+			return null;
+		}
+
+		// A live component of the type (a shown one first, else an inactive one), else the type's static Instance.
 		public static object Live(Type type)
 		{
-			foreach (GameObject go in Resources.FindObjectsOfTypeAll<GameObject>())
+			foreach (GameObject go in Resources.FindObjectsOfTypeAll<GameObject>().OrderBy(o => !o.activeInHierarchy))
 				foreach (Component c in go.GetComponents<Component>())
 					if (type.IsInstanceOfType(c))
 						return c;
@@ -146,7 +175,7 @@ namespace Host
 
 		static UIInput Input(string path)
 		{
-			GameObject go = GameObject.Find(path) ?? Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
+			GameObject go = GameObject.Find(path) ?? Resources.FindObjectsOfTypeAll<GameObject>().OrderBy(o => !o.activeInHierarchy).FirstOrDefault(o => Path(o).EndsWith(path));
 			return go == null ? null : go.GetComponents<UIInput>().FirstOrDefault();
 		}
 
@@ -167,7 +196,7 @@ namespace Host
 			if (go == null && path.Contains('*'))
 				go = Resources.FindObjectsOfTypeAll<GameObject>().Where(o => Names(path, "(^|/)").IsMatch(Path(o))).OrderBy(o => !o.activeInHierarchy).FirstOrDefault();
 			if (go == null)
-				go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(o => Path(o).EndsWith(path));
+				go = Resources.FindObjectsOfTypeAll<GameObject>().OrderBy(o => !o.activeInHierarchy).FirstOrDefault(o => Path(o).EndsWith(path));
 			if (go == null)
 				throw new ArgumentException("no object at " + path);
 			return go;

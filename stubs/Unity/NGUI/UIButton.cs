@@ -1,5 +1,6 @@
 // Replacement for NGUI's UIButton, UIButtonColor, UIEventListener and UICamera: keeps the values and does the work without drawing.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Base of NGUI's interactive containers (grids, buttons, toggles, bars).</summary>
@@ -65,14 +66,15 @@ public class UIButton : UIButtonColor
 	string mNormalSprite;
 	UISprite mSprite;
 
-	/// <summary>Whether clicks are accepted; disabling shows the disabled state.</summary>
+	/// <summary>Whether clicks are accepted (a collider the client turned off refuses them too); disabling shows the disabled state.</summary>
 	public bool isEnabled
 	{
-		get { return enabled && mIsEnabled; }
+		get { return enabled && mIsEnabled && GetComponents<Collider>().All(c => c.enabled); }
 		set
 		{
-			if (mIsEnabled == value) return;
+			if (isEnabled == value) return;
 			mIsEnabled = value;
+			foreach (Collider c in GetComponents<Collider>()) c.enabled = value;
 			SetState(value ? State.Normal : State.Disabled, false);
 		}
 	}
