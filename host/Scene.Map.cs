@@ -72,6 +72,7 @@ namespace Host
 			item.slider = Child(unit.transform, "Slider").AddComponent<UISlider>();
 			item.slider.gameObject.AddComponent<BoxCollider>();
 			EventDelegate.Add(item.slider.onChange, new EventDelegate(item, "SliderChanged"));
+			item.selectedNrOfSoldiersLabel.gameObject.SetActive(true);
 			selector.unitPrefab = unit;
 			selector.grid.gameObject.SetActive(true);
 			// The confirmation modal's buttons are on screen whenever it is.

@@ -109,6 +109,7 @@ namespace Host
 			empireQuests.cityQuests = cityQuests.gameObject;
 			cityQuests.table.gameObject.SetActive(true);
 			cityQuests.guestGroup.GetComponent<UIQuestGroup>().Grid.gameObject.SetActive(true);
+			cityQuests.completedQuestPrefab.GetComponent<QuestDisplay>().collectButton.SetActive(true);
 			UIDailyQuests daily = gm.uiWindows.dailyQuests.GetComponent<UIDailyQuests>();
 			empireQuests.dailyQuests = daily.gameObject;
 			UIAllianceQuests alliance = gm.uiWindows.allianceQuests.GetComponent<UIAllianceQuests>();
@@ -155,6 +156,7 @@ namespace Host
 			Wire(Child(dailyRewards.transform, "Close Button"), dailyRewards, "CloseAndCollectDailyReward");
 			UISecretGiftModal giftModal = gm.uiModals.secretGiftModal;
 			OpensModal(gm.uiScripts.uiSecretGift.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Show);
+			giftModal.collectButton.gameObject.SetActive(true);
 			EventDelegate.Add(giftModal.collectButton.onClick, new EventDelegate(gm, "CollectSecretGift"));
 			OpensModal(giftModal.collectButton.gameObject, giftModal.gameObject, UIModalButton.ModalAction.Hide);
 		}

@@ -15,6 +15,8 @@ namespace Host
 			UIBuyUseItemOverlay overlay = gm.uiScripts.uiBuyUserItemOverlay;
 			overlay.moreItemsSlider = Child(overlay.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			overlay.moreItemsSlider.slider.gameObject.SetActive(true);
+			overlay.moreItemsSlider.getItemButton.gameObject.SetActive(true);
+			overlay.moreItemsSlider.valueInput.gameObject.SetActive(true);
 			GameObject prefabs = Root("Prefabs", false);
 			GameObject marketItem = Child(prefabs.transform, "Black Market Item");
 			marketItem.AddComponent<UIWidget>();
@@ -33,7 +35,9 @@ namespace Host
 			Child(showItems.transform, "Grid").AddComponent<UIGrid>();
 			GameObject itemRow = Child(prefabs.transform, "Item");
 			itemRow.AddComponent<UIWidget>();
-			itemRow.AddComponent<UIItem>();
+			UIItem row = itemRow.AddComponent<UIItem>();
+			row.purchaseButton.gameObject.SetActive(true);
+			row.itemCost.transform.SetParent(Child(itemRow.transform, "Cost").transform, false);
 			showItems.itemPrefabGetAndUse = showItems.itemPrefabUse = showItems.itemPrefabGetLarge = itemRow;
 			// The items window (its button in the HUD): my items and the store, a tab of rows a category; the sub-tab
 			// buttons and the two toggles show their tab as the prefab's toggled objects do.
@@ -67,6 +71,7 @@ namespace Host
 				if (field.Name.StartsWith("storePack") && field.GetValue(store.products) is GameObject pack) {
 					pack.AddComponent<UIWidget>();
 					UIStoreIAPProduct product = pack.AddComponent<UIStoreIAPProduct>();
+					product.buyButton.gameObject.SetActive(true);
 					product.timerLabel.transform.SetParent(Child(pack.transform, "Timer").transform, false);
 					GameObject reward = product.addedRewardRow;
 					reward.AddComponent<UIWidget>();
@@ -124,7 +129,10 @@ namespace Host
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);
+			topUp.moreItemsSlider.getItemButton.gameObject.SetActive(true);
+			topUp.moreItemsSlider.valueInput.gameObject.SetActive(true);
 			topUp.myItemPrefab = itemRow;
+			topUp.grid.gameObject.SetActive(true);
 		}
 
 		// The hero windows: the skill tree holds one item per skill; equipment and supplies detail rows carry their value label.
@@ -153,6 +161,8 @@ namespace Host
 			for (int slot = 1; slot <= 2; slot++) {
 				GameObject icon = Child(heroSupplies.suppliesVisualParent.transform, "Supply " + slot);
 				UIHeroSupply supply = icon.AddComponent<UIHeroSupply>();
+				supply.levelLabel.transform.SetParent(Child(icon.transform, "Level").transform, false);
+				supply.timerLabel.transform.SetParent(Child(icon.transform, "Timer").transform, false);
 				supply.slotIndex = slot;
 				supply.button = icon.AddComponent<UIButton>();
 				Wire(icon, supply, "OnOpenEquipClick");
@@ -253,6 +263,7 @@ namespace Host
 				GameObject icon = Child(parent.transform, UIHeroItems.GetIconGameObjectName(slot.Item_key, slot.SlotId));
 				icon.AddComponent<BoxCollider>();
 				UIHeroItem item = icon.AddComponent<UIHeroItem>();
+				item.levelLabel.transform.SetParent(Child(icon.transform, "Level").transform, false);
 				item.button = icon.AddComponent<UIButton>();
 				Wire(icon, item, "OnOpenEquipClick");
 			}
