@@ -41,7 +41,6 @@ namespace ClientTests
 		public void CreateLogOutStartANewGameAndSignInAgain()
 		{
 			Boot.Start();
-			Tap("Select Player Side/Close Button");
 			int first = Game.Instance.User.Id;
 			MyAccount();
 			Tap("My Account/loggedOut/Create Account Button");
@@ -74,7 +73,6 @@ namespace ClientTests
 		public void FormsAnswerBadInputAsTheClientsScreensDo()
 		{
 			Boot.Start();
-			Tap("Select Player Side/Close Button");
 			MyAccount();
 			Tap("My Account/loggedOut/Create Account Button");
 			UINewAccount form = Accounts.newAccount.GetComponent<UINewAccount>();
@@ -104,7 +102,6 @@ namespace ClientTests
 		public void ResetPasswordSucceedsForAKnownAddressOnly()
 		{
 			Boot.Start();
-			Tap("Select Player Side/Close Button");
 			MyAccount();
 			Tap("My Account/loggedOut/Create Account Button");
 			Tap("signInOverlay/newAccount/termsTogle");

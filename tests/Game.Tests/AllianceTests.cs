@@ -16,7 +16,7 @@ namespace ClientTests
 	{
 		// The rows a list window added under its grid (the grid's placeholder object stays inactive here).
 		static T[] Rows<T>(Component grid) where T : Component =>
-			grid.GetComponentsInChildren<T>(true).Where(c => c.gameObject != grid.gameObject && c.gameObject.activeSelf).ToArray();
+			Boot.Parts<T>(grid, true).Where(c => c.gameObject != grid.gameObject && c.gameObject.activeSelf).ToArray();
 
 		static SPlayer Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
@@ -24,24 +24,24 @@ namespace ClientTests
 
 		static int Requests(string route) { lock (Boot.Server.Sync) return Boot.Server.Requests.Count(r => r.Route == route); }
 
-		// A player's tap on the object at that path, then a moment for the server's answer.
-		static void Tap(string path, float seconds = 0.4f)
-		{
-			Assert.StartsWith("clicked", Boot.Run("click " + path));
-			PlayerLoop.Run(seconds);
-		}
+		// A player's tap on the object at that path once it shows, then frames until the server's answer is handled.
+		static void Tap(string path) => Boot.Tap(path);
 
 		// A tap on one of a list's rows (they share their prefab's names).
-		static void Tap(Component button, float seconds = 0.6f)
+		static void Tap(Component button) => Boot.Tap(button);
+
+		// The list's rows once they are there.
+		static T[] RowsShown<T>(Component grid, Func<T[], bool> there) where T : Component
 		{
-			UICamera.Notify(button.gameObject, "OnClick", null);
-			PlayerLoop.Run(seconds);
+			T[] rows = null;
+			Assert.True(PlayerLoop.RunUntil(() => there(rows = Rows<T>(grid)), 10), grid.name + " has not its rows");
+			return rows;
 		}
 
 		static string Show(string path) => Boot.Run("show " + path);
 
 		// The HUD's alliance button: the join window for a player outside an alliance, else the alliance's profile.
-		internal static void OpenAlliance() => Tap("Alliance Button", 0.6f);
+		internal static void OpenAlliance() => Tap("Alliance Button");
 
 		// The second player's alliance, made on the second device.
 		static int Found(Device device, string name, string status = "open")
@@ -57,11 +57,12 @@ namespace ClientTests
 		internal static SAlliance Create(string name, string acronym)
 		{
 			OpenAlliance();
-			Boot.Run("input Create Alliance/allianceName " + name);
-			Boot.Run("input Create Alliance/allianceAcronym " + acronym);
-			PlayerLoop.Run(1f);
+			Boot.Type("Create Alliance/allianceName", name);
+			Boot.Type("Create Alliance/allianceAcronym", acronym);
+			UICreateAlliance form = (UICreateAlliance)Host.Commands.Live(typeof(UICreateAlliance));
+			Assert.True(PlayerLoop.RunUntil(() => form.allianceNameFeedbackSprite.spriteName == "mark_check" && form.allianceAcronymFeedbackSprite.spriteName == "mark_check", 10));
 			Tap("Create Alliance/Create Button");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 10));
 			return Alliance(Game.Instance.User.AllianceId);
 		}
 
@@ -86,17 +87,14 @@ namespace ClientTests
 			using Device bob = new Device();
 			Found(bob, "Wolves");
 			OpenAlliance();
-			Boot.Run("input Create Alliance/allianceName Bears");
-			PlayerLoop.Run(1f);
+			Boot.Type("Create Alliance/allianceName", "Bears");
 			Tap("Create Alliance/Create Button");
-			Assert.Contains("messageLabel: " + ScriptLocalization.FieldIsEmpty, Show("generalModal"));
-			Boot.Run("input Create Alliance/allianceName wolves");
-			Boot.Run("input Create Alliance/allianceAcronym BRS");
-			PlayerLoop.Run(1f);
-			Assert.Contains("allianceNameFeedback: [D8004CFF]" + ScriptLocalization.AllianceNameTaken, Show("Create Alliance"));
-			Boot.Run("input Create Alliance/allianceAcronym AB");
-			PlayerLoop.Run(1f);
-			Assert.Contains("allianceAcronymFeedback: [D8004CFF]" + ScriptLocalization.TextTooShort, Show("Create Alliance"));
+			Boot.Shows("generalModal", "messageLabel: " + ScriptLocalization.FieldIsEmpty);
+			Boot.Type("Create Alliance/allianceName", "wolves");
+			Boot.Type("Create Alliance/allianceAcronym", "BRS");
+			Boot.Shows("Create Alliance", "allianceNameFeedback: [D8004CFF]" + ScriptLocalization.AllianceNameTaken);
+			Boot.Type("Create Alliance/allianceAcronym", "AB");
+			Boot.Shows("Create Alliance", "allianceAcronymFeedback: [D8004CFF]" + ScriptLocalization.TextTooShort);
 			Tap("Create Alliance/Create Button");
 			Assert.Equal(1, Requests("city.allianceHandler.createAlliance"));
 			Assert.False(Game.Instance.User.IsInAlliance);
@@ -114,15 +112,15 @@ namespace ClientTests
 			string list = Show("joinAllianceTab/grid");
 			Assert.Contains("<BEA>Bears", list);
 			Assert.Contains("<CAT>Cats", list);
-			Boot.Run("input Search/inputBox ca");
-			Tap("Search/searchButton");
+			Boot.Type("Search/inputBox", "ca");
+			Boot.Refused("Search/searchButton");
 			Assert.Equal(0, Requests("city.allianceHandler.getByName"));
-			Boot.Run("input Search/inputBox cat");
+			Boot.Type("Search/inputBox", "cat");
 			Tap("Search/searchButton");
 			list = Show("joinAllianceTab/grid");
 			Assert.DoesNotContain("Bears", list);
 			Tap("allianceRowPrefab(Clone)/joinButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == cats, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == cats, 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Contains(Me.Id, Boot.Server.State.Alliance(cats).Members);
@@ -135,11 +133,10 @@ namespace ClientTests
 		{
 			UIInbox inbox = GameManager.Instance.uiScripts.uiInbox;
 			int count = inbox.conversations.Count;
-			Tap("Mail Button", 0.1f);
-			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count > count || count > 0 && inbox.gameObject.activeInHierarchy, 5));
-			PlayerLoop.Run(0.3f);
+			Tap("Mail Button");
+			Assert.True(PlayerLoop.RunUntil(() => inbox.conversations.Count > count || count > 0 && inbox.gameObject.activeInHierarchy, 10));
 			string row = inbox.messageGameObject.grid.transform.Cast<Transform>().Select(t => t.name).Where(n => n.StartsWith("conversation_")).Max();
-			Tap(inbox.messageGameObject.grid.name + "/" + row, 0.6f);
+			Tap(inbox.messageGameObject.grid.name + "/" + row);
 		}
 
 		[Fact]
@@ -161,7 +158,7 @@ namespace ClientTests
 			bob.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = Me.Id });
 			OpenNewestConversation();
 			Tap("invitationButtonsArea/Accept");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == bears, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.AllianceId == bears, 10));
 		}
 
 		[Fact]
@@ -174,7 +171,7 @@ namespace ClientTests
 				Boot.Server.State.Alliance(bears).Applications.AddRange(Enumerable.Range(10000, 50));
 			OpenAlliance();
 			Tap("allianceRowPrefab(Clone)/applyButton");
-			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains(ScriptLocalization.AllianceApplicationListFullErrorText), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains(ScriptLocalization.AllianceApplicationListFullErrorText), 10));
 			Assert.DoesNotContain(Me.Id, Alliance(bears).Applications);
 		}
 
@@ -199,15 +196,15 @@ namespace ClientTests
 			MapTests.OpenKingdom();
 			foreach (Device invited in new[] { cid, dan }) {
 				MapTests.Tap(invited.Player.X, invited.Player.Y);
-				Tap("buttonsForOtherCities/Invite", 0.6f);
+				Tap("buttonsForOtherCities/Invite");
 			}
 			Assert.Equal(new[] { cid.Id, dan.Id }, Alliance(a.Id).Invites);
 			foreach (Device applicant in new[] { ann, ben })
 				applicant.Request("city.allianceHandler.playerManagement", new JsonObject { ["action"] = "apply", ["allianceId"] = a.Id });
 			OpenAlliance();
 			Tap("allianceProfile/manageAllianceButton");
-			Tap("Manage Alliance/applicants", 0.6f);
-			string rows = Show("uiAllianceInvites/grid");
+			Tap("Manage Alliance/applicants");
+			string rows = Boot.Shows("uiAllianceInvites/grid", "LordOfPlayerName: " + ben.Player.Name);
 			Assert.Contains("LordOfPlayerName: " + ann.Player.Name, rows);
 			Assert.Contains("KingdomCoord: X: " + ann.Player.X % 512 + " Y: " + ann.Player.Y % 1024, rows);
 			Tap(InviteRow(ann.Id).inviteButton);
@@ -216,7 +213,8 @@ namespace ClientTests
 			Assert.Empty(Alliance(a.Id).Applications);
 			Assert.Equal(0, ben.Player.AllianceId);
 
-			Tap("Manage Alliance/sentInvites", 0.6f);
+			Tap(GameManager.Instance.uiWindows.allianceManagementWindows.transform.Find("Back"));
+			Tap("Manage Alliance/sentInvites");
 			Tap(InviteRow(cid.Id).rejectButton);
 			Tap(InviteRow(dan.Id).inviteButton);
 			Assert.Equal(new[] { dan.Id }, Alliance(a.Id).Invites);
@@ -230,9 +228,9 @@ namespace ClientTests
 		static void ManageMember(int userId)
 		{
 			OpenAlliance();
-			Tap("menuHolderGrid/Members", 0.6f);
+			Tap("menuHolderGrid/Members");
 			UIMembersView view = GameManager.Instance.uiScripts.uiMembersView;
-			Tap(Rows<UIMemberStatsItem>(view.grid).Single(r => r.allianceMember?.UserId == userId).button, 0.3f);
+			Tap(RowsShown<UIMemberStatsItem>(view.grid, rows => rows.Any(r => r.allianceMember?.UserId == userId)).Single(r => r.allianceMember?.UserId == userId).button);
 		}
 
 		[Fact]
@@ -244,26 +242,26 @@ namespace ClientTests
 			Join(bob, a.Id);
 			Join(carl, a.Id);
 			OpenAlliance();
-			Tap("menuHolderGrid/Members", 0.6f);
-			string list = Show("uiMembersView/grid");
+			Tap("menuHolderGrid/Members");
+			string list = Boot.Shows("uiMembersView/grid", "nameLabel: " + carl.Player.Name);
 			Assert.Contains("nameLabel: " + bob.Player.Name, list);
 			Assert.Contains("nameLabel: Rank 1 - ", list);
 
 			ManageMember(bob.Id);
 			Tap("manageAllianceMemberModal/promoteOrDemoteButton");
 			Tap("changeAllianceUserRankModal/Rank 3");
-			Tap("changeAllianceUserRankModal/Set Rank", 0.6f);
+			Tap("changeAllianceUserRankModal/Set Rank");
 			Assert.Equal(3, bob.Player.AllianceRank);
-			Assert.Contains("nameLabel: Rank 3 - ", Show("uiMembersView/grid"));
+			Boot.Shows("uiMembersView/grid", "nameLabel: Rank 3 - ");
 
 			ManageMember(carl.Id);
 			Tap("manageAllianceMemberModal/kickButton");
-			Tap("generalModalWithConfirmation/okButton", 0.6f);
+			Tap("generalModalWithConfirmation/okButton");
 			Assert.Equal(0, carl.Player.AllianceId);
 
 			ManageMember(bob.Id);
 			Tap("manageAllianceMemberModal/transferLeadership");
-			Tap("generalModalWithConfirmation/okButton", 0.6f);
+			Tap("generalModalWithConfirmation/okButton");
 			Assert.Equal(bob.Id, Alliance(a.Id).LeaderId);
 			Assert.Equal(4, Game.Instance.User.AllianceRank);
 		}
@@ -290,16 +288,16 @@ namespace ClientTests
 			OpenAlliance();
 			Assert.Contains("members: 1", Show("allianceProfile"));
 			Tap("allianceProfile/manageAllianceButton");
-			Tap("Manage Alliance/allianceRecruitment", 1.2f);
+			Tap("Manage Alliance/allianceRecruitment");
 			Tap("Recruitment/Closed");
 			Assert.Equal("closed", Alliance(a.Id).Status);
 			Tap("Recruitment/Join");
 			Assert.Equal("join", Alliance(a.Id).Status);
 
 			OpenAlliance();
-			Tap("allianceProfile/countryFlagButton", 0.6f);
+			Tap("allianceProfile/countryFlagButton");
 			Tap("grid/Germany");
-			Assert.True(PlayerLoop.RunUntil(() => Alliance(a.Id).CountryCode == "DE", 5));
+			Assert.True(PlayerLoop.RunUntil(() => Alliance(a.Id).CountryCode == "DE", 10));
 			Assert.Equal("DE", ((UIAllianceProfile)Host.Commands.Live(typeof(UIAllianceProfile))).countryFlag.spriteName);
 
 			Tap("menuHolderGrid/Mail All");
@@ -313,12 +311,12 @@ namespace ClientTests
 			using Device bob = new Device();
 			int bears = Found(bob, "Bears");
 			OpenAlliance();
-			Tap("allianceRowPrefab(Clone)/joinButton", 0.6f);
+			Tap("allianceRowPrefab(Clone)/joinButton");
 			OpenAlliance();
 			UIAllianceProfile profile = (UIAllianceProfile)Host.Commands.Live(typeof(UIAllianceProfile));
 			Assert.False(profile.countryFlagButton.isEnabled);
 			Assert.False(profile.manageAllianceButton.gameObject.activeSelf);
-			Tap("allianceProfile/countryFlagButton");
+			Boot.Refused("allianceProfile/countryFlagButton");
 			Assert.False(GameManager.Instance.uiComponentsSpecific.changeCountryFlag.gameObject.activeSelf);
 		}
 
@@ -330,11 +328,11 @@ namespace ClientTests
 			using Device bob = new Device();
 			Join(bob, a.Id);
 			OpenAlliance();
-			Tap("menuHolderGrid/Leave", 0.6f);
+			Tap("menuHolderGrid/Leave");
 			Assert.False(Game.Instance.User.IsInAlliance);
 			Assert.DoesNotContain(Me.Id, Alliance(a.Id).Members);
 			Assert.Equal(bob.Id, Alliance(a.Id).LeaderId);
-			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains("description: " + ScriptLocalization.LeaveAllianceSuccess), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains("description: " + ScriptLocalization.LeaveAllianceSuccess), 10));
 			OpenAlliance();
 			Assert.True(GameManager.Instance.uiWindows.joinAlliance.gameObject.activeSelf);
 		}
@@ -347,7 +345,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 				Boot.Server.Kings[Me.K] = Me;
 			OpenAlliance();
-			Tap("menuHolderGrid/Leave", 0.6f);
+			Tap("menuHolderGrid/Leave");
 			Assert.True(Game.Instance.User.IsInAlliance);
 			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains(ScriptLocalization.ErrorWonderKingCannotLeaveAlliance), 10));
 		}
@@ -364,11 +362,11 @@ namespace ClientTests
 				Boot.Server.GiveAllianceGift(bob.Player, 1);
 				Boot.Server.GiveAllianceGift(bob.Player, 2);
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.PlayerAllianceGifts.Count == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.PlayerAllianceGifts.Count == 2, 10));
 			OpenAlliance();
-			Tap("menuHolderGrid/Gifts", 0.6f);
+			Tap("menuHolderGrid/Gifts");
 			UIAllianceGifts window = GameManager.Instance.uiScripts.uiAllianceGifts;
-			UIAllianceGift[] gifts = Rows<UIAllianceGift>(window.grid);
+			UIAllianceGift[] gifts = RowsShown<UIAllianceGift>(window.grid, rows => rows.Length == 2);
 			Assert.Equal(new[] { "10 Gift Points", "20 Gift Points" }, gifts.Select(g => g.giftPoints.text).OrderBy(t => t));
 			int items = Me.Item("1");
 			Tap(gifts[0].openGiftButton);
@@ -394,14 +392,14 @@ namespace ClientTests
 				Me.AlliancePoints = 300;
 				Boot.Server.Refresh(Me, "alliancePoints");
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.AlliancePoints == 300, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.AlliancePoints == 300, 10));
 			OpenAlliance();
-			Tap("menuHolderGrid/Store", 0.6f);
+			Tap("menuHolderGrid/Store");
 			UIAllianceStore store = GameObject.Find("Alliance Store").GetComponent<UIAllianceStore>();
 			UIMoreItemsSlider slider = GameManager.Instance.uiScripts.uiBuyUserItemOverlay.moreItemsSlider;
 			int[] had = { Me.Item("1"), Me.Item("2") };
 			foreach (string cost in new[] { "50", "200" }) {
-				Tap(Rows<UIAllianceStoreItem>(store.grid).Single(r => r.cost.text == cost), 0.1f);
+				Tap(Rows<UIAllianceStoreItem>(store.grid).Single(r => r.cost.text == cost));
 				Tap(slider.getItemButton);
 			}
 			Assert.Equal(50, Game.Instance.AlliancePoints);
@@ -410,8 +408,8 @@ namespace ClientTests
 
 			UIAllianceStoreItem dear = Rows<UIAllianceStoreItem>(store.grid).Single(r => r.cost.text == "300");
 			Assert.Equal(Color.red, dear.cost.color);
-			Tap(dear, 0.1f);
-			Tap(slider.getItemButton);
+			Tap(dear);
+			Boot.Refused("uiBuyUserItemOverlay/More Items Slider/getItemButton");
 			Assert.Equal(2, Requests("city.storeItemsHandler.purchaseItem"));
 		}
 
@@ -422,7 +420,7 @@ namespace ClientTests
 			Create("Wolves", "WLF");
 			OpenAlliance();
 			Tap("menuHolderGrid/Trade");
-			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains("title: " + ScriptLocalization.NoTradeHouseTitle), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Show("_UINotification").Contains("title: " + ScriptLocalization.NoTradeHouseTitle), 10));
 			Assert.False(GameManager.Instance.uiWindows.buildingDetails.gameObject.activeSelf);
 		}
 
@@ -437,11 +435,11 @@ namespace ClientTests
 				member.Request("city.cityHandler.startUpgrade", new JsonObject { ["tile_id"] = 3, ["type_id"] = 5, ["slot"] = 1 });
 				member.Request("city.cityHandler.requestHelp", new JsonObject { ["type"] = "upgrade" });
 			}
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.helpAllButton.activeSelf, 5));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.helpAllButton.activeSelf, 10));
 			OpenAlliance();
-			Tap("menuHolderGrid/Help", 0.6f);
+			Tap("menuHolderGrid/Help");
 			UIHelpRequestsView view = GameManager.Instance.uiScripts.uiHelpRequestView;
-			Assert.Contains("userName: " + bob.Player.Name, Show("uiHelpRequestView/grid"));
+			Boot.Shows("uiHelpRequestView/grid", "userName: " + bob.Player.Name);
 			Tap(Rows<UIHelpRequest>(view.grid).Single(r => r.userId == bob.Id).helpButton);
 			lock (Boot.Server.Sync)
 				Assert.Equal(1, (int)bob.Player.Builders[1].Info["helps_received"]);
@@ -466,23 +464,24 @@ namespace ClientTests
 			RallyTests.TakeTheWonder();
 			MapTests.Tap(768, 512);
 			RallyTests.Click("Wonder Tile Details/ownedButtonsHolder/Titles");
-			Assert.Contains("kingNameLabel: " + I2.Loc.ScriptLocalization.Get("TheKing") + ": <WLF>" + Game.Instance.User.Name, Boot.Run("show Wonder"));
+			Boot.Shows("Wonder", "kingNameLabel: " + I2.Loc.ScriptLocalization.Get("TheKing") + ": <WLF>" + Game.Instance.User.Name);
 			RallyTests.Click("Wonder/Back");
 			MapTests.Tap(770, 512);
 			RallyTests.Click("kingdomTileDetails/assignTitleButton");
 			UIWonderAssignTitles titles = GameManager.Instance.uiWindows.uiWonderAssignTitlesView.GetComponent<UIWonderAssignTitles>();
-			UIWonderTitleItem title = titles.grid.GetComponentsInChildren<UIWonderTitleItem>().First();
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIWonderTitleItem>(titles.grid).Any(), 10));
+			UIWonderTitleItem title = Boot.Parts<UIWonderTitleItem>(titles.grid).First();
 			RallyTests.Tap(title.assignButton);
 			lock (Boot.Server.Sync)
 				Assert.Contains(Boot.Server.Titles[1], t => t.Key != 1 && t.Value == bob.Id);
-			Assert.True(PlayerLoop.RunUntil(() => titles.grid.GetComponentsInChildren<UIWonderTitleItem>().Any(t => t.assignedPlayerLabel.text == "<WLF>" + bob.Player.Name), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIWonderTitleItem>(titles.grid).Any(t => t.assignedPlayerLabel.text == "<WLF>" + bob.Player.Name), 10));
 			// The ally's castle now shows its title, and offers no other.
 			RallyTests.Click("Assign Titles/Back");
 			MapTests.Tap(770, 512);
 			int given;
 			lock (Boot.Server.Sync)
 				given = Boot.Server.Titles[1].Single(t => t.Value == bob.Id).Key;
-			Assert.Contains("wonderTitleLabel: " + I2.Loc.ScriptLocalization.Get("The" + (WonderTitleKind)given).ToUpper(), Boot.Run("show kingdomTileDetails"));
+			Boot.Shows("kingdomTileDetails", "wonderTitleLabel: " + I2.Loc.ScriptLocalization.Get("The" + (WonderTitleKind)given).ToUpper());
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().assignTitleButton.gameObject.activeSelf);
 		}
 	}

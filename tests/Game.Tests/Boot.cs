@@ -2,6 +2,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using GameServer;
@@ -37,8 +38,8 @@ namespace ClientTests
 			StartServer(0, timeScale);
 			setUp?.Invoke(Server);
 			GameManager gm = Relaunch();
-			if (!sideChoice && gm.uiWindows.selectPlayerSide.gameObject.activeInHierarchy)
-				Assert.StartsWith("clicked", Run("click Select Player Side/Close Button"));
+			if (!sideChoice && Game.Instance.User.PlayerSide == PlayerSide.None)
+				Tap("Select Player Side/Close Button");
 			return gm;
 		}
 
@@ -46,9 +47,13 @@ namespace ClientTests
 		public static GameManager Relaunch()
 		{
 			PlayerLoop.Reset();
+			Pomelo.DotNetClient.PomeloClient.Unanswered = 0;
 			CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 			// The client's statics, as a new process has them.
 			GameManager.isGameInit = GameManager.isMailOpen = UIChangeCountryFlagModal.isAllianceCountryFlagSelector = false;
+			GameManager.inCityView = true;
+			foreach (string cells in new[] { "m_SubscribedCells", "cachedResources" })
+				((System.Collections.IList)typeof(CellSubscriptionManager).GetField(cells, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 			UIWindow.mHistory.Clear();
 			UIWindow.mFading.Clear();
 			UIWindow.SetActiveWindow(null);
@@ -65,6 +70,61 @@ namespace ClientTests
 		}
 
 		public static string Run(string command) => Host.Commands.Run(command);
+
+		// A player's tap on the object at the path once a player could tap it (shown, and on), then frames until the
+		// client has the answers to what it sent.
+		public static void Tap(string path) => Until(() => Host.Commands.Untappable(path), () => Run("click " + path), "clicked");
+
+		public static void Tap(Component target) => Until(() => Host.Commands.Untappable(target.gameObject), () => Host.Commands.Click(target.gameObject), "clicked");
+
+		// Typing into the field at the path (and submitting it) once it is shown, then frames until it is answered.
+		public static void Type(string path, string text) => Until(() => Host.Commands.Untappable(path), () => Run("input " + path + " " + text), "typed");
+
+		// A player waits until the object shows, and acts once it has been drawn (its scripts have started).
+		static void Until(Func<string> refused, Func<string> act, string done)
+		{
+			string result = refused();
+			if (result != null) {
+				Assert.True(PlayerLoop.RunUntil(() => (result = refused()) == null, 10), result);
+				PlayerLoop.RunFrame();
+			}
+			Assert.StartsWith(done, act());
+			Answered();
+		}
+
+		// Runs the player loop until every request the client sent has its answer handled and the UI is not blocked, for a
+		// few frames (so the coroutines that wait on an answer have gone on with it).
+		public static bool Answered()
+		{
+			int quiet = 0;
+			return PlayerLoop.RunUntil(() => (Pomelo.DotNetClient.PomeloClient.Unanswered <= 0 && !GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf ? ++quiet : quiet = 0) > 3, 10);
+		}
+
+		// A tap a player cannot make: the object at the path shows, but it is off, so nothing happens.
+		public static void Refused(string path)
+		{
+			PlayerLoop.RunUntil(() => Host.Commands.Untappable(path)?.EndsWith(" is off") != false, 10);
+			Assert.EndsWith(" is off", Run("click " + path));
+		}
+
+		// Runs the player loop for a span of game time (which a busy machine's slow frames stretch in wall time).
+		public static void Span(float seconds)
+		{
+			float end = Time.time + seconds;
+			PlayerLoop.RunUntil(() => Time.time >= end, 30);
+		}
+
+		// The parts of that kind under the object, shown ones only unless asked (the generic lookup would add a blank part to
+		// a scene placeholder that has none, which a wait then counts).
+		public static T[] Parts<T>(Component under, bool hidden = false) => under.GetComponentsInChildren(typeof(T), hidden).Cast<T>().ToArray();
+
+		// The labels under the object at the path, once they include the text.
+		public static string Shows(string path, string text)
+		{
+			string shown = null;
+			Assert.True(PlayerLoop.RunUntil(() => (shown = Run("show " + path)).Contains(text), 10), shown);
+			return shown;
+		}
 	}
 
 	// A second player's device: logs in over its own connection and sends requests as that client would.

@@ -10,12 +10,8 @@ namespace ClientTests
 {
 	public class CityTests
 	{
-		// A tap on the scene's object at that path, as the host's click does, and the frame after it.
-		internal static void Tap(string path)
-		{
-			Assert.StartsWith("clicked", Boot.Run("click " + path));
-			PlayerLoop.RunFrame();
-		}
+		// A tap on the scene's object at that path once it shows, as the host's click does, and frames until it is answered.
+		internal static void Tap(string path) => Boot.Tap(path);
 
 		internal static GameServer.Player Me()
 		{
@@ -33,7 +29,7 @@ namespace ClientTests
 		static UpgradeBuildingTimer BuildTimer()
 		{
 			UpgradeBuildingTimer timer = null;
-			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 5));
+			Assert.True(PlayerLoop.RunUntil(() => (timer = Game.Instance.BuildingTimers.Values.FirstOrDefault(t => t != null)) != null, 10));
 			return timer;
 		}
 
@@ -84,7 +80,7 @@ namespace ClientTests
 			Assert.Contains("Gold: 60", window);
 			long price = long.Parse(window.Split('\n').Single(l => l.StartsWith("/instantBuildCostButtonLabel: ")).Split(": ")[1]);
 			Tap("Building Requirements/instantBuildButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Tile 0").Contains("Level/Label: 6"), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Tile 0").Contains("Level/Label: 6"), 10));
 			Assert.Equal(4, Me().Buildings[3].Level);
 			Assert.Equal(6, Me().Buildings[0].Level);
 			Assert.Equal(gold - price + 60, Me().Gold);
@@ -97,9 +93,9 @@ namespace ClientTests
 			long gold = Me().Gold;
 			Tap("Tile 3/Collider");
 			Tap("Building Details/demolishButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.Demolish), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.Demolish), 10));
 			Tap("generalModalWithConfirmation/okButton");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3] == null, 5));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3] == null, 10));
 			Assert.Null(Me().Buildings[3]);
 			Assert.Equal(gold - 1, Me().Gold);
 		}
@@ -126,12 +122,12 @@ namespace ClientTests
 			long gold = Me().Gold;
 			Tap("Tile 0/Collider");
 			Tap("Castle/Knights");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Knights Overlay").Contains("Knight 2/name: "), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Knights Overlay").Contains("Knight 2/name: "), 10));
 			string overlay = Boot.Run("show Knights Overlay");
 			Assert.Contains("Knight 1/duration: 24 " + I2.Loc.ScriptLocalization.Hour, overlay);
 			Assert.Contains("Knight 2/cost: " + Game.Instance.Knights[2].Cost + " " + I2.Loc.ScriptLocalization.Gold, overlay);
 			Tap("Knights Overlay/Knight 1/hireButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Knights[1].IsHired, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Knights[1].IsHired, 10));
 			Assert.True(Me().Knights.ContainsKey(1));
 			Assert.Equal(gold - Game.Instance.Knights[1].Cost, Me().Gold);
 			Assert.False(GameManager.Instance.GetComponentsInChildren<UIKnightsSelectionOverlay>(true).Single().knight2.hireButton.isEnabled);
@@ -146,17 +142,16 @@ namespace ClientTests
 				Me().Gold = 3;
 				Boot.Server.Refresh(Me(), "gold");
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.GoldAmount == 3, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.GoldAmount == 3, 10));
 			OpenUpgrade(0);
 			Tap("Building Requirements/instantBuildButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.NotEnoughGold), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.NotEnoughGold), 10));
 			Tap("Building Requirements/Back");
 			Tap("Building Details/Back");
 			Tap("Tile 0/Collider");
 			Tap("Castle/Knights");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Knights Overlay").Contains("Knight 1/name: "), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Knights Overlay").Contains("Knight 1/name: "), 10));
 			Tap("Knights Overlay/Knight 1/hireButton");
-			PlayerLoop.Run(0.3f);
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.instantBuild" || r.Route == "city.cityHandler.hireKnight");
 			Assert.Equal(5, Me().Buildings[0].Level);
 			Assert.Equal(3, Me().Gold);
@@ -173,8 +168,7 @@ namespace ClientTests
 			Assert.NotNull(bar);
 			Assert.Equal(timer.Description, bar.timerNameLabel.text);
 			string before = bar.progressBarLabel.text;
-			PlayerLoop.Run(2.2f);
-			Assert.NotEqual(before, bar.progressBarLabel.text);
+			Assert.True(PlayerLoop.RunUntil(() => bar.progressBarLabel.text != before, 10));
 			// The bar's label is refreshed once a second, so it may still show the second before.
 			Assert.Contains(bar.progressBarLabel.text, new[] { Utils.FormatTime(timer.TimeLeft), Utils.FormatTime(timer.TimeLeft + 1) });
 			Assert.True(bar.progressBar.value > 0);
@@ -188,10 +182,9 @@ namespace ClientTests
 			OpenUpgrade(3);
 			Tap("Building Requirements/buildButton");
 			UIQueueTimer bar = Bar(BuildTimer());
-			PlayerLoop.Run(1.2f);
-			Assert.True(bar.freeSpeedUpButton.gameObject.activeSelf);
-			UICamera.Notify(bar.freeSpeedUpButton.gameObject, "OnClick", null);
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3].Level == 4 && !Game.Instance.IsBuilding(), 5));
+			Assert.True(PlayerLoop.RunUntil(() => bar.freeSpeedUpButton.gameObject.activeSelf, 10));
+			Boot.Tap(bar.freeSpeedUpButton);
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[3].Level == 4 && !Game.Instance.IsBuilding(), 10));
 			Assert.Equal(4, Me().Buildings[3].Level);
 		}
 
@@ -204,20 +197,17 @@ namespace ClientTests
 			OpenUpgrade(0);
 			Tap("Building Requirements/buildButton");
 			UpgradeBuildingTimer timer = BuildTimer();
-			GameObject speedUp = Bar(timer).speedUpButton.gameObject;
-			Assert.True(PlayerLoop.RunUntil(() => speedUp.activeInHierarchy, 2));
-			UICamera.Notify(speedUp, "OnClick", null);
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
+			Boot.Tap(Bar(timer).speedUpButton);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 10));
 			long left = timer.TimeLeft;
 			int[] owned = { Me().Items["1"], Me().Items["2"] };
 			Tap("Speed Up Items/Grid/My Item(Clone)#1/useButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 50, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 50, 10));
 			Tap("Speed Up Items/Grid/My Item(Clone)#2/useButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 350, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.BuildingTimers.Values.First(t => t != null).TimeLeft < left - 350, 10));
 			Assert.Equal(owned[0] - 1, Me().Items["1"]);
 			Assert.Equal(owned[1] - 1, Me().Items["2"]);
 			Tap("Speed Up Items/Grid/_item_video/normalButton");
-			PlayerLoop.Run(0.5f);
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.rewardVideoAdd");
 		}
 
@@ -231,9 +221,9 @@ namespace ClientTests
 			UpgradeBuildingTimer timer = BuildTimer();
 			OpenUpgrade(4);
 			Tap("Building Requirements/buildButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.BuildingInProgress), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.BuildingInProgress), 10));
 			Tap("generalModalWithConfirmation/okButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("timerNameLabel: " + timer.Description), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("timerNameLabel: " + timer.Description), 10));
 			Assert.Same(timer, UISpeedUpItems.timerPressed);
 			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startUpgrade");
 		}
@@ -255,9 +245,9 @@ namespace ClientTests
 			Tap("Building Requirements/buildButton");
 			UpgradeBuildingTimer timer = BuildTimer();
 			Tap("Tile 0/Collider");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiBuildingDetails.header.requestHelpButton.gameObject.activeInHierarchy, 2));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiBuildingDetails.header.requestHelpButton.gameObject.activeInHierarchy, 10));
 			Tap("Building Details/requestHelpButton");
-			Assert.True(PlayerLoop.RunUntil(() => timer.isHelpRequested(), 5));
+			Assert.True(PlayerLoop.RunUntil(() => timer.isHelpRequested(), 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal((int)timer.HelpsRequested, (int)Me().Builders[1].Info["helps_requested"]);
 		}

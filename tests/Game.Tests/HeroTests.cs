@@ -9,12 +9,8 @@ namespace ClientTests
 	{
 		static GameServer.Player Me => Boot.Server.State.Find(Game.Instance.User.Id);
 
-		// A player's tap on the object at the path, then the frames that follow it.
-		internal static void Tap(string path)
-		{
-			Assert.StartsWith("clicked", Boot.Run("click " + path));
-			PlayerLoop.Run(0.2f);
-		}
+		// A player's tap on the object at the path once it shows, then frames until it is answered.
+		internal static void Tap(string path) => Boot.Tap(path);
 
 		internal static string Show(string path) => Boot.Run("show " + path);
 
@@ -37,9 +33,8 @@ namespace ClientTests
 			Tap("Skill Details/spendPointsButton");
 			Assert.Contains("levelLabel: 1/5", Show("container/Troop_Attack_1"));
 			Tap("uiHeroSkillTree/Back Button");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
-			PlayerLoop.Run(0.3f);
-			Assert.Contains("heroSkillPointsButtonLabel: 0", Show("User Profile"));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 10));
+			Boot.Shows("User Profile", "heroSkillPointsButtonLabel: 0");
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal(1, (int)Me.HeroSkills["1"]);
@@ -61,11 +56,11 @@ namespace ClientTests
 			Tap("Skill Details/spendPointsButton");
 			Tap("container/Research_1");
 			Assert.False(GameManager.Instance.uiWindows.uiHeroSkillTree.GetComponent<UIHeroSkillTree>().skillDetailedView.spendPointsButton.isEnabled);
-			Tap("Skill Details/spendPointsButton");
+			Boot.Refused("Skill Details/spendPointsButton");
 			Assert.Contains("levelLabel: 0/5", Show("container/Research_1"));
 			Tap("uiHeroSkillTree/Back Button");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 5));
-			PlayerLoop.Run(0.3f);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.useHeroSkillPoints"), 10));
+			Boot.Answered();
 			Assert.Equal(2, Game.Instance.HeroHandler.Hero.AvailableSkillPoints);
 			Assert.Equal(0, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(3));
 			lock (Boot.Server.Sync)
@@ -90,12 +85,12 @@ namespace ClientTests
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
 			Tap("iconsVisualParent/hi_weapon");
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
-			Assert.True(PlayerLoop.RunUntil(() => (bool)Piece(3)["equipped"], 5));
+			Assert.True(PlayerLoop.RunUntil(() => (bool)Piece(3)["equipped"], 10));
 			Assert.True((bool)Piece(1)["equipped"]);
 			Tap("iconsVisualParent/hi_helmet");
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/removeButton");
 			Tap("uiHeroEquipmentWindow/Back Button");
-			Assert.True(PlayerLoop.RunUntil(() => !(bool)Piece(1)["equipped"], 5));
+			Assert.True(PlayerLoop.RunUntil(() => !(bool)Piece(1)["equipped"], 10));
 			Tap("iconsVisualParent/hi_helmet");
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
 			Assert.Contains("ownedLabel: 3 / 2", Show("uiUpgradeEquipmentOverlay"));
@@ -114,8 +109,7 @@ namespace ClientTests
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
 			Assert.Contains("ownedLabel: 0 / 2", Show("uiUpgradeEquipmentOverlay"));
 			Assert.False(GameManager.Instance.uiScripts.uiUpgradeEquipmentOverlay.upgradeButton.isEnabled);
-			Tap("uiUpgradeEquipmentOverlay/upgradeButton");
-			PlayerLoop.Run(0.3f);
+			Boot.Refused("uiUpgradeEquipmentOverlay/upgradeButton");
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.heroHandler.upgradeEquipment");
 		}
 
@@ -129,19 +123,22 @@ namespace ClientTests
 			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/quickEquipButton");
 			Assert.Contains("titleLabel: SupplyItem1", Show("uiEquipSuppliesConfirmation"));
 			Tap("uiEquipSuppliesConfirmation/Continue Button");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 10));
 			lock (Boot.Server.Sync)
 				Assert.Contains(Me.Supplies, x => (int)x["slot"] == 1);
+			Tap("uiHeroCategorySuppliesWindow/Back Button");
 			Tap("suppliesVisualParent/Supply 1");
 			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#2/detailsButton");
 			Tap("uiHeroSuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/upgradeButton");
 			Assert.Contains("ownedLabel: 4 / 4", Show("uiUpgradeSuppliesOverlay"));
 			Tap("uiUpgradeSuppliesOverlay/upgradeButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.CurrentLevel == 2 && x.SlotId == 0), 10));
+			// The upgrade took the player back to the city.
+			Tap("Profile Button");
 			Tap("suppliesVisualParent/Supply 1");
 			Assert.Contains("levelLabel: Level 2", Show("uiHeroCategorySuppliesWindow/itemsGrid"));
 			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/categoryRemoveButton");
-			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 5));
+			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.DoesNotContain(Me.Supplies, x => (int)x["slot"] == 1);
@@ -168,12 +165,12 @@ namespace ClientTests
 			Tap("Skill Details/spendPointsButton");
 			Tap("Skill Details/spendPointsButton");
 			Tap("uiHeroSkillTree/Back Button");
-			Assert.Contains("hi_weapon/levelLabel: LEVEL 1", Show("uiHeroPresetsWindow/presetsTable"));
+			Assert.Contains("hi_weapon/Level/levelLabel: LEVEL 1", Show("uiHeroPresetsWindow/presetsTable"));
 			Tap(PresetRow + "saveButton");
 			Assert.Contains("EquipmentOrSkillsMissingNotification", Show("generalModalWithConfirmation"));
 			Tap("generalModalWithConfirmation/okButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
-			PlayerLoop.Run(0.3f);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 10));
+			Boot.Answered();
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal("2", (string)Me.Presets["skills"]["1"]["skills"]["1"]);
@@ -181,12 +178,11 @@ namespace ClientTests
 			}
 			Tap("User Profile/Presets/Grid/presetButton(Clone)#1");
 			Tap("generalModalWithConfirmation/okButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1) == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1) == 2, 10));
 			Assert.Contains(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems, e => e.EquipmentId == 3 && e.IsEquipped);
 			Tap("User Profile/Presets Button");
 			Tap(PresetRow + "resetButton");
 			Tap("generalModalWithConfirmation/okButton");
-			PlayerLoop.Run(0.3f);
 			lock (Boot.Server.Sync)
 			{
 				Assert.Null(Me.Presets["skills"]["1"]);
@@ -204,12 +200,12 @@ namespace ClientTests
 			Tap("Profile Button");
 			Tap("User Profile/Presets Button");
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
-			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel 120"));
-			Assert.StartsWith("typed", Boot.Run("input uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel 30"));
+			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "120");
+			Boot.Type("uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel", "30");
 			Assert.Contains("marchSizeLabel: 150 / 2,500", Show("uiSelectMarchTroops"));
 			Tap("uiSelectMarchTroops/savePresetButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 5));
-			PlayerLoop.Run(0.3f);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 10));
+			Boot.Answered();
 			Boot.Relaunch();
 			Tap("Profile Button");
 			Tap("User Profile/Presets Button");
@@ -226,9 +222,8 @@ namespace ClientTests
 			Tap("User Profile/Back Button");
 			MapTests.OpenKingdom();
 			MapTests.Tap(other.X, other.Y);
-			GameManager.Instance.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>().ShowAttackSelectTroops();
-			PlayerLoop.Run(0.3f);
-			Assert.Contains("availableNrOfSoldiersLabel: 500", Show("uiSelectMarchTroops/grid/8_1"));
+			Tap("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Boot.Shows("uiSelectMarchTroops/grid/8_1", "availableNrOfSoldiersLabel: 500");
 			Tap("marchPresetHolder/Grid/presetButton(Clone)#1");
 			Assert.Contains("availableNrOfSoldiersLabel: 380", Show("uiSelectMarchTroops/grid/8_1"));
 			Assert.Contains("marchSizeLabel: 150", Show("uiSelectMarchTroops"));
@@ -243,7 +238,7 @@ namespace ClientTests
 			Tap("User Profile/Presets Button");
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
 			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.savePresetButton.isEnabled);
-			Tap("uiSelectMarchTroops/savePresetButton");
+			Boot.Refused("uiSelectMarchTroops/savePresetButton");
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.presetsHandler.save");
 		}
 	}

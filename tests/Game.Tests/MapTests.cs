@@ -40,31 +40,27 @@ namespace ClientTests
 		{
 			Assert.StartsWith("called", Boot.Run("call UISwitchViewButton SwitchGameView"));
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && CellSubscriptionManager.GetSubscribedCellsCount() > 0, 10));
-			PlayerLoop.Run(0.3f);
+			Boot.Answered();
 		}
 
 		// A player's tap on the map at a tile: TouchHandler finds the tile under the finger, makes it the active tile and opens its window.
 		internal static WorldTile Tap(float x, float y)
 		{
 			Assert.StartsWith("tapped", Boot.Run(FormattableString.Invariant($"tap {x} {y}")));
-			PlayerLoop.Run(0.8f);
+			Boot.Answered();
 			return GameManager.Instance.activeKingdomTile;
 		}
 
-		// A player's tap on a button that is on the screen.
-		internal static void Click(string path, float seconds = 0.3f)
-		{
-			Assert.StartsWith("clicked", Boot.Run("click " + path));
-			PlayerLoop.Run(seconds);
-		}
+		// A player's tap on a button once it is on the screen.
+		internal static void Click(string path) => Boot.Tap(path);
 
 		internal static string Show(string what) => Boot.Run("show " + what);
 
 		// The troop selector's "max" then start-march buttons.
 		internal static void SendMaxTroops()
 		{
-			Click("uiSelectMarchTroops/queueMaxButton", 0);
-			Click("uiSelectMarchTroops/startMarchButton", 0.5f);
+			Click("uiSelectMarchTroops/queueMaxButton");
+			Click("uiSelectMarchTroops/startMarchButton");
 		}
 
 		// The last march of that type the server was asked to start (at time scale 0.001 it ends at once).
@@ -99,16 +95,16 @@ namespace ClientTests
 			AddTile("resource", 1, -1);
 			OpenKingdom();
 			Tap(other.X, other.Y);
-			Assert.Contains("Owner: [/b][FFFFAAFF]" + other.Name, Show("kingdomTileDetails"));
+			Boot.Shows("kingdomTileDetails", "Owner: [/b][FFFFAAFF]" + other.Name);
 			Tap(Me.X - 2, Me.Y);
-			string monster = Show("monsterTileDetails");
+			string monster = Boot.Shows("monsterTileDetails", "listOfRewards");
 			Assert.Contains("KingdomCoord [S:1  X:" + (Me.X - 2 - 512) + "  Y:" + Me.Y + "]", monster);
 			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
 			Tap(Me.X + 1, Me.Y + 1);
-			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0", Show("terrainTileDetails"));
+			Boot.Shows("terrainTileDetails", "numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0");
 			Tap(Me.X + 1, Me.Y - 1);
-			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
+			Boot.Shows("resourceGatherTileDetails", "resourceQuantity: 50,000");
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
 		}
 
@@ -119,13 +115,13 @@ namespace ClientTests
 			OpenKingdom();
 			int x = Me.X > 800 ? Me.X - 40 : Me.X + 40;
 			Assert.Contains("is not on the screen", Boot.Run($"tap {x} {Me.Y}"));
-			Click("Go To Button", 0.8f);
-			Boot.Run("input Go To Coordinates/xInput " + (x - 512));
-			Boot.Run("input Go To Coordinates/yInput " + Me.Y);
+			Click("Go To Button");
+			Boot.Type("Go To Coordinates/xInput", (x - 512).ToString());
+			Boot.Type("Go To Coordinates/yInput", Me.Y.ToString());
 			Click("Go Button");
-			Assert.Contains("X: " + (x - 512) + "   Y: " + Me.Y, Show("kingdomViewTopMenu"));
+			Boot.Shows("kingdomViewTopMenu", "X: " + (x - 512) + "   Y: " + Me.Y);
 			Assert.Equal(new Vector2(x, Me.Y), Tap(x, Me.Y).GetGridPosition());
-			Assert.True(GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf);
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf, 10));
 		}
 
 		[Fact]
@@ -136,11 +132,11 @@ namespace ClientTests
 			Restart(me => me.Buildings[7] = new GameServer.Bld { Type = BuildingsTypes.WATCHTOWER, Level = 5 });
 			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } };
 			Assert.Equal(200, (int)rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = troops, ["finishCoordinateX"] = Me.X, ["finishCoordinateY"] = Me.Y })["code"]);
-			Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Incoming Marches") != null, 3));
-			Click("Incoming Marches", 0.8f);
-			Assert.Contains("Incoming March(Clone)/description: IncomingMarchTowardsCastle", Show("UIWatchtower"));
-			Click("Incoming March(Clone)", 0.5f);
-			string details = Show("incomingMarchDetails");
+			Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Incoming Marches") != null, 10));
+			Click("Incoming Marches");
+			Boot.Shows("UIWatchtower", "Incoming March(Clone)/description: IncomingMarchTowardsCastle");
+			Click("Incoming March(Clone)");
+			string details = Boot.Shows("incomingMarchDetails", "playerName: ");
 			Assert.Contains("playerName: UserName: " + rival.Player.Name, details);
 			Assert.Contains("marchType: MarchType: MarchTypeAttack", details);
 			// The attack lands: the city's background flashes red.
@@ -156,10 +152,10 @@ namespace ClientTests
 			OpenKingdom();
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
-			Assert.Contains("startMarchButton/Label: StartMarchAttack", Show("uiSelectMarchTroops"));
+			Boot.Shows("uiSelectMarchTroops", "startMarchButton/Label: StartMarchAttack");
 			SendMaxTroops();
 			Assert.Equal(other.X, Sent((int)March.Type.Attack)["finishCoordinateX"].GetValue<int>());
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 10));
 			JsonObject report;
 			lock (Boot.Server.Sync)
 				report = Me.Reports.Single();
@@ -179,10 +175,11 @@ namespace ClientTests
 			OpenKingdom();
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
-			Assert.Contains("CantAttackUserHasShieldTitle", Show("_UINotification"));
+			Boot.Shows("_UINotification", "CantAttackUserHasShieldTitle");
 			Assert.False(GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf);
-			// Scouting needs its research too; the shield is checked first.
-			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
+			// Scouting needs its research too; the shield is checked first (no window opens in the modals' delay).
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout");
+			Boot.Span(0.8f);
 			Assert.False(GameManager.Instance.uiModals.scoutModal.gameObject.activeSelf);
 			Assert.DoesNotContain("ConditionsNotMet", Show("generalModal"));
 			Assert.Null(Sent((int)March.Type.Attack));
@@ -197,14 +194,14 @@ namespace ClientTests
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
 			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.startMarchButton.isEnabled);
-			Click("uiSelectMarchTroops/startMarchButton");
+			Boot.Refused("uiSelectMarchTroops/startMarchButton");
 			Assert.Null(Sent((int)March.Type.Attack));
 			SendMaxTroops();
 			Assert.NotNull(Sent((int)March.Type.Attack));
 			// A castle of level 2 has one march slot, taken while the march is out.
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
-			Assert.Contains("MaxMarchCapacityReached", Show("generalModal"));
+			Boot.Shows("generalModal", "MaxMarchCapacityReached");
 			Assert.False(GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf);
 		}
 
@@ -216,12 +213,12 @@ namespace ClientTests
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
 			Click("resourceGatherTileDetails/occupyButton");
-			Assert.Contains("startMarchButton/Label: StartMarchGather", Show("uiSelectMarchTroops"));
+			Boot.Shows("uiSelectMarchTroops", "startMarchButton/Label: StartMarchGather");
 			SendMaxTroops();
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 1, 5));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 1, 10));
 			Tap(Me.X + 2, Me.Y);
 			Click("resourceGatherTileDetails/recallGatheringTroopsButton");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 0, 5));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 0, 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal("gather", (string)Me.Reports.First()["type"]);
 		}
@@ -234,10 +231,10 @@ namespace ClientTests
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
 			Click("monsterTileDetails/attackButton");
-			Assert.Contains("staminaLabel: StaminaCost: 2,000", Show("uiSelectMarchTroops"));
+			Boot.Shows("uiSelectMarchTroops", "staminaLabel: StaminaCost: 2,000");
 			SendMaxTroops();
 			Assert.Equal(Me.X + 2, Sent((int)March.Type.AttackMonster)["finishCoordinateX"].GetValue<int>());
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Monsters.LastKilledMonsterLevel == 1, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Monsters.LastKilledMonsterLevel == 1, 10));
 			Assert.Equal(8000, Game.Instance.HeroHandler.Stamina.Amount);
 			lock (Boot.Server.Sync)
 				Assert.Equal("monsterAttack", (string)Me.Reports.First()["type"]);
@@ -250,7 +247,7 @@ namespace ClientTests
 			AddTile("monster", 2, 0, 3);
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
-			Assert.Contains("MonsterLevelNotReached", Show("monsterTileDetails"));
+			Boot.Shows("monsterTileDetails", "MonsterLevelNotReached");
 			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
@@ -261,10 +258,11 @@ namespace ClientTests
 			GameServer.Player other = Neighbour(0, 2);
 			Restart(me => me.Researches[10] = 1);
 			Tap(other.X, other.Y);
-			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
-			Assert.Contains("scoutCostValueLabel", Show("scoutModal"));
-			Click("scoutModal/scoutButton", 0.5f);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout");
+			Boot.Shows("scoutModal", "scoutCostValueLabel");
+			Click("scoutModal/scoutButton");
 			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Reports.Count > 0; }, 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal("scout", (string)Me.Reports.First()["type"]);
@@ -279,8 +277,8 @@ namespace ClientTests
 			GameServer.Player other = Neighbour(0, 2);
 			OpenKingdom();
 			Tap(other.X, other.Y);
-			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
-			Assert.Contains("ConditionsNotMet", Show("generalModal"));
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout");
+			Boot.Shows("generalModal", "ConditionsNotMet");
 			Assert.False(GameManager.Instance.uiModals.scoutModal.gameObject.activeSelf);
 		}
 
@@ -300,14 +298,15 @@ namespace ClientTests
 		public void TapAMarchInFlightThenRecallIt()
 		{
 			AttackANeighbour();
-			Click("Castle Button", 2);
+			Click("Castle Button");
+			Assert.True(PlayerLoop.RunUntil(() => MarchManager.Instance.Marches.Count == 1 && MarchManager.Instance.Marches[0].IsActive, 10));
 			March march = MarchManager.Instance.Marches.Single();
 			Vector2 drawn = GridHelperClass.Instance.WorldToGrid(march.animator.transform.localPosition);
 			Tap(drawn.x, drawn.y);
 			Assert.Same(march, GameManager.Instance.lastSelectedMarch);
-			Assert.Contains("userNameLabel: March: " + Game.Instance.User.Name, Show("marchDetails"));
+			Boot.Shows("marchDetails", "userNameLabel: March: " + Game.Instance.User.Name);
 			Click("marchDetails/myUserButtonsContainer/marchRecallButton");
-			Click("generalModalWithConfirmation/okButton", 0.5f);
+			Click("generalModalWithConfirmation/okButton");
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal("returning", Me.Marches.Single().Phase);
@@ -319,21 +318,21 @@ namespace ClientTests
 		public void MarchListSpeedsUpThenRecallsAMarch()
 		{
 			GameServer.Player other = AttackANeighbour();
-			Click("March List", 0.5f);
-			Assert.Contains("marchCoordinates: MarchingTo [S:1  X:" + (other.X - 512), Show("marchMenu"));
+			Click("March List");
+			Boot.Shows("marchMenu", "marchCoordinates: MarchingTo [S:1  X:" + (other.X - 512));
 			Click("March(Clone)/button3");
-			Assert.True(PlayerLoop.RunUntil(() => Show("Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Show("Speed Up Items").Contains("My Item(Clone)/amount: "), 10));
 			double left;
 			lock (Boot.Server.Sync)
 				left = Me.Marches.Single().Job.TimeLeft;
-			Click("Speed Up Items/Grid/My Item(Clone)/useButton", 0.5f);
+			Click("Speed Up Items/Grid/My Item(Clone)/useButton");
 			lock (Boot.Server.Sync)
 			{
 				Assert.True(Me.Marches.Single().Job.TimeLeft < left / 1.5);
 				Assert.Equal(0, Me.Item("32"));
 			}
 			Click("March(Clone)/button1");
-			Click("generalModalWithConfirmation/okButton", 0.5f);
+			Click("generalModalWithConfirmation/okButton");
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal("returning", Me.Marches.Single().Phase);
@@ -349,11 +348,11 @@ namespace ClientTests
 			Restart(me => me.Items["33"] = 2);
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
-			Assert.Contains("NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
+			Boot.Shows("terrainTileDetails", "NumberOfTeleportsAvailable: 2");
 			Click("terrainTileDetails/teleportButton");
-			Assert.Contains("AreYouSureTeleportPopUp", Show("generalModalWithConfirmation"));
+			Boot.Shows("generalModalWithConfirmation", "AreYouSureTeleportPopUp");
 			Click("generalModalWithConfirmation/okButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == x, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == x, 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal((x, y), (Me.X, Me.Y));
@@ -369,8 +368,8 @@ namespace ClientTests
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Click("terrainTileDetails/teleportButton");
-			Click("generalModalWithConfirmation/okButton", 0.5f);
-			Assert.Contains("YouDoNotHaveATeleportItem", Show("generalModal"));
+			Click("generalModalWithConfirmation/okButton");
+			Boot.Shows("generalModal", "YouDoNotHaveATeleportItem");
 			lock (Boot.Server.Sync)
 				Assert.NotEqual(x, Me.X);
 		}
@@ -387,8 +386,8 @@ namespace ClientTests
 			int x = Me.X + 3;
 			Tap(x, Me.Y + 1);
 			Click("terrainTileDetails/teleportButton");
-			Click("generalModalWithConfirmation/okButton", 0.5f);
-			Assert.Contains("ActiveMarchesTeleportPopUp", Show("generalModal"));
+			Click("generalModalWithConfirmation/okButton");
+			Boot.Shows("generalModal", "ActiveMarchesTeleportPopUp");
 			lock (Boot.Server.Sync)
 				Assert.NotEqual(x, Me.X);
 		}
@@ -399,21 +398,21 @@ namespace ClientTests
 			Boot.Start();
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
-			Click("terrainTileDetails/bookmarkButton", 0.5f);
-			Boot.Run("input bookmarksModal/nameInput Camp");
-			Click("bookmarksModal/grid/Enemy", 0);
-			Click("bookmarksModal/confirmButton", 0.5f);
+			Click("terrainTileDetails/bookmarkButton");
+			Boot.Type("bookmarksModal/nameInput", "Camp");
+			Click("bookmarksModal/grid/Enemy");
+			Click("bookmarksModal/confirmButton");
 			lock (Boot.Server.Sync)
 				Assert.Equal("Camp", (string)Me.Bookmarks.Single()["name"]);
-			Click("Bookmarks Button", 1.5f);
-			Assert.Contains("nameLabel: Camp", Show("uiBookmarksWindow"));
-			Click("Bookmark(Clone)/Edit", 0.5f);
-			Boot.Run("input bookmarksModal/nameInput Old camp");
-			Click("bookmarksModal/confirmButton", 0.5f);
-			Assert.Contains("nameLabel: Old camp", Show("uiBookmarksWindow"));
-			Click("Bookmark(Clone)/Delete", 0.5f);
-			Click("generalModalWithConfirmation/okButton", 0.5f);
-			Assert.DoesNotContain("nameLabel", Show("uiBookmarksWindow"));
+			Click("Bookmarks Button");
+			Boot.Shows("uiBookmarksWindow", "nameLabel: Camp");
+			Click("Bookmark(Clone)/Edit");
+			Boot.Type("bookmarksModal/nameInput", "Old camp");
+			Click("bookmarksModal/confirmButton");
+			Boot.Shows("uiBookmarksWindow", "nameLabel: Old camp");
+			Click("Bookmark(Clone)/Delete");
+			Click("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => !Show("uiBookmarksWindow").Contains("nameLabel"), 10));
 			lock (Boot.Server.Sync)
 				Assert.Empty(Me.Bookmarks);
 		}
@@ -424,10 +423,10 @@ namespace ClientTests
 			Boot.Start();
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
-			Click("terrainTileDetails/bookmarkButton", 0.5f);
-			Boot.Run("input bookmarksModal/nameInput Ca");
+			Click("terrainTileDetails/bookmarkButton");
+			Boot.Type("bookmarksModal/nameInput", "Ca");
 			Assert.False(GameManager.Instance.uiModals.bookmarksModal.confirmButton.isEnabled);
-			Click("bookmarksModal/confirmButton", 0.5f);
+			Boot.Refused("bookmarksModal/confirmButton");
 			lock (Boot.Server.Sync)
 				Assert.Empty(Me.Bookmarks);
 		}
@@ -436,33 +435,29 @@ namespace ClientTests
 		public void TradeSendsResourcesToAnAlly()
 		{
 			Boot.Start();
-			Boot.Run("click Tile 2/Collider");
-			Boot.Run("click Construct Building/marketplace");
-			PlayerLoop.Run(0.2f);
-			UICamera.Notify(GameManager.Instance.uiWindows.buildingRequirements.GetComponent<UIBuildingRequirements>().header.buildButton.gameObject, "OnClick", null);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.hasMarketplaceBuilding, 5));
+			Boot.Tap("Tile 2/Collider");
+			Boot.Tap("Construct Building/marketplace");
+			Boot.Tap("Building Requirements/buildButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.hasMarketplaceBuilding, 10));
 			GameServer.Alliance a = AllianceTests.Create("Wolves", "WLF");
 			using Device ally = new Device();
 			ally.Request("city.allianceHandler.join", new System.Text.Json.Nodes.JsonObject { ["id"] = a.Id });
 			GameServer.Player other = ally.Player;
 			lock (Boot.Server.Sync)
 				(other.X, other.Y) = (Me.X + 2, Me.Y);
-			Boot.Run("click Alliance Button");
-			PlayerLoop.Run(0.5f);
-			Boot.Run("click menuHolderGrid/Trade");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains("nameLabel: " + other.Name, Boot.Run("show marketplace/grid"));
-			Boot.Run("click marketplace/grid/" + other.Name + "/button");
-			PlayerLoop.Run(0.3f);
+			Boot.Tap("Alliance Button");
+			Boot.Tap("menuHolderGrid/Trade");
+			Boot.Shows("marketplace/grid", "nameLabel: " + other.Name);
+			Boot.Tap("marketplace/grid/" + other.Name + "/button");
 			UISendResources window = GameManager.Instance.uiScripts.uiSendResources;
-			Assert.Contains("destinationInfo: " + I2.Loc.ScriptLocalization.SendingResourceTo + ": [fff4b8]" + other.Name, Boot.Run("show uiSendResources"));
+			Boot.Shows("uiSendResources", "destinationInfo: " + I2.Loc.ScriptLocalization.SendingResourceTo + ": [fff4b8]" + other.Name);
 			window.resourceSelectors[0].slider.value = 1;
 			PlayerLoop.RunFrame();
-			Boot.Run("click uiSendResources/startMarchButton");
-			PlayerLoop.Run(0.5f);
+			Boot.Tap("uiSendResources/startMarchButton");
 			System.Text.Json.Nodes.JsonObject march = Sent((int)March.Type.Trade);
 			Assert.True(march["resources"]["1"].GetValue<int>() > 0);
 			Assert.Equal(new[] { other.X, other.Y }, new[] { (int)march["finishCoordinateX"].GetValue<double>(), (int)march["finishCoordinateY"].GetValue<double>() });
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return other.Reports.Count > 0; }, 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal("trade", (string)other.Reports.First()["type"]);
 		}

@@ -16,16 +16,11 @@ namespace ClientTests
 		internal static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null)
 		{
 			GameManager gm = Boot.Start(timeScale, setUp);
-			PlayerLoop.Run(0.5f);
+			Boot.Answered();
 			return gm;
 		}
 
-		internal static string Click(string path)
-		{
-			string answer = Boot.Run("click " + path);
-			PlayerLoop.Run(0.3f);
-			return answer;
-		}
+		internal static void Click(string path) => Boot.Tap(path);
 
 		// The HUD's quests button, then a kind of quests.
 		static void PickTab(UIEmpireQuests.QuestsType type) => OpenQuests(type.ToString().Replace("Quests", " Quests"));
@@ -47,7 +42,7 @@ namespace ClientTests
 		{
 			using Device tablet = new Device(SecurePlayerPrefs.GetString("newUid"));
 			tablet.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Wolves", ["acronym"] = "WLF" });
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.IsInAlliance, 10));
 		}
 
 		// A new player's first start: the onboarding opens; three quick taps on it skip it.
@@ -56,9 +51,11 @@ namespace ClientTests
 			GameManager gm = Start(setUp: s => s.Tables.StartName = "newPlayer");
 			Assert.True(GameManager.isOnboardingActive);
 			Assert.True(gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeInHierarchy);
-			for (int i = 0; i < 3; i++)
-				Boot.Run("click Onboarding Tutorial");
-			PlayerLoop.Run(0.3f);
+			// (The side choice's close, a moment before, may be the first of the three.)
+			for (int i = 0; i < 3 && gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeInHierarchy; i++)
+				Assert.StartsWith("clicked", Boot.Run("click Onboarding Tutorial"));
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.isOnboardingActive, 10));
+			Boot.Answered();
 			return gm;
 		}
 
@@ -70,11 +67,11 @@ namespace ClientTests
 			long wood = (long)Game.Instance.getResource(ResourcesTypes.WOOD).Amount;
 			Assert.Contains("0.1.A completedQuestPrefab/title: QuestShortDescription4", Boot.Run("show cityQuests"));
 			Click("0.1.A completedQuestPrefab/collectButton");
-			Assert.True(PlayerLoop.RunUntil(() => !gm.cityQuests.Any(q => q.GetID() == 4), 5));
-			Assert.True(PlayerLoop.RunUntil(() => (long)Game.Instance.getResource(ResourcesTypes.WOOD).Amount >= wood + 500, 5));
+			Assert.True(PlayerLoop.RunUntil(() => !gm.cityQuests.Any(q => q.GetID() == 4), 10));
+			Assert.True(PlayerLoop.RunUntil(() => (long)Game.Instance.getResource(ResourcesTypes.WOOD).Amount >= wood + 500, 10));
 
-			UICamera.Notify(CityQuestRow(3).dissmisButton, "OnClick", null);
-			Assert.True(PlayerLoop.RunUntil(() => !gm.cityQuests.Any(q => q.GetID() == 3), 5));
+			Boot.Tap(CityQuestRow(3).dissmisButton.transform);
+			Assert.True(PlayerLoop.RunUntil(() => !gm.cityQuests.Any(q => q.GetID() == 3), 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal(new[] { 3, 4 }, Me.QuestsCollected.OrderBy(q => q));
 			Assert.DoesNotContain("QuestShortDescription4", Boot.Run("show cityQuests"));
@@ -89,10 +86,11 @@ namespace ClientTests
 			OpenQuests("Daily Quests");
 			foreach (int id in new[] { 101, 102 }) {
 				Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1/startQuestButton");
-				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Single(q => q.Id == id).QuestStatus == DailyQuest.Status.Completed, 5));
-				PlayerLoop.Run(0.3f);
+				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Single(q => q.Id == id).QuestStatus == DailyQuest.Status.Completed, 10));
+				// The started quest's timer took the player back to the city.
+				OpenQuests("Daily Quests");
 				Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1/collectQuestButton");
-				Assert.True(PlayerLoop.RunUntil(() => !gm.dailyQuests.Any(q => q.Id == id), 5));
+				Assert.True(PlayerLoop.RunUntil(() => !gm.dailyQuests.Any(q => q.Id == id), 10));
 				lock (Boot.Server.Sync)
 					Assert.DoesNotContain(Me.DailyQuests, q => (int)q["id"] == id);
 			}
@@ -103,9 +101,13 @@ namespace ClientTests
 		public void CollectingAllDailyQuestsIsAVipBenefit()
 		{
 			GameManager gm = Start();
+			// VIP level 2 shows the collect-all button; collecting all is a benefit of a higher level.
+			lock (Boot.Server.Sync)
+				(Me.VipLevel, Me.VipPoints) = (2, 300);
+			Boot.Relaunch();
 			OpenQuests("Daily Quests");
 			Click("dailyQuests/collectAll");
-			Assert.Contains("messageLabel: " + I2.Loc.ScriptLocalization.CollectAllQuestsButtonDescription, Boot.Run("show generalModal"));
+			Boot.Shows("generalModal", "messageLabel: " + I2.Loc.ScriptLocalization.CollectAllQuestsButtonDescription);
 			Assert.Equal(3, gm.dailyQuests.Count);
 			lock (Boot.Server.Sync)
 				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyQuest");
@@ -123,10 +125,10 @@ namespace ClientTests
 			Assert.True(gm.uiWindows.allianceQuests.gameObject.activeInHierarchy);
 			foreach ((int id, int points) in new[] { (201, 20), (202, 70) }) {
 				Click("allianceQuests/grid/allianceQuestPrefab(Clone)#1/startQuestButton");
-				Assert.True(PlayerLoop.RunUntil(() => gm.allianceQuests.Single(q => q.Id == id).QuestStatus == AllianceQuest.Status.Completed, 5));
-				PlayerLoop.Run(0.3f);
+				Assert.True(PlayerLoop.RunUntil(() => gm.allianceQuests.Single(q => q.Id == id).QuestStatus == AllianceQuest.Status.Completed, 10));
+				OpenQuests("Alliance Quests");
 				Click("allianceQuests/grid/allianceQuestPrefab(Clone)#1/collectQuestButton");
-				Assert.True(PlayerLoop.RunUntil(() => !gm.allianceQuests.Any(q => q.Id == id), 5));
+				Assert.True(PlayerLoop.RunUntil(() => !gm.allianceQuests.Any(q => q.Id == id), 10));
 				lock (Boot.Server.Sync)
 					Assert.Equal(points, Me.AlliancePoints);
 			}
@@ -141,14 +143,14 @@ namespace ClientTests
 			HeroTests.Tap("activateVIPModal/Activate Button");
 			HeroTests.Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			HeroTests.Tap("uiBuyUserItemOverlay/More Items Slider/getItemButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 10));
 			HeroTests.Tap("showItems/Back Button");
 			PickTab(UIEmpireQuests.QuestsType.VipQuests);
 			HeroTests.Tap("vipQuests/grid/vipQuestPrefab(Clone)#1/startQuestButton");
-			Assert.True(PlayerLoop.RunUntil(() => gm.vipQuests.Single(q => q.Id == 301).QuestStatus == AllianceQuest.Status.Completed, 5));
-			PlayerLoop.Run(0.3f);
+			Assert.True(PlayerLoop.RunUntil(() => gm.vipQuests.Single(q => q.Id == 301).QuestStatus == AllianceQuest.Status.Completed, 10));
+			PickTab(UIEmpireQuests.QuestsType.VipQuests);
 			HeroTests.Tap("vipQuests/grid/vipQuestPrefab(Clone)#1/collectQuestButton");
-			Assert.True(PlayerLoop.RunUntil(() => !gm.vipQuests.Any(q => q.Id == 301), 5));
+			Assert.True(PlayerLoop.RunUntil(() => !gm.vipQuests.Any(q => q.Id == 301), 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.DoesNotContain(Me.VipQuests, q => (int)q["id"] == 301);
@@ -166,14 +168,15 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 				Assert.Contains(Boot.Server.Requests, r => r.Route == "city.trackingHandler.onboarding" && (string)r.Body["skip"] == "True" && (int)r.Body["onboardingType"] == 1);
 			// The daily reward follows the onboarding.
-			Assert.True(gm.uiScripts.uiDailyRewardsModal.gameObject.activeInHierarchy);
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiDailyRewardsModal.gameObject.activeInHierarchy, 10));
 		}
 
 		[Fact]
 		public void AGrownCityIsNotOnboarded()
 		{
 			GameManager gm = Boot.Start(sideChoice: true);
-			PlayerLoop.Run(0.5f);
+			// The side choice comes instead of the onboarding.
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiWindows.selectPlayerSide.gameObject.activeInHierarchy, 10));
 			Assert.True(Game.Instance.User.Power > 37);
 			Assert.False(GameManager.isOnboardingActive);
 			Assert.False(gm.uiScripts.uiOnboardingHolder.onboardingTutorial.gameObject.activeSelf);
@@ -184,7 +187,7 @@ namespace ClientTests
 		{
 			GameManager gm = StartAsANewPlayer();
 			UIDailyRewardsModal modal = gm.uiScripts.uiDailyRewardsModal;
-			Assert.Contains("Day: 1/dayLabel: Day 1", Boot.Run("show uiDailyRewardsModal"));
+			Boot.Shows("uiDailyRewardsModal", "Day: 1/dayLabel: Day 1");
 			Click("twoButtons/Video Ad Button");
 			Assert.False(PlayerPrefs.HasKey(VideoAdHandler.videoDailyKey));
 			lock (Boot.Server.Sync)
@@ -194,14 +197,14 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 				gold = Me.Gold;
 			Click("twoButtons/Collect Button");
-			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.isDailyBonusAvailable, 5));
+			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.isDailyBonusAvailable, 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal(gold + 5, Me.Gold);
 				Assert.Equal(System.DateTime.UtcNow.Date, Me.LastBonus.Date);
 			}
 			Assert.False(modal.collectButton.isEnabled);
-			Assert.True(PlayerLoop.RunUntil(() => !modal.gameObject.activeInHierarchy, 6));
+			Assert.True(PlayerLoop.RunUntil(() => !modal.gameObject.activeInHierarchy, 10));
 		}
 
 		[Fact]
@@ -209,23 +212,28 @@ namespace ClientTests
 		{
 			GameManager gm = Start(0.005);
 			UISecretGiftModal modal = gm.uiModals.secretGiftModal;
+			// A part of a window that is not shown cannot be tapped.
+			Assert.EndsWith(" is not shown", Boot.Run("click secretGiftModal/collectButton"));
 			foreach ((string item, string next, int step) in new[] { ("1", "10", 1), ("10", "2", 2) }) {
 				Click("uiSecretGift");
-				Assert.True(PlayerLoop.RunUntil(() => modal.gameObject.activeSelf, 2));
+				Assert.True(PlayerLoop.RunUntil(() => modal.gameObject.activeSelf, 10));
 				// The chest stays shut, its button off, while the gift's time runs.
 				Assert.Equal("chest_closed", modal.chestSprite.spriteName);
 				Assert.Equal(UIButtonColor.State.Disabled, modal.collectButton.state);
-				Assert.True(PlayerLoop.RunUntil(() => modal.chestSprite.spriteName == "chest_open", 6));
+				Boot.Refused("secretGiftModal/collectButton");
+				Assert.True(PlayerLoop.RunUntil(() => modal.chestSprite.spriteName == "chest_open", 10));
 				Assert.Equal(item, gm.uiScripts.uiSecretGift.RewardItem.Id);
 				int items;
 				lock (Boot.Server.Sync)
 					items = Me.Item(item);
 				Click("secretGiftModal/collectButton");
-				Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiSecretGift.RewardItem.Id == next && !modal.gameObject.activeSelf, 5));
+				Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiSecretGift.RewardItem.Id == next && !modal.gameObject.activeSelf, 10));
 				lock (Boot.Server.Sync)
 				{
 					Assert.Equal(items + 1, Me.Item(item));
 					Assert.Equal(step, Me.SecretGiftStep);
+					// Only the open chest's tap asked for the gift.
+					Assert.Equal(step, Boot.Server.Requests.Count(r => r.Route == "city.cityHandler.collectSecretGift"));
 				}
 			}
 		}
@@ -236,7 +244,7 @@ namespace ClientTests
 			GameManager gm = Start();
 			UIOnboardingHolder holder = gm.uiScripts.uiOnboardingHolder;
 			Click("uiRecommendedQuest");
-			Assert.Contains("shortDescription: QuestShortDescription1", Boot.Run("show uiQuestDetails"));
+			Boot.Shows("uiQuestDetails", "shortDescription: QuestShortDescription1");
 			Click("uiQuestDetails/helpQuestButton");
 			Assert.Same(holder.upgradeGuide, holder.currentGuide);
 			Assert.True(holder.upgradeGuide.gameObject.activeSelf);
@@ -246,9 +254,8 @@ namespace ClientTests
 			Assert.False(GameManager.isGuideActive);
 
 			OpenQuests("City Quests");
-			UICamera.Notify(CityQuestRow(3).gameObject, "OnClick", null);
-			PlayerLoop.Run(0.3f);
-			Assert.Contains("shortDescription: QuestShortDescription3", Boot.Run("show uiQuestDetails"));
+			Boot.Tap(CityQuestRow(3));
+			Boot.Shows("uiQuestDetails", "shortDescription: QuestShortDescription3");
 			Click("uiQuestDetails/helpQuestButton");
 			Assert.Same(holder.buildGuide, holder.currentGuide);
 			Assert.Equal(13, holder.buildGuide.buildingId);
@@ -262,7 +269,7 @@ namespace ClientTests
 		{
 			enemy.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["finishCoordinateX"] = Game.Instance.User.X, ["finishCoordinateY"] = Game.Instance.User.Y, ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } } });
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.TroopsKilled > 0; }, 10));
-			PlayerLoop.Run(0.3f);
+			Boot.Answered();
 		}
 
 		[Fact]
@@ -282,7 +289,7 @@ namespace ClientTests
 
 			Click("eventsButton");
 			Click("KvK Event");
-			Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiGameEvent.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>().Length == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIGameEventAllianceMemberDisplay>(gm.uiScripts.uiGameEvent).Length == 2, 10));
 			string screen = Boot.Run("show uiGameEvent");
 			Assert.Contains("windowTitle: " + I2.Loc.ScriptLocalization.KvkEventTitle, screen);
 			Assert.Contains("eventTimerPrefab(Clone)/eventPoints: " + Utils.FormatNumber(kills), screen);
@@ -308,7 +315,7 @@ namespace ClientTests
 
 			Click("eventsButton");
 			Click("Player Event");
-			string screen = Boot.Run("show uiGameEvent");
+			string screen = Boot.Shows("uiGameEvent", "eventPoints: " + Utils.FormatNumber(kills));
 			Assert.Contains("windowTitle: " + I2.Loc.ScriptLocalization.PlayerEventButton, screen);
 			Assert.Contains("eventPoints: " + Utils.FormatNumber(kills), screen);
 			foreach (string step in new[] { "step1Points: 100", "step2Points: 500", "step3Points: 2,000" })
@@ -317,7 +324,7 @@ namespace ClientTests
 			Click("uiGameEvent/Back Button");
 			Click("eventsButton");
 			Click("Alliance Event");
-			Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiGameEvent.GetComponentsInChildren<UIGameEventAllianceMemberDisplay>().Length == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIGameEventAllianceMemberDisplay>(gm.uiScripts.uiGameEvent).Length == 2, 10));
 			screen = Boot.Run("show uiGameEvent");
 			Assert.Contains("windowTitle: " + I2.Loc.ScriptLocalization.AllianceEventTitle, screen);
 			Assert.Contains("step3Points: 8,000", screen);

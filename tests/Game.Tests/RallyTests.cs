@@ -50,31 +50,25 @@ namespace ClientTests
 			}
 		}
 
-		internal static string Click(string path)
-		{
-			string result = Boot.Run("click " + path);
-			Assert.True(result.StartsWith("clicked"), result);
-			PlayerLoop.Run(0.3f);
-			return result;
-		}
+		internal static void Click(string path) => Boot.Tap(path);
 
 		// The ally's castle tapped, its reinforce button: the status modal shows the ally's embassy.
-		static string ReinforceStatus(GameServer.Player other)
+		static string ReinforceStatus(GameServer.Player other, string shows = "")
 		{
 			if (GameManager.inCityView)
 				MapTests.OpenKingdom();
 			MapTests.Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/ally/Reinforce");
-			return Boot.Run("show reinforceStatusModal");
+			return Boot.Shows("reinforceStatusModal", shows);
 		}
 
 		// C6: the ally's castle tapped, reinforce, the status modal's send button, the troops: they are stationed there.
 		static void Reinforce(GameServer.Player other)
 		{
-			Assert.Contains("0 / 1,000", ReinforceStatus(other));
+			ReinforceStatus(other, "0 / 1,000");
 			Click("reinforceStatusModal/Send Reinforcements");
 			MapTests.SendMaxTroops();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(other.Id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(other.Id), 10));
 			lock (Boot.Server.Sync)
 				Assert.Single(Me.Marches, m => m.Type == 11 && m.Phase == "stationed" && m.ToX == other.X);
 		}
@@ -85,7 +79,7 @@ namespace ClientTests
 			Boot.Start();
 			using Device bob = Ally();
 			Reinforce(bob.Player);
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _UINotification").Contains(I2.Loc.ScriptLocalization.ReinforcementSentMessageTitle), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _UINotification").Contains(I2.Loc.ScriptLocalization.ReinforcementSentMessageTitle), 10));
 		}
 
 		// C7: the march list's reinforcement row, recall: the troops leave the ally's embassy and come home.
@@ -98,7 +92,7 @@ namespace ClientTests
 			UIMarchMenuItem row = MarchList().Single();
 			Assert.Contains(bob.Player.Name, row.marchType.text);
 			Tap(row.button1);
-			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0 && Me.Count(1, 1) == 500; }, 5));
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0 && Me.Count(1, 1) == 500; }, 10));
 			Assert.Empty(Game.Instance.ActiveReinforcements);
 		}
 
@@ -108,7 +102,7 @@ namespace ClientTests
 		{
 			Boot.Start();
 			using Device bob = Ally(embassy: 0);
-			Assert.Contains("The target has no embassy", ReinforceStatus(bob.Player));
+			ReinforceStatus(bob.Player, "The target has no embassy");
 			Assert.False(GameManager.Instance.uiModals.reinforceStatusModal.sendReinforcementsButton.isEnabled);
 		}
 
@@ -125,7 +119,7 @@ namespace ClientTests
 				ReinforceStatus(other);
 				Click("reinforceStatusModal/Send Reinforcements");
 				MapTests.SendMaxTroops();
-				Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.TryGetValue(other.Id, out ActiveReinforcement r) && r.Troops == total, 5));
+				Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.TryGetValue(other.Id, out ActiveReinforcement r) && r.Troops == total, 10));
 			}
 			Boot.Relaunch();
 			Assert.Equal(2950u, Game.Instance.ActiveReinforcements.Single().Value.Troops);
@@ -145,28 +139,25 @@ namespace ClientTests
 				carol.Player.AllianceId = other.AllianceId;
 			}
 			Assert.Equal(200, (int)carol.Request("city.cityHandler.startMarch", new JsonObject { ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 500 } }, ["finishCoordinateX"] = other.X, ["finishCoordinateY"] = other.Y, ["type"] = 11 })["code"]);
-			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return carol.Player.Marches.Any(m => m.Phase == "stationed"); }, 5));
-			Assert.Contains("500 / 1,000", ReinforceStatus(other));
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return carol.Player.Marches.Any(m => m.Phase == "stationed"); }, 10));
+			ReinforceStatus(other, "500 / 1,000");
 			Click("reinforceStatusModal/Send Reinforcements");
 			MapTests.SendMaxTroops();
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _UINotification").Contains(I2.Loc.ScriptLocalization.MarchSizeBiggerThanCapacityTitle), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _UINotification").Contains(I2.Loc.ScriptLocalization.MarchSizeBiggerThanCapacityTitle), 10));
 			lock (Boot.Server.Sync)
 				Assert.Empty(Me.Marches);
 		}
 
 		// A tap on that object, as the host's click does on its path.
-		internal static void Tap(Component target)
-		{
-			Assert.True(target.gameObject.activeInHierarchy, target.name + " is not on screen");
-			UICamera.Notify(target.gameObject, "OnClick", null);
-			PlayerLoop.Run(0.3f);
-		}
+		internal static void Tap(Component target) => Boot.Tap(target);
 
 		// The HUD's march list: a row a march, gathering, rally and reinforcement.
 		static UIMarchMenuItem[] MarchList()
 		{
 			Click("March List");
-			return GameManager.Instance.uiWindows.marchMenu.GetComponent<UIMarchMenu>().grid.GetComponentsInChildren<UIMarchMenuItem>();
+			UIMarchMenuItem[] rows = null;
+			Assert.True(PlayerLoop.RunUntil(() => (rows = Boot.Parts<UIMarchMenuItem>(GameManager.Instance.uiWindows.marchMenu.GetComponent<UIMarchMenu>().grid)).Length > 0, 10));
+			return rows;
 		}
 
 		// C9: a castle of another alliance tapped, its rally button, eight hours, the troops: the rally waits for its members.
@@ -180,18 +171,18 @@ namespace ClientTests
 			MapTests.OpenKingdom();
 			MapTests.Tap(enemy.X, enemy.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Rally");
-			Assert.Contains("8 Hours/hours8Button: 8 " + I2.Loc.ScriptLocalization.Hours, Boot.Run("show rallyTimeSelector"));
+			Boot.Shows("rallyTimeSelector", "8 Hours/hours8Button: 8 " + I2.Loc.ScriptLocalization.Hours);
 			Click("rallyTimeSelector/8 Hours");
-			Assert.Contains(Utils.FormatTimeFriendly(480 * 60f), Boot.Run("show uiSelectMarchTroops/rallyTimeHolder"));
+			Boot.Shows("uiSelectMarchTroops/rallyTimeHolder", Utils.FormatTimeFriendly(480 * 60f));
 			MapTests.SendMaxTroops();
 			uint id = (uint)Game.Instance.User.Id;
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey(id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey(id), 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal(480, (int)Boot.Server.Requests.Last(r => r.Route == "city.cityHandler.startRally").Body["minutes"]);
 			UIMarchMenuItem row = MarchList().Single();
 			Tap(row.button1);
 			Tap(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton);
-			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.Rallies.ContainsKey(id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.Rallies.ContainsKey(id), 10));
 			lock (Boot.Server.Sync)
 			{
 				Assert.Contains(Boot.Server.Requests, r => r.Route == "city.cityHandler.cancelRally");
@@ -205,7 +196,7 @@ namespace ClientTests
 		{
 			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } };
 			Assert.Equal(200, (int)bob.Request("city.cityHandler.startRally", new JsonObject { ["minutes"] = 480, ["troops"] = troops, ["x"] = enemy.X, ["y"] = enemy.Y })["code"]);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey((uint)bob.Id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey((uint)bob.Id), 10));
 			return (uint)bob.Id;
 		}
 
@@ -234,16 +225,15 @@ namespace ClientTests
 			uint id = AllyRally(bob, Enemy());
 			Click("Alliance Button");
 			Click("Offensive Rallies");
-			string list = Boot.Run("show War Rallies");
-			Assert.Contains("<WLF>" + bob.Player.Name, list);
+			Boot.Shows("War Rallies", "<WLF>" + bob.Player.Name);
 			UIRallyListing row = GameManager.Instance.uiScripts.uiHallOfWarWindow.GetComponentInChildren<UIRallyListing>();
 			Tap(row);
-			Assert.Contains("Rally Owner: <WLF>" + bob.Player.Name, Boot.Run("show Rally Details"));
+			Boot.Shows("Rally Details", "Rally Owner: <WLF>" + bob.Player.Name);
 			UIRallySlot free = GameManager.Instance.uiScripts.uiRally.table.GetComponentsInChildren<UIRallySlot>().First(s => s.free.activeSelf);
 			Tap(free.joinSlotButton);
 			Tap(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton);
 			MapTests.SendMaxTroops();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies[id].Members.ContainsKey((uint)Game.Instance.User.Id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies[id].Members.ContainsKey((uint)Game.Instance.User.Id), 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal(bob.Player.X, (int)Boot.Server.Requests.Last(r => r.Route == "city.cityHandler.startMarch").Body["finishCoordinateX"]);
 		}
@@ -253,12 +243,12 @@ namespace ClientTests
 		internal static void TakeTheWonder()
 		{
 			MapTests.OpenKingdom();
-			MapTests.Click("Go To Button", 0.8f);
-			Boot.Run("input Go To Coordinates/xInput 256");
-			Boot.Run("input Go To Coordinates/yInput 512");
+			MapTests.Click("Go To Button");
+			Boot.Type("Go To Coordinates/xInput", "256");
+			Boot.Type("Go To Coordinates/yInput", "512");
 			Click("Go Button");
 			MapTests.Tap(768, 512);
-			Assert.Contains(I2.Loc.ScriptLocalization.WonderStatusContestedNoTimer, Boot.Run("show Wonder Tile Details"));
+			Boot.Shows("Wonder Tile Details", I2.Loc.ScriptLocalization.WonderStatusContestedNoTimer);
 			Click("Wonder Tile Details/notOwnedButtonsHolder/Rally");
 			Click("rallyTimeSelector/5 Minutes");
 			MapTests.SendMaxTroops();
@@ -279,18 +269,18 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 10));
 			MapTests.Tap(768, 512);
 			Click("Wonder Tile Details/ownedButtonsHolder/Reinforce");
-			Assert.Contains("No reinforcements", Boot.Run("show Wonder Reinforcements"));
+			Boot.Shows("Wonder Reinforcements", "No reinforcements");
 			Click("Wonder Reinforcements/Reinforce");
-			Assert.Contains("0 / 20,000", Boot.Run("show reinforceStatusModal"));
+			Boot.Shows("reinforceStatusModal", "0 / 20,000");
 			Click("reinforceStatusModal/Send Reinforcements");
 			MapTests.SendMaxTroops();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(-1), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(-1), 10));
 			lock (Boot.Server.Sync)
 				Assert.Single(Me.Marches, m => m.Type == 11 && m.Phase == "stationed" && m.ToX == 768);
 			UIMarchMenuItem row = MarchList().Single();
 			Assert.Contains(I2.Loc.ScriptLocalization.WonderName, row.marchType.text);
 			Tap(row.button1);
-			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 5));
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 10));
 			Assert.Empty(Game.Instance.ActiveReinforcements);
 		}
 
@@ -301,15 +291,14 @@ namespace ClientTests
 			Boot.Start();
 			using Device bob = Ally();
 			Assert.Equal(200, (int)bob.Request("city.cityHandler.startMarch", new JsonObject { ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 300, ["2"] = 200 } }, ["finishCoordinateX"] = Me.X, ["finishCoordinateY"] = Me.Y, ["type"] = 11 })["code"]);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.EmbassyDetails.TotalReinforcementsReceived == 500, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.EmbassyDetails.TotalReinforcementsReceived == 500, 10));
 			Click("Tile 40/Collider");
-			string window = Boot.Run("show Embassy Window");
-			Assert.Contains("500 / 1,000", window);
+			string window = Boot.Shows("Embassy Window", "500 / 1,000");
 			Assert.Contains("troopAmount: 300", window);
 			Click("Embassy Window/Send Home");
 			Tap(GameManager.Instance.uiModals.generalModalWithConfirmation.okButton);
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Embassy Window").Contains("No reinforcements"), 5));
-			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return bob.Player.Marches.Count == 0 && bob.Player.Count(1, 1) == 500; }, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Embassy Window").Contains("No reinforcements"), 10));
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return bob.Player.Marches.Count == 0 && bob.Player.Count(1, 1) == 500; }, 10));
 		}
 
 		// C10 defensive: another alliance's device rallies on the ally; the player's defense rallies (alliance profile →
@@ -328,20 +317,20 @@ namespace ClientTests
 			}
 			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } };
 			Assert.Equal(200, (int)enemy.Request("city.cityHandler.startRally", new JsonObject { ["minutes"] = 480, ["troops"] = troops, ["x"] = bob.Player.X, ["y"] = bob.Player.Y })["code"]);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.DefensiveRallies.ContainsKey((uint)enemy.Id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.DefensiveRallies.ContainsKey((uint)enemy.Id), 10));
 			Click("Alliance Button");
 			Click("Defensive Rallies");
-			Assert.Contains("Rallied Troops: 0 / 1,000", Boot.Run("show Defense Rallies"));
+			Boot.Shows("Defense Rallies", "Rallied Troops: 0 / 1,000");
 			Tap(GameManager.Instance.uiScripts.uiHallOfWarWindow.GetComponentInChildren<UIRallyListing>());
 			UIRallySlot free = GameManager.Instance.uiScripts.uiRally.table.GetComponentsInChildren<UIRallySlot>().First(s => s.free.activeSelf);
 			Assert.Equal("Reinforce", free.joinSlotButtonLabel.text);
 			Tap(free.joinSlotButton);
-			Assert.Contains("0 / 1,000", Boot.Run("show reinforceStatusModal"));
+			Boot.Shows("reinforceStatusModal", "0 / 1,000");
 			Click("reinforceStatusModal/Send Reinforcements");
 			MapTests.SendMaxTroops();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(bob.Id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveReinforcements.ContainsKey(bob.Id), 10));
 			Rally rally = Game.Instance.DefensiveRallies[(uint)enemy.Id];
-			Assert.True(PlayerLoop.RunUntil(() => (rally = Game.Instance.DefensiveRallies[(uint)enemy.Id]).Members.ContainsKey((uint)Game.Instance.User.Id), 5));
+			Assert.True(PlayerLoop.RunUntil(() => (rally = Game.Instance.DefensiveRallies[(uint)enemy.Id]).Members.ContainsKey((uint)Game.Instance.User.Id), 10));
 			Assert.Equal(950u, rally.TroopsRallied);
 		}
 
@@ -358,7 +347,7 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.buildingTiles[tile]?.Level == 1 && !Game.Instance.IsBuilding(), 10));
 			Assert.Equal(1, Game.Instance.EmbassyDetails.Level);
 			Click("Tile " + tile + "/Collider");
-			Assert.Contains("Join an alliance to receive reinforcements", Boot.Run("show Embassy Window"));
+			Boot.Shows("Embassy Window", "Join an alliance to receive reinforcements");
 		}
 	}
 }

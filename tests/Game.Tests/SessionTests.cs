@@ -36,7 +36,7 @@ namespace ClientTests
 			Boot.Server.Stop();
 			UIConnectionLostModal modal = gm.uiModals.noInternetConnectionModal.GetComponent<UIConnectionLostModal>();
 			Assert.True(PlayerLoop.RunUntil(() => modal.gameObject.activeSelf, 10));
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show noInternetConnectionModal").Contains("reconnectButtonLabel: Reconnect ("), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show noInternetConnectionModal").Contains("reconnectButtonLabel: Reconnect ("), 10));
 			Assert.False(modal.reconnectButton.isEnabled);
 			Assert.True(PlayerLoop.RunUntil(() => modal.reconnectButton.isEnabled, 12));
 			Boot.StartServer(port);

@@ -16,7 +16,7 @@ namespace ClientTests
 
 		static GameManager Start(double timeScale = 0.001, System.Action<GameServer.Server> setUp = null) => QuestTests.Start(timeScale, setUp);
 
-		static string Click(string path) => QuestTests.Click(path);
+		static void Click(string path) => QuestTests.Click(path);
 
 		// The HUD's More button, then the menu's entry for that window.
 		static void OpenMore(string window)
@@ -30,7 +30,7 @@ namespace ClientTests
 		{
 			Start();
 			OpenMore("Options");
-			Assert.Contains("Options/Language Button/currentLanguage: English", Boot.Run("show uiMoreWindows"));
+			Boot.Shows("uiMoreWindows", "Options/Language Button/currentLanguage: English");
 			// The snow toggle is not synced on opening (it shows off while snow is on), so it takes two taps to turn snow off.
 			foreach (string toggle in new[] { "musicToggle", "soundFxToggle", "snowFXToggle", "snowFXToggle" })
 				Click("Options/" + toggle + "/toggle");
@@ -43,9 +43,8 @@ namespace ClientTests
 			Assert.Contains("Grid/German/Label: German", Boot.Run("show Language"));
 			Click("Language/Grid/Spanish");
 			Assert.True(Boot.InCity());
-			PlayerLoop.Run(0.5f);
 			OpenMore("Options");
-			Assert.Contains("currentLanguage: Español", Boot.Run("show uiMoreWindows"));
+			Boot.Shows("uiMoreWindows", "currentLanguage: Español");
 		}
 
 		[Fact]
@@ -58,8 +57,7 @@ namespace ClientTests
 			Click("Notifications/table/Push Category(Clone)#1/grid/Push Setting(Clone)#1/offToggle");
 			Click("Notifications/table/Push Category(Clone)#1/grid/Push Setting(Clone)#2/textToggle");
 			Click("uiMoreWindows/Back Button");
-			PlayerLoop.Run(0.5f);
-			Assert.Equal("off", Mine(p => (string)p.PushSettings[rows[0].PushSettingItem.ItemId.ToString()]));
+			Assert.True(PlayerLoop.RunUntil(() => Mine(p => (string)p.PushSettings[rows[0].PushSettingItem.ItemId.ToString()]) == "off", 10));
 			Assert.Equal("textOnly", Mine(p => (string)p.PushSettings[rows[1].PushSettingItem.ItemId.ToString()]));
 		}
 
@@ -68,7 +66,7 @@ namespace ClientTests
 		{
 			Start();
 			OpenMore("Support");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Support").Contains("FAQ(Clone)/questionLabel"), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Support").Contains("FAQ(Clone)/questionLabel"), 10));
 			string[] questions = Boot.Server.Tables.List("faq").Select(f => (string)f["question"]).ToArray();
 			Assert.Equal(questions.Select(q => "questionLabel: " + q), Boot.Run("show Support").Split('\n').Where(l => l.Contains("questionLabel")).Select(l => l.Substring(l.IndexOf("questionLabel"))));
 			Click("faqGrid/FAQ(Clone)#2");
@@ -84,13 +82,12 @@ namespace ClientTests
 			Assert.True(GameManager.Instance.uiScripts.uiMoreMenu.rateMyAppButton.activeSelf);
 			Click("rateMyAppButton");
 			Boot.Run("call MNRateUsPopup Tap REMIND");
-			PlayerLoop.Run(0.3f);
-			Assert.Equal("later", Mine(p => p.RatedApp));
+			Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.RatedApp) == "later", 10));
 			Assert.True(GameManager.shouldShowRateMyApp);
 			Click("rateMyAppButton");
 			Boot.Run("call MNRateUsPopup Tap RATED");
-			PlayerLoop.Run(0.3f);
-			Assert.Equal("yes", Mine(p => p.RatedApp));
+			Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.RatedApp) == "yes", 10));
+			Boot.Answered();
 			Assert.False(GameManager.shouldShowRateMyApp);
 
 			// The server asks no more at the next start.
@@ -122,20 +119,19 @@ namespace ClientTests
 			MapTests.OpenKingdom();
 			Transform map = KingdomGridHandler.Instance.scrollView.transform;
 			Click("Castle Button");
-			Assert.Contains($"outputLabel: S: 1   X: {Game.Instance.User.DisplayCoordinates.x}   Y: {Game.Instance.User.DisplayCoordinates.y}", Boot.Run("show kingdomViewTopMenu"));
+			Boot.Shows("kingdomViewTopMenu", $"outputLabel: S: 1   X: {Game.Instance.User.DisplayCoordinates.x}   Y: {Game.Instance.User.DisplayCoordinates.y}");
 			Assert.Equal(-GridHelperClass.Instance.GridToWorld(Game.Instance.User.X, Game.Instance.User.Y), map.localPosition);
 			// The landmark button goes through the kingdom's four landmarks, then starts over.
 			foreach (Landmark landmark in Game.KingdomLandmarks.Append(Game.KingdomLandmarks[0])) {
 				Click("Landmark Button");
-				Assert.Contains($"X: {landmark.DisplayCoordinates.x}   Y: {landmark.DisplayCoordinates.y}", Boot.Run("show kingdomViewTopMenu"));
+				Boot.Shows("kingdomViewTopMenu", $"X: {landmark.DisplayCoordinates.x}   Y: {landmark.DisplayCoordinates.y}");
 			}
 
 			Click("Go To Button");
-			PlayerLoop.Run(0.6f);
-			Boot.Run("input Go To Coordinates/xInput 100");
-			Boot.Run("input Go To Coordinates/yInput 200");
+			Boot.Type("Go To Coordinates/xInput", "100");
+			Boot.Type("Go To Coordinates/yInput", "200");
 			Click("Go Button");
-			Assert.Contains("outputLabel: S: 1   X: 100   Y: 200", Boot.Run("show kingdomViewTopMenu"));
+			Boot.Shows("kingdomViewTopMenu", "outputLabel: S: 1   X: 100   Y: 200");
 			Assert.Equal(-GridHelperClass.Instance.GridToWorld(Game.Instance.Kingdoms.GetGridPosition(100, 200, 1)), map.localPosition);
 		}
 
@@ -145,14 +141,13 @@ namespace ClientTests
 			Start();
 			MapTests.OpenKingdom();
 			Click("Go To Button");
-			PlayerLoop.Run(0.6f);
-			Boot.Run("input Go To Coordinates/xInput 100");
+			Boot.Type("Go To Coordinates/xInput", "100");
 			Click("Go Button");
-			Assert.Contains("errorOutput: " + I2.Loc.ScriptLocalization.EnterValidCoordinates, Boot.Run("show Go To Coordinates"));
-			Boot.Run("input Go To Coordinates/yInput 200");
-			Boot.Run("input Go To Coordinates/kingdomInput 9");
+			Boot.Shows("Go To Coordinates", "errorOutput: " + I2.Loc.ScriptLocalization.EnterValidCoordinates);
+			Boot.Type("Go To Coordinates/yInput", "200");
+			Boot.Type("Go To Coordinates/kingdomInput", "9");
 			Click("Go Button");
-			Assert.Contains("messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage, Boot.Run("show generalModal"));
+			Boot.Shows("generalModal", "messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage);
 			Assert.DoesNotContain("outputLabel", Boot.Run("show kingdomViewTopMenu"));
 		}
 	}

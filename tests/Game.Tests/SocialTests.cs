@@ -25,19 +25,10 @@ namespace ClientTests
 		static string[] Routes() => Server(_ => Boot.Server.Requests.Select(r => r.Route).ToArray());
 
 		// A tap on the object at that path (once it is on screen), then frames for what it sent to be answered.
-		internal static void Tap(string path)
-		{
-			string result = null;
-			Assert.True(PlayerLoop.RunUntil(() => (result = Boot.Run("click " + path)).StartsWith("clicked"), 3), result);
-			PlayerLoop.Run(0.3f);
-		}
+		internal static void Tap(string path) => Boot.Tap(path);
 
 		// Typing into the field at that path (and submitting it).
-		internal static void Type(string path, string text)
-		{
-			Assert.StartsWith("typed", Boot.Run("input " + path + " " + text));
-			PlayerLoop.Run(0.3f);
-		}
+		internal static void Type(string path, string text) => Boot.Type(path, text);
 
 		// The labels the player sees under that object.
 		internal static string Show(string path) => Boot.Run("show " + path);
@@ -55,7 +46,7 @@ namespace ClientTests
 			bob.Request("chat.chatHandler.joinChannel", new JsonObject { ["channelId"] = "kingdomChannel" });
 			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "kingdomChannel", ["body"] = "welcome" });
 			Tap("Chat Preview");
-			Assert.True(PlayerLoop.RunUntil(() => Show("uiChat").Contains("/Kingdom Chat/Table/" + Server(s => (int)s.Chat["kingdomChannel:" + Kingdom(s)][0]["id"]) + "/body: welcome"), 3), Show("uiChat"));
+			Assert.True(PlayerLoop.RunUntil(() => Show("uiChat").Contains("/Kingdom Chat/Table/" + Server(s => (int)s.Chat["kingdomChannel:" + Kingdom(s)][0]["id"]) + "/body: welcome"), 10), Show("uiChat"));
 			Type("uiChat/messageInput", "fine");
 			Tap("uiChat/Send Button");
 			Assert.Equal(new[] { "welcome", "fine" }, Server(s => s.Chat["kingdomChannel:" + Kingdom(s)].Select(m => (string)m["body"]).ToArray()));
@@ -92,7 +83,7 @@ namespace ClientTests
 				Me.SystemMessages.Add(new JsonObject { ["id"] = 900, ["subject"] = "Welcome", ["body"] = "Read the rules", ["read"] = false });
 				Boot.Server.Refresh(Me, "unread");
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 2 && Game.Instance.UnreadSystemMessages == 1, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 2 && Game.Instance.UnreadSystemMessages == 1, 10));
 
 			Tap("Mail Button");
 			Assert.Contains("/subject: Hello", Show("Inbox"));
@@ -102,6 +93,8 @@ namespace ClientTests
 			Tap("Message Overlay/Back Button");
 			Tap("Inbox/grid/conversation_*");
 			Assert.Contains("/conversationSubject: ", Show("Conversation View"));
+			// The open conversation is marked read half a second after it shows.
+			Assert.True(PlayerLoop.RunUntil(() => Server(s => s.Conversations.Any(c => !c.Unread.Contains(Game.Instance.User.Id))), 10));
 			Type("Conversation View/replyInput", "Yes");
 			Tap("Conversation View/sendMessageButton");
 			GameServer.Conversation replied = Server(s => s.Conversations.Single(c => c.Messages.Any(m => (string)m["body"] == "Yes")));
@@ -109,7 +102,7 @@ namespace ClientTests
 			Assert.DoesNotContain(Game.Instance.User.Id, replied.Unread);
 
 			Tap("Conversation View/Back Button");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.inboxMessages.Count == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.inboxMessages.Count == 2, 10));
 			Tap("Inbox/grid/conversation_*/toggle");
 			Tap("Inbox/grid/conversation_*#2/toggle");
 			Assert.Contains("Delete (2)", Show("uiMail"));
@@ -154,10 +147,10 @@ namespace ClientTests
 			Tap("uiMail/reportsTab");
 			Assert.Equal(GameManager.Instance.uiWindows.reports, UIWindow.current);
 			for (int i = 1; i <= 2; i++) {
-				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 5));
+				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 10));
 				Tap("Reports/grid/*#" + i);
 				Assert.True(GameManager.Instance.uiScripts.uiMail.mailView.reportDetails.activeSelf);
-				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 3));
+				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 10));
 				Tap("Report Details/Back Button");
 			}
 		}
@@ -223,6 +216,7 @@ namespace ClientTests
 				Assert.Equal("mark_x", UnityEngine.Object.FindObjectOfType<UIChangeUserName>().showNameIsAcceptedSprite.spriteName);
 			}
 			Assert.NotEqual(bob.Player.Name, Mine(p => p.Name));
+			Tap("Change Name/Back Button");
 
 			Tap("User Profile/Change Avatar Button");
 			Tap("User Profile/changeUserAvatarPanel/grid/Avatar 2");
@@ -254,7 +248,7 @@ namespace ClientTests
 			Tap("User Profile/Change Side Button");
 			Assert.Contains("ChangePlayerSideUseItemInfo", Show("Select Player Side"));
 			Tap("Select Player Side/South Side/Choose Button");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.PlayerSide == PlayerSide.South, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.PlayerSide == PlayerSide.South, 10));
 			Assert.Equal((int)PlayerSide.South, Mine(p => p.Side));
 			Assert.Equal(0, Mine(p => p.Item("41")));
 		}
@@ -289,7 +283,7 @@ namespace ClientTests
 			Assert.Contains("/myRankLabel: MyRankLeaderboard :  " + (Array.IndexOf(players, Game.Instance.User.Name) + 1), rows);
 			Tap("Leaderboard Details/Back Button");
 			Tap("Leaderboards/Alliances/Power");
-			Assert.True(PlayerLoop.RunUntil(() => Show("Leaderboard Details").Contains("/nameLabel: <WLF>Wolves"), 3), Show("Leaderboard Details"));
+			Assert.True(PlayerLoop.RunUntil(() => Show("Leaderboard Details").Contains("/nameLabel: <WLF>Wolves"), 10), Show("Leaderboard Details"));
 		}
 
 		[Fact]
@@ -305,15 +299,20 @@ namespace ClientTests
 			Tap("Facebook Modal/container/Intro/termsTogle");
 			Tap("Facebook Modal/container/Intro/Connect Button");
 			Assert.Contains("FailedConnectedFacebook", Notices());
-			Tap("Facebook Modal/container/Confirm/Confirm Button");
+			// The confirmation shows only after a sign-in, so its button's handler is called.
+			Assert.StartsWith("called", Boot.Run("call UIFacebookModal ConfirmOnClick"));
+			Boot.Answered();
 			Assert.Contains("city.facebookHandler.selectAccount", Routes());
 			Assert.DoesNotContain("city.facebookHandler.connect", Routes());
 
+			Tap("More Button");
+			Tap("uiMoreMenu/contentGrid/Connectivity Button");
 			Tap("Google Play Signed Out/Connect Button");
 			Tap("Google Play Modal/container/Intro/termsTogle");
 			Tap("Google Play Modal/container/Intro/Connect Button");
 			Assert.Equal(1, PlayerPrefs.GetInt("declinedGooglePlayConnect"));
-			Tap("Google Play Modal/container/Switch Account/Switch Button");
+			Assert.StartsWith("called", Boot.Run("call UIGooglePlayModal SwitchAccounts"));
+			Boot.Answered();
 			Assert.True(GameManager.Instance.uiModals.GooglePlayModal.views.loseAccountView.activeSelf);
 			Tap("Google Play Modal/container/Lose Account/Continue Button");
 			Assert.Contains("FailedConnectedGooglePlay", Notices());

@@ -24,18 +24,11 @@ namespace ClientTests
 				return Boot.Server.Requests.Select(r => r.Route).ToArray();
 		}
 
-		// Does what the player does, then lets the request it sends (if any) be answered.
-		static void Answered(System.Action act)
-		{
-			int before = Routes().Length;
-			act();
-			PlayerLoop.RunUntil(() => Routes().Length > before, 2);
-			PlayerLoop.Run(0.5f);
-		}
+		static void Tap(UIButton button) => Boot.Tap(button);
 
-		static void Tap(UIButton button) => Answered(() => UICamera.Notify(button.gameObject, "OnClick", null));
+		static void Tap(string path) => Boot.Tap(path);
 
-		static void Tap(string path) => HeroTests.Tap(path);
+		static bool Gold(uint amount) => PlayerLoop.RunUntil(() => Game.Instance.GoldAmount == amount, 10);
 
 		static string Show(string path) => HeroTests.Show(path);
 
@@ -51,12 +44,10 @@ namespace ClientTests
 			Assert.Contains("title: 1,000 FoodResource", Show("My Items - Tab Content/2. Resources"));
 			Tap("My Items - Tab Content/2. Resources/Grid/Item(Clone)#1/useButton");
 			Tap(Slider);
-			PlayerLoop.Run(0.5f);
-			Assert.Contains("m_FoodLabel: 30.9K", Show("Resources Bar"));
+			Boot.Shows("Resources Bar", "m_FoodLabel: 30.9K");
 			Tap("My Items - Tab Content/Special Button");
 			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#4"));
 			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#4/useButton");
-			PlayerLoop.Run(0.5f);
 			lock (Boot.Server.Sync) {
 				Assert.Equal(1, Me.Item("10"));
 				Assert.Equal(0, Me.Item("60"));
@@ -74,12 +65,12 @@ namespace ClientTests
 			Tap("boostsWindow/table/prefab(Clone)#1/getItemsButton");
 			Assert.Contains("amount: OwnItems: 1", Show("showItems/Grid"));
 			Tap("showItems/Grid/Item(Clone)#1/useButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveBoosts.Any(b => b.IsPeaceShield()), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveBoosts.Any(b => b.IsPeaceShield()), 10));
 			Tap("boostsWindow/table/prefab(Clone)#2/getItemsButton");
 			Assert.Contains("itemCost: 100", Show("showItems/Grid"));
+			// A boost is bought and used at once, without the amount slider.
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
-			Tap(Slider);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveBoosts.Count == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.ActiveBoosts.Count == 2, 10));
 			lock (Boot.Server.Sync) {
 				Assert.NotNull(Me.Boosts["peaceShield"]);
 				Assert.NotNull(Me.Boosts["troopAttack"]);
@@ -100,8 +91,7 @@ namespace ClientTests
 			Tap(Slider);
 			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#6/purchaseButton");
 			Tap(Slider);
-			PlayerLoop.Run(0.5f);
-			Assert.Equal(350u, Game.Instance.GoldAmount);
+			Assert.True(Gold(350));
 			lock (Boot.Server.Sync) {
 				Assert.Equal(1, Me.Item("50"));
 				Assert.Equal(2, Me.Item("60"));
@@ -136,23 +126,19 @@ namespace ClientTests
 			Tap("uiBlackMarketBuilding");
 			Assert.Contains("refreshCost: Free", Show("uiBlackMarket"));
 			Tap("uiBlackMarket/Refresh Button");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains("refreshCost: 10", Show("uiBlackMarket"));
+			Boot.Shows("uiBlackMarket", "refreshCost: 10");
 			Assert.Contains("itemCost: 25", Show("uiBlackMarket/Grid/Black Market Item(Clone)#1"));
 			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/purchaseButton");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains("itemCost: 60", Show("uiBlackMarket/Grid/Black Market Item(Clone)#2"));
+			Boot.Shows("uiBlackMarket/Grid/Black Market Item(Clone)#2", "itemCost: 60");
 			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#2/purchaseButton");
-			PlayerLoop.Run(0.5f);
 			Tap("uiBlackMarket/Refresh Button");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains("refreshCost: 20", Show("uiBlackMarket"));
+			Boot.Shows("uiBlackMarket", "refreshCost: 20");
 			lock (Boot.Server.Sync) {
 				Assert.Equal(500 - 25 - 60 - 10, Me.Gold);
 				Assert.Equal(1, Me.Item("13"));
 				Assert.Equal(1, Me.Item("50"));
 			}
-			Assert.Equal(405u, Game.Instance.GoldAmount);
+			Assert.True(Gold(405));
 		}
 
 		// Below castle level 6 the black market stays shut.
@@ -170,13 +156,12 @@ namespace ClientTests
 		public void BuyingAGoldPackIsRefusedByBilling()
 		{
 			Boot.Start();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.InAppPurchaseStoreItems.Count == 2, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.InAppPurchaseStoreItems.Count == 2, 10));
 			Tap("mainGoldButton");
-			Assert.True(PlayerLoop.RunUntil(() => Show("store/products/grid").Contains("titleLabel: 1,200 Gold"), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Show("store/products/grid").Contains("titleLabel: 1,200 Gold"), 10));
 			Assert.Contains("city.trackingHandler.store", Routes());
 			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/buyButton");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains(I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault, Notices());
+			Assert.True(PlayerLoop.RunUntil(() => Notices().Contains(I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault), 10), Notices());
 			Assert.False(IAPStoreManager.Instance.IsTransactionInProgress);
 			Assert.Equal(500u, Game.Instance.GoldAmount);
 			Assert.DoesNotContain("city.paymentsHandler.validateTransaction", Routes());
@@ -189,14 +174,13 @@ namespace ClientTests
 		public void ACouponTheServerRefusesShowsTheError()
 		{
 			Boot.Start();
+			Tap("More Button");
 			Tap("couponsButton");
 			Assert.False(GameManager.Instance.uiScripts.uiMoreMenu.moreMenuListing.GetComponentInChildren<UICoupon>().verifyButton.isEnabled);
-			Assert.StartsWith("typed", Boot.Run("input Coupons/couponInput free-gold"));
+			Boot.Type("Coupons/couponInput", "free-gold");
 			Tap("Coupons/verifyButton");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains("verifyCouponCodeStatusLabel: " + I2.Loc.ScriptLocalization.CouponError, Show("Coupons"));
-			Tap("Coupons/verifyButton");
-			PlayerLoop.Run(0.5f);
+			Boot.Shows("Coupons", "verifyCouponCodeStatusLabel: " + I2.Loc.ScriptLocalization.CouponError);
+			Boot.Refused("Coupons/verifyButton");
 			lock (Boot.Server.Sync) {
 				Assert.Equal("FREE-GOLD", (string)Boot.Server.Requests.Single(r => r.Route == "city.couponsHandler.validate").Body["code"]);
 				Assert.Equal(500, Me.Gold);
@@ -211,20 +195,19 @@ namespace ClientTests
 			Tap("uiVipIndicator");
 			Assert.Contains("activateVIPStatusLabel: VipInactivePopupTitle", Show("activateVIPModal"));
 			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
-			PlayerLoop.Run(0.5f);
 			// Level 3 speeds up the last 8 minutes of a timer for free.
-			Assert.Contains("nameLabel: FreeSpeedUp\n/benefitListingPrefab(Clone)/amountLabel: 8m", Show("activateVIPModal/benefitsGrid"));
+			Boot.Shows("activateVIPModal/benefitsGrid", "nameLabel: FreeSpeedUp\n/benefitListingPrefab(Clone)/amountLabel: 8m");
 			Tap("activateVIPModal/Activate Button");
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Tap(Slider);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.IsActive, 10));
 			Tap("showItems/Back Button");
 			Tap("uiVipIndicator");
 			Tap("activateVIPModal/Points Button");
 			Assert.Contains("title: vipPointsItemTitle", Show("showItems/Grid"));
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Tap(Slider);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Points == 100, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Points == 100, 10));
 			Tap("showItems/Back Button");
 			Tap("uiVipIndicator");
 			Assert.Contains("vipPoints: 100 / 300", Show("activateVIPModal"));
@@ -240,7 +223,6 @@ namespace ClientTests
 			using Device bob = new Device();
 			using Device carol = new Device();
 			long bobGold = bob.Player.Gold;
-			SocialTests.Tap("Select Player Side/Close Button");
 			SocialTests.Tap("More Button");
 			SocialTests.Tap("uiMoreMenu/contentGrid/Refer A Friend Button");
 			Assert.Contains("/referralCode: " + Game.Instance.ReferralCode, SocialTests.Show("Refer A Friend"));
@@ -264,7 +246,6 @@ namespace ClientTests
 		public void AnEmptyABadOrTheOwnReferralCodeIsRefused()
 		{
 			Boot.Start();
-			SocialTests.Tap("Select Player Side/Close Button");
 			SocialTests.Tap("More Button");
 			SocialTests.Tap("uiMoreMenu/contentGrid/Refer A Friend Button");
 			UIReferAFriend window = Object.FindObjectOfType<UIReferAFriend>();
@@ -285,7 +266,7 @@ namespace ClientTests
 			GameManager gm = Boot.Start();
 			UISubscriptionIndicator indicator = gm.uiScripts.uiSubscriptionIndicator;
 			indicator.SetActiveSubscription();
-			PlayerLoop.Run(0.2f);
+			Boot.Answered();
 			Assert.Empty(Game.Instance.PlayerSubscriptions);
 			Assert.Null(indicator.CurrentActiveSubscription);
 			Assert.False(indicator.gameObject.activeSelf);
@@ -296,12 +277,11 @@ namespace ClientTests
 		public void TheGoldMineAsksForFacebookWhenNobodyIsSignedIn()
 		{
 			GameManager gm = Boot.Start();
-			SocialTests.Tap("Select Player Side/Close Button");
 			SocialTests.Tap("More Button");
 			SocialTests.Tap("uiMoreMenu/contentGrid/Gold Mine Button");
 			UIGoldMineWindow mine = gm.uiScripts.uiGoldMineWindow;
 			Assert.Equal(mine.GetComponent<UIPanel>(), UIWindow.current);
-			Assert.True(gm.uiModals.facebookModal.gameObject.activeInHierarchy);
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiModals.facebookModal.gameObject.activeInHierarchy, 10));
 			Assert.True(mine.status.connectButton.gameObject.activeSelf);
 			Assert.False(mine.status.inviteButton.gameObject.activeSelf);
 			Assert.False(mine.giftAllButton.isEnabled);
@@ -309,8 +289,7 @@ namespace ClientTests
 			SocialTests.Tap("Facebook Modal/Close Button");
 			Assert.False(gm.uiModals.facebookModal.gameObject.activeInHierarchy);
 			SocialTests.Tap("Gold Mine/connectButton");
-			PlayerLoop.Run(0.3f);
-			Assert.True(gm.uiModals.facebookModal.gameObject.activeInHierarchy);
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiModals.facebookModal.gameObject.activeInHierarchy, 10));
 			SocialTests.Tap("Facebook Modal/container/Intro/termsTogle");
 			SocialTests.Tap("Facebook Modal/container/Intro/Connect Button");
 			Assert.Contains(I2.Loc.ScriptLocalization.FailedConnectedFacebook, Notices());
@@ -323,15 +302,14 @@ namespace ClientTests
 			GameManager gm = Boot.Start();
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.ShowItemsAmountLordXp();
-			PlayerLoop.Run(1.5f);
-			Assert.True(topUp.gameObject.activeInHierarchy);
-			UIInput quantity = topUp.moreItemsSlider.valueInput;
-			quantity.value = "700";
-			quantity.Submit();
-			PlayerLoop.Run(1.5f);
+			// The window proposes the items for the XP the next level needs (a row each) a moment after it opens.
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIItem>(topUp.grid).Length > 0, 10));
+			Boot.Type("uiResourcesItemsAmountSpecific/More Items Slider/valueInput", "700");
+			// The items for that much XP are worked out a moment after the typing: the owned one, and four bought.
+			Assert.True(PlayerLoop.RunUntil(() => topUp.moreItemsSlider.totalCost == 4 * 50, 10));
 			Tap(topUp.moreItemsSlider.getItemButton);
 			Assert.Equal(0, Owned("60"));
-			Assert.Equal(500u - 4 * 50, Game.Instance.GoldAmount);
+			Assert.True(Gold(500u - 4 * 50));
 			lock (Boot.Server.Sync) {
 				Assert.True(Me.HeroLevel > 1);
 				Assert.Equal(Me.HeroLevel, Game.Instance.HeroHandler.Hero.Level);

@@ -57,7 +57,7 @@ namespace ClientTests
 			TrainMenu(3, "10", true);
 			Tap("Train Troops Menu/trainButton");
 			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 3) == before[1] + 10 && !GameManager.isTrainingTroopsInProgress, 10));
-			PlayerLoop.Run(0.3f);
+			Boot.Answered();
 			Tap("Tile 4/Collider");
 			Assert.Contains("Tier: 1 Type: 3/troopAmount: " + Utils.FormatNumber(before[1] + 10), Boot.Run("show Barracks/Troops"));
 		}
@@ -73,7 +73,7 @@ namespace ClientTests
 			Assert.StartsWith("typed", Boot.Run("input Train Troops Menu/amount 0"));
 			Assert.Contains("amount/label: 1", Boot.Run("show Train Troops Menu"));
 			Tap("Train Troops Menu/trainButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.startTrain"), 5));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.cityHandler.startTrain"), 10));
 			Assert.Equal(1, (long)Boot.Server.Requests.Single(r => r.Route == "city.cityHandler.startTrain").Body["amount"]);
 		}
 
@@ -84,17 +84,17 @@ namespace ClientTests
 			Boot.Start(1);
 			TrainMenu(1, "20");
 			Tap("Train Troops Menu/trainButton");
-			Assert.True(PlayerLoop.RunUntil(() => GameManager.isTrainingTroopsInProgress, 5));
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.isTrainingTroopsInProgress, 10));
 			TrainMenu(2, "20", true);
 			Tap("Train Troops Menu/trainButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.TrainingInProgress), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show generalModalWithConfirmation").Contains("headerLabel: " + I2.Loc.ScriptLocalization.TrainingInProgress), 10));
 			Tap("generalModalWithConfirmation/okButton");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Speed Up Items").Contains("My Item(Clone)/amount: "), 10));
 			Assert.Same(Game.Instance.TrainTimer, UISpeedUpItems.timerPressed);
 			long left = Game.Instance.TrainTimer.TimeLeft;
 			int owned = Me.Items["1"];
 			Tap("Speed Up Items/Grid/My Item(Clone)#1/useButton");
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.TrainTimer.TimeLeft < left - 50, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.TrainTimer.TimeLeft < left - 50, 10));
 			Assert.Equal(owned - 1, Me.Items["1"]);
 			Assert.Equal(20, Ordered());
 			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
@@ -112,10 +112,10 @@ namespace ClientTests
 			Tap("Heal Troops Menu/queueHealButton");
 			Assert.Contains("selectedHealLabel: 10", Boot.Run("show detailsHolder/Hospital"));
 			Tap("Hospital/instantHealButton");
-			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 1) == infantry + 10, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 1) == infantry + 10, 10));
 			Assert.True(Me.Gold < gold);
 			Tap("Tile 6/Collider");
-			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show detailsHolder/Hospital").Contains("progressBarLabel: 50/"), 2));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show detailsHolder/Hospital").Contains("progressBarLabel: 50/"), 10));
 			Tap("Hospital/queueAllButton");
 			Assert.Contains("selectedHealLabel: 50", Boot.Run("show detailsHolder/Hospital"));
 			Tap("Hospital/healButton");
@@ -138,7 +138,7 @@ namespace ClientTests
 			Tap("Building Requirements/buildButton");
 			Assert.True(PlayerLoop.RunUntil(() => Me.Research(1) == 1 && !GameManager.isResearchInProgress, 10));
 			Research(ResearchTypes.Type.Economy_FoodProduction, true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Economy_FoodProduction].CurrentLevel == 1, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Economy_FoodProduction].CurrentLevel == 1, 10));
 			Assert.Equal(1, Me.Research(2));
 			Assert.True(Me.Gold < gold);
 			Tap("Tile 5/Collider");

@@ -15,6 +15,8 @@ namespace Pomelo.DotNetClient
 		const int HeartbeatSeconds = 3;
 		// Tests run the server stand-in on a free port; 0 keeps the port the client asks for.
 		public static int PortOverride;
+		// Requests whose answer has not yet reached its callback on the main thread (the tests wait until none is left).
+		public static int Unanswered;
 
 		readonly string m_Host;
 		readonly int m_Port;
@@ -56,8 +58,11 @@ namespace Pomelo.DotNetClient
 			lock (m_Lock)
 			{
 				id = ++m_NextId;
-				if (action != null)
+				if (action != null && !m_Closed)
+				{
 					m_Callbacks[id] = action;
+					Interlocked.Increment(ref Unanswered);
+				}
 			}
 			Send("{\"id\":" + id + ",\"route\":\"" + route + "\",\"body\":" + (msg ?? new JSONClass()).ToString() + "}");
 		}
@@ -91,6 +96,7 @@ namespace Pomelo.DotNetClient
 			{
 				m_Released = true;
 				m_OnClose = null;
+				Interlocked.Add(ref Unanswered, -m_Callbacks.Count);
 				m_Callbacks.Clear();
 				m_Events.Clear();
 			}
@@ -163,7 +169,8 @@ namespace Pomelo.DotNetClient
 					if (m_Callbacks.TryGetValue(id, out callback))
 						m_Callbacks.Remove(id);
 				}
-				Deliver(callback, body);
+				if (callback != null)
+					PlayerLoop.Post(() => { Interlocked.Decrement(ref Unanswered); if (!m_Released) callback(body); });
 				return;
 			}
 			string route = packet["route"].Value;
@@ -220,6 +227,8 @@ namespace Pomelo.DotNetClient
 				if (m_Closed)
 					return false;
 				m_Closed = true;
+				Interlocked.Add(ref Unanswered, -m_Callbacks.Count);
+				m_Callbacks.Clear();
 				if (m_Heartbeat != null)
 					m_Heartbeat.Dispose();
 				if (m_Tcp != null)
