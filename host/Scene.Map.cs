@@ -1,4 +1,4 @@
-// The start: the kingdom view of the scene (map grid, tile windows, troop selector, march list, bookmarks).
+// The start: the kingdom view of the scene (map grid, tile windows, troop selector, march list, bookmarks, home indicator).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -62,6 +62,8 @@ namespace Host
 			Wire(selector.queueMaxButton.gameObject, selector, "QueueMax");
 			selector.troopSelectorOverlay.startMarchButton = selector.startMarchButton;
 			selector.troopSelectorOverlay.autoSelectTroopsButton = selector.queueMaxButton;
+			selector.staminaLabel.transform.SetParent(selector.staminaHolder.transform, false);
+			Back(selector.gameObject);
 			selector.marchPresetHolder.grid = Child(selector.marchPresetHolder.transform, "Grid").AddComponent<UIGrid>();
 			selector.marchPresetHolder.presetButtonPrefab = PresetButton(prefabs);
 			Wire(selector.savePresetButton.gameObject, selector, "SaveMarchPreset");
@@ -79,6 +81,16 @@ namespace Host
 			gm.uiModals.generalModalWithConfirmation.cancelButton.gameObject.SetActive(true);
 			UIScoutModal scout = gm.uiModals.scoutModal;
 			Wire(scout.scoutButton.gameObject, scout, "StartScout");
+			// A report's coordinates open their options: copy them, or go there on the map.
+			UIModalCoordinatesOptions options = gm.uiModals.coordinatesOptionModal;
+			MapButton(options.transform, "Copy", options, "CopyCoordinates");
+			MapButton(options.transform, "Go To Map", options, "GoToMap");
+			// The home indicator shows the castle's distance once the map is far from it; a tap on it goes back there.
+			MapHomeIndicator home = gm.uiScripts.uiMapHomeIndicator;
+			home.name = "Home Indicator";
+			home.arrow.transform.SetParent(home.container.transform, false);
+			home.distance.transform.SetParent(home.container.transform, false);
+			Wire(home.container, home, "GoToCastle");
 			Marches(gm, prefabs);
 			Bookmarks(gm, prefabs);
 		}
@@ -99,6 +111,8 @@ namespace Host
 			MapButton(castle.twoButtonsContainer.transform, "Message", castle, "ComposeMessage");
 			MapButton(castle.twoButtonsContainer.transform, "Invite", castle, "InviteInAlliance");
 			MapButton(castle.transform, "Copy", castle, "CopyCoordinates");
+			castle.wonderTitleLabel.transform.SetParent(castle.titleContainer.transform, false);
+			castle.wonderTitleBackgroundSprite.transform.SetParent(castle.titleContainer.transform, false);
 			Wire(castle.bookmarkButton.gameObject, castle, "OpenBookmarkModal");
 			Wire(castle.assignTitleButton.gameObject, castle, "AssignTitle");
 			TerrainTileDetailsWindow terrain = gm.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>();
