@@ -210,13 +210,24 @@ namespace Host
 			}
 		}
 
-		// The kingdom view's top menu: centre on the castle, jump to the next landmark, and the go-to-coordinates modal
-		// with its three fields and its go button.
+		// The kingdom view's top menu: centre on the castle, jump to the next landmark, full screen, the KvK wonder, and the
+		// go-to-coordinates modal with its three fields and its go button.
 		static void GoToCoordinates(GameManager gm, Transform root)
 		{
 			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = gm.uiComponents.kingdomViewTopMenu.AddComponent<UIKingdomViewTopMenu>();
 			Wire(Child(top.transform, "Castle Button"), top, "CenterOnCastle");
 			Wire(Child(top.transform, "Landmark Button"), top, "JumpToLandmark");
+			// Full screen hides the main UI (the resources bar) and the menu's background; the KvK button, shown while a
+			// KvK event runs, jumps to the other kingdom's wonder.
+			top.fullscreenButtonSprite.name = "Full Screen Button";
+			Wire(top.fullscreenButtonSprite.gameObject, top, "ToggleFullScreenMode");
+			top.backgroundHolder.SetActive(true);
+			gm.uiComponents.mainUi.SetActive(true);
+			GameObject.Find("Resources Bar").transform.SetParent(gm.uiComponents.mainUi.transform, false);
+			top.jumpToKvKButton = gm.uiComponents.jumpToKvKButton;
+			top.jumpToKvKButton.name = "KvK Button";
+			top.jumpToKvKButton.transform.SetParent(top.transform, false);
+			EventDelegate.Add(top.jumpToKvKButton.AddComponent<UIButton>().onClick, new EventDelegate(top, "JumpToKvkWonder"));
 			GameObject modal = Child(root, "Go To Coordinates");
 			modal.SetActive(false);
 			modal.AddComponent<UIPanel>();
