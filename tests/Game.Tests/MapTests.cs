@@ -1,4 +1,4 @@
-// Jobs C1–C5 and C11–C13: the kingdom map and its taps, marches (attack, gather, monster, scout), the march list, teleport, bookmarks.
+// Jobs C1–C5, C11–C13 and L4: the kingdom map and its taps, marches (attack, gather, monster, scout), the march list, teleport, bookmarks, navigating.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -95,10 +95,13 @@ namespace ClientTests
 		{
 			Boot.Start();
 			GameServer.Player other = Neighbour(2, 0);
+			lock (Boot.Server.Sync)
+				Boot.Server.Titles[1] = new() { [(int)WonderTitleKind.Queen] = other.Id };
 			AddTile("monster", -2);
 			AddTile("resource", 1, -1);
 			OpenKingdom();
 			Tap(other.X, other.Y);
+			Assert.True(PlayerLoop.RunUntil(() => Show("kingdomTileDetails").Contains("wonderTitleLabel: THEQUEEN [1]"), 3));
 			Assert.Contains("Owner: [/b][FFFFAAFF]" + other.Name, Show("kingdomTileDetails"));
 			Tap(Me.X - 2, Me.Y);
 			string monster = Show("monsterTileDetails");
@@ -110,6 +113,10 @@ namespace ClientTests
 			Tap(Me.X + 1, Me.Y - 1);
 			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
+			// J1: the player's own castle has no title, and the last castle's does not stay.
+			Tap(Me.X, Me.Y);
+			Assert.True(PlayerLoop.RunUntil(() => Show("kingdomTileDetails").Contains("Owner: [/b][FFFFAAFF]" + Me.Name), 3));
+			Assert.DoesNotContain("wonderTitleLabel", Show("kingdomTileDetails"));
 		}
 
 		[Fact]
@@ -126,6 +133,53 @@ namespace ClientTests
 			Assert.Contains("X: " + (x - 512) + "   Y: " + Me.Y, Show("kingdomViewTopMenu"));
 			Assert.Equal(new Vector2(x, Me.Y), Tap(x, Me.Y).GetGridPosition());
 			Assert.True(GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf);
+			// The home indicator tells how far the castle is; a tap on it takes the map back there, where it hides.
+			GameObject home = GameManager.Instance.uiScripts.uiMapHomeIndicator.container;
+			Assert.True(PlayerLoop.RunUntil(() => home.activeInHierarchy, 3));
+			Assert.Contains("distance: 40 Km", Show("Home Indicator"));
+			Click("Home Indicator/container");
+			Assert.True(PlayerLoop.RunUntil(() => Centre() == new Vector2(Me.X, Me.Y) && !home.activeSelf, 3));
+		}
+
+		// Where the kingdom map is laid out around.
+		static Vector2 Centre() => KingdomGridHandler.Instance.currentGridRefferencePoint;
+
+		// L4: a battle report's coordinates open their options; Go To Map shows the kingdom there.
+		[Fact]
+		public void AReportsCoordinatesTakeTheMapThere()
+		{
+			Boot.Start();
+			using Device rival = Rival(Me.X > 800 ? -40 : 40, 0);
+			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 10 } };
+			rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = troops, ["finishCoordinateX"] = Me.X, ["finishCoordinateY"] = Me.Y });
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 10));
+			Click("Mail Button");
+			Click("uiMail/reportsTab");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 1, 5));
+			Click("Reports/grid/*#1");
+			UILabel coordinates = GameManager.Instance.uiScripts.uiMail.mailView.reportDetails.GetComponent<UIReportDetails>().battleReport.attackerDetails.coordinates;
+			Assert.True(PlayerLoop.RunUntil(() => coordinates.gameObject.activeInHierarchy, 5));
+			RallyTests.Tap(coordinates);
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiModals.coordinatesOptionModal.gameObject.activeInHierarchy, 3));
+			Click("coordinatesOptionModal/Go To Map");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && Centre() == new Vector2(rival.Player.X, rival.Player.Y), 5));
+		}
+
+		// L4, F7: the top menu's KvK button (a KvK event runs) shows the other kingdom's wonder; full screen hides the
+		// main UI until it is tapped again.
+		[Fact]
+		public void TheTopMenuJumpsToTheKvkWonderAndGoesFullScreen()
+		{
+			Boot.Start();
+			OpenKingdom();
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.jumpToKvKButton.activeInHierarchy, 3));
+			Click("KvK Button");
+			Assert.True(PlayerLoop.RunUntil(() => Centre() == new Vector2(1280, 512), 3));
+			GameObject hud = GameManager.Instance.uiComponents.mainUi;
+			Click("Full Screen Button");
+			Assert.True(PlayerLoop.RunUntil(() => !hud.activeSelf, 3));
+			Click("Full Screen Button");
+			Assert.True(PlayerLoop.RunUntil(() => hud.activeSelf && Show("Resources Bar").Contains("m_WoodLabel"), 3));
 		}
 
 		[Fact]
@@ -231,6 +285,7 @@ namespace ClientTests
 		{
 			Boot.Start();
 			AddTile("monster", 2);
+			GameServer.Player other = Neighbour(0, 2);
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
 			Click("monsterTileDetails/attackButton");
@@ -241,6 +296,13 @@ namespace ClientTests
 			Assert.Equal(8000, Game.Instance.HeroHandler.Stamina.Amount);
 			lock (Boot.Server.Sync)
 				Assert.Equal("monsterAttack", (string)Me.Reports.First()["type"]);
+			// The next selector, an attack on a castle, shows no stamina cost; its back button closes it.
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Assert.True(PlayerLoop.RunUntil(() => Show("uiSelectMarchTroops").Contains("StartMarchAttack"), 3));
+			Assert.DoesNotContain("StaminaCost", Show("uiSelectMarchTroops"));
+			Click("uiSelectMarchTroops/Back");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf, 3));
 		}
 
 		[Fact]
