@@ -49,6 +49,30 @@ namespace Host
 			BuildingDetails(gm, root, requirements, prefabs);
 			SpeedUpItems(gm, prefabs);
 			ResearchTrees(gm, requirements);
+			ResourcesTopUp(gm, prefabs);
+		}
+
+		// The resources top-up a short resource opens: a tab a resource, the amounts owned, the quantity slider with its
+		// use (or buy and use) button, and a row an item it will use or buy (its cost shown only for a bought one).
+		static void ResourcesTopUp(GameManager gm, Transform prefabs)
+		{
+			UIResourcesItemsAmount topUp = gm.uiScripts.uiResourcesAmount = gm.uiWindows.resourcesItemsQuantity.gameObject.AddComponent<UIResourcesItemsAmount>();
+			topUp.name = "Resources Top Up";
+			Back(topUp.gameObject);
+			topUp.grid.gameObject.SetActive(true);
+			UIResourceItemsTabContent.ItemType[] types = { UIResourceItemsTabContent.ItemType.Food, UIResourceItemsTabContent.ItemType.Iron,
+				UIResourceItemsTabContent.ItemType.Silver, UIResourceItemsTabContent.ItemType.Stone, UIResourceItemsTabContent.ItemType.Wood };
+			for (int i = 0; i < types.Length; i++) {
+				topUp.tabItems[i].name = types[i].ToString();
+				topUp.tabItems[i].group = 1;
+				topUp.tabItems[i].gameObject.SetActive(true);
+				topUp.tabItems[i].gameObject.AddComponent<ResourceTypeObject>().ResourceType = types[i];
+			}
+			UIMoreItemsSlider slider = topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
+			foreach (Component part in new Component[] { slider.slider, slider.valueInput, slider.getItemButton })
+				part.gameObject.SetActive(true);
+			GameObject row = topUp.myItemPrefab = ItemRow(prefabs, "Resource Item");
+			row.GetComponent<UIItem>().itemCost.transform.SetParent(Child(row.transform, "Cost").transform, false);
 		}
 
 		// The building window a built tile opens: its header buttons (upgrade opens the requirements of the next level),
@@ -106,8 +130,14 @@ namespace Host
 			menu.gameObject.SetActive(false);
 			TrainTroopsDisplay train = menu.troops;
 			train.resourceGrid.SetActive(true);
-			foreach (UILabel cost in new[] { train.foodResourceAmount, train.woodResourceAmount, train.ironResourceAmount, train.stoneResourceAmount, train.silverResourceAmount })
-				cost.transform.SetParent(Child(train.resourceGrid.transform, cost.name).transform, false);
+			// A cost's row is the resource's button: while the resource is short it opens the resources top-up.
+			UILabel[] costs = { train.foodResourceAmount, train.woodResourceAmount, train.ironResourceAmount, train.stoneResourceAmount, train.silverResourceAmount };
+			UIButton[] rows = { menu.foodButton, menu.woodButton, menu.ironButton, menu.stoneButton, menu.silverButton };
+			for (int i = 0; i < rows.Length; i++) {
+				rows[i].transform.SetParent(train.resourceGrid.transform, false);
+				rows[i].gameObject.AddComponent<UISprite>();
+				costs[i].transform.SetParent(rows[i].transform, false);
+			}
 			train.amountSlider.gameObject.SetActive(true);
 			train.amount.gameObject.SetActive(true);
 			train.trainButton.gameObject.SetActive(true);

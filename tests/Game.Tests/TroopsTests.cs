@@ -1,4 +1,5 @@
-// Jobs B6–B8 from the player's taps: train troops in the barracks, heal them in the hospital, research in the university.
+// Jobs B6–B8 and E3 from the player's taps: train troops in the barracks, heal them in the hospital, research in the
+// university, top up a short resource with items.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -98,6 +99,39 @@ namespace ClientTests
 			Assert.Equal(owned - 1, Me.Items["1"]);
 			Assert.Equal(20, Ordered());
 			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
+		}
+
+		// Too little wood: Train sends nothing, the menu's wood row opens the resources top-up, where the owned wood item
+		// and a bought one raise the wood; the castle upgrade's wood row, still short, opens it for the shortfall.
+		[Fact]
+		public void TooLittleWoodOpensTheTopUpThatUsesAndBuysWoodItems()
+		{
+			Boot.Start();
+			long gold = Me.Gold;
+			lock (Boot.Server.Sync) {
+				Me.Res[ResourcesTypes.WOOD] = 0;
+				Me.Items["11"] = 1;
+				Boot.Server.Refresh(Me, "resources", "items");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.WOOD).Amount == 0 && Game.Instance.Items.GetMyItems(ItemsHandler.ItemCategory.Resource).Any(i => i.Id == "11"), 5));
+			Tap("Tile 4/Collider");
+			Tap("Barracks/Troops/Tier: 1 Type: 1");
+			Assert.Contains("woodButton/woodResourceAmount: 25/0", Boot.Run("show Train Troops Menu"));
+			Tap("Train Troops Menu/trainButton");
+			Tap("Train Troops Menu/resourceGrid/woodButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("presetLabelValue: 25"), 2));
+			Assert.StartsWith("typed", Boot.Run("input Resources Top Up/More Items Slider/valueInput 1500"));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("Resource Item(Clone)/Cost/itemCost: 30"), 2));
+			Tap("Resources Top Up/More Items Slider/getItemButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.WOOD).Amount >= 2000, 5));
+			Assert.Equal(0, Me.Item("11"));
+			Assert.Equal(gold - 30, Me.Gold);
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
+			Tap("Tile 0/Collider");
+			Tap("Building Details/upgradeButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Building Requirements/Requirements").Contains(" / 6,038"), 2));
+			Tap("Building Requirements/Requirements/grid/0004#2");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("presetLabelValue: 4,03"), 2));
 		}
 
 		// Ten infantry healed at once for gold from the infantry's heal menu, then the rest queued and healed over time.
