@@ -50,6 +50,9 @@ namespace Host
 			SpeedUpItems(gm, prefabs);
 			ResearchTrees(gm, requirements);
 			ResourcesTopUp(gm, prefabs);
+			TroopStats(gm);
+			// The HUD shows the player's power.
+			Child(root, "Power").AddComponent<UIPowerDisplay>();
 		}
 
 		// The resources top-up a short resource opens: a tab a resource, the amounts owned, the quantity slider with its
@@ -73,6 +76,21 @@ namespace Host
 				part.gameObject.SetActive(true);
 			GameObject row = topUp.myItemPrefab = ItemRow(prefabs, "Resource Item");
 			row.GetComponent<UIItem>().itemCost.transform.SetParent(Child(row.transform, "Cost").transform, false);
+		}
+
+		// The troop stats modal the info button of the train and heal menus opens: a row a bonus, its name and value.
+		static void TroopStats(GameManager gm)
+		{
+			UITroopStatsModal stats = gm.uiModals.troopStats;
+			stats.name = "Troop Stats";
+			stats.gameObject.AddComponent<UIPanel>();
+			stats.bonusesGrid.gameObject.SetActive(true);
+			stats.bonusRowPrefab.AddComponent<UIWidget>();
+			Child(stats.bonusRowPrefab.transform, "Name").AddComponent<UILabel>();
+			Child(stats.bonusRowPrefab.transform, "Value").AddComponent<UILabel>();
+			UIModalButton close = Child(stats.transform, "Close Button").AddComponent<UIModalButton>();
+			close.view = stats.gameObject;
+			close.mAction = UIModalButton.ModalAction.Hide;
 		}
 
 		// The building window a built tile opens: its header buttons (upgrade opens the requirements of the next level),
@@ -142,6 +160,7 @@ namespace Host
 			train.amount.gameObject.SetActive(true);
 			train.trainButton.gameObject.SetActive(true);
 			EventDelegate.Add(train.trainButton.onClick, menu.StartTrain);
+			Wire(Child(menu.transform, "Info Button"), menu, "ShowTroopStats");
 			return barracks.gameObject;
 		}
 
@@ -173,6 +192,7 @@ namespace Host
 			heal.amount.gameObject.SetActive(true);
 			heal.queueHealButton.gameObject.SetActive(true);
 			EventDelegate.Add(heal.queueHealButton.onClick, menu.QueueHeal);
+			Wire(Child(menu.transform, "Info Button"), menu, "ShowTroopStats");
 			return hospital.gameObject;
 		}
 
@@ -212,8 +232,9 @@ namespace Host
 				}
 		}
 
-		// The castle part: the resources overview, the hired knight, and the knights button opening the hire overlay
-		// (a knight's name, bonus, duration, cost and hire button under its own holder).
+		// The castle part: the resources overview, the hired knight, the knights button opening the hire overlay
+		// (a knight's name, bonus, duration, cost and hire button under its own holder), and the buffs button opening the
+		// buffs window (a category row, then a row a bonus with its value).
 		static GameObject Castle(Transform root, Transform holder)
 		{
 			GameObject castle = Child(holder, "Castle");
@@ -238,6 +259,15 @@ namespace Host
 			}
 			UIModalButton open = Child(castle.transform, "Knights").AddComponent<UIModalButton>();
 			open.view = knights;
+			UIBuffsWindow buffs = View<UIBuffsWindow>(root, "Buffs Window", out UIPanel window);
+			Back(buffs.gameObject);
+			buffs.scrollView = buffs.GetComponent<UIScrollView>();
+			buffs.table.gameObject.SetActive(true);
+			buffs.categoryPrefab.AddComponent<UIWidget>();
+			buffs.categoryPrefab.AddComponent<UIBuffCategory>();
+			buffs.bonusPrefab.AddComponent<UIWidget>();
+			buffs.bonusPrefab.AddComponent<UIBuffBonus>();
+			Open(Child(castle.transform, "Buffs"), window);
 			return castle;
 		}
 

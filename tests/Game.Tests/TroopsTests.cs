@@ -1,5 +1,5 @@
-// Jobs B6–B8 and E3 from the player's taps: train troops in the barracks, heal them in the hospital, research in the
-// university, top up a short resource with items.
+// Jobs B6–B8, E3 and L5 from the player's taps: train troops in the barracks, heal them in the hospital, research in the
+// university, top up a short resource with items, read a troop's stats, the power and the buffs.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -134,6 +134,24 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("presetLabelValue: 4,03"), 2));
 		}
 
+		// The train menu's info button shows the stats of the menu's troop, one troop then another.
+		[Fact]
+		public void TheTrainMenusInfoButtonShowsTheTroopsStats()
+		{
+			Boot.Start();
+			Tap("Tile 4/Collider");
+			foreach (int type in new[] { 1, 3 }) {
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+				Tap("Train Troops Menu/Info Button");
+				Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Troop Stats").Contains("troopNameLabel: " + I2.Loc.ScriptLocalization.TroopsType + ": "
+					+ GameManager.Instance.troops.First(t => t.Tier == 1 && t.Type == type).Name), 2));
+				Assert.Contains("bonusRowPrefab(Clone)/Name: [121212]" + I2.Loc.ScriptLocalization.TroopResearchBonuses, Boot.Run("show Troop Stats"));
+				Tap("Troop Stats/Close Button");
+				Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.troopStats.gameObject.activeSelf, 2));
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+			}
+		}
+
 		// Ten infantry healed at once for gold from the infantry's heal menu, then the rest queued and healed over time.
 		[Fact]
 		public void HealInstantlyAndQueuedInTheHospital()
@@ -178,6 +196,20 @@ namespace ClientTests
 			Tap("Tile 5/Collider");
 			Tap("University/Economy");
 			Assert.Contains("Economy_FoodProduction/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/5", Boot.Run("show Research Trees"));
+		}
+
+		// A research shows in the HUD's power and in the castle's buffs window.
+		[Fact]
+		public void AResearchRaisesThePowerAndItsBuff()
+		{
+			Boot.Start();
+			uint power = Game.Instance.User.Power;
+			Assert.Contains("powerAmountLabel: " + Utils.FormatNumber(power), Boot.Run("show _Game Manager/Power"));
+			Research(ResearchTypes.Type.Economy_Construction, true);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _Game Manager/Power").Contains("powerAmountLabel: " + Utils.FormatNumber(power + 4)), 5));
+			Tap("Tile 0/Collider");
+			Tap("Castle/Buffs");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.GetComponentsInChildren<UIBuffBonus>().Any(b => b.bonusId == (int)Bonuses.Type.Construction && b.bonusValueLabel.text == "5%"), 2));
 		}
 	}
 }
