@@ -209,7 +209,8 @@ namespace Host
 			return university;
 		}
 
-		// The research trees window: a tree a category, an item a research; an item opens the research's requirements.
+		// The research trees window: a tree a category, an item a research; an item's click opens the research's
+		// requirements (the item clears it once the research is at its top level).
 		static void ResearchTrees(GameManager gm, UIBuildingRequirements requirements)
 		{
 			UIResearchTrees trees = gm.uiWindows.researchTrees.GetComponent<UIResearchTrees>();
@@ -227,8 +228,10 @@ namespace Host
 				if (type != ResearchTypes.Type.None) {
 					UIResearchItem item = Child(tree[(int)ResearchTypes.categories[(int)type]].transform, type.ToString()).AddComponent<UIResearchItem>();
 					item.researchType = type;
-					EventDelegate.Add(item.gameObject.AddComponent<UIButton>().onClick, () => requirements.ShowResearchRequirements(item.researchType));
-					Open(item.gameObject, gm.uiWindows.buildingRequirements);
+					EventDelegate.Add(item.gameObject.AddComponent<UIButton>().onClick, () => {
+						requirements.ShowResearchRequirements(item.researchType);
+						UIWindow.Show(gm.uiWindows.buildingRequirements, true);
+					});
 				}
 		}
 

@@ -196,6 +196,12 @@ namespace ClientTests
 			Tap("Tile 5/Collider");
 			Tap("University/Economy");
 			Assert.Contains("Economy_FoodProduction/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/5", Boot.Run("show Research Trees"));
+			// A research at its top level opens nothing.
+			Tap("Research Trees/Back");
+			Tap("University/Supply");
+			Tap("Research Trees/content/Supply/" + ResearchTypes.Type.HERO_PRESET_SET);
+			PlayerLoop.Run(0.3f);
+			Assert.False(GameManager.Instance.uiWindows.buildingRequirements.gameObject.activeSelf);
 		}
 
 		// A research shows in the HUD's power and in the castle's buffs window.
