@@ -236,8 +236,8 @@ namespace Host
 		}
 
 		// The castle part: the resources overview, the hired knight, the knights button opening the hire overlay
-		// (a knight's name, bonus, duration, cost and hire button under its own holder), and the buffs button opening the
-		// buffs window (a category row, then a row a bonus with its value).
+		// (a knight's name, bonus, duration, cost and hire button under its own holder, and its close button), and the
+		// buffs button opening the buffs window (a category row, then a row a bonus with its value).
 		static GameObject Castle(Transform root, Transform holder)
 		{
 			GameObject castle = Child(holder, "Castle");
@@ -262,6 +262,9 @@ namespace Host
 			}
 			UIModalButton open = Child(castle.transform, "Knights").AddComponent<UIModalButton>();
 			open.view = knights;
+			UIModalButton close = Child(knights.transform, "Close Button").AddComponent<UIModalButton>();
+			close.view = knights;
+			close.mAction = UIModalButton.ModalAction.Hide;
 			UIBuffsWindow buffs = View<UIBuffsWindow>(root, "Buffs Window", out UIPanel window);
 			Back(buffs.gameObject);
 			buffs.scrollView = buffs.GetComponent<UIScrollView>();

@@ -134,7 +134,10 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Knights[1].IsHired, 5));
 			Assert.True(Me().Knights.ContainsKey(1));
 			Assert.Equal(gold - Game.Instance.Knights[1].Cost, Me().Gold);
-			Assert.False(GameManager.Instance.GetComponentsInChildren<UIKnightsSelectionOverlay>(true).Single().knight2.hireButton.isEnabled);
+			UIKnightsSelectionOverlay knights = GameManager.Instance.GetComponentsInChildren<UIKnightsSelectionOverlay>(true).Single();
+			Assert.False(knights.knight2.hireButton.isEnabled);
+			Tap("Knights Overlay/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !knights.gameObject.activeSelf, 2));
 		}
 
 		// Too little gold: the client offers the store and sends nothing, for an instant upgrade and for a knight.
