@@ -1,4 +1,5 @@
-// Jobs B6–B8 from the player's taps: train troops in the barracks, heal them in the hospital, research in the university.
+// Jobs B6–B8, E3 and L5 from the player's taps: train troops in the barracks, heal them in the hospital, research in the
+// university, top up a short resource with items, read a troop's stats, the power and the buffs.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -100,6 +101,57 @@ namespace ClientTests
 			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
 		}
 
+		// Too little wood: Train sends nothing, the menu's wood row opens the resources top-up, where the owned wood item
+		// and a bought one raise the wood; the castle upgrade's wood row, still short, opens it for the shortfall.
+		[Fact]
+		public void TooLittleWoodOpensTheTopUpThatUsesAndBuysWoodItems()
+		{
+			Boot.Start();
+			long gold = Me.Gold;
+			lock (Boot.Server.Sync) {
+				Me.Res[ResourcesTypes.WOOD] = 0;
+				Me.Items["11"] = 1;
+				Boot.Server.Refresh(Me, "resources", "items");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.WOOD).Amount == 0 && Game.Instance.Items.GetMyItems(ItemsHandler.ItemCategory.Resource).Any(i => i.Id == "11"), 5));
+			Tap("Tile 4/Collider");
+			Tap("Barracks/Troops/Tier: 1 Type: 1");
+			Assert.Contains("woodButton/woodResourceAmount: 25/0", Boot.Run("show Train Troops Menu"));
+			Tap("Train Troops Menu/trainButton");
+			Tap("Train Troops Menu/resourceGrid/woodButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("presetLabelValue: 25"), 2));
+			Assert.StartsWith("typed", Boot.Run("input Resources Top Up/More Items Slider/valueInput 1500"));
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("Resource Item(Clone)/Cost/itemCost: 30"), 2));
+			Tap("Resources Top Up/More Items Slider/getItemButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.WOOD).Amount >= 2000, 5));
+			Assert.Equal(0, Me.Item("11"));
+			Assert.Equal(gold - 30, Me.Gold);
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
+			Tap("Tile 0/Collider");
+			Tap("Building Details/upgradeButton");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Building Requirements/Requirements").Contains(" / 6,038"), 2));
+			Tap("Building Requirements/Requirements/grid/0004#2");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Resources Top Up").Contains("presetLabelValue: 4,03"), 2));
+		}
+
+		// The train menu's info button shows the stats of the menu's troop, one troop then another.
+		[Fact]
+		public void TheTrainMenusInfoButtonShowsTheTroopsStats()
+		{
+			Boot.Start();
+			Tap("Tile 4/Collider");
+			foreach (int type in new[] { 1, 3 }) {
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+				Tap("Train Troops Menu/Info Button");
+				Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show Troop Stats").Contains("troopNameLabel: " + I2.Loc.ScriptLocalization.TroopsType + ": "
+					+ GameManager.Instance.troops.First(t => t.Tier == 1 && t.Type == type).Name), 2));
+				Assert.Contains("bonusRowPrefab(Clone)/Name: [121212]" + I2.Loc.ScriptLocalization.TroopResearchBonuses, Boot.Run("show Troop Stats"));
+				Tap("Troop Stats/Close Button");
+				Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.troopStats.gameObject.activeSelf, 2));
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+			}
+		}
+
 		// Ten infantry healed at once for gold from the infantry's heal menu, then the rest queued and healed over time.
 		[Fact]
 		public void HealInstantlyAndQueuedInTheHospital()
@@ -144,6 +196,26 @@ namespace ClientTests
 			Tap("Tile 5/Collider");
 			Tap("University/Economy");
 			Assert.Contains("Economy_FoodProduction/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/5", Boot.Run("show Research Trees"));
+			// A research at its top level opens nothing.
+			Tap("Research Trees/Back");
+			Tap("University/Supply");
+			Tap("Research Trees/content/Supply/" + ResearchTypes.Type.HERO_PRESET_SET);
+			PlayerLoop.Run(0.3f);
+			Assert.False(GameManager.Instance.uiWindows.buildingRequirements.gameObject.activeSelf);
+		}
+
+		// A research shows in the HUD's power and in the castle's buffs window.
+		[Fact]
+		public void AResearchRaisesThePowerAndItsBuff()
+		{
+			Boot.Start();
+			uint power = Game.Instance.User.Power;
+			Assert.Contains("powerAmountLabel: " + Utils.FormatNumber(power), Boot.Run("show _Game Manager/Power"));
+			Research(ResearchTypes.Type.Economy_Construction, true);
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show _Game Manager/Power").Contains("powerAmountLabel: " + Utils.FormatNumber(power + 4)), 5));
+			Tap("Tile 0/Collider");
+			Tap("Castle/Buffs");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.GetComponentsInChildren<UIBuffBonus>().Any(b => b.bonusId == (int)Bonuses.Type.Construction && b.bonusValueLabel.text == "5%"), 2));
 		}
 	}
 }
