@@ -93,7 +93,7 @@ namespace Host
 			mail.mailView.conversation = (gm.uiScripts.uiConversation = View<UIConversation>(root, "Conversation View", out _)).gameObject;
 			mail.mailView.compose = (gm.uiScripts.uiCompose = View<UICompose>(root, "Compose", out _)).gameObject;
 			mail.mailView.reports = View<UIReports>(root, "Reports", out gm.uiWindows.reports).gameObject;
-			mail.mailView.reportDetails = View<UIReportDetails>(root, "Report Details", out _).gameObject;
+			mail.mailView.reportDetails = ReportDetails(View<UIReportDetails>(root, "Report Details", out _), prefabs).gameObject;
 			gm.uiWindows.messageOverlay = View<UIMessageOverlay>(root, "Message Overlay", out _).GetComponent<UIPanel>();
 			// The HUD's mail button opens the mail window; its tabs show the inbox and the reports; its delete button
 			// deletes the selected mails.
@@ -354,6 +354,25 @@ namespace Host
 			// The HUD's collect-gold button (shown while friends' gifts wait) and its window.
 			gm.uiComponents.collectGoldButton = gm.uiScripts.uiCollectGoldButton.gameObject;
 			gm.uiWindows.collectGold = gm.uiScripts.uiCollectGold.GetComponent<UIPanel>();
+		}
+
+		// The report details: the gather and scout parts sit in their holders, one holder shown at a time; a scout
+		// section's grid sits in its widget (its rows' anchor), and a gather report's amount row in its resources widget.
+		static UIReportDetails ReportDetails(UIReportDetails details, Transform prefabs)
+		{
+			details.reportsDetailsHolder.SetActive(true);
+			Into(details.gatherReport, details.gatherReportHolder.transform);
+			Into(details.scoutReport, details.scoutReportHolder.transform);
+			foreach (UIWidget holder in new[] { details.gatherReportHolder, details.scoutReportHolder })
+				holder.transform.SetParent(details.reportsDetailsHolder.transform, false);
+			details.gatherReport.resourceRow.transform.SetParent(details.gatherReport.resourcesWidget.transform, false);
+			foreach (FieldInfo field in typeof(ScoutReportDetails).GetFields())
+				if (field.GetValue(details.scoutReport) is UIGrid grid)
+					grid.transform.SetParent(((UIWidget)typeof(ScoutReportDetails).GetField(field.Name.Replace("Grid", "Widget")).GetValue(details.scoutReport)).transform, false);
+			details.scoutReport.rowPrefab = Child(prefabs, "Report Row");
+			details.scoutReport.rowPrefab.AddComponent<UIWidget>();
+			details.scoutReport.rowPrefab.AddComponent<UIRowListing>();
+			return details;
 		}
 
 		// A chat tab shows its page while it is on; a tab with a preview page centres the preview on it.

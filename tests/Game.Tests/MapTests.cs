@@ -272,6 +272,41 @@ namespace ClientTests
 			}
 		}
 
+		// A scout report opened from the Reports list shows the castle's resources and troops, a gather report the amount brought home.
+		[Fact]
+		public void ScoutAndGatherReportsShowWhatTheMarchesFound()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(0, 2);
+			AddTile("resource", 2);
+			Restart(me => me.Researches[10] = 3);
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
+			Click("scoutModal/scoutButton", 0.5f);
+			Tap(Me.X + 2, Me.Y);
+			Click("resourceGatherTileDetails/occupyButton");
+			SendMaxTroops();
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 2, 10));
+			Click("Mail Button");
+			string shown = "";
+			for (int i = 1; i <= 2; i++)
+			{
+				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 5));
+				Click("Reports/grid/*#" + i);
+				shown += Show("Report Details");
+				Click("Report Details/Back Button");
+			}
+			JsonNode scouted, gathered;
+			lock (Boot.Server.Sync)
+			{
+				scouted = Me.Reports.Single(r => (string)r["type"] == "scout")["details"]["scouted"];
+				gathered = Me.Reports.Single(r => (string)r["type"] == "gather")["details"]["resources"];
+			}
+			Assert.Contains("resourceGrid/Report Row(Clone)/rightLabel: " + Utils.FormatNumber(GameServer.J.L(scouted["resources"]["5"])), shown);
+			Assert.Contains("estimatedTroopsGrid/Report Row(Clone)/rightLabel: " + Utils.FormatNumber(other.Count(1, 1)), shown);
+			Assert.Contains("resourceRow/rightLabel: " + Utils.FormatNumber(GameServer.J.L(gathered.AsObject().Single().Value)), shown);
+		}
+
 		[Fact]
 		public void ScoutingNeedsItsResearch()
 		{
