@@ -59,20 +59,22 @@ namespace Host
 			rooms.prefab = Child(prefabs, "chatMessage");
 			rooms.prefab.AddComponent<UIWidget>();
 			rooms.prefab.AddComponent<UIChatMessage>();
-			// The HUD's chat preview: one page per chatroom in a paged view; a tap opens the chat window. The window's
-			// tabs show their page, and the kingdom and language tabs bring their chatroom to the preview's middle.
+			// The HUD's chat preview: one page per chatroom, side by side in a paged view; a tap opens the chat window. The
+			// window's tabs show their page, and the kingdom and language tabs bring their chatroom to the preview's middle.
 			UIChatPreview preview = gm.uiScripts.uiChatPreview;
 			preview.name = "Chat Preview";
 			gm.uiComponents.chatPreview = preview.gameObject;
 			preview.gameObject.AddComponent<UIPanel>();
-			preview.gameObject.AddComponent<UIScrollView>();
+			preview.gameObject.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Horizontal;
 			preview.gameObject.AddComponent<NotAnActiveWindow>();
 			preview.gameObject.AddComponent<UIWindowButton>().window = gm.uiWindows.chat;
 			preview.GetComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
 			preview.viewHolder.gameObject.SetActive(true);
-			foreach (GameObject holder in new[] { preview.kingdomChatHolder, preview.allianceChatHolder, preview.languageChatHolder }) {
-				holder.transform.SetParent(preview.viewHolder.transform, false);
-				holder.SetActive(holder != preview.allianceChatHolder);
+			GameObject[] pages = { preview.kingdomChatHolder, preview.allianceChatHolder, preview.languageChatHolder };
+			for (int i = 0; i < pages.Length; i++) {
+				pages[i].transform.SetParent(preview.viewHolder.transform, false);
+				pages[i].transform.localPosition = new Vector3(i * 400f, 0f, 0f);
+				pages[i].SetActive(pages[i] != preview.allianceChatHolder);
 			}
 			Tab(chat.kingdomChatToggle, rooms.kingdomChatScrollView, preview.viewHolder, preview.kingdomChatHolder);
 			Tab(chat.allianceChatToggle, rooms.allianceChatScrollView, null, null);

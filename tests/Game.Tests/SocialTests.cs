@@ -68,7 +68,8 @@ namespace ClientTests
 			Assert.Contains("/languageTabLabel: French", Show("uiChat"));
 			Type("uiChat/messageInput", "bonjour");
 			Assert.Equal("bonjour", Server(s => (string)s.Chat["language_French"].Single()["body"]));
-			Assert.Contains("Language Chat/Table/", Show("uiChat"));
+			Assert.True(PlayerLoop.RunUntil(() => Show("Language Chat").Contains("/body: bonjour"), 3), Show("Language Chat"));
+			Assert.DoesNotContain("/body: welcome", Show("Language Chat"));
 		}
 
 		[Fact]
