@@ -137,8 +137,10 @@ namespace Host
 			dropDown.grid.gameObject.SetActive(true);
 			dropDown.deleteMessagesButton.gameObject.SetActive(true);
 			Child(conversation.transform, "Options Button").AddComponent<UIMessageOptions>().dropDown = dropDown;
-			foreach (GameObject view in new[] { mail.mailView.conversation, mail.mailView.compose, mail.mailView.reportDetails, gm.uiWindows.messageOverlay.gameObject })
+			// The mail window and its views go back; the general message modal's close button hides it.
+			foreach (GameObject view in new[] { mail.gameObject, mail.mailView.conversation, mail.mailView.compose, mail.mailView.reportDetails, gm.uiWindows.messageOverlay.gameObject })
 				Opens(Child(view.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			ModalButton(gm.uiModals.generalModal.transform, "Close Button", gm.uiModals.generalModal.gameObject, UIModalButton.ModalAction.Hide);
 			// The compose window: recipient, subject and body, and its send button.
 			UICompose compose = gm.uiScripts.uiCompose;
 			foreach (UIInput field in new[] { compose.playerNameInput, compose.subjectInput, compose.messageInput }) {

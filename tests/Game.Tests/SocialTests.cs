@@ -133,6 +133,8 @@ namespace ClientTests
 			Type("Compose/subjectInput", "Trade");
 			Tap("Compose/sendMessageButton");
 			Assert.Contains("PleaseFillBodyAndSubjectTitle", Show("generalModal"));
+			Tap("generalModal/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.generalModal.gameObject.activeSelf, 3));
 			Assert.DoesNotContain("city.messagesHandler.startConversation", Routes());
 			Type("Compose/messageInput", "Wood for iron");
 			Tap("Compose/sendMessageButton");
