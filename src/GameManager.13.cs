@@ -471,7 +471,7 @@ public partial class GameManager : MonoBehaviour
             {
                 var data = ((JSONArray) o);
 
-                UpdateReports(data);
+                if (UpdateReports != null) UpdateReports(data);
             }           
         }
     }

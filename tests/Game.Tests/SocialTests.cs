@@ -1,6 +1,7 @@
 // Jobs H1-H4, I1-I3, A3: chat, mail, reports, blocking, profile, side, leaderboards, Facebook and Google Play,
 // each from the player's taps on the scene's objects (the host's click and input commands).
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -163,6 +164,22 @@ namespace ClientTests
 				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 3));
 				Tap("Report Details/Back Button");
 			}
+			// Reports left by the mail window's back button while the server is still answering: the list that comes later
+			// is dropped, and the back button then closes the mail window.
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			lock (Boot.Server.Sync) {
+				Tap("uiMail/mailTab");
+				Tap("uiMail/reportsTab");
+				Tap("uiMail/Back Button");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf, 5));
+			Console.SetOut(console);
+			Assert.DoesNotContain("[exception]", log.ToString());
+			Assert.Equal(GameManager.Instance.uiWindows.inbox, UIWindow.current);
+			Tap("uiMail/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.mail.gameObject.activeSelf, 3));
 		}
 
 		[Fact]
