@@ -59,20 +59,22 @@ namespace Host
 			rooms.prefab = Child(prefabs, "chatMessage");
 			rooms.prefab.AddComponent<UIWidget>();
 			rooms.prefab.AddComponent<UIChatMessage>();
-			// The HUD's chat preview: one page per chatroom in a paged view; a tap opens the chat window. The window's
-			// tabs show their page, and the kingdom and language tabs bring their chatroom to the preview's middle.
+			// The HUD's chat preview: one page per chatroom, side by side in a paged view; a tap opens the chat window. The
+			// window's tabs show their page, and the kingdom and language tabs bring their chatroom to the preview's middle.
 			UIChatPreview preview = gm.uiScripts.uiChatPreview;
 			preview.name = "Chat Preview";
 			gm.uiComponents.chatPreview = preview.gameObject;
 			preview.gameObject.AddComponent<UIPanel>();
-			preview.gameObject.AddComponent<UIScrollView>();
+			preview.gameObject.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Horizontal;
 			preview.gameObject.AddComponent<NotAnActiveWindow>();
 			preview.gameObject.AddComponent<UIWindowButton>().window = gm.uiWindows.chat;
 			preview.GetComponent<UIWindowButton>().action = UIWindowButton.Action.Show;
 			preview.viewHolder.gameObject.SetActive(true);
-			foreach (GameObject holder in new[] { preview.kingdomChatHolder, preview.allianceChatHolder, preview.languageChatHolder }) {
-				holder.transform.SetParent(preview.viewHolder.transform, false);
-				holder.SetActive(holder != preview.allianceChatHolder);
+			GameObject[] pages = { preview.kingdomChatHolder, preview.allianceChatHolder, preview.languageChatHolder };
+			for (int i = 0; i < pages.Length; i++) {
+				pages[i].transform.SetParent(preview.viewHolder.transform, false);
+				pages[i].transform.localPosition = new Vector3(i * 400f, 0f, 0f);
+				pages[i].SetActive(pages[i] != preview.allianceChatHolder);
 			}
 			Tab(chat.kingdomChatToggle, rooms.kingdomChatScrollView, preview.viewHolder, preview.kingdomChatHolder);
 			Tab(chat.allianceChatToggle, rooms.allianceChatScrollView, null, null);
@@ -93,7 +95,7 @@ namespace Host
 			mail.mailView.conversation = (gm.uiScripts.uiConversation = View<UIConversation>(root, "Conversation View", out _)).gameObject;
 			mail.mailView.compose = (gm.uiScripts.uiCompose = View<UICompose>(root, "Compose", out _)).gameObject;
 			mail.mailView.reports = View<UIReports>(root, "Reports", out gm.uiWindows.reports).gameObject;
-			mail.mailView.reportDetails = View<UIReportDetails>(root, "Report Details", out _).gameObject;
+			mail.mailView.reportDetails = ReportDetails(View<UIReportDetails>(root, "Report Details", out _), prefabs).gameObject;
 			gm.uiWindows.messageOverlay = View<UIMessageOverlay>(root, "Message Overlay", out _).GetComponent<UIPanel>();
 			// The HUD's mail button opens the mail window; its tabs show the inbox and the reports; its delete button
 			// deletes the selected mails.
@@ -135,8 +137,10 @@ namespace Host
 			dropDown.grid.gameObject.SetActive(true);
 			dropDown.deleteMessagesButton.gameObject.SetActive(true);
 			Child(conversation.transform, "Options Button").AddComponent<UIMessageOptions>().dropDown = dropDown;
-			foreach (GameObject view in new[] { mail.mailView.conversation, mail.mailView.compose, mail.mailView.reportDetails, gm.uiWindows.messageOverlay.gameObject })
+			// The mail window and its views go back; the general message modal's close button hides it.
+			foreach (GameObject view in new[] { mail.gameObject, mail.mailView.conversation, mail.mailView.compose, mail.mailView.reportDetails, gm.uiWindows.messageOverlay.gameObject })
 				Opens(Child(view.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
+			ModalButton(gm.uiModals.generalModal.transform, "Close Button", gm.uiModals.generalModal.gameObject, UIModalButton.ModalAction.Hide);
 			// The compose window: recipient, subject and body, and its send button.
 			UICompose compose = gm.uiScripts.uiCompose;
 			foreach (UIInput field in new[] { compose.playerNameInput, compose.subjectInput, compose.messageInput }) {
@@ -354,6 +358,25 @@ namespace Host
 			// The HUD's collect-gold button (shown while friends' gifts wait) and its window.
 			gm.uiComponents.collectGoldButton = gm.uiScripts.uiCollectGoldButton.gameObject;
 			gm.uiWindows.collectGold = gm.uiScripts.uiCollectGold.GetComponent<UIPanel>();
+		}
+
+		// The report details: the gather and scout parts sit in their holders, one holder shown at a time; a scout
+		// section's grid sits in its widget (its rows' anchor), and a gather report's amount row in its resources widget.
+		static UIReportDetails ReportDetails(UIReportDetails details, Transform prefabs)
+		{
+			details.reportsDetailsHolder.SetActive(true);
+			Into(details.gatherReport, details.gatherReportHolder.transform);
+			Into(details.scoutReport, details.scoutReportHolder.transform);
+			foreach (UIWidget holder in new[] { details.gatherReportHolder, details.scoutReportHolder })
+				holder.transform.SetParent(details.reportsDetailsHolder.transform, false);
+			details.gatherReport.resourceRow.transform.SetParent(details.gatherReport.resourcesWidget.transform, false);
+			foreach (FieldInfo field in typeof(ScoutReportDetails).GetFields())
+				if (field.GetValue(details.scoutReport) is UIGrid grid)
+					grid.transform.SetParent(((UIWidget)typeof(ScoutReportDetails).GetField(field.Name.Replace("Grid", "Widget")).GetValue(details.scoutReport)).transform, false);
+			details.scoutReport.rowPrefab = Child(prefabs, "Report Row");
+			details.scoutReport.rowPrefab.AddComponent<UIWidget>();
+			details.scoutReport.rowPrefab.AddComponent<UIRowListing>();
+			return details;
 		}
 
 		// A chat tab shows its page while it is on; a tab with a preview page centres the preview on it.

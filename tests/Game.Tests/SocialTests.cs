@@ -1,6 +1,7 @@
 // Jobs H1-H4, I1-I3, A3: chat, mail, reports, blocking, profile, side, leaderboards, Facebook and Google Play,
 // each from the player's taps on the scene's objects (the host's click and input commands).
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -68,7 +69,8 @@ namespace ClientTests
 			Assert.Contains("/languageTabLabel: French", Show("uiChat"));
 			Type("uiChat/messageInput", "bonjour");
 			Assert.Equal("bonjour", Server(s => (string)s.Chat["language_French"].Single()["body"]));
-			Assert.Contains("Language Chat/Table/", Show("uiChat"));
+			Assert.True(PlayerLoop.RunUntil(() => Show("Language Chat").Contains("/body: bonjour"), 3), Show("Language Chat"));
+			Assert.DoesNotContain("/body: welcome", Show("Language Chat"));
 		}
 
 		[Fact]
@@ -132,6 +134,8 @@ namespace ClientTests
 			Type("Compose/subjectInput", "Trade");
 			Tap("Compose/sendMessageButton");
 			Assert.Contains("PleaseFillBodyAndSubjectTitle", Show("generalModal"));
+			Tap("generalModal/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.generalModal.gameObject.activeSelf, 3));
 			Assert.DoesNotContain("city.messagesHandler.startConversation", Routes());
 			Type("Compose/messageInput", "Wood for iron");
 			Tap("Compose/sendMessageButton");
@@ -160,6 +164,22 @@ namespace ClientTests
 				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 3));
 				Tap("Report Details/Back Button");
 			}
+			// Reports left by the mail window's back button while the server is still answering: the list that comes later
+			// is dropped, and the back button then closes the mail window.
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			lock (Boot.Server.Sync) {
+				Tap("uiMail/mailTab");
+				Tap("uiMail/reportsTab");
+				Tap("uiMail/Back Button");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf, 5));
+			Console.SetOut(console);
+			Assert.DoesNotContain("[exception]", log.ToString());
+			Assert.Equal(GameManager.Instance.uiWindows.inbox, UIWindow.current);
+			Tap("uiMail/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.mail.gameObject.activeSelf, 3));
 		}
 
 		[Fact]
