@@ -128,6 +128,9 @@ namespace Host
 			Wire(allianceRow.startQuestButton.gameObject, allianceRow, "StartAllianceQuest");
 			EventDelegate.Add(allianceRow.collectQuestButton.onClick, new EventDelegate(allianceRow, "CollectAllianceQuest"));
 			EventDelegate.Add(alliance.collectAll.onClick, new EventDelegate(alliance, "OnCollectAllPressed"));
+			// Each list's refresh button lists the refresh items for its kind of quests, owned and to buy.
+			foreach (MonoBehaviour list in new MonoBehaviour[] { daily, alliance, gm.uiWindows.vipQuests.GetComponent<UIVipQuests>() })
+				Wire(Child(list.transform, "Refresh Button"), list, "OnRefreshQuestPressed");
 			// The quest details window; its help button guides the player to the quest's building.
 			UIQuestDetails details = gm.uiScripts.uiQuestDetails;
 			gm.uiWindows.questDetails = details.GetComponent<UIPanel>();

@@ -99,6 +99,30 @@ namespace ClientTests
 			Assert.Single(gm.uiWindows.dailyQuests.GetComponentsInChildren<UIDailyQuestItem>());
 		}
 
+		// The refresh button lists the owned refresh item, then the one bought with gold; each brings a new list, until
+		// the gold runs short.
+		[Fact]
+		public void DailyQuestsRefreshWithTheOwnedItemThenWithGold()
+		{
+			GameManager gm = Start(setUp: s => s.Tables.Start["gold"] = 100);
+			OpenQuests("Daily Quests");
+			foreach (string button in new[] { "useButton", "purchaseButton" }) {
+				DailyQuest shown = gm.dailyQuests[0];
+				Click("dailyQuests/Refresh Button");
+				Assert.True(PlayerLoop.RunUntil(() => gm.uiWindows.showItems.GetComponentsInChildren<UIItem>().Length > 0, 5));
+				Click("showItems/Grid/Item(Clone)#1/" + button);
+				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Count == 3 && gm.dailyQuests[0] != shown, 5));
+			}
+			lock (Boot.Server.Sync)
+				Assert.Equal((0, 40L), (Me.Item("70"), Me.Gold));
+			Click("dailyQuests/Refresh Button");
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiWindows.showItems.GetComponentsInChildren<UIItem>().Length == 1, 5));
+			Click("showItems/Grid/Item(Clone)#1/purchaseButton");
+			Assert.Contains("headerLabel: NotEnoughGold", Boot.Run("show generalModalWithConfirmation"));
+			lock (Boot.Server.Sync)
+				Assert.Equal(2, Boot.Server.Requests.Count(r => r.Route == "city.cityHandler.useItem"));
+		}
+
 		[Fact]
 		public void CollectingAllDailyQuestsIsAVipBenefit()
 		{
