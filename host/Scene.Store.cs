@@ -57,7 +57,8 @@ namespace Host
 			Opens(gm.uiScripts.boostsButton.gameObject, gm.uiWindows.boostsWindow);
 			Opens(Child(boosts.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			Opens(Child(showItems.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
-			// The gold button in the HUD opens the store, a row a pack with its buy button.
+			// The gold button in the HUD opens the store, a row a pack with its buy button and its more button, which opens
+			// the pack's details: a row a reward and the details' own buy button. Promo packs are rows of their own script.
 			UIStore store = gm.uiScripts.store = gm.uiWindows.store.GetComponent<UIStore>();
 			gm.uiComponents.mainGoldButton.SetActive(true);
 			gm.uiComponents.mainGoldButton.AddComponent<UIGoldButton>();
@@ -68,12 +69,18 @@ namespace Host
 					pack.AddComponent<UIWidget>();
 					UIStoreIAPProduct product = pack.AddComponent<UIStoreIAPProduct>();
 					product.timerLabel.transform.SetParent(Child(pack.transform, "Timer").transform, false);
-					GameObject reward = product.addedRewardRow;
-					reward.AddComponent<UIWidget>();
-					Child(reward.transform, "Name").AddComponent<UILabel>();
-					Child(reward.transform, "Value").AddComponent<UILabel>();
-					Child(reward.transform, "Icon").AddComponent<UISprite>();
+					product.moreButtonScript.gameObject.SetActive(true);
+					RewardRow(product.addedRewardRow);
 				}
+			UIIAPDetails details = store.productDetails;
+			details.grid.gameObject.SetActive(true);
+			RewardRow(details.rowPrefab);
+			Wire(details.buyButton, details, "BuyProduct");
+			GameObject promo = (GameObject)typeof(UIStoreProducts).GetField("promoPackPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(store.products);
+			promo.AddComponent<UIWidget>();
+			GameObject promoItem = promo.AddComponent<UIPromoPack>().itemListingPrefab;
+			promoItem.AddComponent<UIWidget>();
+			promoItem.AddComponent<UIPromoPackItemListing>();
 			// The More menu's coupons button opens the coupon window, one of the menu's sub-windows.
 			UIMoreMenu more = gm.uiScripts.uiMoreMenu;
 			UIMoreWindows moreWindows = gm.uiScripts.uiMoreWindows;
@@ -268,6 +275,15 @@ namespace Host
 			button.AddComponent<BoxCollider>();
 			button.AddComponent<UIPresetButton>();
 			return button;
+		}
+
+		// A store reward row: the reward's name, amount and icon.
+		static void RewardRow(GameObject row)
+		{
+			row.AddComponent<UIWidget>();
+			Child(row.transform, "Name").AddComponent<UILabel>();
+			Child(row.transform, "Value").AddComponent<UILabel>();
+			Child(row.transform, "Icon").AddComponent<UISprite>();
 		}
 
 		// A button that shows a window (or goes back), as the prefabs' window buttons do.

@@ -165,7 +165,8 @@ namespace ClientTests
 			Assert.False(GameManager.Instance.uiScripts.uiBlackMarket.gameObject.activeInHierarchy);
 		}
 
-		// The gold button opens the store with the server's packs; billing answers not paid and nothing is credited.
+		// The gold button opens the store with the server's packs; a pack's details list its rewards. Billing answers not
+		// paid to the details' buy button as to the row's, and nothing is credited.
 		[Fact]
 		public void BuyingAGoldPackIsRefusedByBilling()
 		{
@@ -174,9 +175,14 @@ namespace ClientTests
 			Tap("mainGoldButton");
 			Assert.True(PlayerLoop.RunUntil(() => Show("store/products/grid").Contains("titleLabel: 1,200 Gold"), 2));
 			Assert.Contains("city.trackingHandler.store", Routes());
+			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/moreButtonScript");
+			Assert.True(PlayerLoop.RunUntil(() => Show("store/productDetails/grid").Contains("rowPrefab(Clone)/Name: 200 Gold Bonus"), 2));
+			Assert.Contains("rowPrefab(Clone)/Name: 1,200 Gold", Show("store/productDetails/grid"));
+			Tap("store/productDetails/buyButton");
+			Tap("store/Back Button");
 			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/buyButton");
-			PlayerLoop.Run(0.5f);
-			Assert.Contains(I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault, Notices());
+			string notPaid = I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault;
+			Assert.True(PlayerLoop.RunUntil(() => Notices().Split('|').Count(n => n == notPaid) == 2, 2));
 			Assert.False(IAPStoreManager.Instance.IsTransactionInProgress);
 			Assert.Equal(500u, Game.Instance.GoldAmount);
 			Assert.DoesNotContain("city.paymentsHandler.validateTransaction", Routes());
