@@ -41,6 +41,12 @@ namespace Host
 			Opens(Child(gm.transform, "Items Button"), gm.uiWindows.items);
 			Opens(Child(items.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			items.itemPrefab = items.itemStorePrefab = itemRow;
+			// A chest's row lists its contents, a row each.
+			GameObject chestRow = items.resourcePackRowPrefab;
+			chestRow.AddComponent<UIWidget>();
+			Child(chestRow.transform, "Amount").AddComponent<UILabel>();
+			Child(chestRow.transform, "Label").AddComponent<UILabel>();
+			Child(chestRow.transform, "Icon").AddComponent<UISprite>();
 			ItemTabs(items.transform, "My Items - Tab Content", items.myItemsToggle, items.myItems);
 			ItemTabs(items.transform, "Store - Tab Content", items.storeToggle, items.storeItems);
 			items.myItemsToggle.group = items.storeToggle.group = 1;
@@ -238,7 +244,11 @@ namespace Host
 				list.SetActive(false);
 				list.AddComponent<UIPanel>();
 				list.AddComponent<UIScrollView>();
-				Child(list.transform, "Grid").AddComponent<UIGrid>();
+				GameObject grid = Child(list.transform, "Grid");
+				grid.AddComponent<UIGrid>();
+				// The treasures' chest rows lay their list out as the custom grid list their code expects.
+				if (i == 4)
+					grid.AddComponent<UICustomGridList>();
 				list.AddComponent<UIItemsTabContent>();
 				group.GetType().GetField(kinds[i] + "Items").SetValue(group, list);
 				UIButton button = Child(tab.transform, names[i].Substring(3) + " Button").AddComponent<UIButton>();

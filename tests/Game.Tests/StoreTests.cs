@@ -190,6 +190,20 @@ namespace ClientTests
 				Assert.Equal(500, Me.Gold);
 		}
 
+		// The store's treasures tab lists the chests, each row with the chest's contents, one below the other by their heights.
+		[Fact]
+		public void TheTreasuresTabListsTheChestsWithTheirContents()
+		{
+			GameManager gm = Boot.Start();
+			Tap("Items Button");
+			Tap("storeToggle");
+			Tap("Store - Tab Content/Treasures Button");
+			Assert.True(PlayerLoop.RunUntil(() => Show("Store - Tab Content/5. Treasures").Contains("resourcePackRowPrefab(Clone)/Label: 1,000 WoodResource"), 2));
+			UIWidget[] rows = gm.uiScripts.uiItems.storeItems.treasureItems.GetComponentsInChildren<UIItem>().Select(r => r.GetComponent<UIWidget>()).ToArray();
+			Assert.Equal(2, rows.Length);
+			Assert.True(PlayerLoop.RunUntil(() => rows[1].transform.localPosition.y == rows[0].transform.localPosition.y - (rows[0].height + rows[1].height) / 2f, 2));
+		}
+
 		// A typed code is sent and refused; with the field empty the verify button is off and nothing is sent.
 		[Fact]
 		public void ACouponTheServerRefusesShowsTheError()
