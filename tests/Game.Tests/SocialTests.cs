@@ -244,8 +244,8 @@ namespace ClientTests
 			Assert.Contains("ChangePlayerSideItemMissing", Show("Select Player Side"));
 			Tap("Select Player Side/South Side/Choose Button");
 			Assert.Equal(gm.uiWindows.items, UIWindow.current);
-			Assert.Contains("/title: ChangePlayerSideItemName", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#8"));
-			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#8/purchaseButton");
+			Assert.Contains("/title: ChangePlayerSideItemName", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#10"));
+			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#10/purchaseButton");
 			Tap("uiBuyUserItemOverlay/More Items Slider/getItemButton");
 			Assert.Equal(1, Mine(p => p.Item("41")));
 			Assert.Equal((int)PlayerSide.North, Mine(p => p.Side));
