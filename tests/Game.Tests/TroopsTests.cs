@@ -137,13 +137,25 @@ namespace ClientTests
 			Assert.Contains("windowTitle: " + ResearchTypes.names[1], Boot.Run("show Building Requirements"));
 			Tap("Building Requirements/buildButton");
 			Assert.True(PlayerLoop.RunUntil(() => Me.Research(1) == 1 && !GameManager.isResearchInProgress, 10));
-			Research(ResearchTypes.Type.Economy_FoodProduction, true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Economy_FoodProduction].CurrentLevel == 1, 5));
-			Assert.Equal(1, Me.Research(2));
+			Research(ResearchTypes.Type.Military_SiegeDefense, true);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Military_SiegeDefense].CurrentLevel == 1, 5));
+			Assert.Equal(1, Me.Research(28));
 			Assert.True(Me.Gold < gold);
 			Tap("Tile 5/Collider");
-			Tap("University/Economy");
-			Assert.Contains("Economy_FoodProduction/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/5", Boot.Run("show Research Trees"));
+			Tap("University/Military");
+			Assert.Contains("Military_SiegeDefense/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/3", Boot.Run("show Research Trees"));
+		}
+
+		// A research whose tree asks for another research first is not started.
+		[Fact]
+		public void AResearchWaitsForTheResearchItNeeds()
+		{
+			Boot.Start();
+			OpenResearch(ResearchTypes.Type.Supply_SuppliesActiveTime2);
+			Assert.Contains("label: [FFFFAAFF][D8004CFF]" + ResearchTypes.names[31] + " " + I2.Loc.ScriptLocalization.Level + " 1", Boot.Run("show Building Requirements"));
+			Tap("Building Requirements/buildButton");
+			Assert.False(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Boot.Server.Requests.Any(r => r.Route == "city.researchHandler.start"); }, 1));
+			Assert.Equal(0, Me.Research(32));
 		}
 	}
 }
