@@ -455,7 +455,16 @@ public partial class Server
 	{
 		var list = QuestList(p, kind);
 		var q = list.OfType<JsonObject>().FirstOrDefault(x => J.I(x["id"]) == id);
-		if (q == null || J.S(q["status"]) != "completed") return J.Err("quest not completed");
+		// a VIP level that completes these quests lets collect all take the ones not done yet
+		bool vip = VipActive(p) && Tables.Config["vipLevels"]?[p.VipLevel.ToString()]?["benefits"]?["autoComplete" + kind + "Quests"] != null;
+		if (q == null || J.S(q["status"]) != "completed" && !vip) return J.Err("quest not completed");
+		if (J.S(q["status"]) == "started" && QuestJob(p, kind) is { } job)
+		{
+			job.Cancel();
+			job.End = DateTime.UtcNow;
+			QuestJob(p, kind) = null;
+			Push(p, "onRefresh" + kind + "QuestsTimer", TimerNode(job));
+		}
 		list.Remove(q);
 		GiveRewards(p, q["rewards"]);
 		Push(p, "onRefresh" + kind + "Quests", list.DeepClone());

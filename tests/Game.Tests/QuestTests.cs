@@ -99,16 +99,46 @@ namespace ClientTests
 			Assert.Single(gm.uiWindows.dailyQuests.GetComponentsInChildren<UIDailyQuestItem>());
 		}
 
-		[Fact]
-		public void CollectingAllDailyQuestsIsAVipBenefit()
+		// The player's VIP at that level and active, as after the game starts again.
+		static GameManager Vip(int level)
 		{
-			GameManager gm = Start();
+			lock (Boot.Server.Sync) {
+				Me.VipLevel = level;
+				Me.VipExpire = System.DateTime.UtcNow.AddDays(1);
+			}
+			GameManager gm = Boot.Relaunch();
+			PlayerLoop.Run(0.5f);
+			return gm;
+		}
+
+		// VIP 2 shows the collect-all buttons, but only VIP 3 collects all daily quests; VIP quests are collected at VIP 2,
+		// the started one with the rest.
+		[Fact]
+		public void CollectingAllQuestsIsAVipBenefit()
+		{
+			Start(1);
+			GameManager gm = Vip(2);
 			OpenQuests("Daily Quests");
+			Assert.True(gm.uiWindows.dailyQuests.GetComponent<UIDailyQuests>().collectAll.gameObject.activeSelf);
 			Click("dailyQuests/collectAll");
 			Assert.Contains("messageLabel: " + I2.Loc.ScriptLocalization.CollectAllQuestsButtonDescription, Boot.Run("show generalModal"));
 			Assert.Equal(3, gm.dailyQuests.Count);
-			lock (Boot.Server.Sync)
-				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyQuest");
+			PickTab(UIEmpireQuests.QuestsType.VipQuests);
+			Click("vipQuests/grid/vipQuestPrefab(Clone)#1/startQuestButton");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.isVipQuestInProgress, 5));
+			Click("vipQuests/collectAll");
+			Assert.True(PlayerLoop.RunUntil(() => gm.vipQuests.Count == 0 && !GameManager.isVipQuestInProgress, 5));
+
+			gm = Vip(3);
+			OpenQuests("Daily Quests");
+			Click("dailyQuests/collectAll");
+			Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Count == 0, 5));
+			lock (Boot.Server.Sync) {
+				Assert.Empty(Me.DailyQuests);
+				Assert.Empty(Me.VipQuests);
+				Assert.Null(Me.VipQuestJob);
+				Assert.Equal(20 + 30 + 50 + 30 + 60, Me.HeroXp);
+			}
 		}
 
 		[Fact]
