@@ -106,7 +106,7 @@ namespace ClientTests
 			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
 			Tap(Me.X + 1, Me.Y + 1);
-			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0", Show("terrainTileDetails"));
+			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
 			Tap(Me.X + 1, Me.Y - 1);
 			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
@@ -342,11 +342,12 @@ namespace ClientTests
 			}
 		}
 
+		// A grown city starts with two advanced teleports.
 		[Fact]
 		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			Restart(me => me.Items["33"] = 2);
+			OpenKingdom();
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Assert.Contains("NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
@@ -357,7 +358,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal((x, y), (Me.X, Me.Y));
-				Assert.Equal(1, Me.Item("33"));
+				Assert.Equal(1, Me.Item("30"));
 			}
 		}
 
@@ -365,7 +366,7 @@ namespace ClientTests
 		public void NoTeleportWithoutItsItem()
 		{
 			Boot.Start();
-			OpenKingdom();
+			Restart(me => me.Items.Remove("30"));
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Click("terrainTileDetails/teleportButton");

@@ -54,8 +54,8 @@ namespace ClientTests
 			PlayerLoop.Run(0.5f);
 			Assert.Contains("m_FoodLabel: 30.9K", Show("Resources Bar"));
 			Tap("My Items - Tab Content/Special Button");
-			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#4"));
-			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#4/useButton");
+			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#5"));
+			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#5/useButton");
 			PlayerLoop.Run(0.5f);
 			lock (Boot.Server.Sync) {
 				Assert.Equal(1, Me.Item("10"));
@@ -122,7 +122,7 @@ namespace ClientTests
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(gm.uiWindows.store.gameObject.activeInHierarchy);
 			Assert.DoesNotContain("city.storeItemsHandler.purchaseItem", Routes());
-			Assert.Equal(0, Owned("30"));
+			Assert.Equal(2, Owned("30"));
 		}
 
 		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10.
