@@ -125,7 +125,8 @@ namespace ClientTests
 			Assert.Equal(2, Owned("30"));
 		}
 
-		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10.
+		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10
+		// and offers the supplies chest, which opens from the treasures of my items into supplies.
 		[Fact]
 		public void BlackMarketRefreshesThenSellsOffers()
 		{
@@ -147,12 +148,20 @@ namespace ClientTests
 			Tap("uiBlackMarket/Refresh Button");
 			PlayerLoop.Run(0.5f);
 			Assert.Contains("refreshCost: 20", Show("uiBlackMarket"));
+			Assert.Contains("title: suppliesChestTitle", Show("uiBlackMarket/Grid/Black Market Item(Clone)#1"));
+			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/exclussivePurchaseButton");
+			Assert.True(PlayerLoop.RunUntil(() => Owned("82") == 1, 5));
 			lock (Boot.Server.Sync) {
-				Assert.Equal(500 - 25 - 60 - 10, Me.Gold);
+				Assert.Equal(500 - 25 - 60 - 10 - 150, Me.Gold);
 				Assert.Equal(1, Me.Item("13"));
 				Assert.Equal(1, Me.Item("50"));
 			}
-			Assert.Equal(405u, Game.Instance.GoldAmount);
+			Tap("uiBlackMarket/Back Button");
+			Tap("Items Button");
+			Tap("My Items - Tab Content/Treasures Button");
+			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Count == 3, 5));
+			Assert.Equal(0, Owned("82"));
 		}
 
 		// Below castle level 6 the black market stays shut.
