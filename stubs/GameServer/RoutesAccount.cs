@@ -34,7 +34,8 @@ public partial class Server
 			}
 	}
 
-	static JsonObject ItemsNode(Player p) => new(p.Items.Select(i => KeyValuePair.Create(i.Key, (JsonNode)i.Value)));
+	/// The owned items; a live refresh also sends used-up ones (count 0), which tells the client to drop them.
+	static JsonObject ItemsNode(Player p, bool owned = false) => new(p.Items.Where(i => !owned || i.Value > 0).Select(i => KeyValuePair.Create(i.Key, (JsonNode)i.Value)));
 
 	JsonObject HeroNode(Player p) => new()
 	{
@@ -346,7 +347,7 @@ public partial class Server
 			["equipment"] = J.Arr(p.Equipment),
 			["hero"] = HeroNode(p),
 			["buildings"] = buildings,
-			["items"] = ItemsNode(p),
+			["items"] = ItemsNode(p, true),
 			["dailyBonus"] = DailyBonusNode(p),
 			["gold"] = new JsonObject { ["amount"] = p.Gold },
 			["trainCapacity"] = TrainCapacity(p),

@@ -257,6 +257,11 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.PlayerSide == PlayerSide.South, 5));
 			Assert.Equal((int)PlayerSide.South, Mine(p => p.Side));
 			Assert.Equal(0, Mine(p => p.Item("41")));
+			// The used item is gone after the game starts again too.
+			Boot.Relaunch();
+			Tap("Profile Button");
+			Tap("User Profile/Change Side Button");
+			Assert.Contains("ChangePlayerSideItemMissing", Show("Select Player Side"));
 		}
 
 		[Fact]
