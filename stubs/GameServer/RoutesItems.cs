@@ -293,7 +293,13 @@ public partial class Server
 				if (preset == null) return J.Err("empty preset");
 				foreach (var eid in (J.Node(preset["equipment"]) as JsonArray ?? new JsonArray()).Select(x => J.I(x)))
 					Equip(p, eid, 1, true);
-				if (preset["skills"] != null) p.HeroSkills = (JsonObject)J.Node(preset["skills"]).DeepClone();
+				// the preset's skills (kept beside its equipment) take the place of the hero's: the points come back, the preset's are spent
+				if (J.Node(p.Presets["skills"]?[J.S(b["slot"]) ?? ""]?["skills"]) is JsonObject skills)
+				{
+					var points = new JsonObject(J.Pairs(skills).Select(x => KeyValuePair.Create(x.Key, (JsonNode)J.I(x.Value))));
+					p.HeroSp += J.Pairs(p.HeroSkills).Sum(x => J.I(x.Value)) - J.Pairs(points).Sum(x => J.I(x.Value));
+					p.HeroSkills = points;
+				}
 				Refresh(p, "hero");
 				break;
 			case "resetHeroPreset":

@@ -183,6 +183,9 @@ namespace ClientTests
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel(1) == 2, 5));
 			Assert.Contains(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems, e => e.EquipmentId == 3 && e.IsEquipped);
+			// The preset's two points are spent from the two the hero had.
+			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.HeroSp == 0 && (int)Me.HeroSkills["1"] == 2; }, 5));
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.AvailableSkillPoints == 0, 5));
 			Tap("User Profile/Presets Button");
 			Tap(PresetRow + "resetButton");
 			Tap("generalModalWithConfirmation/okButton");
