@@ -281,7 +281,8 @@ public partial class Server
 		}
 		if ((type == 1 || type == 4) && target != null && ActiveBoosts(target).ContainsKey("peaceShield")) return J.Err("target is protected by a peace shield");
 		if (type == 1) p.Boosts.Remove("peaceShield");
-		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, Math.Max(1, p.Level(13)))?["totalScout"], 100) })) return Short("silver");
+		// a scout costs what the target's watchtower asks (the client's price without one: 1,000 silver)
+		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, target?.Level(13) ?? 0)?["totalScout"], 1000) })) return Short("silver");
 		if (type == 7 && (J.Pairs(resources).Sum(r => J.D(r.Value)) <= 0 || !State.Pay(p, resources))) return Short("resources");
 		if (type == 9) { p.Stamina -= 2000; Refresh(p, "stamina"); }
 		State.AddTroops(p.Troops, troops, -1);

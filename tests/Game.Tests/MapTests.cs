@@ -254,19 +254,27 @@ namespace ClientTests
 			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
+		// The scout costs what the target's watchtower (level 3) asks: the price shown is the price paid.
 		[Fact]
 		public void ScoutAPlayerForSilver()
 		{
 			Boot.Start();
 			GameServer.Player other = Neighbour(0, 2);
-			Restart(me => me.Researches[10] = 1);
+			Restart(me => {
+				me.Researches[10] = 1;
+				other.Buildings[7] = new GameServer.Bld { Type = BuildingsTypes.WATCHTOWER, Level = 3 };
+			});
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
-			Assert.Contains("scoutCostValueLabel", Show("scoutModal"));
+			Assert.Contains("scoutCostValueLabel: [B5E121FF]600 ", Show("scoutModal"));
+			double silver;
+			lock (Boot.Server.Sync)
+				silver = Me.Res[5];
 			Click("scoutModal/scoutButton", 0.5f);
 			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
 			lock (Boot.Server.Sync)
 			{
+				Assert.InRange(silver - Me.Res[5], 599, 600);
 				Assert.Equal("scout", (string)Me.Reports.First()["type"]);
 				Assert.Equal(other.Name, (string)Me.Reports.First()["details"]["scouted"]["name"]);
 			}
