@@ -255,7 +255,7 @@ public partial class Server
 				p.FbGoldSent[fb] = DateTime.UtcNow.AddSeconds(Scaled(86400));
 				var friend = State.Players.FirstOrDefault(o => o.FbId == fb);
 				if (friend == null) continue;
-				friend.FbGoldReceived.Add(p.FbId ?? p.Id.ToString());
+				friend.FbGoldReceived.Add((p.FbId ?? p.Id.ToString(), DateTime.UtcNow));
 				Push(friend, "onFbGoldReceived", new JsonObject { ["fbSenderId"] = p.FbId ?? p.Id.ToString(), ["fbName"] = J.S(b["fbName"]) ?? p.Name });
 			}
 			return J.Ok(new JsonObject { ["goldSent"] = GoldSent(p) });
@@ -360,7 +360,11 @@ public partial class Server
 			["secretGift"] = SecretGiftNode(p),
 			["event"] = EventNode(p, "event"),
 			["allianceEvent"] = EventNode(p, "allianceEvent"),
-			["fbGoldReceived"] = J.Arr(p.FbGoldReceived.Select(x => (JsonNode)new JsonObject { ["fbSenderId"] = x })),
+			// a gift waits a day from when it was sent, as the client counts it (FBGoldReceived)
+			["fbGoldReceived"] = J.Arr(p.FbGoldReceived.Select(x => (JsonNode)new JsonObject
+			{
+				["senderId"] = x.Sender, ["sentOn"] = J.Date(x.SentOn), ["timeLeft"] = (int)Math.Max(0, (x.SentOn.AddDays(1) - DateTime.UtcNow).TotalSeconds), ["collected"] = "no",
+			})),
 			["fbGoldCollected"] = p.FbGoldCollected,
 			["alliancePoints"] = new JsonObject { ["total"] = p.AlliancePoints, ["pointsFromHelping"] = p.HelpPoints },
 			["blockedUsers"] = J.Arr(p.Blocked.Values),

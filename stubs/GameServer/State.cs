@@ -36,7 +36,7 @@ public class Player
 	public bool EverInAlliance;
 	public long TroopsKilled, MonstersKilled, ResourcesGathered;
 	public JsonObject PushSettings = new(), Boosts = new();
-	public readonly List<string> FbGoldReceived = new();
+	public readonly List<(string Sender, DateTime SentOn)> FbGoldReceived = new();
 	public readonly Dictionary<string, DateTime> FbGoldSent = new();
 	public int FbGoldCollected, SecretGiftStep, OnboardingType = 1;
 	public string RatedApp;    // the player's answer to the rate prompt: yes, later or no

@@ -326,6 +326,23 @@ namespace ClientTests
 			Assert.DoesNotContain(Routes(), r => r.StartsWith("city.facebookHandler."));
 		}
 
+		// A friend's gift that waits at login shows who sent it and runs out a day after it was sent.
+		[Fact]
+		public void AGiftWaitingAtLoginShowsItsSenderAndItsDay()
+		{
+			Boot.Start();
+			using Device friend = new Device();
+			lock (Boot.Server.Sync) {
+				Me.FbId = "fb-me";
+				friend.Player.FbId = "fb-friend";
+			}
+			friend.Request("city.facebookHandler.sendGold", new JsonObject { ["fbUsers"] = new JsonArray("fb-me") });
+			GameManager gm = Boot.Relaunch();
+			Assert.True(PlayerLoop.RunUntil(() => gm.fbGoldReceived.Count == 1, 5));
+			Assert.Equal("fb-friend", gm.fbGoldReceived[0].SenderId);
+			Assert.InRange(gm.fbGoldReceived[0].ExpireTime, System.DateTime.UtcNow.AddHours(23), System.DateTime.UtcNow.AddHours(24));
+		}
+
 		[Fact]
 		public void ToppingUpLordXpUsesTheOwnedItemAndBuysTheRest()
 		{
