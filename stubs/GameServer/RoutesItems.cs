@@ -369,6 +369,9 @@ public partial class Server
 
 	// ---- quests ----
 
+	/// The troop types by the names train quests give them (UIQuestGuide reads the name and the tier).
+	static readonly string[] TroopNames = { "infantry", "ranged", "cavalry", "siege" };
+
 	JsonObject Quest(int id) => Tables.List("quests").OfType<JsonObject>().FirstOrDefault(q => J.I(q["id"]) == id);
 
 	bool QuestMet(Player p, JsonNode q)
@@ -378,9 +381,9 @@ public partial class Server
 		return J.S(req?["type"]) switch
 		{
 			"build" or "upgrade" => p.Level(what) >= level,
-			"train" => p.Troops.Where(t => t.Key.Type == what).Sum(t => t.Value) >= level,
+			"train" => p.Count(level, Array.IndexOf(TroopNames, J.S(req["what"])) + 1) >= J.L(req["amount"]),
 			"research" => p.Research(what) >= level,
-			"alliance" => p.AllianceId != 0,
+			"miscellaneous" => p.AllianceId != 0,
 			_ => false,
 		};
 	}

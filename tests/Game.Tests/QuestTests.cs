@@ -285,6 +285,21 @@ namespace ClientTests
 			Assert.Null(GameManager.buildingTiles[System.Array.IndexOf(GameManager.cityTiles, holder.buildGuide.targetTile.gameObject)]);
 			Click("buildGuide/Close Button");
 			Assert.False(GameManager.isGuideActive);
+
+			// The train quest guides to the barracks with its troop and tier; the join-alliance quest opens the join window.
+			OpenQuests("City Quests");
+			UICamera.Notify(CityQuestRow(5).gameObject, "OnClick", null);
+			PlayerLoop.Run(0.3f);
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.Same(holder.trainGuide, holder.currentGuide);
+			Assert.Equal((1, 1), (holder.trainGuide.troopType, holder.trainGuide.troopTier));
+			Assert.Same(GameManager.cityTiles[4].transform, holder.trainGuide.targetTile);
+			Click("trainGuide/Close Button");
+			OpenQuests("City Quests");
+			UICamera.Notify(CityQuestRow(7).gameObject, "OnClick", null);
+			PlayerLoop.Run(0.3f);
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.True(PlayerLoop.RunUntil(() => UIWindow.current == gm.uiWindows.joinAlliance, 2));
 		}
 
 		// Another player attacks the castle: the kills are the player's KvK points.
