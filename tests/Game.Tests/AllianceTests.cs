@@ -217,6 +217,9 @@ namespace ClientTests
 			Assert.Equal(0, ben.Player.AllianceId);
 
 			Tap("Manage Alliance/sentInvites", 0.6f);
+			// A sent invite's row tells who sent it and when it runs out.
+			Assert.True(PlayerLoop.RunUntil(() => Show("uiAllianceInvites/grid") is string sent && sent.Contains("invitedByLabel: Invited by " + Game.Instance.User.Name)
+				&& sent.Contains("expiresAtLabel: Expires in: \n6d 23:"), 3));
 			Tap(InviteRow(cid.Id).rejectButton);
 			Tap(InviteRow(dan.Id).inviteButton);
 			Assert.Equal(new[] { dan.Id }, Alliance(a.Id).Invites);

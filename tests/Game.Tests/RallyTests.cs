@@ -278,6 +278,8 @@ namespace ClientTests
 			TakeTheWonder();
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 10));
 			MapTests.Tap(768, 512);
+			Assert.Contains("kingLabel: King: " + Game.Instance.User.Name, Boot.Run("show Wonder Tile Details"));
+			Assert.Contains("allianceLabel: Alliance: <WLF>Wolves", Boot.Run("show Wonder Tile Details"));
 			Click("Wonder Tile Details/ownedButtonsHolder/Reinforce");
 			Assert.Contains("No reinforcements", Boot.Run("show Wonder Reinforcements"));
 			Click("Wonder Reinforcements/Reinforce");
