@@ -293,7 +293,13 @@ public partial class Server
 				if (preset == null) return J.Err("empty preset");
 				foreach (var eid in (J.Node(preset["equipment"]) as JsonArray ?? new JsonArray()).Select(x => J.I(x)))
 					Equip(p, eid, 1, true);
-				if (preset["skills"] != null) p.HeroSkills = (JsonObject)J.Node(preset["skills"]).DeepClone();
+				// the preset's skills (kept beside its equipment) take the place of the hero's: the points come back, the preset's are spent
+				if (J.Node(p.Presets["skills"]?[J.S(b["slot"]) ?? ""]?["skills"]) is JsonObject skills)
+				{
+					var points = new JsonObject(J.Pairs(skills).Select(x => KeyValuePair.Create(x.Key, (JsonNode)J.I(x.Value))));
+					p.HeroSp += J.Pairs(p.HeroSkills).Sum(x => J.I(x.Value)) - J.Pairs(points).Sum(x => J.I(x.Value));
+					p.HeroSkills = points;
+				}
 				Refresh(p, "hero");
 				break;
 			case "resetHeroPreset":
@@ -363,6 +369,9 @@ public partial class Server
 
 	// ---- quests ----
 
+	/// The troop types by the names train quests give them (UIQuestGuide reads the name and the tier).
+	static readonly string[] TroopNames = { "infantry", "ranged", "cavalry", "siege" };
+
 	JsonObject Quest(int id) => Tables.List("quests").OfType<JsonObject>().FirstOrDefault(q => J.I(q["id"]) == id);
 
 	bool QuestMet(Player p, JsonNode q)
@@ -372,9 +381,9 @@ public partial class Server
 		return J.S(req?["type"]) switch
 		{
 			"build" or "upgrade" => p.Level(what) >= level,
-			"train" => p.Troops.Where(t => t.Key.Type == what).Sum(t => t.Value) >= level,
+			"train" => p.Count(level, Array.IndexOf(TroopNames, J.S(req["what"])) + 1) >= J.L(req["amount"]),
 			"research" => p.Research(what) >= level,
-			"alliance" => p.AllianceId != 0,
+			"miscellaneous" => p.AllianceId != 0,
 			_ => false,
 		};
 	}
@@ -455,7 +464,16 @@ public partial class Server
 	{
 		var list = QuestList(p, kind);
 		var q = list.OfType<JsonObject>().FirstOrDefault(x => J.I(x["id"]) == id);
-		if (q == null || J.S(q["status"]) != "completed") return J.Err("quest not completed");
+		// a VIP level that completes these quests lets collect all take the ones not done yet
+		bool vip = VipActive(p) && Tables.Config["vipLevels"]?[p.VipLevel.ToString()]?["benefits"]?["autoComplete" + kind + "Quests"] != null;
+		if (q == null || J.S(q["status"]) != "completed" && !vip) return J.Err("quest not completed");
+		if (J.S(q["status"]) == "started" && QuestJob(p, kind) is { } job)
+		{
+			job.Cancel();
+			job.End = DateTime.UtcNow;
+			QuestJob(p, kind) = null;
+			Push(p, "onRefresh" + kind + "QuestsTimer", TimerNode(job));
+		}
 		list.Remove(q);
 		GiveRewards(p, q["rewards"]);
 		Push(p, "onRefresh" + kind + "Quests", list.DeepClone());

@@ -109,7 +109,7 @@ namespace ClientTests
 			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
 			Tap(Me.X + 1, Me.Y + 1);
-			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0", Show("terrainTileDetails"));
+			Assert.Contains("numberOfTeleportsLabel: NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
 			Tap(Me.X + 1, Me.Y - 1);
 			Assert.Contains("resourceQuantity: 50,000", Show("resourceGatherTileDetails"));
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
@@ -316,19 +316,27 @@ namespace ClientTests
 			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
+		// The scout costs what the target's watchtower (level 3) asks: the price shown is the price paid.
 		[Fact]
 		public void ScoutAPlayerForSilver()
 		{
 			Boot.Start();
 			GameServer.Player other = Neighbour(0, 2);
-			Restart(me => me.Researches[10] = 1);
+			Restart(me => {
+				me.Researches[10] = 1;
+				other.Buildings[7] = new GameServer.Bld { Type = BuildingsTypes.WATCHTOWER, Level = 3 };
+			});
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout", 0.8f);
-			Assert.Contains("scoutCostValueLabel", Show("scoutModal"));
+			Assert.Contains("scoutCostValueLabel: [B5E121FF]600 ", Show("scoutModal"));
+			double silver;
+			lock (Boot.Server.Sync)
+				silver = Me.Res[5];
 			Click("scoutModal/scoutButton", 0.5f);
 			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
 			lock (Boot.Server.Sync)
 			{
+				Assert.InRange(silver - Me.Res[5], 599, 600);
 				Assert.Equal("scout", (string)Me.Reports.First()["type"]);
 				Assert.Equal(other.Name, (string)Me.Reports.First()["details"]["scouted"]["name"]);
 			}
@@ -439,11 +447,12 @@ namespace ClientTests
 			}
 		}
 
+		// A grown city starts with two advanced teleports.
 		[Fact]
 		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			Restart(me => me.Items["33"] = 2);
+			OpenKingdom();
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Assert.Contains("NumberOfTeleportsAvailable: 2", Show("terrainTileDetails"));
@@ -454,7 +463,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal((x, y), (Me.X, Me.Y));
-				Assert.Equal(1, Me.Item("33"));
+				Assert.Equal(1, Me.Item("30"));
 			}
 		}
 
@@ -462,7 +471,7 @@ namespace ClientTests
 		public void NoTeleportWithoutItsItem()
 		{
 			Boot.Start();
-			OpenKingdom();
+			Restart(me => me.Items.Remove("30"));
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Click("terrainTileDetails/teleportButton");

@@ -54,8 +54,8 @@ namespace ClientTests
 			PlayerLoop.Run(0.5f);
 			Assert.Contains("m_FoodLabel: 30.9K", Show("Resources Bar"));
 			Tap("My Items - Tab Content/Special Button");
-			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#4"));
-			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#4/useButton");
+			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#5"));
+			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#5/useButton");
 			PlayerLoop.Run(0.5f);
 			lock (Boot.Server.Sync) {
 				Assert.Equal(1, Me.Item("10"));
@@ -122,10 +122,11 @@ namespace ClientTests
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(gm.uiWindows.store.gameObject.activeInHierarchy);
 			Assert.DoesNotContain("city.storeItemsHandler.purchaseItem", Routes());
-			Assert.Equal(0, Owned("30"));
+			Assert.Equal(2, Owned("30"));
 		}
 
-		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10.
+		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10
+		// and offers the supplies chest, which opens from the treasures of my items into supplies.
 		[Fact]
 		public void BlackMarketRefreshesThenSellsOffers()
 		{
@@ -147,12 +148,20 @@ namespace ClientTests
 			Tap("uiBlackMarket/Refresh Button");
 			PlayerLoop.Run(0.5f);
 			Assert.Contains("refreshCost: 20", Show("uiBlackMarket"));
+			Assert.Contains("title: suppliesChestTitle", Show("uiBlackMarket/Grid/Black Market Item(Clone)#1"));
+			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/exclussivePurchaseButton");
+			Assert.True(PlayerLoop.RunUntil(() => Owned("82") == 1, 5));
 			lock (Boot.Server.Sync) {
-				Assert.Equal(500 - 25 - 60 - 10, Me.Gold);
+				Assert.Equal(500 - 25 - 60 - 10 - 150, Me.Gold);
 				Assert.Equal(1, Me.Item("13"));
 				Assert.Equal(1, Me.Item("50"));
 			}
-			Assert.Equal(405u, Game.Instance.GoldAmount);
+			Tap("uiBlackMarket/Back Button");
+			Tap("Items Button");
+			Tap("My Items - Tab Content/Treasures Button");
+			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Count == 3, 5));
+			Assert.Equal(0, Owned("82"));
 		}
 
 		// Below castle level 6 the black market stays shut.
@@ -335,6 +344,23 @@ namespace ClientTests
 			SocialTests.Tap("Facebook Modal/container/Intro/Connect Button");
 			Assert.Contains(I2.Loc.ScriptLocalization.FailedConnectedFacebook, Notices());
 			Assert.DoesNotContain(Routes(), r => r.StartsWith("city.facebookHandler."));
+		}
+
+		// A friend's gift that waits at login shows who sent it and runs out a day after it was sent.
+		[Fact]
+		public void AGiftWaitingAtLoginShowsItsSenderAndItsDay()
+		{
+			Boot.Start();
+			using Device friend = new Device();
+			lock (Boot.Server.Sync) {
+				Me.FbId = "fb-me";
+				friend.Player.FbId = "fb-friend";
+			}
+			friend.Request("city.facebookHandler.sendGold", new JsonObject { ["fbUsers"] = new JsonArray("fb-me") });
+			GameManager gm = Boot.Relaunch();
+			Assert.True(PlayerLoop.RunUntil(() => gm.fbGoldReceived.Count == 1, 5));
+			Assert.Equal("fb-friend", gm.fbGoldReceived[0].SenderId);
+			Assert.InRange(gm.fbGoldReceived[0].ExpireTime, System.DateTime.UtcNow.AddHours(23), System.DateTime.UtcNow.AddHours(24));
 		}
 
 		[Fact]
