@@ -49,6 +49,48 @@ namespace Host
 			BuildingDetails(gm, root, requirements, prefabs);
 			SpeedUpItems(gm, prefabs);
 			ResearchTrees(gm, requirements);
+			ResourcesTopUp(gm, prefabs);
+			TroopStats(gm);
+			// The HUD shows the player's power.
+			Child(root, "Power").AddComponent<UIPowerDisplay>();
+		}
+
+		// The resources top-up a short resource opens: a tab a resource, the amounts owned, the quantity slider with its
+		// use (or buy and use) button, and a row an item it will use or buy (its cost shown only for a bought one).
+		static void ResourcesTopUp(GameManager gm, Transform prefabs)
+		{
+			UIResourcesItemsAmount topUp = gm.uiScripts.uiResourcesAmount = gm.uiWindows.resourcesItemsQuantity.gameObject.AddComponent<UIResourcesItemsAmount>();
+			topUp.name = "Resources Top Up";
+			Back(topUp.gameObject);
+			topUp.grid.gameObject.SetActive(true);
+			UIResourceItemsTabContent.ItemType[] types = { UIResourceItemsTabContent.ItemType.Food, UIResourceItemsTabContent.ItemType.Iron,
+				UIResourceItemsTabContent.ItemType.Silver, UIResourceItemsTabContent.ItemType.Stone, UIResourceItemsTabContent.ItemType.Wood };
+			for (int i = 0; i < types.Length; i++) {
+				topUp.tabItems[i].name = types[i].ToString();
+				topUp.tabItems[i].group = 1;
+				topUp.tabItems[i].gameObject.SetActive(true);
+				topUp.tabItems[i].gameObject.AddComponent<ResourceTypeObject>().ResourceType = types[i];
+			}
+			UIMoreItemsSlider slider = topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
+			foreach (Component part in new Component[] { slider.slider, slider.valueInput, slider.getItemButton })
+				part.gameObject.SetActive(true);
+			GameObject row = topUp.myItemPrefab = ItemRow(prefabs, "Resource Item");
+			row.GetComponent<UIItem>().itemCost.transform.SetParent(Child(row.transform, "Cost").transform, false);
+		}
+
+		// The troop stats modal the info button of the train and heal menus opens: a row a bonus, its name and value.
+		static void TroopStats(GameManager gm)
+		{
+			UITroopStatsModal stats = gm.uiModals.troopStats;
+			stats.name = "Troop Stats";
+			stats.gameObject.AddComponent<UIPanel>();
+			stats.bonusesGrid.gameObject.SetActive(true);
+			stats.bonusRowPrefab.AddComponent<UIWidget>();
+			Child(stats.bonusRowPrefab.transform, "Name").AddComponent<UILabel>();
+			Child(stats.bonusRowPrefab.transform, "Value").AddComponent<UILabel>();
+			UIModalButton close = Child(stats.transform, "Close Button").AddComponent<UIModalButton>();
+			close.view = stats.gameObject;
+			close.mAction = UIModalButton.ModalAction.Hide;
 		}
 
 		// The building window a built tile opens: its header buttons (upgrade opens the requirements of the next level),
@@ -106,12 +148,19 @@ namespace Host
 			menu.gameObject.SetActive(false);
 			TrainTroopsDisplay train = menu.troops;
 			train.resourceGrid.SetActive(true);
-			foreach (UILabel cost in new[] { train.foodResourceAmount, train.woodResourceAmount, train.ironResourceAmount, train.stoneResourceAmount, train.silverResourceAmount })
-				cost.transform.SetParent(Child(train.resourceGrid.transform, cost.name).transform, false);
+			// A cost's row is the resource's button: while the resource is short it opens the resources top-up.
+			UILabel[] costs = { train.foodResourceAmount, train.woodResourceAmount, train.ironResourceAmount, train.stoneResourceAmount, train.silverResourceAmount };
+			UIButton[] rows = { menu.foodButton, menu.woodButton, menu.ironButton, menu.stoneButton, menu.silverButton };
+			for (int i = 0; i < rows.Length; i++) {
+				rows[i].transform.SetParent(train.resourceGrid.transform, false);
+				rows[i].gameObject.AddComponent<UISprite>();
+				costs[i].transform.SetParent(rows[i].transform, false);
+			}
 			train.amountSlider.gameObject.SetActive(true);
 			train.amount.gameObject.SetActive(true);
 			train.trainButton.gameObject.SetActive(true);
 			EventDelegate.Add(train.trainButton.onClick, menu.StartTrain);
+			Wire(Child(menu.transform, "Info Button"), menu, "ShowTroopStats");
 			return barracks.gameObject;
 		}
 
@@ -143,6 +192,7 @@ namespace Host
 			heal.amount.gameObject.SetActive(true);
 			heal.queueHealButton.gameObject.SetActive(true);
 			EventDelegate.Add(heal.queueHealButton.onClick, menu.QueueHeal);
+			Wire(Child(menu.transform, "Info Button"), menu, "ShowTroopStats");
 			return hospital.gameObject;
 		}
 
@@ -159,7 +209,8 @@ namespace Host
 			return university;
 		}
 
-		// The research trees window: a tree a category, an item a research; an item opens the research's requirements.
+		// The research trees window: a tree a category, an item a research; an item's click opens the research's
+		// requirements (the item clears it once the research is at its top level).
 		static void ResearchTrees(GameManager gm, UIBuildingRequirements requirements)
 		{
 			UIResearchTrees trees = gm.uiWindows.researchTrees.GetComponent<UIResearchTrees>();
@@ -177,13 +228,16 @@ namespace Host
 				if (type != ResearchTypes.Type.None) {
 					UIResearchItem item = Child(tree[(int)ResearchTypes.categories[(int)type]].transform, type.ToString()).AddComponent<UIResearchItem>();
 					item.researchType = type;
-					EventDelegate.Add(item.gameObject.AddComponent<UIButton>().onClick, () => requirements.ShowResearchRequirements(item.researchType));
-					Open(item.gameObject, gm.uiWindows.buildingRequirements);
+					EventDelegate.Add(item.gameObject.AddComponent<UIButton>().onClick, () => {
+						requirements.ShowResearchRequirements(item.researchType);
+						UIWindow.Show(gm.uiWindows.buildingRequirements, true);
+					});
 				}
 		}
 
-		// The castle part: the resources overview, the hired knight, and the knights button opening the hire overlay
-		// (a knight's name, bonus, duration, cost and hire button under its own holder).
+		// The castle part: the resources overview, the hired knight, the knights button opening the hire overlay
+		// (a knight's name, bonus, duration, cost and hire button under its own holder, and its close button), and the
+		// buffs button opening the buffs window (a category row, then a row a bonus with its value).
 		static GameObject Castle(Transform root, Transform holder)
 		{
 			GameObject castle = Child(holder, "Castle");
@@ -208,6 +262,18 @@ namespace Host
 			}
 			UIModalButton open = Child(castle.transform, "Knights").AddComponent<UIModalButton>();
 			open.view = knights;
+			UIModalButton close = Child(knights.transform, "Close Button").AddComponent<UIModalButton>();
+			close.view = knights;
+			close.mAction = UIModalButton.ModalAction.Hide;
+			UIBuffsWindow buffs = View<UIBuffsWindow>(root, "Buffs Window", out UIPanel window);
+			Back(buffs.gameObject);
+			buffs.scrollView = buffs.GetComponent<UIScrollView>();
+			buffs.table.gameObject.SetActive(true);
+			buffs.categoryPrefab.AddComponent<UIWidget>();
+			buffs.categoryPrefab.AddComponent<UIBuffCategory>();
+			buffs.bonusPrefab.AddComponent<UIWidget>();
+			buffs.bonusPrefab.AddComponent<UIBuffBonus>();
+			Open(Child(castle.transform, "Buffs"), window);
 			return castle;
 		}
 

@@ -34,7 +34,8 @@ public partial class Server
 			}
 	}
 
-	static JsonObject ItemsNode(Player p) => new(p.Items.Select(i => KeyValuePair.Create(i.Key, (JsonNode)i.Value)));
+	/// The owned items; a live refresh also sends used-up ones (count 0), which tells the client to drop them.
+	static JsonObject ItemsNode(Player p, bool owned = false) => new(p.Items.Where(i => !owned || i.Value > 0).Select(i => KeyValuePair.Create(i.Key, (JsonNode)i.Value)));
 
 	JsonObject HeroNode(Player p) => new()
 	{
@@ -254,7 +255,7 @@ public partial class Server
 				p.FbGoldSent[fb] = DateTime.UtcNow.AddSeconds(Scaled(86400));
 				var friend = State.Players.FirstOrDefault(o => o.FbId == fb);
 				if (friend == null) continue;
-				friend.FbGoldReceived.Add(p.FbId ?? p.Id.ToString());
+				friend.FbGoldReceived.Add((p.FbId ?? p.Id.ToString(), DateTime.UtcNow));
 				Push(friend, "onFbGoldReceived", new JsonObject { ["fbSenderId"] = p.FbId ?? p.Id.ToString(), ["fbName"] = J.S(b["fbName"]) ?? p.Name });
 			}
 			return J.Ok(new JsonObject { ["goldSent"] = GoldSent(p) });
@@ -346,7 +347,7 @@ public partial class Server
 			["equipment"] = J.Arr(p.Equipment),
 			["hero"] = HeroNode(p),
 			["buildings"] = buildings,
-			["items"] = ItemsNode(p),
+			["items"] = ItemsNode(p, true),
 			["dailyBonus"] = DailyBonusNode(p),
 			["gold"] = new JsonObject { ["amount"] = p.Gold },
 			["trainCapacity"] = TrainCapacity(p),
@@ -359,7 +360,11 @@ public partial class Server
 			["secretGift"] = SecretGiftNode(p),
 			["event"] = EventNode(p, "event"),
 			["allianceEvent"] = EventNode(p, "allianceEvent"),
-			["fbGoldReceived"] = J.Arr(p.FbGoldReceived.Select(x => (JsonNode)new JsonObject { ["fbSenderId"] = x })),
+			// a gift waits a day from when it was sent, as the client counts it (FBGoldReceived)
+			["fbGoldReceived"] = J.Arr(p.FbGoldReceived.Select(x => (JsonNode)new JsonObject
+			{
+				["senderId"] = x.Sender, ["sentOn"] = J.Date(x.SentOn), ["timeLeft"] = (int)Math.Max(0, (x.SentOn.AddDays(1) - DateTime.UtcNow).TotalSeconds), ["collected"] = "no",
+			})),
 			["fbGoldCollected"] = p.FbGoldCollected,
 			["alliancePoints"] = new JsonObject { ["total"] = p.AlliancePoints, ["pointsFromHelping"] = p.HelpPoints },
 			["blockedUsers"] = J.Arr(p.Blocked.Values),

@@ -215,6 +215,9 @@ namespace ClientTests
 
 			Tap(GameManager.Instance.uiWindows.allianceManagementWindows.transform.Find("Back"));
 			Tap("Manage Alliance/sentInvites");
+			// A sent invite's row tells who sent it and when it runs out.
+			Assert.True(PlayerLoop.RunUntil(() => Show("uiAllianceInvites/grid") is string sent && sent.Contains("invitedByLabel: Invited by " + Game.Instance.User.Name)
+				&& sent.Contains("expiresAtLabel: Expires in: \n6d 23:"), 10));
 			Tap(InviteRow(cid.Id).rejectButton);
 			Tap(InviteRow(dan.Id).inviteButton);
 			Assert.Equal(new[] { dan.Id }, Alliance(a.Id).Invites);

@@ -1,4 +1,4 @@
-// Jobs C1–C5 and C11–C13: the kingdom map and its taps, marches (attack, gather, monster, scout), the march list, teleport, bookmarks.
+// Jobs C1–C5, C11–C13 and L4: the kingdom map and its taps, marches (attack, gather, monster, scout), the march list, teleport, bookmarks, navigating.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -91,10 +91,13 @@ namespace ClientTests
 		{
 			Boot.Start();
 			GameServer.Player other = Neighbour(2, 0);
+			lock (Boot.Server.Sync)
+				Boot.Server.Titles[1] = new() { [(int)WonderTitleKind.Queen] = other.Id };
 			AddTile("monster", -2);
 			AddTile("resource", 1, -1);
 			OpenKingdom();
 			Tap(other.X, other.Y);
+			Boot.Shows("kingdomTileDetails", "wonderTitleLabel: THEQUEEN [1]");
 			Boot.Shows("kingdomTileDetails", "Owner: [/b][FFFFAAFF]" + other.Name);
 			Tap(Me.X - 2, Me.Y);
 			string monster = Boot.Shows("monsterTileDetails", "listOfRewards");
@@ -102,10 +105,14 @@ namespace ClientTests
 			Assert.Contains("listOfRewards 3/label: 1,000 FoodResource", monster);
 			Assert.False(GameManager.Instance.uiModals.kingdomTileDetails.gameObject.activeSelf);
 			Tap(Me.X + 1, Me.Y + 1);
-			Boot.Shows("terrainTileDetails", "numberOfTeleportsLabel: NumberOfTeleportsAvailable: 0");
+			Boot.Shows("terrainTileDetails", "numberOfTeleportsLabel: NumberOfTeleportsAvailable: 2");
 			Tap(Me.X + 1, Me.Y - 1);
 			Boot.Shows("resourceGatherTileDetails", "resourceQuantity: 50,000");
 			Assert.True(GameObject.Find("resourceGatherTileDetails/occupyButton") != null);
+			// J1: the player's own castle has no title, and the last castle's does not stay.
+			Tap(Me.X, Me.Y);
+			Boot.Shows("kingdomTileDetails", "Owner: [/b][FFFFAAFF]" + Me.Name);
+			Assert.DoesNotContain("wonderTitleLabel", Show("kingdomTileDetails"));
 		}
 
 		[Fact]
@@ -122,6 +129,53 @@ namespace ClientTests
 			Boot.Shows("kingdomViewTopMenu", "X: " + (x - 512) + "   Y: " + Me.Y);
 			Assert.Equal(new Vector2(x, Me.Y), Tap(x, Me.Y).GetGridPosition());
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf, 10));
+			// The home indicator tells how far the castle is; a tap on it takes the map back there, where it hides.
+			GameObject home = GameManager.Instance.uiScripts.uiMapHomeIndicator.container;
+			Assert.True(PlayerLoop.RunUntil(() => home.activeInHierarchy, 10));
+			Boot.Shows("Home Indicator", "distance: 40 Km");
+			Click("Home Indicator/container");
+			Assert.True(PlayerLoop.RunUntil(() => Centre() == new Vector2(Me.X, Me.Y) && !home.activeSelf, 10));
+		}
+
+		// Where the kingdom map is laid out around.
+		static Vector2 Centre() => KingdomGridHandler.Instance.currentGridRefferencePoint;
+
+		// L4: a battle report's coordinates open their options; Go To Map shows the kingdom there.
+		[Fact]
+		public void AReportsCoordinatesTakeTheMapThere()
+		{
+			Boot.Start();
+			using Device rival = Rival(Me.X > 800 ? -40 : 40, 0);
+			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 10 } };
+			rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = troops, ["finishCoordinateX"] = Me.X, ["finishCoordinateY"] = Me.Y });
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 10));
+			Click("Mail Button");
+			Click("uiMail/reportsTab");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 1, 10));
+			Click("Reports/grid/*#1");
+			UILabel coordinates = GameManager.Instance.uiScripts.uiMail.mailView.reportDetails.GetComponent<UIReportDetails>().battleReport.attackerDetails.coordinates;
+			Assert.True(PlayerLoop.RunUntil(() => coordinates.gameObject.activeInHierarchy, 10));
+			RallyTests.Tap(coordinates);
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiModals.coordinatesOptionModal.gameObject.activeInHierarchy, 10));
+			Click("coordinatesOptionModal/Go To Map");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.inCityView && Centre() == new Vector2(rival.Player.X, rival.Player.Y), 10));
+		}
+
+		// L4, F7: the top menu's KvK button (a KvK event runs) shows the other kingdom's wonder; full screen hides the
+		// main UI until it is tapped again.
+		[Fact]
+		public void TheTopMenuJumpsToTheKvkWonderAndGoesFullScreen()
+		{
+			Boot.Start();
+			OpenKingdom();
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.jumpToKvKButton.activeInHierarchy, 10));
+			Click("KvK Button");
+			Assert.True(PlayerLoop.RunUntil(() => Centre() == new Vector2(1280, 512), 10));
+			GameObject hud = GameManager.Instance.uiComponents.mainUi;
+			Click("Full Screen Button");
+			Assert.True(PlayerLoop.RunUntil(() => !hud.activeSelf, 10));
+			Click("Full Screen Button");
+			Assert.True(PlayerLoop.RunUntil(() => hud.activeSelf && Show("Resources Bar").Contains("m_WoodLabel"), 10));
 		}
 
 		[Fact]
@@ -228,6 +282,7 @@ namespace ClientTests
 		{
 			Boot.Start();
 			AddTile("monster", 2);
+			GameServer.Player other = Neighbour(0, 2);
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
 			Click("monsterTileDetails/attackButton");
@@ -238,6 +293,12 @@ namespace ClientTests
 			Assert.Equal(8000, Game.Instance.HeroHandler.Stamina.Amount);
 			lock (Boot.Server.Sync)
 				Assert.Equal("monsterAttack", (string)Me.Reports.First()["type"]);
+			// The next selector, an attack on a castle, shows no stamina cost; its back button closes it.
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			Assert.DoesNotContain("StaminaCost", Boot.Shows("uiSelectMarchTroops", "StartMarchAttack"));
+			Click("uiSelectMarchTroops/Back");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf, 10));
 		}
 
 		[Fact]
@@ -251,23 +312,66 @@ namespace ClientTests
 			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
+		// The scout costs what the target's watchtower (level 3) asks: the price shown is the price paid.
 		[Fact]
 		public void ScoutAPlayerForSilver()
 		{
 			Boot.Start();
 			GameServer.Player other = Neighbour(0, 2);
-			Restart(me => me.Researches[10] = 1);
+			Restart(me => {
+				me.Researches[10] = 1;
+				other.Buildings[7] = new GameServer.Bld { Type = BuildingsTypes.WATCHTOWER, Level = 3 };
+			});
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout");
-			Boot.Shows("scoutModal", "scoutCostValueLabel");
+			Boot.Shows("scoutModal", "scoutCostValueLabel: [B5E121FF]600 ");
+			double silver;
+			lock (Boot.Server.Sync)
+				silver = Me.Res[5];
 			Click("scoutModal/scoutButton");
 			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Reports.Count > 0; }, 10));
 			lock (Boot.Server.Sync)
 			{
+				Assert.InRange(silver - Me.Res[5], 599, 600);
 				Assert.Equal("scout", (string)Me.Reports.First()["type"]);
 				Assert.Equal(other.Name, (string)Me.Reports.First()["details"]["scouted"]["name"]);
 			}
+		}
+
+		// A scout report opened from the Reports list shows the castle's resources and troops, a gather report the amount brought home.
+		[Fact]
+		public void ScoutAndGatherReportsShowWhatTheMarchesFound()
+		{
+			Boot.Start();
+			GameServer.Player other = Neighbour(0, 2);
+			AddTile("resource", 2);
+			Restart(me => me.Researches[10] = 3);
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout");
+			Click("scoutModal/scoutButton");
+			Tap(Me.X + 2, Me.Y);
+			Click("resourceGatherTileDetails/occupyButton");
+			SendMaxTroops();
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 2, 10));
+			Click("Mail Button");
+			string shown = "";
+			for (int i = 1; i <= 2; i++)
+			{
+				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 10));
+				Click("Reports/grid/*#" + i);
+				shown += Boot.Shows("Report Details", "/rightLabel: ");
+				Click("Report Details/Back Button");
+			}
+			JsonNode scouted, gathered;
+			lock (Boot.Server.Sync)
+			{
+				scouted = Me.Reports.Single(r => (string)r["type"] == "scout")["details"]["scouted"];
+				gathered = Me.Reports.Single(r => (string)r["type"] == "gather")["details"]["resources"];
+			}
+			Assert.Contains("resourceGrid/Report Row(Clone)/rightLabel: " + Utils.FormatNumber(GameServer.J.L(scouted["resources"]["5"])), shown);
+			Assert.Contains("estimatedTroopsGrid/Report Row(Clone)/rightLabel: " + Utils.FormatNumber(other.Count(1, 1)), shown);
+			Assert.Contains("resourceRow/rightLabel: " + Utils.FormatNumber(GameServer.J.L(gathered.AsObject().Single().Value)), shown);
 		}
 
 		[Fact]
@@ -341,11 +445,12 @@ namespace ClientTests
 			}
 		}
 
+		// A grown city starts with two advanced teleports.
 		[Fact]
 		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			Restart(me => me.Items["33"] = 2);
+			OpenKingdom();
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Boot.Shows("terrainTileDetails", "NumberOfTeleportsAvailable: 2");
@@ -356,7 +461,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 			{
 				Assert.Equal((x, y), (Me.X, Me.Y));
-				Assert.Equal(1, Me.Item("33"));
+				Assert.Equal(1, Me.Item("30"));
 			}
 		}
 
@@ -364,7 +469,7 @@ namespace ClientTests
 		public void NoTeleportWithoutItsItem()
 		{
 			Boot.Start();
-			OpenKingdom();
+			Restart(me => me.Items.Remove("30"));
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Click("terrainTileDetails/teleportButton");

@@ -97,20 +97,74 @@ namespace ClientTests
 			Assert.Single(gm.uiWindows.dailyQuests.GetComponentsInChildren<UIDailyQuestItem>());
 		}
 
+		// The refresh button lists the owned refresh item, then the one bought with gold; each brings a new list, until
+		// the gold runs short.
 		[Fact]
-		public void CollectingAllDailyQuestsIsAVipBenefit()
+		public void DailyQuestsRefreshWithTheOwnedItemThenWithGold()
 		{
-			GameManager gm = Start();
-			// VIP level 2 shows the collect-all button; collecting all is a benefit of a higher level.
-			lock (Boot.Server.Sync)
-				(Me.VipLevel, Me.VipPoints) = (2, 300);
-			Boot.Relaunch();
+			GameManager gm = Start(setUp: s => s.Tables.Start["gold"] = 100);
 			OpenQuests("Daily Quests");
+			foreach (string button in new[] { "useButton", "purchaseButton" }) {
+				DailyQuest shown = gm.dailyQuests[0];
+				Click("dailyQuests/Refresh Button");
+				Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIItem>(gm.uiWindows.showItems).Length > 0, 10));
+				Click("showItems/Grid/Item(Clone)#1/" + button);
+				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Count == 3 && gm.dailyQuests[0] != shown, 10));
+			}
+			lock (Boot.Server.Sync)
+				Assert.Equal((0, 40L), (Me.Item("70"), Me.Gold));
+			Click("dailyQuests/Refresh Button");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIItem>(gm.uiWindows.showItems).Length == 1, 10));
+			Click("showItems/Grid/Item(Clone)#1/purchaseButton");
+			Boot.Shows("generalModalWithConfirmation", "headerLabel: NotEnoughGold");
+			lock (Boot.Server.Sync)
+				Assert.Equal(2, Boot.Server.Requests.Count(r => r.Route == "city.cityHandler.useItem"));
+		}
+
+		// The player's VIP at that level and active, as after the game starts again.
+		static GameManager Vip(int level)
+		{
+			lock (Boot.Server.Sync) {
+				Me.VipLevel = level;
+				Me.VipExpire = System.DateTime.UtcNow.AddDays(1);
+			}
+			GameManager gm = Boot.Relaunch();
+			Boot.Answered();
+			return gm;
+		}
+
+		// VIP 2 shows the collect-all buttons, but only VIP 3 collects all daily quests; VIP quests are collected at VIP 2,
+		// the one started at VIP 1 (where a VIP quest is started by hand) with the rest.
+		[Fact]
+		public void CollectingAllQuestsIsAVipBenefit()
+		{
+			Start(1);
+			GameManager gm = Vip(1);
+			PickTab(UIEmpireQuests.QuestsType.VipQuests);
+			Click("vipQuests/grid/vipQuestPrefab(Clone)#1/startQuestButton");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.isVipQuestInProgress, 10));
+			gm = Vip(2);
+			OpenQuests("Daily Quests");
+			Assert.True(gm.uiWindows.dailyQuests.GetComponent<UIDailyQuests>().collectAll.gameObject.activeSelf);
 			Click("dailyQuests/collectAll");
 			Boot.Shows("generalModal", "messageLabel: " + I2.Loc.ScriptLocalization.CollectAllQuestsButtonDescription);
 			Assert.Equal(3, gm.dailyQuests.Count);
 			lock (Boot.Server.Sync)
 				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyQuest");
+			PickTab(UIEmpireQuests.QuestsType.VipQuests);
+			Click("vipQuests/collectAll");
+			Assert.True(PlayerLoop.RunUntil(() => gm.vipQuests.Count == 0 && !GameManager.isVipQuestInProgress, 10));
+
+			gm = Vip(3);
+			OpenQuests("Daily Quests");
+			Click("dailyQuests/collectAll");
+			Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Count == 0, 10));
+			lock (Boot.Server.Sync) {
+				Assert.Empty(Me.DailyQuests);
+				Assert.Empty(Me.VipQuests);
+				Assert.Null(Me.VipQuestJob);
+				Assert.Equal(20 + 30 + 50 + 30 + 60, Me.HeroXp);
+			}
 		}
 
 		[Fact]
@@ -262,6 +316,19 @@ namespace ClientTests
 			Assert.Null(GameManager.buildingTiles[System.Array.IndexOf(GameManager.cityTiles, holder.buildGuide.targetTile.gameObject)]);
 			Click("buildGuide/Close Button");
 			Assert.False(GameManager.isGuideActive);
+
+			// The train quest guides to the barracks with its troop and tier; the join-alliance quest opens the join window.
+			OpenQuests("City Quests");
+			Boot.Tap(CityQuestRow(5));
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.Same(holder.trainGuide, holder.currentGuide);
+			Assert.Equal((1, 1), (holder.trainGuide.troopType, holder.trainGuide.troopTier));
+			Assert.Same(GameManager.cityTiles[4].transform, holder.trainGuide.targetTile);
+			Click("trainGuide/Close Button");
+			OpenQuests("City Quests");
+			Boot.Tap(CityQuestRow(7));
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.True(PlayerLoop.RunUntil(() => UIWindow.current == gm.uiWindows.joinAlliance, 10));
 		}
 
 		// Another player attacks the castle: the kills are the player's KvK points.

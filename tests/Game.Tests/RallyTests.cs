@@ -268,6 +268,8 @@ namespace ClientTests
 			TakeTheWonder();
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 10));
 			MapTests.Tap(768, 512);
+			Boot.Shows("Wonder Tile Details", "kingLabel: King: " + Game.Instance.User.Name);
+			Boot.Shows("Wonder Tile Details", "allianceLabel: Alliance: <WLF>Wolves");
 			Click("Wonder Tile Details/ownedButtonsHolder/Reinforce");
 			Boot.Shows("Wonder Reinforcements", "No reinforcements");
 			Click("Wonder Reinforcements/Reinforce");

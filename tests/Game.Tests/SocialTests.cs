@@ -1,6 +1,7 @@
 // Jobs H1-H4, I1-I3, A3: chat, mail, reports, blocking, profile, side, leaderboards, Facebook and Google Play,
 // each from the player's taps on the scene's objects (the host's click and input commands).
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -59,7 +60,7 @@ namespace ClientTests
 			Assert.Contains("/languageTabLabel: French", Show("uiChat"));
 			Type("uiChat/messageInput", "bonjour");
 			Assert.Equal("bonjour", Server(s => (string)s.Chat["language_French"].Single()["body"]));
-			Assert.Contains("Language Chat/Table/", Show("uiChat"));
+			Assert.DoesNotContain("/body: welcome", Boot.Shows("Language Chat", "/body: bonjour"));
 		}
 
 		[Fact]
@@ -125,6 +126,8 @@ namespace ClientTests
 			Type("Compose/subjectInput", "Trade");
 			Tap("Compose/sendMessageButton");
 			Assert.Contains("PleaseFillBodyAndSubjectTitle", Show("generalModal"));
+			Tap("generalModal/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.generalModal.gameObject.activeSelf, 10));
 			Assert.DoesNotContain("city.messagesHandler.startConversation", Routes());
 			Type("Compose/messageInput", "Wood for iron");
 			Tap("Compose/sendMessageButton");
@@ -153,6 +156,20 @@ namespace ClientTests
 				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 10));
 				Tap("Report Details/Back Button");
 			}
+			// Reports left by the mail window's back button while the server is still answering: the list that comes later
+			// is dropped, and the back button then closes the mail window.
+			TextWriter console = Console.Out;
+			StringWriter log = new StringWriter();
+			Console.SetOut(log);
+			lock (Boot.Server.Sync)
+				foreach (string button in new[] { "mailTab", "reportsTab", "Back Button" })
+					Assert.StartsWith("clicked", Boot.Run("click uiMail/" + button));
+			Assert.True(Boot.Answered());
+			Console.SetOut(console);
+			Assert.DoesNotContain("[exception]", log.ToString());
+			Assert.Equal(GameManager.Instance.uiWindows.inbox, UIWindow.current);
+			Tap("uiMail/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.mail.gameObject.activeSelf, 10));
 		}
 
 		[Fact]
@@ -238,8 +255,8 @@ namespace ClientTests
 			Assert.Contains("ChangePlayerSideItemMissing", Show("Select Player Side"));
 			Tap("Select Player Side/South Side/Choose Button");
 			Assert.Equal(gm.uiWindows.items, UIWindow.current);
-			Assert.Contains("/title: ChangePlayerSideItemName", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#8"));
-			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#8/purchaseButton");
+			Assert.Contains("/title: ChangePlayerSideItemName", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#10"));
+			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#10/purchaseButton");
 			Tap("uiBuyUserItemOverlay/More Items Slider/getItemButton");
 			Assert.Equal(1, Mine(p => p.Item("41")));
 			Assert.Equal((int)PlayerSide.North, Mine(p => p.Side));
@@ -251,6 +268,11 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.PlayerSide == PlayerSide.South, 10));
 			Assert.Equal((int)PlayerSide.South, Mine(p => p.Side));
 			Assert.Equal(0, Mine(p => p.Item("41")));
+			// The used item is gone after the game starts again too.
+			Boot.Relaunch();
+			Tap("Profile Button");
+			Tap("User Profile/Change Side Button");
+			Boot.Shows("Select Player Side", "ChangePlayerSideItemMissing");
 		}
 
 		[Fact]

@@ -46,8 +46,8 @@ namespace ClientTests
 			Tap(Slider);
 			Boot.Shows("Resources Bar", "m_FoodLabel: 30.9K");
 			Tap("My Items - Tab Content/Special Button");
-			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#4"));
-			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#4/useButton");
+			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#5"));
+			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#5/useButton");
 			lock (Boot.Server.Sync) {
 				Assert.Equal(1, Me.Item("10"));
 				Assert.Equal(0, Me.Item("60"));
@@ -112,10 +112,11 @@ namespace ClientTests
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(gm.uiWindows.store.gameObject.activeInHierarchy);
 			Assert.DoesNotContain("city.storeItemsHandler.purchaseItem", Routes());
-			Assert.Equal(0, Owned("30"));
+			Assert.Equal(2, Owned("30"));
 		}
 
-		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10.
+		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10
+		// and offers the supplies chest, which opens from the treasures of my items into supplies.
 		[Fact]
 		public void BlackMarketRefreshesThenSellsOffers()
 		{
@@ -133,12 +134,21 @@ namespace ClientTests
 			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#2/purchaseButton");
 			Tap("uiBlackMarket/Refresh Button");
 			Boot.Shows("uiBlackMarket", "refreshCost: 20");
+			Boot.Shows("uiBlackMarket/Grid/Black Market Item(Clone)#1", "title: suppliesChestTitle");
+			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/exclussivePurchaseButton");
+			Assert.True(PlayerLoop.RunUntil(() => Owned("82") == 1, 10));
 			lock (Boot.Server.Sync) {
-				Assert.Equal(500 - 25 - 60 - 10, Me.Gold);
+				Assert.Equal(500 - 25 - 60 - 10 - 150, Me.Gold);
 				Assert.Equal(1, Me.Item("13"));
 				Assert.Equal(1, Me.Item("50"));
 			}
-			Assert.True(Gold(405));
+			Assert.True(Gold(500 - 25 - 60 - 10 - 150));
+			Tap("uiBlackMarket/Back Button");
+			Tap("Items Button");
+			Tap("My Items - Tab Content/Treasures Button");
+			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Count == 3, 10));
+			Assert.Equal(0, Owned("82"));
 		}
 
 		// Below castle level 6 the black market stays shut.
@@ -151,7 +161,8 @@ namespace ClientTests
 			Assert.False(GameManager.Instance.uiScripts.uiBlackMarket.gameObject.activeInHierarchy);
 		}
 
-		// The gold button opens the store with the server's packs; billing answers not paid and nothing is credited.
+		// The gold button opens the store with the server's packs; a pack's details list its rewards. Billing answers not
+		// paid to the details' buy button as to the row's, and nothing is credited.
 		[Fact]
 		public void BuyingAGoldPackIsRefusedByBilling()
 		{
@@ -160,13 +171,33 @@ namespace ClientTests
 			Tap("mainGoldButton");
 			Assert.True(PlayerLoop.RunUntil(() => Show("store/products/grid").Contains("titleLabel: 1,200 Gold"), 10));
 			Assert.Contains("city.trackingHandler.store", Routes());
+			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/moreButtonScript");
+			Boot.Shows("store/productDetails/grid", "rowPrefab(Clone)/Name: 200 Gold Bonus");
+			Assert.Contains("rowPrefab(Clone)/Name: 1,200 Gold", Show("store/productDetails/grid"));
+			Tap("store/productDetails/buyButton");
+			Tap("store/Back Button");
 			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/buyButton");
-			Assert.True(PlayerLoop.RunUntil(() => Notices().Contains(I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault), 10), Notices());
+			string notPaid = I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault;
+			Assert.True(PlayerLoop.RunUntil(() => Notices().Split('|').Count(n => n == notPaid) == 2, 10), Notices());
 			Assert.False(IAPStoreManager.Instance.IsTransactionInProgress);
 			Assert.Equal(500u, Game.Instance.GoldAmount);
 			Assert.DoesNotContain("city.paymentsHandler.validateTransaction", Routes());
 			lock (Boot.Server.Sync)
 				Assert.Equal(500, Me.Gold);
+		}
+
+		// The store's treasures tab lists the chests, each row with the chest's contents, one below the other by their heights.
+		[Fact]
+		public void TheTreasuresTabListsTheChestsWithTheirContents()
+		{
+			GameManager gm = Boot.Start();
+			Tap("Items Button");
+			Tap("storeToggle");
+			Tap("Store - Tab Content/Treasures Button");
+			Boot.Shows("Store - Tab Content/5. Treasures", "resourcePackRowPrefab(Clone)/Label: 1,000 WoodResource");
+			UIWidget[] rows = Boot.Parts<UIItem>(gm.uiScripts.uiItems.storeItems.treasureItems.transform).Select(r => r.GetComponent<UIWidget>()).ToArray();
+			Assert.Equal(2, rows.Length);
+			Assert.True(PlayerLoop.RunUntil(() => rows[1].transform.localPosition.y == rows[0].transform.localPosition.y - (rows[0].height + rows[1].height) / 2f, 10));
 		}
 
 		// A typed code is sent and refused; with the field empty the verify button is off and nothing is sent.
@@ -294,6 +325,23 @@ namespace ClientTests
 			SocialTests.Tap("Facebook Modal/container/Intro/Connect Button");
 			Assert.Contains(I2.Loc.ScriptLocalization.FailedConnectedFacebook, Notices());
 			Assert.DoesNotContain(Routes(), r => r.StartsWith("city.facebookHandler."));
+		}
+
+		// A friend's gift that waits at login shows who sent it and runs out a day after it was sent.
+		[Fact]
+		public void AGiftWaitingAtLoginShowsItsSenderAndItsDay()
+		{
+			Boot.Start();
+			using Device friend = new Device();
+			lock (Boot.Server.Sync) {
+				Me.FbId = "fb-me";
+				friend.Player.FbId = "fb-friend";
+			}
+			friend.Request("city.facebookHandler.sendGold", new JsonObject { ["fbUsers"] = new JsonArray("fb-me") });
+			GameManager gm = Boot.Relaunch();
+			Assert.True(PlayerLoop.RunUntil(() => gm.fbGoldReceived.Count == 1, 10));
+			Assert.Equal("fb-friend", gm.fbGoldReceived[0].SenderId);
+			Assert.InRange(gm.fbGoldReceived[0].ExpireTime, System.DateTime.UtcNow.AddHours(23), System.DateTime.UtcNow.AddHours(24));
 		}
 
 		[Fact]

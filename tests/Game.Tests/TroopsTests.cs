@@ -1,4 +1,5 @@
-// Jobs B6–B8 from the player's taps: train troops in the barracks, heal them in the hospital, research in the university.
+// Jobs B6–B8, E3 and L5 from the player's taps: train troops in the barracks, heal them in the hospital, research in the
+// university, top up a short resource with items, read a troop's stats, the power and the buffs.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -100,6 +101,56 @@ namespace ClientTests
 			Assert.Single(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
 		}
 
+		// Too little wood: Train sends nothing, the menu's wood row opens the resources top-up, where the owned wood item
+		// and a bought one raise the wood; the castle upgrade's wood row, still short, opens it for the shortfall.
+		[Fact]
+		public void TooLittleWoodOpensTheTopUpThatUsesAndBuysWoodItems()
+		{
+			Boot.Start();
+			long gold = Me.Gold;
+			lock (Boot.Server.Sync) {
+				Me.Res[ResourcesTypes.WOOD] = 0;
+				Me.Items["11"] = 1;
+				Boot.Server.Refresh(Me, "resources", "items");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.WOOD).Amount == 0 && Game.Instance.Items.GetMyItems(ItemsHandler.ItemCategory.Resource).Any(i => i.Id == "11"), 10));
+			Tap("Tile 4/Collider");
+			Tap("Barracks/Troops/Tier: 1 Type: 1");
+			Assert.Contains("woodButton/woodResourceAmount: 25/0", Boot.Run("show Train Troops Menu"));
+			Boot.Refused("Train Troops Menu/trainButton");
+			Tap("Train Troops Menu/resourceGrid/woodButton");
+			Boot.Shows("Resources Top Up", "presetLabelValue: 25");
+			Boot.Type("Resources Top Up/More Items Slider/valueInput", "1500");
+			Boot.Shows("Resources Top Up", "Resource Item(Clone)/Cost/itemCost: 30");
+			Tap("Resources Top Up/More Items Slider/getItemButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.WOOD).Amount >= 2000, 10));
+			Assert.Equal(0, Me.Item("11"));
+			Assert.Equal(gold - 30, Me.Gold);
+			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.startTrain");
+			Tap("Tile 0/Collider");
+			Tap("Building Details/upgradeButton");
+			Boot.Shows("Building Requirements/Requirements", " / 6,038");
+			Tap("Building Requirements/Requirements/grid/0004#2");
+			Boot.Shows("Resources Top Up", "presetLabelValue: 4,03");
+		}
+
+		// The train menu's info button shows the stats of the menu's troop, one troop then another.
+		[Fact]
+		public void TheTrainMenusInfoButtonShowsTheTroopsStats()
+		{
+			Boot.Start();
+			Tap("Tile 4/Collider");
+			foreach (int type in new[] { 1, 3 }) {
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+				Tap("Train Troops Menu/Info Button");
+				Boot.Shows("Troop Stats", "troopNameLabel: " + I2.Loc.ScriptLocalization.TroopsType + ": " + GameManager.Instance.troops.First(t => t.Tier == 1 && t.Type == type).Name);
+				Boot.Shows("Troop Stats", "bonusRowPrefab(Clone)/Name: [121212]" + I2.Loc.ScriptLocalization.TroopResearchBonuses);
+				Tap("Troop Stats/Close Button");
+				Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.troopStats.gameObject.activeSelf, 10));
+				Tap("Barracks/Troops/Tier: 1 Type: " + type);
+			}
+		}
+
 		// Ten infantry healed at once for gold from the infantry's heal menu, then the rest queued and healed over time.
 		[Fact]
 		public void HealInstantlyAndQueuedInTheHospital()
@@ -137,13 +188,45 @@ namespace ClientTests
 			Assert.Contains("windowTitle: " + ResearchTypes.names[1], Boot.Run("show Building Requirements"));
 			Tap("Building Requirements/buildButton");
 			Assert.True(PlayerLoop.RunUntil(() => Me.Research(1) == 1 && !GameManager.isResearchInProgress, 10));
-			Research(ResearchTypes.Type.Economy_FoodProduction, true);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Economy_FoodProduction].CurrentLevel == 1, 10));
-			Assert.Equal(1, Me.Research(2));
+			Research(ResearchTypes.Type.Military_SiegeDefense, true);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Researches[(int)ResearchTypes.Type.Military_SiegeDefense].CurrentLevel == 1, 10));
+			Assert.Equal(1, Me.Research(28));
 			Assert.True(Me.Gold < gold);
 			Tap("Tile 5/Collider");
-			Tap("University/Economy");
-			Assert.Contains("Economy_FoodProduction/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/5", Boot.Run("show Research Trees"));
+			Tap("University/Military");
+			Assert.Contains("Military_SiegeDefense/levelLabel: " + I2.Loc.ScriptLocalization.Level + " 1/3", Boot.Run("show Research Trees"));
+			// A research at its top level opens nothing.
+			Tap("Research Trees/Back");
+			Tap("University/Supply");
+			Tap("Research Trees/content/Supply/" + ResearchTypes.Type.HERO_PRESET_SET);
+			Assert.False(GameManager.Instance.uiWindows.buildingRequirements.gameObject.activeSelf);
+		}
+
+		// A research shows in the HUD's power and in the castle's buffs window.
+		[Fact]
+		public void AResearchRaisesThePowerAndItsBuff()
+		{
+			Boot.Start();
+			uint power = Game.Instance.User.Power;
+			Boot.Shows("_Game Manager/Power", "powerAmountLabel: " + Utils.FormatNumber(power));
+			Research(ResearchTypes.Type.Economy_Construction, true);
+			Boot.Shows("_Game Manager/Power", "powerAmountLabel: " + Utils.FormatNumber(power + 4));
+			Tap("Tile 0/Collider");
+			Tap("Castle/Buffs");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIBuffBonus>(GameManager.Instance).Any(b => b.bonusId == (int)Bonuses.Type.Construction && b.bonusValueLabel.text == "5%"), 10));
+		}
+
+		// A research whose tree asks for another research first is not started.
+		[Fact]
+		public void AResearchWaitsForTheResearchItNeeds()
+		{
+			Boot.Start();
+			OpenResearch(ResearchTypes.Type.Supply_SuppliesActiveTime2);
+			Boot.Shows("Building Requirements", "label: [FFFFAAFF][D8004CFF]" + ResearchTypes.names[31] + " " + I2.Loc.ScriptLocalization.Level + " 1");
+			Boot.Refused("Building Requirements/buildButton");
+			lock (Boot.Server.Sync)
+				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.researchHandler.start");
+			Assert.Equal(0, Me.Research(32));
 		}
 	}
 }
