@@ -20,7 +20,9 @@ namespace Host
 			GameObject prefabs = Root("Prefabs", false);
 			GameObject marketItem = Child(prefabs.transform, "Black Market Item");
 			marketItem.AddComponent<UIWidget>();
-			marketItem.AddComponent<UIItemBlackMarket>();
+			UIItemBlackMarket marketRow = marketItem.AddComponent<UIItemBlackMarket>();
+			marketRow.exclussivePurchaseButton.transform.SetParent(marketRow.exclussiveContainer.transform, false);
+			marketRow.exclussivePurchaseButton.gameObject.SetActive(true);
 			gm.uiScripts.uiBlackMarket.blackMarketItemPrefab = marketItem;
 			gm.uiScripts.uiBlackMarket.grid = Child(gm.uiScripts.uiBlackMarket.transform, "Grid").AddComponent<UIGrid>();
 			// The black market's building in the city opens it; its refresh button asks for new offers.

@@ -135,7 +135,7 @@ namespace ClientTests
 			Tap("uiBlackMarket/Refresh Button");
 			Boot.Shows("uiBlackMarket", "refreshCost: 20");
 			Boot.Shows("uiBlackMarket/Grid/Black Market Item(Clone)#1", "title: suppliesChestTitle");
-			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/exclussivePurchaseButton");
+			Tap("uiBlackMarket/Grid/Black Market Item(Clone)#1/exclussiveContainer/exclussivePurchaseButton");
 			Assert.True(PlayerLoop.RunUntil(() => Owned("82") == 1, 10));
 			lock (Boot.Server.Sync) {
 				Assert.Equal(500 - 25 - 60 - 10 - 150, Me.Gold);
