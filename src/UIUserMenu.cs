@@ -157,7 +157,7 @@ public class UIUserMenu : MonoBehaviour
 
     public void BlockUser()
     {
-        GameManager.Instance.BlockUser(m_AllianceAcronym, m_UserName, m_UserId);
+        GameManager.Instance.BlockUser(m_AllianceAcronym.Replace("<", string.Empty).Replace(">", string.Empty), m_UserName, m_UserId);
     }
 
     public void UnblockUser()
