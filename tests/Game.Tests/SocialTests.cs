@@ -177,11 +177,12 @@ namespace ClientTests
 		{
 			GameManager gm = Start();
 			using Device bob = new Device();
+			bob.Request("city.allianceHandler.createAlliance", new JsonObject { ["name"] = "Bears", ["acronym"] = "BRS" });
 			bob.Request("chat.chatHandler.joinChannel", new JsonObject { ["channelId"] = "kingdomChannel" });
 			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "kingdomChannel", ["body"] = "hi" });
 			Tap("Chat Preview");
 			Tap("Kingdom Chat/Table/*");
-			Assert.Contains("/userNameLabel: " + bob.Player.Name, Show("uiUserMenu"));
+			Assert.Contains("/userNameLabel: <BRS>" + bob.Player.Name, Show("uiUserMenu"));
 			Tap("uiUserMenu/blockUserButton");
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.True(gm.CheckIfUserIsBlocked(bob.Id));
@@ -190,7 +191,7 @@ namespace ClientTests
 
 			Tap("More Button");
 			Tap("uiMoreMenu/contentGrid/Blocked Users Button");
-			Assert.Contains("/" + bob.Player.Name + "/userName: " + bob.Player.Name, Show("Blocked Users"));
+			Assert.Contains("/" + bob.Player.Name + "/userName: <BRS>" + bob.Player.Name, Show("Blocked Users"));
 			Tap("Blocked Users/grid/*/unblockButton");
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.False(gm.CheckIfUserIsBlocked(bob.Id));
