@@ -156,6 +156,8 @@ public partial class GameManager : MonoBehaviour
 
             yield return new WaitForEndOfFrame();
             UIWindow.ShowClean(uiWindows.signInOverlay, false);
+            // CleanView switched the overlay off while it stayed UIWindow's active window, so ShowClean returns at once.
+            NGUITools.SetActive(uiWindows.signInOverlay.gameObject, true);
 
             if (response.Code == 1003) {
                 uiWindows.signInOverlay.GetComponent<UIAccountOverlay>().signIn.GetComponent<UIAccountSignIn>().ShowError(ScriptLocalization.InvalidLoginCredentials);

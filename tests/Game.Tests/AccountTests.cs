@@ -95,6 +95,7 @@ namespace ClientTests
 			Assert.Equal(I2.Loc.ScriptLocalization.EmailAddressNotValid, signIn.infoData.text);
 			SignIn("alice@example.com", "wrong-password");
 			Assert.Equal(I2.Loc.ScriptLocalization.InvalidLoginCredentials, signIn.infoData.text);
+			Assert.True(signIn.infoData.gameObject.activeInHierarchy);
 			Assert.False(GameManager.isGameInit);
 		}
 
