@@ -176,7 +176,7 @@ public partial class Server
 			var p = Me(s);
 			var reply = J.Ok(new JsonObject { ["bookmarks"] = J.Arr(p.Bookmarks) });
 			if (p.BlackMarket != null) reply["blackMarket"] = BlackMarketNode(p);
-			Push(p, "onRefreshStorePacks", Tables.List("storePacks").DeepClone());
+			Push(p, "onRefreshStorePacks", StorePacks());
 			return reply;
 		});
 
@@ -320,6 +320,21 @@ public partial class Server
 
 	string m_ConfigMd5;
 	string ConfigMd5() => m_ConfigMd5 ??= Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Tables.Config.ToJsonString()))).ToLowerInvariant();
+
+	/// The store's packs; a promo pack (one with a duration) runs that long from the server's start, counting down to its end.
+	JsonArray StorePacks()
+	{
+		var packs = Tables.List("storePacks").DeepClone().AsArray();
+		foreach (var pack in packs.OfType<JsonObject>().Where(x => x["duration"] != null))
+		{
+			double duration = Scaled(J.D(pack["duration"]));
+			var end = Started.AddSeconds(duration);
+			pack["duration"] = (int)duration;
+			pack["timeLeft"] = (int)Math.Max(0, (end - DateTime.UtcNow).TotalSeconds);
+			pack["endAt"] = J.Date(end);
+		}
+		return packs;
+	}
 
 	static string Hash(string password) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("salt:" + password)));
 

@@ -19,6 +19,7 @@ public partial class Server
 	public State State { get; private set; }
 	public Tables Tables { get; private set; }
 	public double TimeScale { get; private set; } = 1;
+	public readonly DateTime Started = DateTime.UtcNow;
 	public int Port { get; private set; }
 	public int NtpPort { get; private set; }
 	/// The oldest client version the gate lets in (--client-version); an older client is told to update (code 2003).
