@@ -1,5 +1,6 @@
 // The start: the item, store, VIP and hero windows of the scene.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -89,11 +90,17 @@ namespace Host
 			details.grid.gameObject.SetActive(true);
 			RewardRow(details.rowPrefab);
 			Wire(details.buyButton, details, "BuyProduct");
-			GameObject promo = (GameObject)typeof(UIStoreProducts).GetField("promoPackPrefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(store.products);
-			promo.AddComponent<UIWidget>();
-			GameObject promoItem = promo.AddComponent<UIPromoPack>().itemListingPrefab;
-			promoItem.AddComponent<UIWidget>();
-			promoItem.AddComponent<UIPromoPackItemListing>();
+			// A promo pack is a row of the store and, after login, the promo display's window over the city; its script
+			// wires its own more and buy buttons (the row has no store-pack script).
+			GameObject promo = Child(prefabs.transform, "Promo Pack");
+			typeof(UIStoreProducts).GetField("promoPackPrefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(store.products, promo);
+			PromoPack(promo);
+			UIPromoDisplay promoDisplay = gm.uiScripts.uiPromoDisplay;
+			promoDisplay.gameObject.SetActive(true);
+			promoDisplay.gameObject.AddComponent<UIPanel>();
+			promoDisplay.overlayCollider.enabled = false;
+			promoDisplay.uiPromoPack = PromoPack(Child(promoDisplay.transform, "Promo Pack"));
+			promoDisplay.uiPromoPack.gameObject.SetActive(false);
 			// The More menu's coupons button opens the coupon window, one of the menu's sub-windows.
 			UIMoreMenu more = gm.uiScripts.uiMoreMenu;
 			UIMoreWindows moreWindows = gm.uiScripts.uiMoreWindows;
@@ -298,6 +305,24 @@ namespace Host
 			button.AddComponent<BoxCollider>();
 			button.AddComponent<UIPresetButton>();
 			return button;
+		}
+
+		// A promo pack's window: the title lists of its config (its bundle's config loads blank, so the prefab's stands), a
+		// listing a reward, the timer and bonus labels in the displays the client hides, and its more and buy buttons.
+		static UIPromoPack PromoPack(GameObject promo)
+		{
+			promo.AddComponent<UIWidget>();
+			UIPromoPack pack = promo.AddComponent<UIPromoPack>();
+			pack.config.specialTitle = new List<LocalDictionary>();
+			pack.config.specialTitleDescription = new List<LocalDictionary>();
+			pack.itemListingGrid.gameObject.SetActive(true);
+			pack.itemListingPrefab.AddComponent<UIWidget>();
+			pack.itemListingPrefab.AddComponent<UIPromoPackItemListing>();
+			pack.timerText.transform.SetParent(pack.timerDisplay.transform, false);
+			pack.bonusText.transform.SetParent(pack.bonusDisplay.transform, false);
+			pack.showMoreButton.gameObject.SetActive(true);
+			pack.buyPackButton.gameObject.SetActive(true);
+			return pack;
 		}
 
 		// A store reward row: the reward's name, amount and icon.

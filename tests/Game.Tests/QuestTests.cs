@@ -46,7 +46,7 @@ namespace ClientTests
 		}
 
 		// A new player's first start: the onboarding opens; three quick taps on it skip it.
-		static GameManager StartAsANewPlayer()
+		internal static GameManager StartAsANewPlayer()
 		{
 			GameManager gm = Start(setUp: s => s.Tables.StartName = "newPlayer");
 			Assert.True(GameManager.isOnboardingActive);

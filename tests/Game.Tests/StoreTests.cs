@@ -162,12 +162,14 @@ namespace ClientTests
 		}
 
 		// The gold button opens the store with the server's packs; a pack's details list its rewards. Billing answers not
-		// paid to the details' buy button as to the row's, and nothing is credited.
+		// paid to the details' buy button as to the row's, and nothing is credited. The promo pack (its bundle loads once the
+		// device's onboarding is done) shows over the city after the next login, and as a row of the store: its more button
+		// opens its details, and billing answers its buy buttons as the others'.
 		[Fact]
 		public void BuyingAGoldPackIsRefusedByBilling()
 		{
-			Boot.Start();
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.InAppPurchaseStoreItems.Count == 2, 10));
+			QuestTests.StartAsANewPlayer();
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.InAppPurchaseStoreItems.Count == 3, 10));
 			Tap("mainGoldButton");
 			Assert.True(PlayerLoop.RunUntil(() => Show("store/products/grid").Contains("titleLabel: 1,200 Gold"), 10));
 			Assert.Contains("city.trackingHandler.store", Routes());
@@ -179,11 +181,21 @@ namespace ClientTests
 			Tap("store/products/grid/storePackNormalPrefab(Clone)#2/buyButton");
 			string notPaid = I2.Loc.ScriptLocalization.PurchaseNotCompletedAppStoreFault;
 			Assert.True(PlayerLoop.RunUntil(() => Notices().Split('|').Count(n => n == notPaid) == 2, 10), Notices());
+			Boot.Relaunch();
+			const string Promo = "uiPromoDisplay/Promo pack: promo_pack_1";
+			Boot.Shows(Promo, "itemName: peaceShieldItemTitle");
+			Tap(Promo + "/buyPackButton");
+			Tap(Promo + "/showMoreButton");
+			Boot.Shows("store/productDetails/grid", "rowPrefab(Clone)/Name: AdvancedTeleport");
+			Tap("store/Back Button");
+			Tap("mainGoldButton");
+			Tap("store/products/grid/Promo pack: promo_pack_1/buyPackButton");
+			Assert.True(PlayerLoop.RunUntil(() => Notices().Split('|').Count(n => n == notPaid) == 2, 10), Notices());
 			Assert.False(IAPStoreManager.Instance.IsTransactionInProgress);
-			Assert.Equal(500u, Game.Instance.GoldAmount);
+			Assert.Equal(100u, Game.Instance.GoldAmount);
 			Assert.DoesNotContain("city.paymentsHandler.validateTransaction", Routes());
 			lock (Boot.Server.Sync)
-				Assert.Equal(500, Me.Gold);
+				Assert.Equal(100, Me.Gold);
 		}
 
 		// The store's treasures tab lists the chests, each row with the chest's contents, one below the other by their heights.
