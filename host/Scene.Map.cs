@@ -119,6 +119,10 @@ namespace Host
 			TerrainTileDetailsWindow terrain = gm.uiModals.terrainTileDetails.GetComponent<TerrainTileDetailsWindow>();
 			Wire(terrain.teleportButton.gameObject, terrain, "StartTeleport");
 			Wire(terrain.bookmarkButton.gameObject, terrain, "OpenBookmarkModal");
+			// A tile of the wonder's forest; its warning shows while the castle has a peace shield.
+			ForestTileDetailsWindow forest = gm.uiModals.wonderForestTileDetails.GetComponent<ForestTileDetailsWindow>();
+			Wire(forest.teleportButton.gameObject, forest, "StartTeleport");
+			Child(forest.activeShieldWarning.transform, "Label").AddComponent<UILabel>().text = "A castle in the forest has no shield";
 			MonsterTileDetailsWindow monster = gm.uiModals.monsterTileDetails.GetComponent<MonsterTileDetailsWindow>();
 			Wire(monster.attackButton.gameObject, monster, "ShowAttackSelectTroops");
 			MapButton(monster.transform, "Copy", monster, "CopyCoordinates");

@@ -463,6 +463,18 @@ namespace ClientTests
 				Assert.Equal((x, y), (Me.X, Me.Y));
 				Assert.Equal(1, Me.Item("30"));
 			}
+			// The second one, from a tile of the wonder's forest.
+			Click("Go To Button");
+			Boot.Type("Go To Coordinates/xInput", "266");
+			Boot.Type("Go To Coordinates/yInput", "512");
+			Click("Go Button");
+			Tap(778, 512);
+			Boot.Shows("wonderForestTileDetails", "NumberOfTeleportsAvailable: [/b][FFFFAAFF]1");
+			Click("wonderForestTileDetails/teleportButton");
+			Click("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == 778, 10));
+			lock (Boot.Server.Sync)
+				Assert.Equal((778, 512, 0), (Me.X, Me.Y, Me.Item("30")));
 		}
 
 		[Fact]
