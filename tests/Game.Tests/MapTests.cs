@@ -171,6 +171,10 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.jumpToKvKButton.activeInHierarchy, 10));
 			Click("KvK Button");
 			Assert.True(PlayerLoop.RunUntil(() => Centre() == new Vector2(1280, 512), 10));
+			// J1: the other kingdom's wonder tapped: its window fills and the full-screen loader goes.
+			Tap(1280, 512);
+			Boot.Shows("Wonder Tile Details", "kingdomLabel: Kingdom: Kingdom 2");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf, 10));
 			GameObject hud = GameManager.Instance.uiComponents.mainUi;
 			Click("Full Screen Button");
 			Assert.True(PlayerLoop.RunUntil(() => !hud.activeSelf, 10));
