@@ -171,6 +171,10 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiComponents.jumpToKvKButton.activeInHierarchy, 10));
 			Click("KvK Button");
 			Assert.True(PlayerLoop.RunUntil(() => Centre() == new Vector2(1280, 512), 10));
+			// J1: the other kingdom's wonder tapped: its window fills and the full-screen loader goes.
+			Tap(1280, 512);
+			Boot.Shows("Wonder Tile Details", "kingdomLabel: Kingdom: Kingdom 2");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf, 10));
 			GameObject hud = GameManager.Instance.uiComponents.mainUi;
 			Click("Full Screen Button");
 			Assert.True(PlayerLoop.RunUntil(() => !hud.activeSelf, 10));
@@ -463,6 +467,18 @@ namespace ClientTests
 				Assert.Equal((x, y), (Me.X, Me.Y));
 				Assert.Equal(1, Me.Item("30"));
 			}
+			// The second one, from a tile of the wonder's forest.
+			Click("Go To Button");
+			Boot.Type("Go To Coordinates/xInput", "266");
+			Boot.Type("Go To Coordinates/yInput", "512");
+			Click("Go Button");
+			Tap(778, 512);
+			Boot.Shows("wonderForestTileDetails", "NumberOfTeleportsAvailable: [/b][FFFFAAFF]1");
+			Click("wonderForestTileDetails/teleportButton");
+			Click("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == 778, 10));
+			lock (Boot.Server.Sync)
+				Assert.Equal((778, 512, 0), (Me.X, Me.Y, Me.Item("30")));
 		}
 
 		[Fact]
