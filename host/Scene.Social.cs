@@ -360,15 +360,24 @@ namespace Host
 			gm.uiWindows.collectGold = gm.uiScripts.uiCollectGold.GetComponent<UIPanel>();
 		}
 
-		// The report details: the gather and scout parts sit in their holders, one holder shown at a time; a scout
+		// The report details: each report's parts (a battle's sides and resources too) sit in its holder, the holders in
+		// reportsDetailsHolder, one holder shown at a time; the monster's loot row is a prefab; a scout
 		// section's grid sits in its widget (its rows' anchor), and a gather report's amount row in its resources widget.
 		static UIReportDetails ReportDetails(UIReportDetails details, Transform prefabs)
 		{
 			details.reportsDetailsHolder.SetActive(true);
-			Into(details.gatherReport, details.gatherReportHolder.transform);
-			Into(details.scoutReport, details.scoutReportHolder.transform);
-			foreach (UIWidget holder in new[] { details.gatherReportHolder, details.scoutReportHolder })
+			foreach ((object parts, UIWidget holder) in new (object, UIWidget)[] { (details.battleReport, details.battleReportHolder),
+				(details.battleReport.resources, details.battleReportHolder), (details.battleReport.attackerDetails, details.battleReportHolder),
+				(details.battleReport.defenderDetails, details.battleReportHolder), (details.gatherReport, details.gatherReportHolder),
+				(details.scoutReport, details.scoutReportHolder), (details.tradeReport, details.tradeReportHolder), (details.inviteReport, details.inviteReportHolder),
+				(details.eventPrizeReport, details.eventPrizeReportHolder), (details.monsterReport, details.monsterReportHolder),
+				(details.allianceGiftLevelReport, details.allianceGiftLevelReportHolder), (details.allianceEventPrizeReport, details.allianceEventPrizeReportHolder),
+				(details.kingTaxReport, details.kingTaxReportHolder), (details.shieldDeactivateReport, details.shieldDeactivateReportHolder),
+				(details.supplyExpiredReport, details.supplyExpirationReportHolder), (details.kingdomPassExpiredReport, details.kingdomPassExpiredReportHolder) }) {
+				Into(parts, holder.transform);
 				holder.transform.SetParent(details.reportsDetailsHolder.transform, false);
+			}
+			details.monsterReport.reportLootItem.transform.SetParent(prefabs, false);
 			details.gatherReport.resourceRow.transform.SetParent(details.gatherReport.resourcesWidget.transform, false);
 			foreach (FieldInfo field in typeof(ScoutReportDetails).GetFields())
 				if (field.GetValue(details.scoutReport) is UIGrid grid)

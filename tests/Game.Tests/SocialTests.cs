@@ -153,6 +153,8 @@ namespace ClientTests
 				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 10));
 				Tap("Reports/grid/*#" + i);
 				Assert.True(GameManager.Instance.uiScripts.uiMail.mailView.reportDetails.activeSelf);
+				// The battle report (the later one, listed first) shows its outcome; the scout report then shows none of the battle's figures.
+				Assert.Equal(i == 1, Boot.Shows("Report Details", i == 1 ? "battleStatusLabel" : "scoutReportHolder").Contains("battleStatusLabel"));
 				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 10));
 				Tap("Report Details/Back Button");
 			}
