@@ -49,6 +49,7 @@ namespace Host
 			chat.messageInput.gameObject.SetActive(true);
 			EventDelegate.Add(chat.messageInput.onSubmit, new EventDelegate(chat, "SubmitChatMessage"));
 			OnTap(chat.transform, "Send Button", chat, "SubmitChatMessage");
+			OnTap(chat.transform, "Close Button", chat, "HidePanel");
 			ChatEntry rooms = chat.chatEntry;
 			rooms.kingdomChatScrollView = Page(chat.transform, "Kingdom Chat", out rooms.kingdomChatTable);
 			rooms.languageChatScrollView = Page(chat.transform, "Language Chat", out rooms.languageChatTable);
@@ -81,13 +82,14 @@ namespace Host
 			chat.allianceChatToggle.gameObject.AddComponent<UIButton>();
 			Tab(chat.languageChatToggle, rooms.languageChatScrollView, preview.viewHolder, preview.languageChatHolder);
 			chat.kingdomChatToggle.startsActive = true;
-			// The language page's button opens the list of language chatrooms.
+			// The language page's button opens the list of language chatrooms; its back button goes back to the chat.
 			UIChangeLanguageChat languages = View<UIChangeLanguageChat>(root, "Chat Languages", out UIPanel languageList);
 			languages.languageGrid.gameObject.SetActive(true);
 			languages.languageButtonPrefab = Child(prefabs, "Language");
 			languages.languageButtonPrefab.AddComponent<UIWidget>();
 			languages.languageButtonPrefab.AddComponent<UIChangeLanguageChatButton>();
 			Opens(Child(rooms.languageChatScrollView.transform, "Change Language Button"), languageList);
+			Opens(Child(languages.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 
 			UIMail mail = gm.uiScripts.uiMail;
 			gm.uiWindows.mail = mail.GetComponent<UIPanel>();

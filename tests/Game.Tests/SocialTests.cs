@@ -61,6 +61,12 @@ namespace ClientTests
 			Type("uiChat/messageInput", "bonjour");
 			Assert.Equal("bonjour", Server(s => (string)s.Chat["language_French"].Single()["body"]));
 			Assert.DoesNotContain("/body: welcome", Boot.Shows("Language Chat", "/body: bonjour"));
+			// The language list's back button goes back to the chat, whose close button closes it.
+			Tap("Language Chat/Change Language Button");
+			Tap("Chat Languages/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => UIWindow.current == GameManager.Instance.uiWindows.chat, 10));
+			Tap("uiChat/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.chat.gameObject.activeSelf, 10));
 		}
 
 		[Fact]
