@@ -86,12 +86,13 @@ namespace Host
 			}
 		}
 
-		// What keeps a player from tapping the object: it is not shown, or its collider or button is off (as NGUI has it).
+		// What keeps a player from tapping the object: it is not shown, or its collider or an enabled button of it is off (NGUI
+		// delivers the tap to the object's enabled components; a button the client disabled leaves the tap to the others).
 		public static string Untappable(GameObject go)
 		{
 			if (!go.activeInHierarchy)
 				return Path(go) + " is not shown";
-			if (go.GetComponents<Collider>().Any(c => !c.enabled) || go.GetComponents<UIButton>().Any(b => !b.isEnabled))
+			if (go.GetComponents<Collider>().Any(c => !c.enabled) || go.GetComponents<UIButton>().Any(b => b.enabled && !b.isEnabled))
 				return Path(go) + " is off";
 			return null;
 		}

@@ -69,6 +69,19 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.chat.gameObject.activeSelf, 10));
 		}
 
+		// An alliance member's alliance tab (its join button switched off by the chat) opens the alliance's chatroom.
+		[Fact]
+		public void AnAllianceMemberChatsInTheAllianceChatroom()
+		{
+			Start();
+			int id = AllianceTests.Create("Wolves", "WLF").Id;
+			Tap("Chat Preview");
+			Tap("uiChat/allianceChatToggle");
+			Type("uiChat/messageInput", "howl");
+			Assert.Equal("howl", Server(s => (string)s.Chat["alliance_" + id].Single()["body"]));
+			Boot.Shows("Alliance Chat", "/body: howl");
+		}
+
 		[Fact]
 		public void AnEmptyChatMessageIsNotSent()
 		{
