@@ -61,6 +61,25 @@ namespace ClientTests
 			Type("uiChat/messageInput", "bonjour");
 			Assert.Equal("bonjour", Server(s => (string)s.Chat["language_French"].Single()["body"]));
 			Assert.DoesNotContain("/body: welcome", Boot.Shows("Language Chat", "/body: bonjour"));
+			// The language list's back button goes back to the chat, whose close button closes it.
+			Tap("Language Chat/Change Language Button");
+			Tap("Chat Languages/Back Button");
+			Assert.True(PlayerLoop.RunUntil(() => UIWindow.current == GameManager.Instance.uiWindows.chat, 10));
+			Tap("uiChat/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.chat.gameObject.activeSelf, 10));
+		}
+
+		// An alliance member's alliance tab (its join button switched off by the chat) opens the alliance's chatroom.
+		[Fact]
+		public void AnAllianceMemberChatsInTheAllianceChatroom()
+		{
+			Start();
+			int id = AllianceTests.Create("Wolves", "WLF").Id;
+			Tap("Chat Preview");
+			Tap("uiChat/allianceChatToggle");
+			Type("uiChat/messageInput", "howl");
+			Assert.Equal("howl", Server(s => (string)s.Chat["alliance_" + id].Single()["body"]));
+			Boot.Shows("Alliance Chat", "/body: howl");
 		}
 
 		[Fact]
@@ -153,6 +172,8 @@ namespace ClientTests
 				Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 2, 10));
 				Tap("Reports/grid/*#" + i);
 				Assert.True(GameManager.Instance.uiScripts.uiMail.mailView.reportDetails.activeSelf);
+				// The battle report (the later one, listed first) shows its outcome; the scout report then shows none of the battle's figures.
+				Assert.Equal(i == 1, Boot.Shows("Report Details", i == 1 ? "battleStatusLabel" : "scoutReportHolder").Contains("battleStatusLabel"));
 				Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.Reports.Count(r => (bool)r["read"])) == i, 10));
 				Tap("Report Details/Back Button");
 			}
