@@ -378,7 +378,6 @@ public partial class Server
 			if (c == null || !c.Members.Contains(p.Id)) return J.Err("no such conversation");
 			c.Unread.Remove(p.Id);
 			foreach (var m in c.Messages) if (((JsonArray)m["readBy"]).All(x => J.I(x) != p.Id)) ((JsonArray)m["readBy"]).Add(p.Id);
-			Refresh(p, "unread");
 			return J.Ok(new JsonObject { ["conversation"] = ConversationNode(c, p) });
 		});
 		On("city.messagesHandler.leaveConversation", (s, b) =>
@@ -466,7 +465,7 @@ public partial class Server
 		var item = list.FirstOrDefault(x => J.I(x["id"]) == id);
 		if (item == null) return J.Err("not found");
 		item["read"] = true;
-		Refresh(p, "unread");
+		if (list == p.Reports) Refresh(p, "unread"); // a read conversation or system message the client counts down itself on the answer
 		return J.Ok();
 	}
 

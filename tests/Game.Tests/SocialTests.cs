@@ -91,6 +91,7 @@ namespace ClientTests
 			Tap("Inbox/grid/zzzzz_system_message");
 			Assert.Contains("Read the rules", Show("Message Overlay"));
 			Assert.True(Mine(p => (bool)p.SystemMessages[0]["read"]));
+			Boot.Shows("uiMail", "/mailTabLabel: MailMenu (2)");
 			Tap("Message Overlay/Back Button");
 			Tap("Inbox/grid/conversation_*");
 			Assert.Contains("/conversationSubject: ", Show("Conversation View"));
@@ -103,6 +104,7 @@ namespace ClientTests
 			Assert.DoesNotContain(Game.Instance.User.Id, replied.Unread);
 
 			Tap("Conversation View/Back Button");
+			Boot.Shows("uiMail", "/mailTabLabel: MailMenu (1)");
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.inboxMessages.Count == 2, 10));
 			Tap("Inbox/grid/conversation_*/toggle");
 			Tap("Inbox/grid/conversation_*#2/toggle");
