@@ -77,7 +77,7 @@ namespace ClientTests
 			Tap("My Account/loggedOut/Create Account Button");
 			UINewAccount form = Accounts.newAccount.GetComponent<UINewAccount>();
 			Register("alice@example.com", "secret1");
-			Assert.Contains("acceptPPandToSError", form.termsTogleLabel.text);
+			Assert.Contains(I2.Loc.ScriptLocalization.acceptPPandToSError.Split('{')[0], form.termsTogleLabel.text);
 			Tap("signInOverlay/newAccount/termsTogle");
 			Register("", "secret1");
 			Assert.Equal(I2.Loc.ScriptLocalization.EmailAddressNotValid, form.verificationInfo.text);

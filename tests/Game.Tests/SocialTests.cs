@@ -320,7 +320,7 @@ namespace ClientTests
 			Assert.Contains("/windowTitle: Connectivity", Show("uiMoreWindows"));
 			Tap("Facebook Signed Out/Connect Button");
 			Tap("Facebook Modal/container/Intro/Connect Button");
-			Assert.Contains("acceptPPandToSError", Show("Facebook Modal"));
+			Assert.Contains(I2.Loc.ScriptLocalization.acceptPPandToSError.Split('{')[0], Show("Facebook Modal"));
 			Tap("Facebook Modal/container/Intro/termsTogle");
 			Tap("Facebook Modal/container/Intro/Connect Button");
 			Assert.Contains("FailedConnectedFacebook", Notices());

@@ -46,7 +46,7 @@ namespace ClientTests
 			Tap(Slider);
 			Boot.Shows("Resources Bar", "m_FoodLabel: 30.9K");
 			Tap("My Items - Tab Content/Special Button");
-			Assert.Contains("lordXpItemTitle", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#5"));
+			Assert.Contains("200 lord XP", Show("My Items - Tab Content/1. Special/Grid/Item(Clone)#5"));
 			Tap("My Items - Tab Content/1. Special/Grid/Item(Clone)#5/useButton");
 			lock (Boot.Server.Sync) {
 				Assert.Equal(1, Me.Item("10"));
@@ -85,7 +85,7 @@ namespace ClientTests
 			Boot.Start();
 			Tap("Items Button");
 			Tap("storeToggle");
-			Assert.Contains("vipPointsItemTitle", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#4"));
+			Assert.Contains("100 VIP points", Show("Store - Tab Content/1. Special/Grid/Item(Clone)#4"));
 			Tap("Store - Tab Content/1. Special/Grid/Item(Clone)#4/purchaseButton");
 			Assert.Contains("totalCostLabel: 100", Show("uiBuyUserItemOverlay"));
 			Tap(Slider);
@@ -235,13 +235,14 @@ namespace ClientTests
 			Tap("showItems/Back Button");
 			Tap("uiVipIndicator");
 			Tap("activateVIPModal/Points Button");
-			Assert.Contains("title: vipPointsItemTitle", Show("showItems/Grid"));
+			Assert.Contains("title: 100 VIP points", Show("showItems/Grid"));
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Tap(Slider);
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Points == 100, 10));
 			Tap("showItems/Back Button");
 			Tap("uiVipIndicator");
 			Assert.Contains("vipPoints: 100 / 300", Show("activateVIPModal"));
+			Assert.Contains("vipLevel: VIP 1", Show("activateVIPModal"));
 			Assert.Contains("activateVIPButtonLabel: VIPActiveButton", Show("activateVIPModal"));
 			lock (Boot.Server.Sync)
 				Assert.Equal(500 - 150 - 100, Me.Gold);
