@@ -474,7 +474,7 @@ public partial class Server
 		Push(m.Owner, "onFinishGathering", new JsonObject { ["gatheringId"] = m.Id });
 		Report(m.Owner, "gather", new JsonObject
 		{
-			["fromTile"] = new JsonObject { ["resourceType"] = res, ["resourceLevel"] = J.I(tile?["level"]), ["location"] = At(m.ToX, m.ToY, m.Owner.K) },
+			["fromTile"] = new JsonObject { ["resourceType"] = res, ["resourceLevel"] = J.I(tile?["level"]), ["location"] = At(m.ToX % 512, m.ToY % 1024, m.Owner.K) },
 			["resources"] = m.Resources.DeepClone(), ["items"] = new JsonArray(),
 		});
 		if (tile != null) PushTile(m.ToX, m.ToY, new JsonObject { ["resource"] = tile.DeepClone() });

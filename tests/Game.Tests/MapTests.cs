@@ -188,7 +188,7 @@ namespace ClientTests
 			Assert.Equal(200, (int)rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = troops, ["finishCoordinateX"] = Me.X, ["finishCoordinateY"] = Me.Y })["code"]);
 			Assert.True(PlayerLoop.RunUntil(() => GameObject.Find("Incoming Marches") != null, 10));
 			Click("Incoming Marches");
-			Boot.Shows("UIWatchtower", "Incoming March(Clone)/description: IncomingMarchTowardsCastle");
+			Boot.Shows("UIWatchtower", "Incoming March(Clone)/description: A march is coming to " + Game.Instance.User.Name);
 			Click("Incoming March(Clone)");
 			string details = Boot.Shows("incomingMarchDetails", "playerName: ");
 			Assert.Contains("playerName: UserName: " + rival.Player.Name, details);
@@ -308,7 +308,7 @@ namespace ClientTests
 			AddTile("monster", 2, 0, 3);
 			OpenKingdom();
 			Tap(Me.X + 2, Me.Y);
-			Boot.Shows("monsterTileDetails", "MonsterLevelNotReached");
+			Boot.Shows("monsterTileDetails", "Defeat level 1 first");
 			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
@@ -372,6 +372,7 @@ namespace ClientTests
 			Assert.Contains("resourceGrid/Report Row(Clone)/rightLabel: " + Utils.FormatNumber(GameServer.J.L(scouted["resources"]["5"])), shown);
 			Assert.Contains("estimatedTroopsGrid/Report Row(Clone)/rightLabel: " + Utils.FormatNumber(other.Count(1, 1)), shown);
 			Assert.Contains("resourceRow/rightLabel: " + Utils.FormatNumber(GameServer.J.L(gathered.AsObject().Single().Value)), shown);
+			Assert.Contains("Gathering at [-][2DA3DA]" + Game.Instance.Kingdoms.GetDisplayCoordinatesWithKingdomString(new Vector2(Me.X + 2, Me.Y)), shown);
 		}
 
 		[Fact]
