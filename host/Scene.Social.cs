@@ -103,6 +103,8 @@ namespace Host
 			// deletes the selected mails.
 			gm.uiComponents.unreadMail.name = "Mail Button";
 			Wire(gm.uiComponents.unreadMail, gm, "OpenMail");
+			// Its badge counts the unread mails, reports and system messages.
+			gm.uiComponents.unreadMail.AddComponent<UIUnreadMessages>().unreadMessagesLabel = Child(Child(gm.uiComponents.unreadMail.transform, "Badge").AddComponent<UIWidget>().transform, "Count").AddComponent<UILabel>();
 			foreach (UIToggle tab in new[] { mail.mailTab, mail.reportsTab }) {
 				tab.gameObject.SetActive(true);
 				tab.group = 2;

@@ -103,7 +103,7 @@ namespace ClientTests
 				Me.SystemMessages.Add(new JsonObject { ["id"] = 900, ["subject"] = "Welcome", ["body"] = "Read the rules", ["read"] = false });
 				Boot.Server.Refresh(Me, "unread");
 			}
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadConversations == 2 && Game.Instance.UnreadSystemMessages == 1, 10));
+			Boot.Shows("Mail Button", "/Badge/Count: 3");
 
 			Tap("Mail Button");
 			Assert.Contains("/subject: Hello", Show("Inbox"));
