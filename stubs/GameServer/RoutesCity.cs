@@ -409,8 +409,8 @@ public partial class Server
 			if (type == "march") ((JsonObject)p.Presets["march"])[slot.ToString()] = new JsonObject { ["type"] = type, ["name"] = preset["name"]?.DeepClone(), ["slot"] = slot, ["preset"] = J.Node(b["preset"])?.DeepClone() };
 			else if (type == "hero")
 			{
-				((JsonObject)p.Presets["equipment"])[slot.ToString()] = new JsonObject { ["name"] = preset["name"]?.DeepClone(), ["equipment"] = preset["equipment"]?.DeepClone() };
-				((JsonObject)p.Presets["skills"])[slot.ToString()] = new JsonObject { ["name"] = preset["name"]?.DeepClone(), ["skills"] = preset["skills"]?.DeepClone() };
+				((JsonObject)p.Presets["equipment"])[slot.ToString()] = new JsonObject { ["name"] = preset["name"]?.DeepClone(), ["preset"] = preset["equipment"]?.DeepClone() };
+				((JsonObject)p.Presets["skills"])[slot.ToString()] = new JsonObject { ["name"] = preset["name"]?.DeepClone(), ["preset"] = preset["skills"]?.DeepClone() };
 			}
 			else return J.Err("unknown preset type");
 			return J.Ok();

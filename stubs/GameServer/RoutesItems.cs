@@ -291,10 +291,13 @@ public partial class Server
 			case "equipHeroPreset":
 				var preset = p.Presets["equipment"]?[J.S(b["slot"]) ?? ""];
 				if (preset == null) return J.Err("empty preset");
-				foreach (var eid in (J.Node(preset["equipment"]) as JsonArray ?? new JsonArray()).Select(x => J.I(x)))
-					Equip(p, eid, 1, true);
+				// the hero's pieces come off, then the preset's {pieceId: slot} go on
+				foreach (var on in p.Equipment.Where(x => J.B(x["equipped"])).ToList())
+					Equip(p, J.I(on["id"]), J.I(on["slot"], 1), false);
+				foreach (var piece in J.Pairs(preset["preset"]))
+					Equip(p, int.Parse(piece.Key), J.I(piece.Value), true);
 				// the preset's skills (kept beside its equipment) take the place of the hero's: the points come back, the preset's are spent
-				if (J.Node(p.Presets["skills"]?[J.S(b["slot"]) ?? ""]?["skills"]) is JsonObject skills)
+				if (J.Node(p.Presets["skills"]?[J.S(b["slot"]) ?? ""]?["preset"]) is JsonObject skills)
 				{
 					var points = new JsonObject(J.Pairs(skills).Select(x => KeyValuePair.Create(x.Key, (JsonNode)J.I(x.Value))));
 					p.HeroSp += J.Pairs(p.HeroSkills).Sum(x => J.I(x.Value)) - J.Pairs(points).Sum(x => J.I(x.Value));

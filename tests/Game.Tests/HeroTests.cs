@@ -173,8 +173,8 @@ namespace ClientTests
 			Boot.Answered();
 			lock (Boot.Server.Sync)
 			{
-				Assert.Equal("2", (string)Me.Presets["skills"]["1"]["skills"]["1"]);
-				Assert.Equal(2, ((System.Text.Json.Nodes.JsonObject)Me.Presets["equipment"]["1"]["equipment"]).Count);
+				Assert.Equal("2", (string)Me.Presets["skills"]["1"]["preset"]["1"]);
+				Assert.Equal(2, ((System.Text.Json.Nodes.JsonObject)Me.Presets["equipment"]["1"]["preset"]).Count);
 			}
 			Tap("User Profile/Presets/Grid/presetButton(Clone)#1");
 			Tap("generalModalWithConfirmation/okButton");
@@ -183,7 +183,12 @@ namespace ClientTests
 			// The preset's two points are spent from the two the hero had.
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.HeroSp == 0 && (int)Me.HeroSkills["1"] == 2; }, 10));
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.AvailableSkillPoints == 0, 10));
+			// At the next start the pieces are still on and the saved preset shows its pieces.
+			Boot.Relaunch();
+			Assert.Contains(Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems, e => e.EquipmentId == 3 && e.IsEquipped);
+			Tap("Profile Button");
 			Tap("User Profile/Presets Button");
+			Assert.Contains("hi_weapon/Level/levelLabel: LEVEL 1", Show("uiHeroPresetsWindow/presetsTable"));
 			Tap(PresetRow + "resetButton");
 			Tap("generalModalWithConfirmation/okButton");
 			lock (Boot.Server.Sync)
