@@ -384,7 +384,7 @@ public partial class Server
 		if (a != null)
 		{
 			o["allianceGiftLevel"] = new JsonObject { ["level"] = a.GiftLevel, ["points"] = a.GiftPoints, ["pointsRequired"] = a.GiftLevel * 100 };
-			if (p.AllianceGifts.Count > 0) o["allianceGifts"] = J.Arr(p.AllianceGifts);
+			if (p.AllianceGifts.Count > 0) o["allianceGifts"] = J.Arr(p.AllianceGifts.Select(GiftNode));
 		}
 		for (int i = 1; i <= 2; i++)
 			if (p.Builders[i] != null) o["upgrade" + (i == 1 ? "" : "2") + "Timer"] = TimerNode(p.Builders[i]);

@@ -265,6 +265,7 @@ public partial class Server
 					if (u.AllianceId != 0) return J.Err("Player is already in an alliance");
 					if (a.Invites.Count >= MaxMembers) return J.Err("invite fail due to alliance list is already full");
 					if (!a.Invites.Contains(u.Id)) a.Invites.Add(u.Id);
+					a.Invited[u.Id] = (p.Id, DateTime.UtcNow);
 					Invite(a, p, u, "invite");
 					return J.Ok();
 				case "accept":
@@ -475,7 +476,7 @@ public partial class Server
 	JsonObject InviteRow(Player u, Alliance a, bool invite = true)
 	{
 		var o = new JsonObject { ["id"] = u.Id, ["name"] = u.Name, ["power"] = State.Power(u), ["troopsDestroyed"] = u.TroopsKilled, ["coordinates"] = u.Y * 32 * 512 + u.X };
-		if (invite) { o["alliance_member_id"] = a.LeaderId; o["alliance_member_name"] = State.Find(a.LeaderId)?.Name ?? ""; o["expireAt"] = J.Date(DateTime.UtcNow.AddDays(7)); }
+		if (invite) { var (by, at) = a.Invited[u.Id]; o["alliance_member_id"] = by; o["alliance_member_name"] = State.Find(by)?.Name ?? ""; o["expireAt"] = J.Date(at.AddDays(7)); }
 		return o;
 	}
 

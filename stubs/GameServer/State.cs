@@ -77,6 +77,7 @@ public class Alliance
 	public int Id, LeaderId, GiftLevel = 1, GiftPoints;
 	public string Name, Acronym, Status = "open", CountryCode = "US";
 	public readonly List<int> Members = new(), Applications = new(), Invites = new();
+	public readonly Dictionary<int, (int By, DateTime At)> Invited = new();
 }
 
 public class Conversation

@@ -212,12 +212,16 @@ namespace ClientTests
 			Tap(InviteRow(ben.Id).rejectButton);
 			Assert.Empty(Alliance(a.Id).Applications);
 			Assert.Equal(0, ben.Player.AllianceId);
+			// ann, made an officer, sends dan's invite again.
+			lock (Boot.Server.Sync)
+				ann.Player.AllianceRank = 3;
+			ann.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = dan.Id });
 
 			Tap(GameManager.Instance.uiWindows.allianceManagementWindows.transform.Find("Back"));
 			Tap("Manage Alliance/sentInvites");
 			// A sent invite's row tells who sent it and when it runs out.
 			Assert.True(PlayerLoop.RunUntil(() => Show("uiAllianceInvites/grid") is string sent && sent.Contains("invitedByLabel: Invited by " + Game.Instance.User.Name)
-				&& sent.Contains("expiresAtLabel: Expires in: \n6d 23:"), 10));
+				&& sent.Contains("invitedByLabel: Invited by " + ann.Player.Name) && sent.Contains("expiresAtLabel: Expires in: \n6d 23:"), 10));
 			Tap(InviteRow(cid.Id).rejectButton);
 			Tap(InviteRow(dan.Id).inviteButton);
 			Assert.Equal(new[] { dan.Id }, Alliance(a.Id).Invites);
@@ -375,14 +379,28 @@ namespace ClientTests
 			Tap(gifts[0].openGiftButton);
 			Assert.False(gifts[0].isAvailable);
 			Assert.Equal(items + 1, Me.Item("1"));
-			Tap(gifts[0].clearGiftButton);
-			Assert.Single(Rows<UIAllianceGift>(window.grid));
-			lock (Boot.Server.Sync)
-				Assert.Single(Me.AllianceGifts);
-
+			string opened = gifts[0].giftPoints.text;
 			Tap("uiAllianceGifts/Collect All");
 			Assert.True(gifts[1].isAvailable);
 			Assert.Equal(0, Requests("city.allianceHandler.collectAllGifts"));
+
+			// After a restart the opened gift shows its reward; at VIP 4, active, Collect All opens the other one.
+			lock (Boot.Server.Sync) {
+				Me.VipLevel = 4;
+				Me.VipExpire = DateTime.UtcNow.AddDays(1);
+			}
+			Boot.Relaunch();
+			OpenAlliance();
+			Tap("menuHolderGrid/Gifts");
+			window = GameManager.Instance.uiScripts.uiAllianceGifts;
+			UIAllianceGift row = RowsShown<UIAllianceGift>(window.grid, rows => rows.Length == 2).Single(g => g.giftPoints.text == opened);
+			Assert.Equal(Game.Instance.Items.GetItem("1").GetTitle(), row.giftRewards.text);
+			Tap(row.clearGiftButton);
+			Assert.Single(Rows<UIAllianceGift>(window.grid));
+			lock (Boot.Server.Sync)
+				Assert.Single(Me.AllianceGifts);
+			Tap("uiAllianceGifts/Collect All");
+			Assert.True(PlayerLoop.RunUntil(() => Me.Item("1") == items + 2, 10));
 		}
 
 		[Fact]
