@@ -231,9 +231,10 @@ public partial class Server
 				Refresh(p, "user");
 				break;
 			case "vipPoints":
+				// the points count toward the next level, whose pointsNeeded they pay when it is reached (as the client reads them)
 				p.VipPoints += J.I(item["amount"]) * amount;
-				var levels = J.Pairs(Tables.Config["vipLevels"]).Where(l => p.VipPoints >= J.I(l.Value["pointsNeeded"])).Select(l => int.Parse(l.Key));
-				p.VipLevel = levels.DefaultIfEmpty(0).Max();
+				for (JsonNode next; (next = Tables.Config["vipLevels"]?[(p.VipLevel + 1).ToString()]) != null && p.VipPoints >= J.I(next["pointsNeeded"]); p.VipLevel++)
+					p.VipPoints -= J.I(next["pointsNeeded"]);
 				Push(p, "onRefreshVip", VipNode(p));
 				break;
 			case "vipTime":

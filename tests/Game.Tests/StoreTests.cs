@@ -226,8 +226,8 @@ namespace ClientTests
 			Tap("uiVipIndicator");
 			Assert.Contains("activateVIPStatusLabel: VipInactivePopupTitle", Show("activateVIPModal"));
 			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
-			// Level 3 speeds up the last 8 minutes of a timer for free.
-			Boot.Shows("activateVIPModal/benefitsGrid", "nameLabel: FreeSpeedUp\n/benefitListingPrefab(Clone)/amountLabel: 8m");
+			// Level 3 speeds up the last 8 minutes of a timer for free; it is 300 + 700 points away.
+			Assert.Contains("amountLabel: [CDEB8B]1,000", Boot.Shows("activateVIPModal/benefitsGrid", "nameLabel: FreeSpeedUp\n/benefitListingPrefab(Clone)/amountLabel: 8m"));
 			Tap("activateVIPModal/Activate Button");
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Tap(Slider);
@@ -237,14 +237,18 @@ namespace ClientTests
 			Tap("activateVIPModal/Points Button");
 			Assert.Contains("title: vipPointsItemTitle", Show("showItems/Grid"));
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
+			Boot.Type("uiBuyUserItemOverlay/More Items Slider/valueInput", "3");
 			Tap(Slider);
-			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Points == 100, 10));
+			// 300 points reach level 2, and level 3 is its 700 points away.
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Level == 2, 10));
 			Tap("showItems/Back Button");
 			Tap("uiVipIndicator");
-			Assert.Contains("vipPoints: 100 / 300", Show("activateVIPModal"));
+			Assert.Contains("vipPoints: 0 / 700", Show("activateVIPModal"));
 			Assert.Contains("activateVIPButtonLabel: VIPActiveButton", Show("activateVIPModal"));
+			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
+			Boot.Shows("activateVIPModal/benefitsGrid", "amountLabel: [CDEB8B]700");
 			lock (Boot.Server.Sync)
-				Assert.Equal(500 - 150 - 100, Me.Gold);
+				Assert.Equal(500 - 150 - 300, Me.Gold);
 		}
 
 		[Fact]
