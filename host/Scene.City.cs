@@ -186,8 +186,14 @@ namespace Host
 			hospital.healTroopsMenu = menu.gameObject;
 			HealTroopsDisplay heal = menu.troopsDisplay;
 			heal.resourceGrid.SetActive(true);
-			foreach (UILabel cost in new[] { heal.foodResourceAmount, heal.woodResourceAmount, heal.ironResourceAmount, heal.stoneResourceAmount, heal.silverResourceAmount })
-				cost.transform.SetParent(Child(heal.resourceGrid.transform, cost.name).transform, false);
+			// A cost's row is the resource's button: it opens the resources top-up for what the heal lacks of it.
+			UILabel[] costs = { heal.foodResourceAmount, heal.woodResourceAmount, heal.ironResourceAmount, heal.stoneResourceAmount, heal.silverResourceAmount };
+			string[] resources = { "Food", "Wood", "Iron", "Stone", "Silver" };
+			for (int i = 0; i < costs.Length; i++) {
+				GameObject row = Child(heal.resourceGrid.transform, resources[i] + " Button");
+				Wire(row, menu, "ShowResourcesWindow" + resources[i]);
+				costs[i].transform.SetParent(row.transform, false);
+			}
 			heal.amountSlider.gameObject.SetActive(true);
 			heal.amount.gameObject.SetActive(true);
 			heal.queueHealButton.gameObject.SetActive(true);

@@ -165,8 +165,21 @@ namespace ClientTests
 			Tap("Hospital/instantHealButton");
 			Assert.True(PlayerLoop.RunUntil(() => Me.Count(1, 1) == infantry + 10, 10));
 			Assert.True(Me.Gold < gold);
+			// Short of food for the other 30 infantry (upkeep eats into it), the menu's food row opens the top-up for the 200 or so
+			// lacking; the owned food item makes it up.
+			lock (Boot.Server.Sync) {
+				Me.Res[ResourcesTypes.FOOD] = 100;
+				Boot.Server.Refresh(Me, "resources");
+			}
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.FOOD).Amount <= 100, 10));
 			Tap("Tile 6/Collider");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show detailsHolder/Hospital").Contains("progressBarLabel: 50/"), 10));
+			Tap("Hospital/Injured/Tier: 1 Type: 1");
+			Tap("Heal Troops Menu/resourceGrid/Food Button");
+			Assert.Contains("itemNameQ: FoodResource", Boot.Shows("Resources Top Up", "presetLabelValue: 20"));
+			Tap("Resources Top Up/More Items Slider/getItemButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.getResource(ResourcesTypes.FOOD).Amount > 1000, 10));
+			Tap("Tile 6/Collider");
 			Tap("Hospital/queueAllButton");
 			Assert.Contains("selectedHealLabel: 50", Boot.Run("show detailsHolder/Hospital"));
 			Tap("Hospital/healButton");
