@@ -74,6 +74,7 @@ namespace Host
 			UIMoreItemsSlider slider = topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			foreach (Component part in new Component[] { slider.slider, slider.valueInput, slider.getItemButton })
 				part.gameObject.SetActive(true);
+			CostHolders(slider);
 			GameObject row = topUp.myItemPrefab = ItemRow(prefabs, "Resource Item");
 			row.GetComponent<UIItem>().itemCost.transform.SetParent(Child(row.transform, "Cost").transform, false);
 		}
@@ -341,6 +342,14 @@ namespace Host
 				view.fourValuesRowPrefab = rows[3];
 				view.fiveValuesRowPrefab = rows[4];
 			}
+		}
+
+		// A quantity slider's cost and preset labels sit under the holders it shows and hides them with.
+		static void CostHolders(UIMoreItemsSlider slider)
+		{
+			slider.totalCostLabel.transform.SetParent(slider.totalCostParent.transform, false);
+			slider.unitCostLabel.transform.SetParent(slider.costItemParent.transform, false);
+			slider.presetLabelValue.transform.SetParent(slider.previewPresetParent.transform, false);
 		}
 
 		// An item row: its title, description, amount, icon and use / buy buttons (the buttons start hidden).

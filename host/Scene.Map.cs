@@ -131,6 +131,7 @@ namespace Host
 			// The occupy button's click is set by the window itself.
 			KingdomTileGatheringWindow field = gm.uiModals.resourceGatherTileDetails.GetComponent<KingdomTileGatheringWindow>();
 			field.occupyButton.AddComponent<UIButton>();
+			field.progressBarLabel.transform.SetParent(field.progressBar.transform, false);
 			GameObject load = Child(field.transform, "Total Load");
 			field.totalLoadLabel.transform.SetParent(load.transform, false);
 			field.totalLoadAvailable.transform.SetParent(load.transform, false);

@@ -17,6 +17,7 @@ namespace Host
 			overlay.moreItemsSlider.slider.gameObject.SetActive(true);
 			overlay.moreItemsSlider.getItemButton.gameObject.SetActive(true);
 			overlay.moreItemsSlider.valueInput.gameObject.SetActive(true);
+			CostHolders(overlay.moreItemsSlider);
 			GameObject prefabs = Root("Prefabs", false);
 			GameObject marketItem = Child(prefabs.transform, "Black Market Item");
 			marketItem.AddComponent<UIWidget>();
@@ -34,6 +35,10 @@ namespace Host
 			// The items-for-a-need window is the showItems panel itself; its rows use and buy-and-use.
 			UIShowItems showItems = gm.uiWindows.showItems.gameObject.AddComponent<UIShowItems>();
 			gm.uiScripts.uiShowItems = showItems;
+			// The list's description sits in its large description, the VIP points' description and progress in the progress bar's holder.
+			showItems.totalItems.transform.SetParent(showItems.largeDescriptionParent.transform, false);
+			foreach (Component part in new Component[] { showItems.smallDescriptionLabel, showItems.leftLabel, showItems.rightLabel, showItems.progressBar })
+				part.transform.SetParent(showItems.progressBarParent.transform, false);
 			Child(showItems.transform, "Grid").AddComponent<UIGrid>();
 			GameObject itemRow = Child(prefabs.transform, "Item");
 			itemRow.AddComponent<UIWidget>();
@@ -146,6 +151,7 @@ namespace Host
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);
 			topUp.moreItemsSlider.getItemButton.gameObject.SetActive(true);
 			topUp.moreItemsSlider.valueInput.gameObject.SetActive(true);
+			CostHolders(topUp.moreItemsSlider);
 			topUp.myItemPrefab = itemRow;
 			topUp.grid.gameObject.SetActive(true);
 		}

@@ -271,8 +271,12 @@ namespace ClientTests
 			SendMaxTroops();
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 1, 10));
 			Tap(Me.X + 2, Me.Y);
+			Boot.Shows("resourceGatherTileDetails", "progressBarLabel: ");
 			Click("resourceGatherTileDetails/recallGatheringTroopsButton");
 			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.PlayerGatheringsInfo.Count == 0, 10));
+			// The field nobody gathers shows no gathering progress.
+			Tap(Me.X + 2, Me.Y);
+			Assert.DoesNotContain("progressBarLabel", Boot.Shows("resourceGatherTileDetails", "owner: Unoccupied"));
 			lock (Boot.Server.Sync)
 				Assert.Equal("gather", (string)Me.Reports.First()["type"]);
 		}

@@ -236,6 +236,8 @@ namespace ClientTests
 			Tap("uiVipIndicator");
 			Tap("activateVIPModal/Points Button");
 			Assert.Contains("title: vipPointsItemTitle", Show("showItems/Grid"));
+			// The points list shows the VIP progress, not the time list's description; the time list then not that progress.
+			Assert.DoesNotContain("totalItems", Boot.Shows("showItems", "rightLabel: 0 / 300"));
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Tap(Slider);
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Points == 100, 10));
@@ -243,6 +245,8 @@ namespace ClientTests
 			Tap("uiVipIndicator");
 			Assert.Contains("vipPoints: 100 / 300", Show("activateVIPModal"));
 			Assert.Contains("activateVIPButtonLabel: VIPActiveButton", Show("activateVIPModal"));
+			Tap("activateVIPModal/Activate Button");
+			Assert.DoesNotContain("rightLabel", Boot.Shows("showItems", "totalItems: vipTimeDialogDescription"));
 			lock (Boot.Server.Sync)
 				Assert.Equal(500 - 150 - 100, Me.Gold);
 		}

@@ -119,7 +119,7 @@ namespace ClientTests
 			Assert.Contains("woodButton/woodResourceAmount: 25/0", Boot.Run("show Train Troops Menu"));
 			Boot.Refused("Train Troops Menu/trainButton");
 			Tap("Train Troops Menu/resourceGrid/woodButton");
-			Boot.Shows("Resources Top Up", "presetLabelValue: 25");
+			Assert.DoesNotContain("totalCostLabel", Boot.Shows("Resources Top Up", "presetLabelValue: 25"));
 			Boot.Type("Resources Top Up/More Items Slider/valueInput", "1500");
 			Boot.Shows("Resources Top Up", "Resource Item(Clone)/Cost/itemCost: 30");
 			Tap("Resources Top Up/More Items Slider/getItemButton");
