@@ -218,6 +218,11 @@ namespace Host
 			Wire(Child(confirm.transform, "Continue Button"), confirm, "OnContinuePressed");
 			UIUpgradeSuppliesOverlay upgradeSupplies = gm.uiScripts.uiUpgradeSuppliesOverlay;
 			Wire(upgradeSupplies.upgradeButton.gameObject, upgradeSupplies, "OnUpgradeClick");
+			// The supplies an opened chest gave: a row a supply, with its name, amount and icons.
+			SuppliesItemsReceivedModal received = gm.uiModals.suppliesItemsReceivedModal;
+			received.itemsGrid.gameObject.SetActive(true);
+			received.listItemPrefab.AddComponent<UIWidget>();
+			received.listItemPrefab.AddComponent<UIDisplayAmountItem>();
 			// The profile's preset shortcuts, and its presets button opening the presets window: a row a hero preset
 			// (its own equipment slots, skills, save, equip and reset buttons), then the march presets.
 			UIPresetsHolder shortcuts = Child(profile.transform, "Presets").AddComponent<UIPresetsHolder>();

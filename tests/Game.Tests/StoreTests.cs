@@ -116,7 +116,7 @@ namespace ClientTests
 		}
 
 		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10
-		// and offers the supplies chest, which opens from the treasures of my items into supplies.
+		// and offers the supplies chest, which opens from the treasures of my items into supplies, listed in the window that follows.
 		[Fact]
 		public void BlackMarketRefreshesThenSellsOffers()
 		{
@@ -149,6 +149,7 @@ namespace ClientTests
 			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Count == 3, 10));
 			Assert.Equal(0, Owned("82"));
+			Boot.Shows("suppliesItemsReceivedModal/itemsGrid", "/label: SupplyItem");
 		}
 
 		// Below castle level 6 the black market stays shut.
