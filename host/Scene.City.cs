@@ -74,6 +74,7 @@ namespace Host
 			UIMoreItemsSlider slider = topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();
 			foreach (Component part in new Component[] { slider.slider, slider.valueInput, slider.getItemButton })
 				part.gameObject.SetActive(true);
+			CostHolders(slider);
 			GameObject row = topUp.myItemPrefab = ItemRow(prefabs, "Resource Item");
 			row.GetComponent<UIItem>().itemCost.transform.SetParent(Child(row.transform, "Cost").transform, false);
 		}
@@ -186,8 +187,14 @@ namespace Host
 			hospital.healTroopsMenu = menu.gameObject;
 			HealTroopsDisplay heal = menu.troopsDisplay;
 			heal.resourceGrid.SetActive(true);
-			foreach (UILabel cost in new[] { heal.foodResourceAmount, heal.woodResourceAmount, heal.ironResourceAmount, heal.stoneResourceAmount, heal.silverResourceAmount })
-				cost.transform.SetParent(Child(heal.resourceGrid.transform, cost.name).transform, false);
+			// A cost's row is the resource's button: it opens the resources top-up for what the heal lacks of it.
+			UILabel[] costs = { heal.foodResourceAmount, heal.woodResourceAmount, heal.ironResourceAmount, heal.stoneResourceAmount, heal.silverResourceAmount };
+			string[] resources = { "Food", "Wood", "Iron", "Stone", "Silver" };
+			for (int i = 0; i < costs.Length; i++) {
+				GameObject row = Child(heal.resourceGrid.transform, resources[i] + " Button");
+				Wire(row, menu, "ShowResourcesWindow" + resources[i]);
+				costs[i].transform.SetParent(row.transform, false);
+			}
 			heal.amountSlider.gameObject.SetActive(true);
 			heal.amount.gameObject.SetActive(true);
 			heal.queueHealButton.gameObject.SetActive(true);
@@ -335,6 +342,14 @@ namespace Host
 				view.fourValuesRowPrefab = rows[3];
 				view.fiveValuesRowPrefab = rows[4];
 			}
+		}
+
+		// A quantity slider's cost and preset labels sit under the holders it shows and hides them with.
+		static void CostHolders(UIMoreItemsSlider slider)
+		{
+			slider.totalCostLabel.transform.SetParent(slider.totalCostParent.transform, false);
+			slider.unitCostLabel.transform.SetParent(slider.costItemParent.transform, false);
+			slider.presetLabelValue.transform.SetParent(slider.previewPresetParent.transform, false);
 		}
 
 		// An item row: its title, description, amount, icon and use / buy buttons (the buttons start hidden).

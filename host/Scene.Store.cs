@@ -18,6 +18,7 @@ namespace Host
 			overlay.moreItemsSlider.slider.gameObject.SetActive(true);
 			overlay.moreItemsSlider.getItemButton.gameObject.SetActive(true);
 			overlay.moreItemsSlider.valueInput.gameObject.SetActive(true);
+			CostHolders(overlay.moreItemsSlider);
 			GameObject prefabs = Root("Prefabs", false);
 			GameObject marketItem = Child(prefabs.transform, "Black Market Item");
 			marketItem.AddComponent<UIWidget>();
@@ -35,6 +36,10 @@ namespace Host
 			// The items-for-a-need window is the showItems panel itself; its rows use and buy-and-use.
 			UIShowItems showItems = gm.uiWindows.showItems.gameObject.AddComponent<UIShowItems>();
 			gm.uiScripts.uiShowItems = showItems;
+			// The list's description sits in its large description, the VIP points' description and progress in the progress bar's holder.
+			showItems.totalItems.transform.SetParent(showItems.largeDescriptionParent.transform, false);
+			foreach (Component part in new Component[] { showItems.smallDescriptionLabel, showItems.leftLabel, showItems.rightLabel, showItems.progressBar })
+				part.transform.SetParent(showItems.progressBarParent.transform, false);
 			Child(showItems.transform, "Grid").AddComponent<UIGrid>();
 			GameObject itemRow = Child(prefabs.transform, "Item");
 			itemRow.AddComponent<UIWidget>();
@@ -153,6 +158,7 @@ namespace Host
 			topUp.moreItemsSlider.slider.gameObject.SetActive(true);
 			topUp.moreItemsSlider.getItemButton.gameObject.SetActive(true);
 			topUp.moreItemsSlider.valueInput.gameObject.SetActive(true);
+			CostHolders(topUp.moreItemsSlider);
 			topUp.myItemPrefab = itemRow;
 			topUp.grid.gameObject.SetActive(true);
 		}
@@ -219,6 +225,11 @@ namespace Host
 			Wire(Child(confirm.transform, "Continue Button"), confirm, "OnContinuePressed");
 			UIUpgradeSuppliesOverlay upgradeSupplies = gm.uiScripts.uiUpgradeSuppliesOverlay;
 			Wire(upgradeSupplies.upgradeButton.gameObject, upgradeSupplies, "OnUpgradeClick");
+			// The supplies an opened chest gave: a row a supply, with its name, amount and icons.
+			SuppliesItemsReceivedModal received = gm.uiModals.suppliesItemsReceivedModal;
+			received.itemsGrid.gameObject.SetActive(true);
+			received.listItemPrefab.AddComponent<UIWidget>();
+			received.listItemPrefab.AddComponent<UIDisplayAmountItem>();
 			// The profile's preset shortcuts, and its presets button opening the presets window: a row a hero preset
 			// (its own equipment slots, skills, save, equip and reset buttons), then the march presets.
 			UIPresetsHolder shortcuts = Child(profile.transform, "Presets").AddComponent<UIPresetsHolder>();

@@ -116,7 +116,7 @@ namespace ClientTests
 		}
 
 		// The castle at level 6 opens the black market: the first refresh is free, two offers bought, the next refresh costs 10
-		// and offers the supplies chest, which opens from the treasures of my items into supplies.
+		// and offers the supplies chest, which opens from the treasures of my items into supplies, listed in the window that follows.
 		[Fact]
 		public void BlackMarketRefreshesThenSellsOffers()
 		{
@@ -149,6 +149,7 @@ namespace ClientTests
 			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Count == 3, 10));
 			Assert.Equal(0, Owned("82"));
+			Boot.Shows("suppliesItemsReceivedModal/itemsGrid", "/label: SupplyItem");
 		}
 
 		// Below castle level 6 the black market stays shut.
@@ -248,6 +249,8 @@ namespace ClientTests
 			Tap("uiVipIndicator");
 			Tap("activateVIPModal/Points Button");
 			Assert.Contains("title: 100 VIP points", Show("showItems/Grid"));
+			// The points list shows the VIP progress, not the time list's description; the time list then not that progress.
+			Assert.DoesNotContain("totalItems", Boot.Shows("showItems", "rightLabel: 0 / 300"));
 			Tap("showItems/Grid/Item(Clone)#1/purchaseButton");
 			Boot.Type("uiBuyUserItemOverlay/More Items Slider/valueInput", "3");
 			Tap(Slider);
@@ -260,6 +263,8 @@ namespace ClientTests
 			Assert.Contains("activateVIPButtonLabel: VIPActiveButton", Show("activateVIPModal"));
 			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
 			Boot.Shows("activateVIPModal/benefitsGrid", "amountLabel: [CDEB8B]700");
+			Tap("activateVIPModal/Activate Button");
+			Assert.DoesNotContain("rightLabel", Boot.Shows("showItems", "totalItems: vipTimeDialogDescription"));
 			lock (Boot.Server.Sync)
 				Assert.Equal(500 - 150 - 300, Me.Gold);
 		}
