@@ -230,6 +230,7 @@ namespace Host
 			received.itemsGrid.gameObject.SetActive(true);
 			received.listItemPrefab.AddComponent<UIWidget>();
 			received.listItemPrefab.AddComponent<UIDisplayAmountItem>();
+			ModalButton(received.transform, "Close Button", received.gameObject, UIModalButton.ModalAction.Hide);
 			// The profile's preset shortcuts, and its presets button opening the presets window: a row a hero preset
 			// (its own equipment slots, skills, save, equip and reset buttons), then the march presets.
 			UIPresetsHolder shortcuts = Child(profile.transform, "Presets").AddComponent<UIPresetsHolder>();

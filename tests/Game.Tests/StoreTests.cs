@@ -150,6 +150,8 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Count == 3, 10));
 			Assert.Equal(0, Owned("82"));
 			Boot.Shows("suppliesItemsReceivedModal/itemsGrid", "/label: SupplyItem");
+			Tap("suppliesItemsReceivedModal/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiModals.suppliesItemsReceivedModal.gameObject.activeInHierarchy, 10));
 		}
 
 		// Below castle level 6 the black market stays shut.
