@@ -45,9 +45,7 @@ public partial class Server
 			var p = Me(s);
 			var m = p.Marches.FirstOrDefault(x => x.Id == J.L(b["gatheringId"]) && x.Phase == "gathering");
 			if (m == null) return J.Err("no such gathering");
-			double done = Math.Clamp((DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds), 0, 1);
-			m.Job.Cancel();
-			EndGathering(m, (long)(m.Gathered * done));
+			StopGathering(m);
 			return J.Ok();
 		});
 
@@ -310,6 +308,8 @@ public partial class Server
 
 	long WonderCapacity(int x, int y) => J.L(Wonder(x, y)?["reinforceCapacity"]);
 
+	March GatheringAt(int x, int y) => State.Players.SelectMany(o => o.Marches).FirstOrDefault(g => g.Phase == "gathering" && g.ToX == x && g.ToY == y);
+
 	long ReinforcementsAt(int x, int y) =>
 		State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.ToX == x && m.ToY == y).Sum(m => State.TroopCount(m.Troops));
 
@@ -350,6 +350,7 @@ public partial class Server
 		{
 			case 1 or 14:
 				if (target != null) Battle(m, target);
+				else if (GatheringAt(m.ToX, m.ToY) is { } g && Battle(m, g.Owner, g)) StopGathering(g);     // the beaten gatherers go home
 				else if (IsWonder(m.ToX, m.ToY)) TakeWonder(m);
 				break;
 			case 3 when tile != null:
@@ -464,6 +465,14 @@ public partial class Server
 		GoHome(m);
 	}
 
+	/// The gatherers come home with what they have gathered so far.
+	void StopGathering(March m)
+	{
+		double done = Math.Clamp((DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds), 0, 1);
+		m.Job.Cancel();
+		EndGathering(m, (long)(m.Gathered * done));
+	}
+
 	void EndGathering(March m, long amount)
 	{
 		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == m.ToX && J.I(t["y"]) == m.ToY);
@@ -510,11 +519,13 @@ public partial class Server
 		return o;
 	}
 
-	void Battle(March m, Player d)
+	/// A castle's battle, or (g) one with the troops gathering on a field, who have no walls and no stores to lose; true when the attacker wins.
+	bool Battle(March m, Player d, March g = null)
 	{
 		var a = m.Owner;
-		var defending = State.TroopsNode(d.Troops);
-		bool attackerWins = Strength(m.Troops, "attack") > Strength(defending, "defense") + d.Level(2) * 100;
+		var troops = g == null ? d.Troops : Sum(g.Troops, new JsonObject());
+		var defending = State.TroopsNode(troops);
+		bool attackerWins = Strength(m.Troops, "attack") > Strength(defending, "defense") + (g == null ? d.Level(2) * 100 : 0);
 		var aLost = Losses(m.Troops, attackerWins ? 0.1 : 0.3);
 		var dLost = Losses(defending, attackerWins ? 0.3 : 0.1);
 		var aLeft = new SortedDictionary<(int, int), long>();
@@ -522,10 +533,11 @@ public partial class Server
 		State.AddTroops(aLeft, aLost, -1);
 		m.Troops = State.TroopsNode(aLeft);
 		m.Injured = Half(aLost);
-		State.AddTroops(d.Troops, dLost, -1);
-		State.AddTroops(d.Injured, Half(dLost));
+		State.AddTroops(troops, dLost, -1);
+		if (g == null) State.AddTroops(d.Injured, Half(dLost));
+		else (g.Troops, g.Injured) = (State.TroopsNode(troops), Half(dLost));
 		var loot = new JsonObject();
-		if (attackerWins)
+		if (attackerWins && g == null)
 		{
 			State.Settle(d);
 			double load = Strength(m.Troops, "load");
@@ -544,7 +556,7 @@ public partial class Server
 		var def = Who(d); def["troopsLost"] = dLost; def["troopsLostAmount"] = State.TroopCount(dLost); def["initialTroopsAmount"] = State.TroopCount(defending);
 		def["troopsInjuredAmount"] = State.TroopCount(Half(dLost)); def["troopsKilledAmount"] = State.TroopCount(dLost) - State.TroopCount(Half(dLost));
 		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray(Member(d, defending, dLost));
-		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(d.X, d.Y, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = "Player" };
+		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(m.ToX, m.ToY, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = g == null ? "Player" : "Gathering" };
 		string kind = m.Type == 14 ? "rally" : "attack";
 		foreach (var p in new[] { a, d })
 		{
@@ -555,6 +567,7 @@ public partial class Server
 		Push(d, "onFinishIncomingMarch", IncomingNode(m));
 		Refresh(d, "troops", "injured", "resources");
 		EventPoints(a, d);
+		return attackerWins;
 	}
 
 	/// One side's member of a battle report: who fought with which troops, and what was lost and survived.

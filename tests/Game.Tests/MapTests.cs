@@ -77,6 +77,13 @@ namespace ClientTests
 				Boot.Server.State.Tiles.Add(new JsonObject { ["id"] = 100 + dx, ["kind"] = kind, ["x"] = Me.X + dx, ["y"] = Me.Y + dy, ["k"] = Me.K, ["type"] = 1, ["level"] = level, ["quantity"] = 50000, ["name"] = "Ogre" });
 		}
 
+		// What the client's map holds at a tile.
+		static MapCacheResource Cached(float x, float y) => CellSubscriptionManager.GetMapCachedResourceForGridPosition(new Vector2(x, y));
+
+		// A second player's device sends its troops (all of tier 1, type 1) to gather at the field.
+		static void Gather(Device rival, int x, int y) =>
+			rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 3, ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 500 } }, ["finishCoordinateX"] = x, ["finishCoordinateY"] = y });
+
 		// What the server keeps changes, then the client starts again (as after a restart) and shows the kingdom.
 		static void Restart(System.Action<GameServer.Player> change)
 		{
@@ -201,8 +208,11 @@ namespace ClientTests
 		[Fact]
 		public void AttackAPlayerFromTheirCastleWindow()
 		{
-			Boot.Start();
+			Boot.Start(0.02);
 			GameServer.Player other = Neighbour(2, 0);
+			using Device rival = Rival(0, 2);
+			AddTile("resource", 2, 2);
+			Gather(rival, Me.X + 2, Me.Y + 2);
 			OpenKingdom();
 			Tap(other.X, other.Y);
 			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
@@ -217,6 +227,15 @@ namespace ClientTests
 			BattleReport read = new BattleReport(SimpleJson.JSON.Parse(report.ToJsonString()));
 			Assert.Equal(ReportTargetType.Player, read.TargetType);
 			Assert.Equal((string)report["details"]["winner"] == "attacker" ? BattleResult.Win : BattleResult.Defeat, read.IsWinner);
+			// On a field the attack fights the troops gathering there: both sides have the report, the beaten gatherers go home.
+			Assert.True(PlayerLoop.RunUntil(() => Cached(Me.X + 2, Me.Y + 2) is GatheringCacheResource && GameManager.Instance.PlayerMarchesInfo.Count == 0, 10));
+			Tap(Me.X + 2, Me.Y + 2);
+			Click("resourceGatherTileDetails/attackGatheringTroopsButton");
+			SendMaxTroops();
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 2 && Cached(Me.X + 2, Me.Y + 2) is GatherPointCacheResource, 10));
+			lock (Boot.Server.Sync)
+				foreach (GameServer.Player side in new[] { Me, rival.Player })
+					Assert.Equal("Gathering", (string)side.Reports.First(r => (string)r["type"] == "attack")["details"]["targetType"]);
 		}
 
 		[Fact]
