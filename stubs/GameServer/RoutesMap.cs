@@ -279,8 +279,8 @@ public partial class Server
 		}
 		if ((type == 1 || type == 4) && target != null && ActiveBoosts(target).ContainsKey("peaceShield")) return J.Err("target is protected by a peace shield");
 		if (type == 1) p.Boosts.Remove("peaceShield");
-		// a scout costs what the target's watchtower asks (the client's price without one: 1,000 silver)
-		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, target?.Level(13) ?? 0)?["totalScout"], 1000) })) return Short("silver");
+		// a scout costs what the watchtower of the target (or of the field's gatherer) asks (the client's price without one: 1,000 silver)
+		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, (target ?? GatheringAt(x, y)?.Owner)?.Level(13) ?? 0)?["totalScout"], 1000) })) return Short("silver");
 		if (type == 7 && (J.Pairs(resources).Sum(r => J.D(r.Value)) <= 0 || !State.Pay(p, resources))) return Short("resources");
 		if (type == 9) { p.Stamina -= 2000; Refresh(p, "stamina"); }
 		State.AddTroops(p.Troops, troops, -1);
@@ -363,7 +363,7 @@ public partial class Server
 				PushTile(m.ToX, m.ToY, new JsonObject { ["gathering"] = GatheringNode(m) });
 				return;
 			case 4:
-				Scout(m, target);
+				Scout(m, target, GatheringAt(m.ToX, m.ToY));
 				break;
 			case 7 when target != null:
 				double tax = J.D(State.Level(14, Math.Max(1, p.Level(14)))?["totalTax"]) / 100;
@@ -610,11 +610,14 @@ public partial class Server
 			Push(o, "onWonderEnteredProtectedMode", new JsonObject { ["kingName"] = p.Name, ["kingAllianceAcronym"] = State.Alliance(p.AllianceId)?.Acronym ?? "" });
 	}
 
-	void Scout(March m, Player target)
+	/// A castle's scout finds its stores, troops and buildings; a field's (g), the troops gathering there.
+	void Scout(March m, Player target, March g)
 	{
 		var p = m.Owner;
+		target ??= g?.Owner;
 		var scouted = target == null ? new JsonObject { ["id"] = 0, ["name"] = "" } : Who(target);
-		if (target != null)
+		if (g != null) scouted["troops"] = g.Troops.DeepClone();
+		else if (target != null)
 		{
 			State.Settle(target);
 			scouted["resources"] = new JsonObject(Enumerable.Range(1, 5).Select(r => KeyValuePair.Create(r.ToString(), (JsonNode)Math.Floor(target.Res[r]))));
@@ -622,7 +625,7 @@ public partial class Server
 			scouted["troopsInjured"] = State.TroopsNode(target.Injured);
 			scouted["buildings"] = J.Arr(target.Buildings.Where(x => x != null).Select(x => (JsonNode)new JsonObject { ["type"] = x.Type, ["level"] = x.Level }));
 		}
-		var details = new JsonObject { ["scouter"] = Who(p), ["scouted"] = scouted, ["location"] = At(m.ToX, m.ToY, p.K), ["isAntiscout"] = false, ["targetType"] = target != null ? "castle" : "tile" };
+		var details = new JsonObject { ["scouter"] = Who(p), ["scouted"] = scouted, ["location"] = At(m.ToX, m.ToY, p.K), ["isAntiscout"] = false, ["targetType"] = g != null ? "Gathering" : target != null ? "castle" : "tile" };
 		Report(p, "scout", details);
 		if (target == null) return;
 		Report(target, "scout", details);
@@ -684,7 +687,7 @@ public partial class Server
 			["speed"] = J.D(Tables.Section("economy")["gatherPerSecond"], 5), ["gatheringSpeed"] = J.D(Tables.Section("economy")["gatherPerSecond"], 5),
 			["troops"] = m.Troops.DeepClone(), ["hero"] = m.Hero?.DeepClone(), ["userId"] = m.Owner.Id, ["userName"] = m.Owner.Name,
 			["userAllianceId"] = m.Owner.AllianceId, ["userAllianceAcronym"] = State.Alliance(m.Owner.AllianceId)?.Acronym ?? "",
-			["time_left"] = m.Job?.TimeLeft ?? 0, ["real_time"] = m.Job?.RealTime ?? 1,
+			["time_left"] = m.Job?.TimeLeft ?? 0, ["real_time"] = m.Job?.RealTime ?? 1, ["watchtowerLevel"] = m.Owner.Level(13),
 		};
 	}
 
