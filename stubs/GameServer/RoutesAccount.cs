@@ -22,7 +22,7 @@ public partial class Server
 				case "researches": Push(p, "onRefreshResearches", new JsonObject(p.Researches.Select(r => KeyValuePair.Create(r.Key.ToString(), (JsonNode)r.Value)))); break;
 				case "gold": Push(p, "onRefreshGold", new JsonObject { ["gold"] = new JsonObject { ["amount"] = p.Gold } }); break;
 				case "items": Push(p, "onRefreshItems", new JsonObject { ["items"] = ItemsNode(p) }); break;
-				case "user": Push(p, "onRefreshUser", new JsonObject { ["user"] = State.UserNode(p) }); break;
+				case "user": Push(p, "onRefreshUser", new JsonObject { ["user"] = State.UserNode(p) }); PushMap(p); break;
 				case "hero": Push(p, "onRefreshHero", HeroNode(p)); break;
 				case "quests": Push(p, "onRefreshQuests", new JsonObject { ["quests"] = QuestsNode(p) }); break;
 				case "unread": Push(p, "onRefreshUnreadMessages", State.Unread(p)); break;

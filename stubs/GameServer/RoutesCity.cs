@@ -93,6 +93,7 @@ public partial class Server
 			PayGold(p, gold);
 			SetBuilding(p, tile, type, level);
 			Refresh(p, "resources", "gold", "power", "capacities");
+			if (type == 1 || type == 13) Refresh(p, "user");     // the castle's and watchtower's levels show on the map
 			CheckQuests(p);
 			return J.Ok(new JsonObject { ["building"] = new JsonObject { ["tile_id"] = tile, ["type"] = type, ["level"] = level } });
 		});
@@ -109,6 +110,7 @@ public partial class Server
 			State.Settle(p);
 			p.Buildings[tile] = null;
 			Refresh(p, "resources", "gold", "power", "capacities");
+			if (bld.Type == 13) Refresh(p, "user");
 			return J.Ok();
 		});
 
@@ -448,7 +450,7 @@ public partial class Server
 		SetBuilding(p, tile, type, level);
 		Push(p, slot == 1 ? "onUpgradeTimerFinished" : "onUpgrade2TimerFinished", new JsonObject { ["building"] = new JsonObject { ["tile_id"] = tile, ["type"] = type, ["level"] = level } });
 		Refresh(p, "resources", "power", "capacities", "gold");
-		if (type == 1) Refresh(p, "user");
+		if (type == 1 || type == 13) Refresh(p, "user");
 		CheckQuests(p);
 	}
 

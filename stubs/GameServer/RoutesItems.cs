@@ -216,10 +216,10 @@ public partial class Server
 				int x = J.I(dest?["x"]), y = J.I(dest?["y"]);
 				if (dest == null || State.Players.Any(o => o != p && o.X == x && o.Y == y)) return J.Err("destination occupied");
 				if (p.Marches.Count > 0) return J.Err("marches are out");
+				PushTile(p.X, p.Y, new JsonObject { ["emptyTile"] = new JsonObject { ["x"] = p.X, ["y"] = p.Y } });
 				p.X = x; p.Y = y; p.K = y / 1024 * 32 + x / 512;
 				amount = 1;
 				Refresh(p, "user");
-				PushTile(p.X, p.Y, new JsonObject { ["castle"] = State.CastleTile(p) });
 				break;
 			case "changeName":
 				var error = Rename(p, J.S(b["name"]));

@@ -164,10 +164,7 @@ public partial class Server
 			foreach (var t in titles.Where(t => t.Value == holder.Id).ToList()) titles.Remove(t.Key);
 			titles[titleId] = holder.Id;
 			Refresh(holder, "user");
-			if (before != null && before != holder) Refresh(before, "user");
-			// The castles that gain or lose the title show it on the map.
-			foreach (var c in new[] { holder, before }.Where(c => c != null).Distinct())
-				PushTile(c.X, c.Y, new JsonObject { ["castle"] = CastleNode(c) });
+			if (before != null && before != holder) Refresh(before, "user");     // the castles that gain or lose the title show it on the map
 			foreach (var o in State.Players.Where(o => o.K == k))
 				Push(o, "onRefreshTitle", new JsonObject { ["id"] = titleId, ["ownerName"] = holder.Name, ["ownerAllianceAcronym"] = State.Alliance(holder.AllianceId)?.Acronym ?? "" });
 			return J.Ok();
@@ -324,15 +321,25 @@ public partial class Server
 
 	double TravelSeconds(March m) => Math.Max(1, Math.Sqrt(Math.Pow(m.ToX - m.X, 2) + Math.Pow(m.ToY - m.Y, 2)) * J.D(Tables.Section("economy")["marchSecondsPerTile"], 2));
 
-	/// Tells the owner (march list), the player it attacks or scouts (watchtower) and everyone watching the start or end zone.
+	/// Tells the owner (march list), the player it attacks or scouts (watchtower) and everyone watching a zone on its way
+	/// (the client keeps drawing a march whose line crosses the zones it watches).
 	void PushMarch(March m)
 	{
 		var node = m.Node(this);
 		Push(m.Owner, "onRefreshMarch", node);
 		if ((m.Type == 1 || m.Type == 4) && State.Players.FirstOrDefault(o => o != m.Owner && o.X == m.ToX && o.Y == m.ToY) is { } target)
 			Push(target, "onRefreshIncomingMarch", IncomingNode(m));
-		int a = CellOf(m.X, m.Y), b = CellOf(m.ToX, m.ToY);
-		PushAll(s => s.Zones.Contains(a) || s.Zones.Contains(b), "onMap", new JsonObject { ["refreshMarch"] = node });
+		int n = Math.Max(1, Math.Max(Math.Abs(m.ToX - m.X), Math.Abs(m.ToY - m.Y)));
+		var cells = Enumerable.Range(0, n + 1).Select(i => CellOf(m.X + (m.ToX - m.X) * i / n, m.Y + (m.ToY - m.Y) * i / n)).ToHashSet();
+		PushAll(s => s.Zones.Overlaps(cells), "onMap", new JsonObject { ["refreshMarch"] = node });
+	}
+
+	/// What the player's user carries (name, alliance, place, titles, watchtower) shows on the map: the castle and the
+	/// fields its troops gather at, to everyone watching their cells.
+	void PushMap(Player p)
+	{
+		PushTile(p.X, p.Y, new JsonObject { ["castle"] = CastleNode(p) });
+		foreach (var g in p.Marches.Where(g => g.Phase == "gathering")) PushTile(g.ToX, g.ToY, new JsonObject { ["gathering"] = GatheringNode(g) });
 	}
 
 	void PushTile(int x, int y, JsonObject content)

@@ -84,6 +84,15 @@ namespace ClientTests
 		static void Gather(Device rival, int x, int y) =>
 			rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 3, ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 500 } }, ["finishCoordinateX"] = x, ["finishCoordinateY"] = y });
 
+		// The top menu's Go To with the tile's coordinates typed in.
+		static void GoTo(int x, int y)
+		{
+			Click("Go To Button");
+			Boot.Type("Go To Coordinates/xInput", (x - 512).ToString());
+			Boot.Type("Go To Coordinates/yInput", y.ToString());
+			Click("Go Button");
+		}
+
 		// What the server keeps changes, then the client starts again (as after a restart) and shows the kingdom.
 		static void Restart(System.Action<GameServer.Player> change)
 		{
@@ -331,31 +340,41 @@ namespace ClientTests
 			Assert.Null(GameObject.Find("monsterTileDetails/attackButton"));
 		}
 
-		// The scout costs what the target's watchtower (level 3) asks: the price shown is the price paid.
+		// The scout costs what the watchtower (raised to level 3 while the player watches) of the castle, or of the field's
+		// gatherer, asks: the price shown is the price paid; at the field it finds the gatherers.
 		[Fact]
 		public void ScoutAPlayerForSilver()
 		{
-			Boot.Start();
-			GameServer.Player other = Neighbour(0, 2);
-			Restart(me => {
-				me.Researches[10] = 1;
-				other.Buildings[7] = new GameServer.Bld { Type = BuildingsTypes.WATCHTOWER, Level = 3 };
-			});
-			Tap(other.X, other.Y);
-			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Scout");
-			Boot.Shows("scoutModal", "scoutCostValueLabel: [B5E121FF]600 ");
-			double silver;
-			lock (Boot.Server.Sync)
-				silver = Me.Res[5];
-			Click("scoutModal/scoutButton");
-			Assert.Equal(other.Y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
-			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Reports.Count > 0; }, 10));
-			lock (Boot.Server.Sync)
+			Boot.Start(0.02);
+			using Device rival = Rival(0, 2);
+			GameServer.Player other = rival.Player;
+			AddTile("resource", 2);
+			Gather(rival, Me.X + 2, Me.Y);
+			Restart(me => me.Researches[10] = 1);
+			for (int level = 1; level <= 3; level++)
+				rival.Request("city.cityHandler.instantBuild", new JsonObject { ["tile_id"] = 7, ["type_id"] = BuildingsTypes.WATCHTOWER });
+			Assert.True(PlayerLoop.RunUntil(() => (Cached(other.X, other.Y) as CastleCacheResource)?.WatchtowerLevel == 3 && Cached(Me.X + 2, Me.Y) is GatheringCacheResource, 10));
+			foreach ((int x, int y, string scout) in new[] { (other.X, other.Y, "kingdomTileDetails/buttonsForOtherCities/enemy/Scout"), (Me.X + 2, Me.Y, "resourceGatherTileDetails/scoutGatheringTroopsButton") })
 			{
-				Assert.InRange(silver - Me.Res[5], 599, 600);
-				Assert.Equal("scout", (string)Me.Reports.First()["type"]);
-				Assert.Equal(other.Name, (string)Me.Reports.First()["details"]["scouted"]["name"]);
+				Tap(x, y);
+				Click(scout);
+				Boot.Shows("scoutModal", "scoutCostValueLabel: [B5E121FF]600 ");
+				double silver;
+				int reports;
+				lock (Boot.Server.Sync)
+					(silver, reports) = (Me.Res[5], Me.Reports.Count);
+				Click("scoutModal/scoutButton");
+				Assert.Equal(y, Sent((int)March.Type.Scout)["finishCoordinateY"].GetValue<int>());
+				Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Reports.Count > reports; }, 10));
+				lock (Boot.Server.Sync)
+				{
+					Assert.InRange(silver - Me.Res[5], 599, 600);
+					Assert.Equal("scout", (string)Me.Reports.First()["type"]);
+					Assert.Equal(other.Name, (string)Me.Reports.First()["details"]["scouted"]["name"]);
+				}
 			}
+			lock (Boot.Server.Sync)
+				Assert.Equal(500, GameServer.J.L(Me.Reports.First()["details"]["scouted"]["troops"]["1"]["1"]));
 		}
 
 		// A scout report opened from the Reports list shows the castle's resources and troops, a gather report the amount brought home.
@@ -437,10 +456,18 @@ namespace ClientTests
 			}
 		}
 
+		// The march goes 80 tiles; its owner watches it half-way, where the map holds neither end's zone.
 		[Fact]
 		public void MarchListSpeedsUpThenRecallsAMarch()
 		{
-			GameServer.Player other = AttackANeighbour();
+			Boot.Start(1);
+			GameServer.Player other = Neighbour(Me.X > 780 ? -80 : 80, 0);
+			OpenKingdom();
+			GoTo(other.X, other.Y);
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			SendMaxTroops();
+			GoTo((Me.X + other.X) / 2, Me.Y);
 			Click("March List");
 			Boot.Shows("marchMenu", "marchCoordinates: MarchingTo [S:1  X:" + (other.X - 512));
 			Click("March(Clone)/button3");
@@ -453,7 +480,9 @@ namespace ClientTests
 			{
 				Assert.True(Me.Marches.Single().Job.TimeLeft < left / 1.5);
 				Assert.Equal(0, Me.Item("32"));
+				left = Me.Marches.Single().Job.RealTime;
 			}
+			Assert.True(PlayerLoop.RunUntil(() => MarchManager.Instance.Marches.Single().TotalTime == left, 10));
 			Click("March(Clone)/button1");
 			Click("generalModalWithConfirmation/okButton");
 			lock (Boot.Server.Sync)
@@ -482,6 +511,11 @@ namespace ClientTests
 				Assert.Equal((x, y), (Me.X, Me.Y));
 				Assert.Equal(1, Me.Item("30"));
 			}
+			// The map shows the castle, as its owner's castle, at its new place only.
+			Tap(x, y);
+			Boot.Shows("kingdomTileDetails", "Owner: [/b][FFFFAAFF]" + Me.Name);
+			Tap(x - 3, y - 1);
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiModals.terrainTileDetails.gameObject.activeSelf, 10));
 		}
 
 		[Fact]
