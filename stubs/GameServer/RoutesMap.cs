@@ -45,9 +45,7 @@ public partial class Server
 			var p = Me(s);
 			var m = p.Marches.FirstOrDefault(x => x.Id == J.L(b["gatheringId"]) && x.Phase == "gathering");
 			if (m == null) return J.Err("no such gathering");
-			double done = Math.Clamp((DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds), 0, 1);
-			m.Job.Cancel();
-			EndGathering(m, (long)(m.Gathered * done));
+			StopGathering(m);
 			return J.Ok();
 		});
 
@@ -166,10 +164,7 @@ public partial class Server
 			foreach (var t in titles.Where(t => t.Value == holder.Id).ToList()) titles.Remove(t.Key);
 			titles[titleId] = holder.Id;
 			Refresh(holder, "user");
-			if (before != null && before != holder) Refresh(before, "user");
-			// The castles that gain or lose the title show it on the map.
-			foreach (var c in new[] { holder, before }.Where(c => c != null).Distinct())
-				PushTile(c.X, c.Y, new JsonObject { ["castle"] = CastleNode(c) });
+			if (before != null && before != holder) Refresh(before, "user");     // the castles that gain or lose the title show it on the map
 			foreach (var o in State.Players.Where(o => o.K == k))
 				Push(o, "onRefreshTitle", new JsonObject { ["id"] = titleId, ["ownerName"] = holder.Name, ["ownerAllianceAcronym"] = State.Alliance(holder.AllianceId)?.Acronym ?? "" });
 			return J.Ok();
@@ -281,8 +276,8 @@ public partial class Server
 		}
 		if ((type == 1 || type == 4) && target != null && ActiveBoosts(target).ContainsKey("peaceShield")) return J.Err("target is protected by a peace shield");
 		if (type == 1) p.Boosts.Remove("peaceShield");
-		// a scout costs what the target's watchtower asks (the client's price without one: 1,000 silver)
-		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, target?.Level(13) ?? 0)?["totalScout"], 1000) })) return Short("silver");
+		// a scout costs what the watchtower of the target (or of the field's gatherer) asks (the client's price without one: 1,000 silver)
+		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, (target ?? GatheringAt(x, y)?.Owner)?.Level(13) ?? 0)?["totalScout"], 1000) })) return Short("silver");
 		if (type == 7 && (J.Pairs(resources).Sum(r => J.D(r.Value)) <= 0 || !State.Pay(p, resources))) return Short("resources");
 		if (type == 9) { p.Stamina -= 2000; Refresh(p, "stamina"); }
 		State.AddTroops(p.Troops, troops, -1);
@@ -310,6 +305,8 @@ public partial class Server
 
 	long WonderCapacity(int x, int y) => J.L(Wonder(x, y)?["reinforceCapacity"]);
 
+	March GatheringAt(int x, int y) => State.Players.SelectMany(o => o.Marches).FirstOrDefault(g => g.Phase == "gathering" && g.ToX == x && g.ToY == y);
+
 	long ReinforcementsAt(int x, int y) =>
 		State.Players.SelectMany(o => o.Marches).Where(m => m.Type == 11 && m.ToX == x && m.ToY == y).Sum(m => State.TroopCount(m.Troops));
 
@@ -324,15 +321,25 @@ public partial class Server
 
 	double TravelSeconds(March m) => Math.Max(1, Math.Sqrt(Math.Pow(m.ToX - m.X, 2) + Math.Pow(m.ToY - m.Y, 2)) * J.D(Tables.Section("economy")["marchSecondsPerTile"], 2));
 
-	/// Tells the owner (march list), the player it attacks or scouts (watchtower) and everyone watching the start or end zone.
+	/// Tells the owner (march list), the player it attacks or scouts (watchtower) and everyone watching a zone on its way
+	/// (the client keeps drawing a march whose line crosses the zones it watches).
 	void PushMarch(March m)
 	{
 		var node = m.Node(this);
 		Push(m.Owner, "onRefreshMarch", node);
 		if ((m.Type == 1 || m.Type == 4) && State.Players.FirstOrDefault(o => o != m.Owner && o.X == m.ToX && o.Y == m.ToY) is { } target)
 			Push(target, "onRefreshIncomingMarch", IncomingNode(m));
-		int a = CellOf(m.X, m.Y), b = CellOf(m.ToX, m.ToY);
-		PushAll(s => s.Zones.Contains(a) || s.Zones.Contains(b), "onMap", new JsonObject { ["refreshMarch"] = node });
+		int n = Math.Max(1, Math.Max(Math.Abs(m.ToX - m.X), Math.Abs(m.ToY - m.Y)));
+		var cells = Enumerable.Range(0, n + 1).Select(i => CellOf(m.X + (m.ToX - m.X) * i / n, m.Y + (m.ToY - m.Y) * i / n)).ToHashSet();
+		PushAll(s => s.Zones.Overlaps(cells), "onMap", new JsonObject { ["refreshMarch"] = node });
+	}
+
+	/// What the player's user carries (name, alliance, place, titles, watchtower) shows on the map: the castle and the
+	/// fields its troops gather at, to everyone watching their cells.
+	void PushMap(Player p)
+	{
+		PushTile(p.X, p.Y, new JsonObject { ["castle"] = CastleNode(p) });
+		foreach (var g in p.Marches.Where(g => g.Phase == "gathering")) PushTile(g.ToX, g.ToY, new JsonObject { ["gathering"] = GatheringNode(g) });
 	}
 
 	void PushTile(int x, int y, JsonObject content)
@@ -350,6 +357,7 @@ public partial class Server
 		{
 			case 1 or 14:
 				if (target != null) Battle(m, target);
+				else if (GatheringAt(m.ToX, m.ToY) is { } g && Battle(m, g.Owner, g)) StopGathering(g);     // the beaten gatherers go home
 				else if (IsWonder(m.ToX, m.ToY)) TakeWonder(m);
 				break;
 			case 3 when tile != null:
@@ -362,7 +370,7 @@ public partial class Server
 				PushTile(m.ToX, m.ToY, new JsonObject { ["gathering"] = GatheringNode(m) });
 				return;
 			case 4:
-				Scout(m, target);
+				Scout(m, target, GatheringAt(m.ToX, m.ToY));
 				break;
 			case 7 when target != null:
 				double tax = J.D(State.Level(14, Math.Max(1, p.Level(14)))?["totalTax"]) / 100;
@@ -464,6 +472,14 @@ public partial class Server
 		GoHome(m);
 	}
 
+	/// The gatherers come home with what they have gathered so far.
+	void StopGathering(March m)
+	{
+		double done = Math.Clamp((DateTime.UtcNow - m.Job.Start).TotalSeconds / Math.Max(0.001, (m.Job.End - m.Job.Start).TotalSeconds), 0, 1);
+		m.Job.Cancel();
+		EndGathering(m, (long)(m.Gathered * done));
+	}
+
 	void EndGathering(March m, long amount)
 	{
 		var tile = State.Tiles.FirstOrDefault(t => J.I(t["x"]) == m.ToX && J.I(t["y"]) == m.ToY);
@@ -510,11 +526,13 @@ public partial class Server
 		return o;
 	}
 
-	void Battle(March m, Player d)
+	/// A castle's battle, or (g) one with the troops gathering on a field, who have no walls and no stores to lose; true when the attacker wins.
+	bool Battle(March m, Player d, March g = null)
 	{
 		var a = m.Owner;
-		var defending = State.TroopsNode(d.Troops);
-		bool attackerWins = Strength(m.Troops, "attack") > Strength(defending, "defense") + d.Level(2) * 100;
+		var troops = g == null ? d.Troops : Sum(g.Troops, new JsonObject());
+		var defending = State.TroopsNode(troops);
+		bool attackerWins = Strength(m.Troops, "attack") > Strength(defending, "defense") + (g == null ? d.Level(2) * 100 : 0);
 		var aLost = Losses(m.Troops, attackerWins ? 0.1 : 0.3);
 		var dLost = Losses(defending, attackerWins ? 0.3 : 0.1);
 		var aLeft = new SortedDictionary<(int, int), long>();
@@ -522,10 +540,11 @@ public partial class Server
 		State.AddTroops(aLeft, aLost, -1);
 		m.Troops = State.TroopsNode(aLeft);
 		m.Injured = Half(aLost);
-		State.AddTroops(d.Troops, dLost, -1);
-		State.AddTroops(d.Injured, Half(dLost));
+		State.AddTroops(troops, dLost, -1);
+		if (g == null) State.AddTroops(d.Injured, Half(dLost));
+		else (g.Troops, g.Injured) = (State.TroopsNode(troops), Half(dLost));
 		var loot = new JsonObject();
-		if (attackerWins)
+		if (attackerWins && g == null)
 		{
 			State.Settle(d);
 			double load = Strength(m.Troops, "load");
@@ -544,7 +563,7 @@ public partial class Server
 		var def = Who(d); def["troopsLost"] = dLost; def["troopsLostAmount"] = State.TroopCount(dLost); def["initialTroopsAmount"] = State.TroopCount(defending);
 		def["troopsInjuredAmount"] = State.TroopCount(Half(dLost)); def["troopsKilledAmount"] = State.TroopCount(dLost) - State.TroopCount(Half(dLost));
 		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray(Member(d, defending, dLost));
-		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(d.X, d.Y, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = "Player" };
+		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(m.ToX, m.ToY, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = g == null ? "Player" : "Gathering" };
 		string kind = m.Type == 14 ? "rally" : "attack";
 		foreach (var p in new[] { a, d })
 		{
@@ -555,6 +574,7 @@ public partial class Server
 		Push(d, "onFinishIncomingMarch", IncomingNode(m));
 		Refresh(d, "troops", "injured", "resources");
 		EventPoints(a, d);
+		return attackerWins;
 	}
 
 	/// One side's member of a battle report: who fought with which troops, and what was lost and survived.
@@ -597,11 +617,14 @@ public partial class Server
 			Push(o, "onWonderEnteredProtectedMode", new JsonObject { ["kingName"] = p.Name, ["kingAllianceAcronym"] = State.Alliance(p.AllianceId)?.Acronym ?? "" });
 	}
 
-	void Scout(March m, Player target)
+	/// A castle's scout finds its stores, troops and buildings; a field's (g), the troops gathering there.
+	void Scout(March m, Player target, March g)
 	{
 		var p = m.Owner;
+		target ??= g?.Owner;
 		var scouted = target == null ? new JsonObject { ["id"] = 0, ["name"] = "" } : Who(target);
-		if (target != null)
+		if (g != null) scouted["troops"] = g.Troops.DeepClone();
+		else if (target != null)
 		{
 			State.Settle(target);
 			scouted["resources"] = new JsonObject(Enumerable.Range(1, 5).Select(r => KeyValuePair.Create(r.ToString(), (JsonNode)Math.Floor(target.Res[r]))));
@@ -609,7 +632,7 @@ public partial class Server
 			scouted["troopsInjured"] = State.TroopsNode(target.Injured);
 			scouted["buildings"] = J.Arr(target.Buildings.Where(x => x != null).Select(x => (JsonNode)new JsonObject { ["type"] = x.Type, ["level"] = x.Level }));
 		}
-		var details = new JsonObject { ["scouter"] = Who(p), ["scouted"] = scouted, ["location"] = At(m.ToX, m.ToY, p.K), ["isAntiscout"] = false, ["targetType"] = target != null ? "castle" : "tile" };
+		var details = new JsonObject { ["scouter"] = Who(p), ["scouted"] = scouted, ["location"] = At(m.ToX, m.ToY, p.K), ["isAntiscout"] = false, ["targetType"] = g != null ? "Gathering" : target != null ? "castle" : "tile" };
 		Report(p, "scout", details);
 		if (target == null) return;
 		Report(target, "scout", details);
@@ -671,7 +694,7 @@ public partial class Server
 			["speed"] = J.D(Tables.Section("economy")["gatherPerSecond"], 5), ["gatheringSpeed"] = J.D(Tables.Section("economy")["gatherPerSecond"], 5),
 			["troops"] = m.Troops.DeepClone(), ["hero"] = m.Hero?.DeepClone(), ["userId"] = m.Owner.Id, ["userName"] = m.Owner.Name,
 			["userAllianceId"] = m.Owner.AllianceId, ["userAllianceAcronym"] = State.Alliance(m.Owner.AllianceId)?.Acronym ?? "",
-			["time_left"] = m.Job?.TimeLeft ?? 0, ["real_time"] = m.Job?.RealTime ?? 1,
+			["time_left"] = m.Job?.TimeLeft ?? 0, ["real_time"] = m.Job?.RealTime ?? 1, ["watchtowerLevel"] = m.Owner.Level(13),
 		};
 	}
 
