@@ -218,6 +218,8 @@ public partial class Server
 				if (p.Marches.Count > 0) return J.Err("marches are out");
 				PushTile(p.X, p.Y, new JsonObject { ["emptyTile"] = new JsonObject { ["x"] = p.X, ["y"] = p.Y } });
 				p.X = x; p.Y = y; p.K = y / 1024 * 32 + x / 512;
+				// a castle in a wonder's forest loses its peace shield (as the client drops it after such a teleport)
+				if (Tables.List("wonders").Any(w => System.Math.Sqrt(System.Math.Pow(J.I(w["x"]) - x, 2) + System.Math.Pow(J.I(w["y"]) - y, 2)) < 50)) p.Boosts.Remove("peaceShield");
 				amount = 1;
 				Refresh(p, "user");
 				break;

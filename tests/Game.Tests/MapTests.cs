@@ -507,7 +507,7 @@ namespace ClientTests
 		public void TeleportTheCastleToATappedEmptyTile()
 		{
 			Boot.Start();
-			OpenKingdom();
+			Restart(me => me.Boosts["peaceShield"] = new JsonObject { ["finishAt"] = GameServer.J.Date(System.DateTime.UtcNow.AddHours(1)) });
 			int x = Me.X + 3, y = Me.Y + 1;
 			Tap(x, y);
 			Boot.Shows("terrainTileDetails", "NumberOfTeleportsAvailable: 2");
@@ -532,11 +532,12 @@ namespace ClientTests
 			Click("Go Button");
 			Tap(778, 512);
 			Boot.Shows("wonderForestTileDetails", "NumberOfTeleportsAvailable: [/b][FFFFAAFF]1");
+			Boot.Shows("wonderForestTileDetails", "activeShieldWarning");
 			Click("wonderForestTileDetails/teleportButton");
 			Click("generalModalWithConfirmation/okButton");
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.X == 778, 10));
 			lock (Boot.Server.Sync)
-				Assert.Equal((778, 512, 0), (Me.X, Me.Y, Me.Item("30")));
+				Assert.Equal((778, 512, 0, false), (Me.X, Me.Y, Me.Item("30"), Me.Boosts.ContainsKey("peaceShield")));
 		}
 
 		[Fact]
