@@ -73,6 +73,7 @@ public partial class Server
 		a.Invites.Remove(p.Id);
 		foreach (var other in State.Alliances) { other.Applications.Remove(p.Id); other.Invites.Remove(p.Id); }
 		Refresh(p, "user", "gold");
+		Push(p, "onRefreshAllianceGiftLevel", GiftLevel(a));
 		CheckQuests(p);
 	}
 
@@ -94,10 +95,11 @@ public partial class Server
 		if (a == null) return;
 		int points = J.I(Tables.Config["allianceGifts"]?[giftType.ToString()]?["points"]);
 		a.GiftPoints += points;
-		if (a.GiftPoints >= a.GiftLevel * 100) { a.GiftPoints -= a.GiftLevel * 100; a.GiftLevel++; }
-		var level = new JsonObject { ["level"] = a.GiftLevel, ["points"] = a.GiftPoints, ["pointsRequired"] = a.GiftLevel * 100 };
+		bool up = a.GiftPoints >= a.GiftLevel * 100;
+		if (up) { a.GiftPoints -= a.GiftLevel * 100; a.GiftLevel++; }
 		foreach (var m in MembersOf(a.Id))
 		{
+			if (up) Report(m, "allianceGiftLevel", new JsonObject { ["level"] = a.GiftLevel });
 			var gift = new JsonObject
 			{
 				["id"] = State.NextMessageId(), ["giftType"] = giftType, ["level"] = a.GiftLevel, ["name"] = from.Name, ["points"] = points, ["status"] = "available",
@@ -105,9 +107,11 @@ public partial class Server
 			};
 			m.AllianceGifts.Add(gift);
 			Push(m, "onRefreshAllianceGift", GiftNode(gift));
-			Push(m, "onRefreshAllianceGiftLevel", level);
+			Push(m, "onRefreshAllianceGiftLevel", GiftLevel(a));
 		}
 	}
+
+	static JsonObject GiftLevel(Alliance a) => new() { ["level"] = a.GiftLevel, ["points"] = a.GiftPoints, ["pointsRequired"] = a.GiftLevel * 100 };
 
 	static JsonObject GiftNode(JsonObject g)
 	{

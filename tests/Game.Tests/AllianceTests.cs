@@ -126,6 +126,9 @@ namespace ClientTests
 				Assert.Contains(Me.Id, Boot.Server.State.Alliance(cats).Members);
 				Assert.Equal(gold + 100, Me.Gold);
 			}
+			// The alliance's gift level comes with the join.
+			OpenAlliance();
+			Assert.Contains("allianceGiftLevel: GiftLevel: 1", Show("allianceProfile"));
 		}
 
 		// The HUD's mail button, then a tap on the inbox row of the newest conversation.
@@ -366,10 +369,15 @@ namespace ClientTests
 			Join(bob, a.Id);
 			lock (Boot.Server.Sync)
 			{
+				a.GiftPoints = 90;
 				Boot.Server.GiveAllianceGift(bob.Player, 1);
 				Boot.Server.GiveAllianceGift(bob.Player, 2);
 			}
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.PlayerAllianceGifts.Count == 2, 10));
+			// The first gift's points raise the gift level: every member has the report.
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1 && Game.Instance.AllianceGiftLevel == 2, 10));
+			lock (Boot.Server.Sync)
+				Assert.Equal(2, (int)Me.Reports.Single(r => (string)r["type"] == "allianceGiftLevel")["details"]["level"]);
 			OpenAlliance();
 			Tap("menuHolderGrid/Gifts");
 			UIAllianceGifts window = GameManager.Instance.uiScripts.uiAllianceGifts;
