@@ -318,7 +318,7 @@ public partial class Server
 			default:
 				if (!BoostKeys.TryGetValue(category ?? "", out var boost)) return J.Err("item cannot be used");
 				var until = DateTime.UtcNow.AddSeconds(Scaled(J.D(item["seconds"], 3600)));
-				p.Boosts[boost] = new JsonObject { ["finishAt"] = J.Date(until), ["bonusValue"] = J.D(item["bonusValue"]) };
+				p.Boosts[boost] = new JsonObject { ["finishAt"] = J.Date(until), ["bonusValue"] = J.D(item["bonusValue"]), ["seconds"] = J.D(item["seconds"], 3600) };
 				Schedule((until - DateTime.UtcNow).TotalSeconds, _ =>
 				{
 					if (J.S(p.Boosts[boost]?["finishAt"]) != J.Date(until)) return;

@@ -92,6 +92,7 @@ public partial class Server
 			if (m_Rallies.ContainsKey(p.Id)) return J.Err("rally already started");
 			if (State.TroopCount(troops) <= 0 || !State.HasTroops(p, troops)) return J.Err("March size is bigger than troop(s) capacity");
 			State.AddTroops(p.Troops, troops, -1);
+			DropShield(p, "rally", null);
 			var target = State.Players.FirstOrDefault(o => o.X == x && o.Y == y);
 			var rally = new JsonObject
 			{
@@ -275,7 +276,7 @@ public partial class Server
 			case 11 when ReinforcementsAt(x, y) + count > (wonder ? WonderCapacity(x, y) : J.L(State.Level(16, target.Level(16))?["totalReinforceCapacity"])): return J.Err("March size is bigger than troop capacity: the embassy is full");
 		}
 		if ((type == 1 || type == 4) && target != null && ActiveBoosts(target).ContainsKey("peaceShield")) return J.Err("target is protected by a peace shield");
-		if (type == 1) p.Boosts.Remove("peaceShield");
+		if (type is 1 or 4 or 11 or 13) DropShield(p, type switch { 1 => "attack", 4 => "scout", 11 => "reinforcements", _ => "joinRally" }, type is 1 or 4 ? target?.Name : null);
 		// a scout costs what the watchtower of the target (or of the field's gatherer) asks (the client's price without one: 1,000 silver)
 		if (type == 4 && !State.Pay(p, new JsonObject { ["5"] = J.L(State.Level(13, (target ?? GatheringAt(x, y)?.Owner)?.Level(13) ?? 0)?["totalScout"], 1000) })) return Short("silver");
 		if (type == 7 && (J.Pairs(resources).Sum(r => J.D(r.Value)) <= 0 || !State.Pay(p, resources))) return Short("resources");
@@ -674,6 +675,17 @@ public partial class Server
 			["level"] = level, ["won"] = won, ["firstKill"] = won && p.MonstersKilled == 1, ["items"] = items, ["xp"] = xp, ["troopsSent"] = sent,
 			["troopsLost"] = State.TroopCount(lost), ["powerLost"] = (long)Strength(lost, "power"), ["location"] = At(m.ToX, m.ToY, p.K),
 		});
+	}
+
+	/// A march out of a shielded castle (attack, scout, reinforcement, rally) ends its peace shield, as the client
+	/// drops it; the player has the report, with the shield's length and the player attacked or scouted.
+	void DropShield(Player p, string reason, string defender)
+	{
+		if (ActiveBoosts(p)["peaceShield"] is not JsonObject shield) return;
+		p.Boosts.Remove("peaceShield");
+		var details = new JsonObject { ["shieldDuration"] = J.D(shield["seconds"]), ["reason"] = reason };
+		if (defender != null) details["defenderName"] = defender;
+		Report(p, "shieldDeactivated", details);
 	}
 
 	/// Stores a report for the player and tells them.

@@ -271,6 +271,27 @@ namespace ClientTests
 			Assert.Null(Sent((int)March.Type.Attack));
 		}
 
+		// An attack out of a shielded castle ends the shield (after the player's OK); the report tells why.
+		[Fact]
+		public void AnAttackEndsThePlayersShieldWithAReport()
+		{
+			Boot.Start(0.02);
+			GameServer.Player other = Neighbour(2, 0);
+			Restart(me => me.Boosts["peaceShield"] = new JsonObject { ["finishAt"] = GameServer.J.Date(System.DateTime.UtcNow.AddHours(1)), ["seconds"] = 28800 });
+			Tap(other.X, other.Y);
+			Click("kingdomTileDetails/buttonsForOtherCities/enemy/Attack");
+			SendMaxTroops();
+			Click("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 2, 10));
+			lock (Boot.Server.Sync)
+				Assert.False(Me.Boosts.ContainsKey("peaceShield"));
+			Click("Mail Button");
+			Click("uiMail/reportsTab");
+			Click("Reports/grid/*#2");
+			Boot.Shows("Report Details", "reasonLabel: You attacked " + other.Name);
+			Assert.Contains("infoLabel: Your 8h shield ended", Show("Report Details"));
+		}
+
 		[Fact]
 		public void NoMarchStartsWithoutTroopsOrAFreeMarchSlot()
 		{
