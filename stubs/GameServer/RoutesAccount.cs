@@ -234,9 +234,14 @@ public partial class Server
 			if (referrer == null || p.Referrer != null) return J.Err("Invalid referral code");
 			if (State.Players.Count(o => o.Referrer == code) >= J.I(Tables.Section("economy")["maxReferrals"], 20)) return J.Err("max number of referrals reached");
 			p.Referrer = code;
+			// both have the castle level 1 reward and the report of it (the code's owner as its sender)
 			long gold = J.L(Tables.Config["referralRewards"]?["1"]?["gold"]);
-			referrer.Gold += gold;
-			Refresh(referrer, "gold");
+			foreach (var o in new[] { referrer, p })
+			{
+				o.Gold += gold;
+				Refresh(o, "gold");
+				Report(o, "acceptedInvite", new JsonObject { ["sender"] = ReferralNode(referrer), ["receiver"] = ReferralNode(p), ["castleLevel"] = 1, ["gold"] = gold });
+			}
 			return J.Ok(new JsonObject { ["referrer"] = new JsonObject { ["id"] = referrer.Id, ["name"] = referrer.Name } });
 		});
 		On("city.facebookHandler.getReferrals", (s, b) =>

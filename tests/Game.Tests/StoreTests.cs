@@ -277,7 +277,7 @@ namespace ClientTests
 			Boot.Start();
 			using Device bob = new Device();
 			using Device carol = new Device();
-			long bobGold = bob.Player.Gold;
+			long bobGold = bob.Player.Gold, gold = Me.Gold;
 			SocialTests.Tap("More Button");
 			SocialTests.Tap("uiMoreMenu/contentGrid/Refer A Friend Button");
 			Assert.Contains("/referralCode: " + Game.Instance.ReferralCode, SocialTests.Show("Refer A Friend"));
@@ -288,6 +288,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync) {
 				Assert.Equal(bob.Player.ReferralCode, Me.Referrer);
 				Assert.Equal(bobGold + 100, bob.Player.Gold);
+				Assert.Equal(gold + 100, Me.Gold);
 			}
 
 			carol.Request("city.facebookHandler.setReferrer", new JsonObject { ["referralCode"] = Game.Instance.ReferralCode });
@@ -295,6 +296,13 @@ namespace ClientTests
 			Assert.Contains("/grid/" + carol.Id + "/playerName: " + carol.Player.Name, SocialTests.Show("Referrals"));
 			SocialTests.Tap("Referrals/grid/*/mailButton");
 			Assert.Contains("/playerNameInput/Label: " + carol.Player.Name, SocialTests.Show("Compose"));
+			// Both sides of a code have the report of it (carol's is listed first).
+			SocialTests.Tap("Mail Button");
+			SocialTests.Tap("uiMail/reportsTab");
+			SocialTests.Tap("Reports/grid/*#2");
+			Boot.Shows("Report Details", "infoLabel: You joined " + bob.Player.Name + ": 100 gold");
+			lock (Boot.Server.Sync)
+				Assert.Equal("acceptedInvite", (string)bob.Player.Reports.Single()["type"]);
 		}
 
 		[Fact]
