@@ -366,7 +366,10 @@ public partial class Server
 			stock["amount"] = J.I(stock["amount"]) - 1;
 			var def = Tables.Config["supplies"]?[id.ToString()];
 			long finishAt = J.Unix(DateTime.UtcNow.AddSeconds(Scaled(J.D(def?["levels"]?[level.ToString()]?["duration"], J.D(def?["duration"], 3600)))));
-			p.Supplies.Add(new JsonObject { ["id"] = id, ["level"] = level, ["amount"] = 1, ["slot"] = slot, ["finishAt"] = finishAt });
+			var equipped = new JsonObject { ["id"] = id, ["level"] = level, ["amount"] = 1, ["slot"] = slot, ["finishAt"] = finishAt };
+			p.Supplies.Add(equipped);
+			// when its time is up the supply is gone, and the player has the report
+			Schedule(finishAt - J.Unix(DateTime.UtcNow), _ => { if (p.Supplies.Remove(equipped)) Report(p, "supplyExpired", new JsonObject { ["id"] = id, ["level"] = level }); });
 			p.Supplies.RemoveAll(x => J.I(x["slot"]) == 0 && J.I(x["amount"]) <= 0);
 			return J.Ok(new JsonObject { ["finishAt"] = finishAt });
 		});

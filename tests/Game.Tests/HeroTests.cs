@@ -117,7 +117,7 @@ namespace ClientTests
 		[Fact]
 		public void EquipUpgradeAndRemoveHeroSuppliesFromTheProfile()
 		{
-			Boot.Start();
+			Boot.Start(0.01);
 			Tap("Profile Button");
 			Tap("suppliesVisualParent/Supply 1");
 			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/quickEquipButton");

@@ -195,6 +195,23 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.mail.gameObject.activeSelf, 10));
 		}
 
+		// A supply put on the hero runs out after its time; the report names it.
+		[Fact]
+		public void ASupplyThatRanOutIsReported()
+		{
+			Start();
+			Tap("Profile Button");
+			Tap("suppliesVisualParent/Supply 1");
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/quickEquipButton");
+			Tap("uiEquipSuppliesConfirmation/Continue Button");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 10));
+			Assert.False(Mine(p => p.Supplies.Any(x => (int)x["slot"] == 1)));
+			Tap("Mail Button");
+			Tap("uiMail/reportsTab");
+			Tap("Reports/grid/*");
+			Boot.Shows("Report Details", "infoLabel: SupplyItem1 level 1 expired on");
+		}
+
 		[Fact]
 		public void BlockAPlayerFromChatThenUnblockFromTheBlockedList()
 		{
