@@ -91,6 +91,25 @@ namespace Host
 			header.gameObject.AddComponent<UIWidget>();
 			header.countryFlag = null;
 			header.avatar = null;
+			// Its other pages, opened from the profile's menu: the members by power, and the members to reinforce (a row's
+			// button sends reinforcements to the member's castle).
+			UIMembersStats stats = Child(members.viewHolder.transform, "Member Stats").AddComponent<UIMembersStats>();
+			UIMemberReinforceView reinforce = Child(members.viewHolder.transform, "Reinforce").AddComponent<UIMemberReinforceView>();
+			members.MembersStats = stats.gameObject;
+			members.ReinforceView = reinforce.gameObject;
+			foreach ((GameObject page, GameObject rowPrefab, GameObject headerPrefab, UIGrid grid) in new[] { (stats.gameObject, stats.rowPrefab, stats.headerPrefab, stats.grid), (reinforce.gameObject, reinforce.rowPrefab, reinforce.headerPrefab, reinforce.grid) }) {
+				page.SetActive(false);
+				grid.gameObject.SetActive(true);
+				rowPrefab.AddComponent<UIWidget>();
+				UIMemberStatsItem pageHeader = headerPrefab.AddComponent<UIWidget>().gameObject.AddComponent<UIMemberStatsItem>();
+				pageHeader.countryFlag = null;
+				pageHeader.avatar = null;
+			}
+			UIMemberStatsItem reinforceRow = reinforce.rowPrefab.AddComponent<UIMemberStatsItem>();
+			reinforceRow.button.gameObject.SetActive(true);
+			reinforceRow.buttonLabel.transform.SetParent(reinforceRow.button.transform, false);
+			WindowButton(ButtonTo(menu, "Member Stats", members, "SetMemberStatsView"), gm.uiWindows.allianceMembersViews);
+			WindowButton(ButtonTo(menu, "Reinforce", members, "SetReinforceView"), gm.uiWindows.allianceMembersViews);
 			UIManageAllianceMemberModal manageMember = gm.uiModals.manageAllianceMemberModal;
 			Wired(manageMember.goToButton, manageMember, "GoToUser");
 			Wired(manageMember.giftButton, manageMember, "GiftUser");

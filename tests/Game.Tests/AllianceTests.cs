@@ -256,6 +256,15 @@ namespace ClientTests
 			string list = Boot.Shows("uiMembersView/grid", "nameLabel: " + carl.Player.Name);
 			Assert.Contains("nameLabel: " + bob.Player.Name, list);
 			Assert.Contains("nameLabel: Rank 1 - ", list);
+			// The members by power; the members to reinforce, whose row's button opens the reinforcement modal.
+			OpenAlliance();
+			Tap("menuHolderGrid/Member Stats");
+			Boot.Shows("Member Stats/grid", "nameLabel: " + carl.Player.Name);
+			OpenAlliance();
+			Tap("menuHolderGrid/Reinforce");
+			UIMemberReinforceView reinforce = GameManager.Instance.uiWindows.allianceMembersViews.GetComponent<UIMemberManager>().ReinforceView.GetComponent<UIMemberReinforceView>();
+			Tap(RowsShown<UIMemberStatsItem>(reinforce.grid, rows => rows.Any(r => r.allianceMember?.UserId == bob.Id)).Single(r => r.allianceMember?.UserId == bob.Id).button);
+			Assert.True(GameManager.Instance.uiModals.reinforceStatusModal.gameObject.activeSelf);
 
 			ManageMember(bob.Id);
 			Tap("manageAllianceMemberModal/promoteOrDemoteButton");
