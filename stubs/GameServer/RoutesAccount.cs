@@ -234,14 +234,7 @@ public partial class Server
 			if (referrer == null || p.Referrer != null) return J.Err("Invalid referral code");
 			if (State.Players.Count(o => o.Referrer == code) >= J.I(Tables.Section("economy")["maxReferrals"], 20)) return J.Err("max number of referrals reached");
 			p.Referrer = code;
-			// both have the castle level 1 reward and the report of it (the code's owner as its sender)
-			long gold = J.L(Tables.Config["referralRewards"]?["1"]?["gold"]);
-			foreach (var o in new[] { referrer, p })
-			{
-				o.Gold += gold;
-				Refresh(o, "gold");
-				Report(o, "acceptedInvite", new JsonObject { ["sender"] = ReferralNode(referrer), ["receiver"] = ReferralNode(p), ["castleLevel"] = 1, ["gold"] = gold });
-			}
+			ReferralReward(p, 1);
 			return J.Ok(new JsonObject { ["referrer"] = new JsonObject { ["id"] = referrer.Id, ["name"] = referrer.Name } });
 		});
 		On("city.facebookHandler.getReferrals", (s, b) =>
@@ -278,6 +271,21 @@ public partial class Server
 	}
 
 	// A player as the referral windows show him: name, alliance acronym and castle level.
+	/// The referral reward of a castle level (referralRewards, level 1 when the code is entered): the code's owner and the
+	/// player who entered it have its gold and the report of it (the code's owner as its sender).
+	void ReferralReward(Player referred, int level)
+	{
+		var referrer = State.Players.FirstOrDefault(o => o.ReferralCode == referred.Referrer);
+		if (referrer == null || Tables.Config["referralRewards"]?[level.ToString()] is not JsonObject reward) return;
+		long gold = J.L(reward["gold"]);
+		foreach (var o in new[] { referrer, referred })
+		{
+			o.Gold += gold;
+			Refresh(o, "gold");
+			Report(o, "acceptedInvite", new JsonObject { ["sender"] = ReferralNode(referrer), ["receiver"] = ReferralNode(referred), ["castleLevel"] = level, ["gold"] = gold });
+		}
+	}
+
 	JsonObject ReferralNode(Player o) => new JsonObject { ["id"] = o.Id, ["name"] = o.Name, ["allianceAcronym"] = State.Alliance(o.AllianceId)?.Acronym ?? "", ["castle"] = new JsonObject { ["level"] = o.Castle?.Level ?? 1 } };
 
 	JsonArray GoldSent(Player p) => J.Arr(p.FbGoldSent.Where(x => x.Value > DateTime.UtcNow).Select(x => (JsonNode)new JsonObject { ["receiverId"] = x.Key, ["timeLeft"] = (int)(x.Value - DateTime.UtcNow).TotalSeconds }));

@@ -444,6 +444,7 @@ public partial class Server
 		p.Buildings[tile] = new Bld { Type = type, Level = level };
 		foreach (var r in J.Pairs(State.Level(type, level)?["rewards"]))
 			if (r.Key == "gold") p.Gold += J.L(r.Value);
+		if (type == 1 && p.Referrer != null) ReferralReward(p, level);
 	}
 
 	void FinishUpgrade(Player p, int slot, Job j)

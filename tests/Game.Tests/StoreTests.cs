@@ -292,14 +292,22 @@ namespace ClientTests
 			}
 
 			carol.Request("city.facebookHandler.setReferrer", new JsonObject { ["referralCode"] = Game.Instance.ReferralCode });
+			// A castle level with a reward (level 2) gives it to both.
+			lock (Boot.Server.Sync)
+				(carol.Player.Buildings[0].Level, gold) = (1, Me.Gold);
+			carol.Request("city.cityHandler.instantBuild", new JsonObject { ["tile_id"] = 0, ["type_id"] = 1 });
+			lock (Boot.Server.Sync) {
+				Assert.Equal(gold + 50, Me.Gold);
+				Assert.Equal(2, (int)Me.Reports.First()["details"]["castleLevel"]);
+			}
 			SocialTests.Tap("Refer A Friend/Referrals Button");
 			Assert.Contains("/grid/" + carol.Id + "/playerName: " + carol.Player.Name, SocialTests.Show("Referrals"));
 			SocialTests.Tap("Referrals/grid/*/mailButton");
 			Assert.Contains("/playerNameInput/Label: " + carol.Player.Name, SocialTests.Show("Compose"));
-			// Both sides of a code have the report of it (carol's is listed first).
+			// Both sides of a code have the report of it (carol's two are listed first).
 			SocialTests.Tap("Mail Button");
 			SocialTests.Tap("uiMail/reportsTab");
-			SocialTests.Tap("Reports/grid/*#2");
+			SocialTests.Tap("Reports/grid/*#3");
 			Boot.Shows("Report Details", "infoLabel: You joined " + bob.Player.Name + ": 100 gold");
 			lock (Boot.Server.Sync)
 				Assert.Equal("acceptedInvite", (string)bob.Player.Reports.Single()["type"]);
