@@ -282,7 +282,7 @@ public partial class Server
 		if (type == 9) { p.Stamina -= 2000; Refresh(p, "stamina"); }
 		State.AddTroops(p.Troops, troops, -1);
 		var march = NewMarch(p, type, x, y, troops, resources);
-		if (useHero && p.Marches.All(m => m.Hero == null)) march.Hero = new JsonObject { ["level"] = p.HeroLevel };
+		if (useHero && p.Marches.All(m => m.Hero == null)) { march.Hero = new JsonObject { ["level"] = p.HeroLevel }; Refresh(p, "hero"); }
 		Refresh(p, "troops", "resources");
 		return J.Ok(new JsonObject { ["march"] = march.Node(this) });
 	}
@@ -446,6 +446,7 @@ public partial class Server
 			State.AddTroops(p.Injured, m.Injured);
 			PushMarch(m);
 			Refresh(p, "troops", "injured", "resources", "power");
+			if (m.Hero != null) Refresh(p, "hero");
 		});
 		PushMarch(m);
 	}

@@ -199,18 +199,19 @@ namespace ClientTests
 			}
 		}
 
-		// A march preset: amounts typed into the troop selector's rows, saved, read back after the game starts again,
+		// A march preset: amounts typed into the troop selector's rows and the lord, saved, read back after a new start,
 		// then loaded into a march by the selector's preset button.
 		[Fact]
 		public void SaveAMarchPresetAndLoadItIntoAMarch()
 		{
-			Boot.Start();
+			Boot.Start(0.1);
 			Tap("Profile Button");
 			Tap("User Profile/Presets Button");
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
 			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "120");
 			Boot.Type("uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel", "30");
 			Assert.Contains("marchSizeLabel: 150 / 2,500", Show("uiSelectMarchTroops"));
+			Tap("uiSelectMarchTroops/lordSelectorHolder");
 			Tap("uiSelectMarchTroops/savePresetButton");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 10));
 			Boot.Answered();
@@ -235,6 +236,9 @@ namespace ClientTests
 			Tap("marchPresetHolder/Grid/presetButton(Clone)#1");
 			Assert.Contains("availableNrOfSoldiersLabel: 380", Show("uiSelectMarchTroops/grid/8_1"));
 			Assert.Contains("marchSizeLabel: 150", Show("uiSelectMarchTroops"));
+			// The preset takes the lord along: he marches.
+			Tap("uiSelectMarchTroops/startMarchButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.Status == Hero.HeroStatus.InMarch, 10));
 		}
 
 		// With no troops chosen the selector's save button stays off, so no empty preset is sent.
