@@ -231,6 +231,12 @@ namespace Host
 			received.listItemPrefab.AddComponent<UIWidget>();
 			received.listItemPrefab.AddComponent<UIDisplayAmountItem>();
 			ModalButton(received.transform, "Close Button", received.gameObject, UIModalButton.ModalAction.Hide);
+			// The equipment an opened chest gave, as the supplies.
+			EquipmentItemsReceivedModal pieces = gm.uiModals.equipmentItemsReceivedModal;
+			pieces.itemsGrid.gameObject.SetActive(true);
+			pieces.listItemPrefab.AddComponent<UIWidget>();
+			pieces.listItemPrefab.AddComponent<UIDisplayAmountItem>();
+			ModalButton(pieces.transform, "Close Button", pieces.gameObject, UIModalButton.ModalAction.Hide);
 			// The profile's preset shortcuts, and its presets button opening the presets window: a row a hero preset
 			// (its own equipment slots, skills, save, equip and reset buttons), then the march presets.
 			UIPresetsHolder shortcuts = Child(profile.transform, "Presets").AddComponent<UIPresetsHolder>();

@@ -113,6 +113,20 @@ namespace ClientTests
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.heroHandler.upgradeEquipment");
 		}
 
+		// An equipment chest used from my items lists the pieces it gave, until its close button.
+		[Fact]
+		public void AnEquipmentChestListsThePiecesItGave()
+		{
+			GameManager gm = Boot.Start(setUp: s => s.Tables.Start["items"]["81"] = 1);
+			Tap("Items Button");
+			Tap("My Items - Tab Content/Treasures Button");
+			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
+			Boot.Shows("equipmentItemsReceivedModal/itemsGrid", "label: Equipment_boots1");
+			Assert.Equal(4, Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.Count);
+			Tap("equipmentItemsReceivedModal/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !gm.uiModals.equipmentItemsReceivedModal.gameObject.activeInHierarchy, 10));
+		}
+
 		// The profile's supply slot opens its supplies: equip one, upgrade the stock from its details, then take it off.
 		[Fact]
 		public void EquipUpgradeAndRemoveHeroSuppliesFromTheProfile()
