@@ -351,6 +351,7 @@ public partial class Server
 			["tutorialTypes"] = new JsonArray(),
 			["onboardingType"] = p.OnboardingType,
 			["shouldShowRateMyApp"] = p.RatedApp != "yes" && p.RatedApp != "no",
+			["shouldShowFacebookLike"] = !p.LikedPage,
 			["referralCode"] = p.ReferralCode,
 			["counters"] = new JsonObject { ["troopsKilled"] = p.TroopsKilled, ["monstersKilled"] = p.MonstersKilled },
 			["boosts"] = ActiveBoosts(p),

@@ -102,6 +102,7 @@ public partial class Server
 			var rewards = Tables.List("dailyRewards");
 			var reward = rewards[(p.DaysInARow - 1) % Math.Max(1, rewards.Count)];
 			int times = 1 + (J.B(b["videoAd"]) ? 1 : 0) + (J.B(b["facebookLike"]) ? 1 : 0);
+			p.LikedPage |= J.B(b["facebookLike"]);
 			string item = J.S(reward?["itemId"]);
 			if (item != null) p.Items[item] = p.Item(item) + J.I(reward["amount"], 1) * times;
 			p.Gold += J.L(reward?["gold"]) * times;

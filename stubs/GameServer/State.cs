@@ -33,7 +33,7 @@ public class Player
 	public readonly HashSet<int> QuestsCollected = new(), QuestsNotified = new();
 	public JsonArray DailyQuests = new(), AllianceQuests = new(), VipQuests = new();
 	public int BookmarkCapacity = 5, AllianceId, AllianceRank, AlliancePoints, HelpPoints;
-	public bool EverInAlliance;
+	public bool EverInAlliance, LikedPage;
 	public long TroopsKilled, MonstersKilled, ResourcesGathered;
 	public JsonObject PushSettings = new(), Boosts = new();
 	public readonly List<(string Sender, DateTime SentOn)> FbGoldReceived = new();

@@ -242,7 +242,7 @@ namespace ClientTests
 			GameManager gm = StartAsANewPlayer();
 			UIDailyRewardsModal modal = gm.uiScripts.uiDailyRewardsModal;
 			Boot.Shows("uiDailyRewardsModal", "Day: 1/dayLabel: Day 1");
-			Click("twoButtons/Video Ad Button");
+			Click("threeButtons/Video Ad Button");
 			Assert.False(PlayerPrefs.HasKey(VideoAdHandler.videoDailyKey));
 			lock (Boot.Server.Sync)
 				Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.cityHandler.collectDailyBonus");
@@ -250,7 +250,7 @@ namespace ClientTests
 			long gold;
 			lock (Boot.Server.Sync)
 				gold = Me.Gold;
-			Click("twoButtons/Collect Button");
+			Click("threeButtons/Collect Button");
 			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.isDailyBonusAvailable, 10));
 			lock (Boot.Server.Sync)
 			{
@@ -259,6 +259,24 @@ namespace ClientTests
 			}
 			Assert.False(modal.collectButton.isEnabled);
 			Assert.True(PlayerLoop.RunUntil(() => !modal.gameObject.activeInHierarchy, 10));
+		}
+
+		// The like button opens the game's page; back in the game (a new start), the reward is collected twice over,
+		// and the button no longer shows.
+		[Fact]
+		public void LikingThePageDoublesTheDailyReward()
+		{
+			StartAsANewPlayer();
+			long gold;
+			lock (Boot.Server.Sync)
+				gold = Me.Gold;
+			Click("threeButtons/Like Button");
+			Boot.Relaunch();
+			Assert.True(PlayerLoop.RunUntil(() => !Game.Instance.isDailyBonusAvailable, 10));
+			lock (Boot.Server.Sync)
+				Assert.Equal(gold + 10, Me.Gold);
+			Boot.Relaunch();
+			Assert.False(GameManager.shouldShowFacebookLike);
 		}
 
 		[Fact]
