@@ -255,6 +255,28 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.Status == Hero.HeroStatus.InMarch, 10));
 		}
 
+		// A saved march preset is reset from its selector with the reset item, which frees the slot.
+		[Fact]
+		public void AMarchPresetIsResetWithTheResetItem()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "100");
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Boot.Answered();
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Tap("uiSelectMarchTroops/resetPresetButton");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.MarchPresets.Count == 0, 10));
+			lock (Boot.Server.Sync)
+			{
+				Assert.Null(Me.Presets["march"]["1"]);
+				Assert.Equal(0, Me.Item("93"));
+			}
+		}
+
 		// With no troops chosen the selector's save button stays off, so no empty preset is sent.
 		[Fact]
 		public void AMarchPresetWithoutTroopsCannotBeSaved()
