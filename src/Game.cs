@@ -862,6 +862,7 @@ public class Game
         HeroPresets.SkillsPresetDefinition.LocalSkillsPresets.Clear();
         HeroPresets.AvailableSkillsPresets.Clear();
         HeroPresets.AvailableEquipmentPresets.Clear();
+        MarchPresets.Clear();
         
         User = null;
         

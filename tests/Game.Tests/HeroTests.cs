@@ -255,7 +255,8 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.Status == Hero.HeroStatus.InMarch, 10));
 		}
 
-		// A saved march preset is reset from its selector with the reset item, which frees the slot.
+		// A saved march preset is reset from its selector with the reset item, which frees the slot; one reset elsewhere
+		// is gone at the next start.
 		[Fact]
 		public void AMarchPresetIsResetWithTheResetItem()
 		{
@@ -275,6 +276,15 @@ namespace ClientTests
 				Assert.Null(Me.Presets["march"]["1"]);
 				Assert.Equal(0, Me.Item("93"));
 			}
+			// Saved again, then reset on another device of the account: the next start has the slot free.
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "100");
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Boot.Answered();
+			lock (Boot.Server.Sync)
+				((System.Text.Json.Nodes.JsonObject)Me.Presets["march"]).Remove("1");
+			Boot.Relaunch();
+			Assert.Empty(Game.Instance.MarchPresets);
 		}
 
 		// With no troops chosen the selector's save button stays off, so no empty preset is sent.
