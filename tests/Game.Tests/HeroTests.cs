@@ -113,6 +113,20 @@ namespace ClientTests
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.heroHandler.upgradeEquipment");
 		}
 
+		// An equipment chest used from my items lists the pieces it gave, until its close button.
+		[Fact]
+		public void AnEquipmentChestListsThePiecesItGave()
+		{
+			GameManager gm = Boot.Start(setUp: s => s.Tables.Start["items"]["81"] = 1);
+			Tap("Items Button");
+			Tap("My Items - Tab Content/Treasures Button");
+			Tap("My Items - Tab Content/5. Treasures/Grid/Item(Clone)#1/useButton");
+			Boot.Shows("equipmentItemsReceivedModal/itemsGrid", "label: Equipment_boots1");
+			Assert.Equal(4, Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.Count);
+			Tap("equipmentItemsReceivedModal/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !gm.uiModals.equipmentItemsReceivedModal.gameObject.activeInHierarchy, 10));
+		}
+
 		// The profile's supply slot opens its supplies: equip one, upgrade the stock from its details, then take it off.
 		[Fact]
 		public void EquipUpgradeAndRemoveHeroSuppliesFromTheProfile()
@@ -199,18 +213,19 @@ namespace ClientTests
 			}
 		}
 
-		// A march preset: amounts typed into the troop selector's rows, saved, read back after the game starts again,
+		// A march preset: amounts typed into the troop selector's rows and the lord, saved, read back after a new start,
 		// then loaded into a march by the selector's preset button.
 		[Fact]
 		public void SaveAMarchPresetAndLoadItIntoAMarch()
 		{
-			Boot.Start();
+			Boot.Start(0.1);
 			Tap("Profile Button");
 			Tap("User Profile/Presets Button");
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
 			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "120");
 			Boot.Type("uiSelectMarchTroops/grid/8_2/selectedNrOfSoldiersLabel", "30");
 			Assert.Contains("marchSizeLabel: 150 / 2,500", Show("uiSelectMarchTroops"));
+			Tap("uiSelectMarchTroops/lordSelectorHolder");
 			Tap("uiSelectMarchTroops/savePresetButton");
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.presetsHandler.save"), 10));
 			Boot.Answered();
@@ -235,6 +250,41 @@ namespace ClientTests
 			Tap("marchPresetHolder/Grid/presetButton(Clone)#1");
 			Assert.Contains("availableNrOfSoldiersLabel: 380", Show("uiSelectMarchTroops/grid/8_1"));
 			Assert.Contains("marchSizeLabel: 150", Show("uiSelectMarchTroops"));
+			// The preset takes the lord along: he marches.
+			Tap("uiSelectMarchTroops/startMarchButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroHandler.Hero.Status == Hero.HeroStatus.InMarch, 10));
+		}
+
+		// A saved march preset is reset from its selector with the reset item, which frees the slot; one reset elsewhere
+		// is gone at the next start.
+		[Fact]
+		public void AMarchPresetIsResetWithTheResetItem()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("User Profile/Presets Button");
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "100");
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Boot.Answered();
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Tap("uiSelectMarchTroops/resetPresetButton");
+			Tap("generalModalWithConfirmation/okButton");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.MarchPresets.Count == 0, 10));
+			lock (Boot.Server.Sync)
+			{
+				Assert.Null(Me.Presets["march"]["1"]);
+				Assert.Equal(0, Me.Item("93"));
+			}
+			// Saved again, then reset on another device of the account: the next start has the slot free.
+			Tap("March Presets/Grid/marchPreset(Clone)#1");
+			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "100");
+			Tap("uiSelectMarchTroops/savePresetButton");
+			Boot.Answered();
+			lock (Boot.Server.Sync)
+				((System.Text.Json.Nodes.JsonObject)Me.Presets["march"]).Remove("1");
+			Boot.Relaunch();
+			Assert.Empty(Game.Instance.MarchPresets);
 		}
 
 		// With no troops chosen the selector's save button stays off, so no empty preset is sent.
