@@ -10,7 +10,7 @@ namespace Host
 		// The alliance windows, opened from the HUD's alliance button: the join window (its list with the search and
 		// the create form), the profile with its menu (members, manage, gifts, store, help, trade, mail all, leave),
 		// the member and rank modals, the manage window with its invites and recruitment pages (the flag modal is the
-		// social scene's); a castle's invite button and the invitation buttons of a conversation; the marketplace's member list and the
+		// social scene's); the invitation buttons of a conversation; the marketplace's member list and the
 		// send-resources window with one selector per resource.
 		static void Alliance(GameManager gm)
 		{
@@ -169,9 +169,7 @@ namespace Host
 				gm.uiWindows.allianceManagementWindows, gifts.GetComponent<UIPanel>(), storeWindow.GetComponent<UIPanel>(), gm.uiWindows.helpRequests })
 				Child(window.transform, "Back").AddComponent<UIWindowButton>().action = UIWindowButton.Action.GoBack;
 
-			// A castle's invite button; a conversation's invitation buttons.
-			KingdomTileDetailsWindow castle = gm.uiModals.kingdomTileDetails.GetComponent<KingdomTileDetailsWindow>();
-			ButtonTo(castle.buttonsForOtherCities.transform, "Invite", castle, "InviteInAlliance");
+			// A conversation's invitation buttons.
 			UIConversation conversation = gm.uiScripts.uiConversation;
 			ButtonTo(conversation.invitationButtonsArea.transform, "Accept", conversation, "AcceptAllianceInvite");
 			ButtonTo(conversation.invitationButtonsArea.transform, "Reject", conversation, "RejectAllianceInvite");

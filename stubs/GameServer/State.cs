@@ -313,7 +313,7 @@ public class State
 	public JsonObject CastleTile(Player p) => new()
 	{
 		["id"] = p.Id, ["x"] = p.X, ["y"] = p.Y, ["k"] = p.K, ["name"] = p.Name, ["power"] = Power(p), ["level"] = p.Castle?.Level ?? 1,
-		["allianceId"] = p.AllianceId, ["allianceAcronym"] = Alliance(p.AllianceId)?.Acronym ?? "", ["countryCode"] = p.CountryCode,
+		["allianceId"] = p.AllianceId, ["allianceAcronym"] = Alliance(p.AllianceId)?.Acronym ?? "", ["allianceName"] = Alliance(p.AllianceId)?.Name ?? "", ["countryCode"] = p.CountryCode,
 		["side"] = p.Side, ["avatarId"] = p.AvatarId, ["kills"] = p.TroopsKilled, ["castleState"] = 0, ["watchtowerLevel"] = p.Level(13),
 	};
 

@@ -196,7 +196,7 @@ namespace ClientTests
 			MapTests.OpenKingdom();
 			foreach (Device invited in new[] { cid, dan }) {
 				MapTests.Tap(invited.Player.X, invited.Player.Y);
-				Tap("buttonsForOtherCities/Invite");
+				Tap("twoButtonsContainer/Invite");
 			}
 			Assert.Equal(new[] { cid.Id, dan.Id }, Alliance(a.Id).Invites);
 			foreach (Device applicant in new[] { ann, ben })

@@ -52,12 +52,13 @@ namespace ClientTests
 
 		internal static void Click(string path) => Boot.Tap(path);
 
-		// The ally's castle tapped, its reinforce button: the status modal shows the ally's embassy.
+		// The ally's castle tapped (its alliance named, no invite), its reinforce button: the status modal shows the ally's embassy.
 		static string ReinforceStatus(GameServer.Player other, string shows = "")
 		{
 			if (GameManager.inCityView)
 				MapTests.OpenKingdom();
 			MapTests.Tap(other.X, other.Y);
+			Assert.DoesNotContain("Invite", Boot.Shows("kingdomTileDetails", "Alliance: [/b][FFFFAAFF]<WLF>Wolves"));
 			Click("kingdomTileDetails/buttonsForOtherCities/ally/Reinforce");
 			return Boot.Shows("reinforceStatusModal", shows);
 		}
