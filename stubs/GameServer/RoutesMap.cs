@@ -565,7 +565,7 @@ public partial class Server
 		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray(Member(d, defending, dLost));
 		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(m.ToX, m.ToY, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = g == null ? "Player" : "Gathering" };
 		string kind = m.Type == 14 ? "rally" : "attack";
-		foreach (var p in new[] { a, d })
+		foreach (var p in new[] { a, d }.Concat((m.Info?["members"] as JsonArray ?? new JsonArray()).Select(x => State.Find(J.I(x["player"]?["id"])))).Distinct())     // a rally's members too
 		{
 			Report(p, kind, details);
 			Push(p, "onFinishAttack", new JsonObject { ["winner"] = details["winner"]!.DeepClone(), ["attacker"] = att.DeepClone(), ["defender"] = def.DeepClone() });

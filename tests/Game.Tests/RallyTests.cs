@@ -193,10 +193,10 @@ namespace ClientTests
 		}
 
 		// The ally's device starts a rally on the enemy: the player hears of it.
-		static uint AllyRally(Device bob, GameServer.Player enemy)
+		static uint AllyRally(Device bob, GameServer.Player enemy, int minutes = 480)
 		{
 			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } };
-			Assert.Equal(200, (int)bob.Request("city.cityHandler.startRally", new JsonObject { ["minutes"] = 480, ["troops"] = troops, ["x"] = enemy.X, ["y"] = enemy.Y })["code"]);
+			Assert.Equal(200, (int)bob.Request("city.cityHandler.startRally", new JsonObject { ["minutes"] = minutes, ["troops"] = troops, ["x"] = enemy.X, ["y"] = enemy.Y })["code"]);
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey((uint)bob.Id), 10));
 			return (uint)bob.Id;
 		}
@@ -217,13 +217,13 @@ namespace ClientTests
 		}
 
 		// C10: the alliance's rallies (alliance profile → war rallies), the ally's rally, its free slot's join, confirm, the
-		// troops: they march to the rally's owner and join it.
+		// troops: they march to the rally's owner and join it; when the rally has fought, the player has its report too.
 		[Fact]
 		public void JoinAnAllysRally()
 		{
-			Boot.Start();
+			Boot.Start(0.002);
 			using Device bob = Ally();
-			uint id = AllyRally(bob, Enemy());
+			uint id = AllyRally(bob, Enemy(), 60);
 			Click("Alliance Button");
 			Click("Offensive Rallies");
 			Boot.Shows("War Rallies", "<WLF>" + bob.Player.Name);
@@ -237,6 +237,7 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies[id].Members.ContainsKey((uint)Game.Instance.User.Id), 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal(bob.Player.X, (int)Boot.Server.Requests.Last(r => r.Route == "city.cityHandler.startMarch").Body["finishCoordinateX"]);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 15));
 		}
 
 		// J1, C9 on the wonder: the kingdom map's go-to window at the wonder's coordinates, the wonder tapped, its rally button, five minutes, the
