@@ -672,7 +672,7 @@ public partial class Server
 		Report(p, "monsterAttack", new JsonObject
 		{
 			["level"] = level, ["won"] = won, ["firstKill"] = won && p.MonstersKilled == 1, ["items"] = items, ["xp"] = xp, ["troopsSent"] = sent,
-			["troopsLost"] = State.TroopCount(lost), ["powerLost"] = (long)Strength(lost, "power"), ["location"] = At(m.ToX, m.ToY, p.K),
+			["troopsLost"] = State.TroopCount(lost), ["powerLost"] = (long)Strength(lost, "power"), ["location"] = At(m.ToX % 512, m.ToY % 1024, p.K),
 		});
 	}
 

@@ -335,6 +335,11 @@ namespace ClientTests
 			Assert.DoesNotContain("StaminaCost", Boot.Shows("uiSelectMarchTroops", "StartMarchAttack"));
 			Click("uiSelectMarchTroops/Back");
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.uiWindows.marchTroopSelector.gameObject.activeSelf, 10));
+			// The monster's report names where it stood, in the kingdom's coordinates.
+			Click("Mail Button");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.Instance.uiScripts.uiMail.reportMessages.Count == 1, 10));
+			Click("Reports/grid/*#1");
+			Boot.Shows("Report Details", "monsterLocation: X: " + (Me.X + 2 - 512) + "  Y: " + Me.Y);
 		}
 
 		[Fact]
