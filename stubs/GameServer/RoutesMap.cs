@@ -608,7 +608,14 @@ public partial class Server
 		Kings[p.K] = p;
 		if (!Titles.TryGetValue(p.K, out var titles)) Titles[p.K] = titles = new();
 		titles[1] = p.Id;                                                            // title 1 is the king's
-		m_WonderProtected[p.K] = DateTime.UtcNow.AddSeconds(Scaled(J.D(Tables.Section("economy")["wonderProtectionSeconds"], 86400)));
+		double protection = Scaled(J.D(Tables.Section("economy")["wonderProtectionSeconds"], 86400));
+		m_WonderProtected[p.K] = DateTime.UtcNow.AddSeconds(protection);
+		int x = m.ToX, y = m.ToY;
+		Schedule(protection, _ =>     // the protection ends: the wonder is contested again, on the map and in the kingdom's notices
+		{
+			if (Wonder(x, y) is { } w) PushTile(x, y, new JsonObject { ["wonder"] = WonderNode(w) });
+			foreach (var o in State.Players.Where(o => o.K == p.K)) Push(o, "onWonderEnteredContestedMode", new JsonObject());
+		});
 		Refresh(p, "user");
 		if (Wonder(m.ToX, m.ToY) is { } w) PushTile(m.ToX, m.ToY, new JsonObject { ["wonder"] = WonderNode(w) });
 		var att = Who(p); att["members"] = Members(m, new JsonObject());

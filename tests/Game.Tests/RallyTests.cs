@@ -288,6 +288,18 @@ namespace ClientTests
 			Assert.Empty(Game.Instance.ActiveReinforcements);
 		}
 
+		// J1: the wonder's protection ends: the kingdom is told, and its window shows it contested again.
+		[Fact]
+		public void TheWonderIsContestedAgainWhenItsProtectionEnds()
+		{
+			Boot.Start(setUp: s => s.Tables.Section("economy")["wonderProtectionSeconds"] = 3000);
+			using Device bob = Ally();
+			TakeTheWonder();
+			Boot.Shows("_UINotification", I2.Loc.ScriptLocalization.NotificationWonderContestedTitle);
+			MapTests.Tap(768, 512);
+			Boot.Shows("Wonder Tile Details", "statusLabel: " + I2.Loc.ScriptLocalization.WonderStatusContestedNoTimer);
+		}
+
 		// C7: an ally stations troops with the player; the embassy's window lists them, send home, confirm: they go home.
 		[Fact]
 		public void SendHomeTheReinforcementsAnAllyStationedHere()
