@@ -607,7 +607,10 @@ public partial class Server
 		var p = m.Owner;
 		Kings[p.K] = p;
 		if (!Titles.TryGetValue(p.K, out var titles)) Titles[p.K] = titles = new();
+		var before = State.Find(titles.GetValueOrDefault(1));
+		foreach (var t in titles.Where(t => t.Value == p.Id).ToList()) titles.Remove(t.Key);     // one title a player, as assignTitle gives them
 		titles[1] = p.Id;                                                            // title 1 is the king's
+		if (before != null && before != p) Refresh(before, "user");                  // the old king is king no more
 		double protection = Scaled(J.D(Tables.Section("economy")["wonderProtectionSeconds"], 86400));
 		m_WonderProtected[p.K] = DateTime.UtcNow.AddSeconds(protection);
 		int x = m.ToX, y = m.ToY;

@@ -288,7 +288,7 @@ namespace ClientTests
 			Assert.Empty(Game.Instance.ActiveReinforcements);
 		}
 
-		// J1: the wonder's protection ends: the kingdom is told, and its window shows it contested again.
+		// J1: the wonder's protection ends: the kingdom is told, and its window shows it contested again; another player takes it.
 		[Fact]
 		public void TheWonderIsContestedAgainWhenItsProtectionEnds()
 		{
@@ -298,6 +298,10 @@ namespace ClientTests
 			Boot.Shows("_UINotification", I2.Loc.ScriptLocalization.NotificationWonderContestedTitle);
 			MapTests.Tap(768, 512);
 			Boot.Shows("Wonder Tile Details", "statusLabel: " + I2.Loc.ScriptLocalization.WonderStatusContestedNoTimer);
+			// Another alliance's march takes it: the player is king no more.
+			using Device rival = new Device();
+			Assert.Equal(200, (int)rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } }, ["finishCoordinateX"] = 768, ["finishCoordinateY"] = 512 })["code"]);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.MyWonderTitles.Count == 0, 10));
 		}
 
 		// C7: an ally stations troops with the player; the embassy's window lists them, send home, confirm: they go home.
