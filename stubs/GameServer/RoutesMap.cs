@@ -567,7 +567,7 @@ public partial class Server
 		def["powerLost"] = (long)Strength(dLost, "power"); def["resourcesLost"] = loot.DeepClone(); def["members"] = new JsonArray(Member(d, defending, dLost));
 		var details = new JsonObject { ["attacker"] = att, ["defender"] = def, ["battleAt"] = At(m.ToX, m.ToY, d.K), ["winner"] = attackerWins ? "attacker" : "defender", ["targetType"] = g == null ? "Player" : "Gathering" };
 		string kind = m.Type == 14 ? "rally" : "attack";
-		foreach (var p in new[] { a, d })
+		foreach (var p in new[] { a, d }.Concat((m.Info?["members"] as JsonArray ?? new JsonArray()).Select(x => State.Find(J.I(x["player"]?["id"])))).Distinct())     // a rally's members too
 		{
 			Report(p, kind, details);
 			Push(p, "onFinishAttack", new JsonObject { ["winner"] = details["winner"]!.DeepClone(), ["attacker"] = att.DeepClone(), ["defender"] = def.DeepClone() });
@@ -609,8 +609,18 @@ public partial class Server
 		var p = m.Owner;
 		Kings[p.K] = p;
 		if (!Titles.TryGetValue(p.K, out var titles)) Titles[p.K] = titles = new();
+		var before = State.Find(titles.GetValueOrDefault(1));
+		foreach (var t in titles.Where(t => t.Value == p.Id).ToList()) titles.Remove(t.Key);     // one title a player, as assignTitle gives them
 		titles[1] = p.Id;                                                            // title 1 is the king's
-		m_WonderProtected[p.K] = DateTime.UtcNow.AddSeconds(Scaled(J.D(Tables.Section("economy")["wonderProtectionSeconds"], 86400)));
+		if (before != null && before != p) Refresh(before, "user");                  // the old king is king no more
+		double protection = Scaled(J.D(Tables.Section("economy")["wonderProtectionSeconds"], 86400));
+		m_WonderProtected[p.K] = DateTime.UtcNow.AddSeconds(protection);
+		int x = m.ToX, y = m.ToY;
+		Schedule(protection, _ =>     // the protection ends: the wonder is contested again, on the map and in the kingdom's notices
+		{
+			if (Wonder(x, y) is { } w) PushTile(x, y, new JsonObject { ["wonder"] = WonderNode(w) });
+			foreach (var o in State.Players.Where(o => o.K == p.K)) Push(o, "onWonderEnteredContestedMode", new JsonObject());
+		});
 		Refresh(p, "user");
 		if (Wonder(m.ToX, m.ToY) is { } w) PushTile(m.ToX, m.ToY, new JsonObject { ["wonder"] = WonderNode(w) });
 		var att = Who(p); att["members"] = Members(m, new JsonObject());
@@ -674,7 +684,7 @@ public partial class Server
 		Report(p, "monsterAttack", new JsonObject
 		{
 			["level"] = level, ["won"] = won, ["firstKill"] = won && p.MonstersKilled == 1, ["items"] = items, ["xp"] = xp, ["troopsSent"] = sent,
-			["troopsLost"] = State.TroopCount(lost), ["powerLost"] = (long)Strength(lost, "power"), ["location"] = At(m.ToX, m.ToY, p.K),
+			["troopsLost"] = State.TroopCount(lost), ["powerLost"] = (long)Strength(lost, "power"), ["location"] = At(m.ToX % 512, m.ToY % 1024, p.K),
 		});
 	}
 

@@ -52,12 +52,13 @@ namespace ClientTests
 
 		internal static void Click(string path) => Boot.Tap(path);
 
-		// The ally's castle tapped, its reinforce button: the status modal shows the ally's embassy.
+		// The ally's castle tapped (its alliance named, no invite), its reinforce button: the status modal shows the ally's embassy.
 		static string ReinforceStatus(GameServer.Player other, string shows = "")
 		{
 			if (GameManager.inCityView)
 				MapTests.OpenKingdom();
 			MapTests.Tap(other.X, other.Y);
+			Assert.DoesNotContain("Invite", Boot.Shows("kingdomTileDetails", "Alliance: [/b][FFFFAAFF]<WLF>Wolves"));
 			Click("kingdomTileDetails/buttonsForOtherCities/ally/Reinforce");
 			return Boot.Shows("reinforceStatusModal", shows);
 		}
@@ -192,10 +193,10 @@ namespace ClientTests
 		}
 
 		// The ally's device starts a rally on the enemy: the player hears of it.
-		static uint AllyRally(Device bob, GameServer.Player enemy)
+		static uint AllyRally(Device bob, GameServer.Player enemy, int minutes = 480)
 		{
 			JsonObject troops = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } };
-			Assert.Equal(200, (int)bob.Request("city.cityHandler.startRally", new JsonObject { ["minutes"] = 480, ["troops"] = troops, ["x"] = enemy.X, ["y"] = enemy.Y })["code"]);
+			Assert.Equal(200, (int)bob.Request("city.cityHandler.startRally", new JsonObject { ["minutes"] = minutes, ["troops"] = troops, ["x"] = enemy.X, ["y"] = enemy.Y })["code"]);
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies.ContainsKey((uint)bob.Id), 10));
 			return (uint)bob.Id;
 		}
@@ -216,13 +217,13 @@ namespace ClientTests
 		}
 
 		// C10: the alliance's rallies (alliance profile → war rallies), the ally's rally, its free slot's join, confirm, the
-		// troops: they march to the rally's owner and join it.
+		// troops: they march to the rally's owner and join it; when the rally has fought, the player has its report too.
 		[Fact]
 		public void JoinAnAllysRally()
 		{
-			Boot.Start();
+			Boot.Start(0.002);
 			using Device bob = Ally();
-			uint id = AllyRally(bob, Enemy());
+			uint id = AllyRally(bob, Enemy(), 60);
 			Click("Alliance Button");
 			Click("Offensive Rallies");
 			Boot.Shows("War Rallies", "<WLF>" + bob.Player.Name);
@@ -236,6 +237,7 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.Rallies[id].Members.ContainsKey((uint)Game.Instance.User.Id), 10));
 			lock (Boot.Server.Sync)
 				Assert.Equal(bob.Player.X, (int)Boot.Server.Requests.Last(r => r.Route == "city.cityHandler.startMarch").Body["finishCoordinateX"]);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.UnreadReports == 1, 15));
 		}
 
 		// J1, C9 on the wonder: the kingdom map's go-to window at the wonder's coordinates, the wonder tapped, its rally button, five minutes, the
@@ -284,6 +286,22 @@ namespace ClientTests
 			Tap(row.button1);
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 10));
 			Assert.Empty(Game.Instance.ActiveReinforcements);
+		}
+
+		// J1: the wonder's protection ends: the kingdom is told, and its window shows it contested again; another player takes it.
+		[Fact]
+		public void TheWonderIsContestedAgainWhenItsProtectionEnds()
+		{
+			Boot.Start(setUp: s => s.Tables.Section("economy")["wonderProtectionSeconds"] = 3000);
+			using Device bob = Ally();
+			TakeTheWonder();
+			Boot.Shows("_UINotification", I2.Loc.ScriptLocalization.NotificationWonderContestedTitle);
+			MapTests.Tap(768, 512);
+			Boot.Shows("Wonder Tile Details", "statusLabel: " + I2.Loc.ScriptLocalization.WonderStatusContestedNoTimer);
+			// Another alliance's march takes it: the player is king no more.
+			using Device rival = new Device();
+			Assert.Equal(200, (int)rival.Request("city.cityHandler.startMarch", new JsonObject { ["type"] = 1, ["troops"] = new JsonObject { ["1"] = new JsonObject { ["1"] = 100 } }, ["finishCoordinateX"] = 768, ["finishCoordinateY"] = 512 })["code"]);
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.User.MyWonderTitles.Count == 0, 10));
 		}
 
 		// C7: an ally stations troops with the player; the embassy's window lists them, send home, confirm: they go home.
