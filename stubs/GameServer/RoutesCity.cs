@@ -480,10 +480,7 @@ public partial class Server
 	{
 		var a = State.Alliance(owner.AllianceId);
 		if (a == null) return;
-		var node = TimerNode(job);
-		node["userId"] = owner.Id;
-		node["playerName"] = owner.Name;
-		node["type"] = type;
+		var node = HelpNode(owner, type, job);
 		node["helpers"] = job.Info["helpers"]?.DeepClone() ?? new JsonObject();
 		foreach (var m in a.Members.Select(State.Find).Where(m => m != null))
 			Push(m, "onHelpRequest", node);
@@ -498,14 +495,22 @@ public partial class Server
 		foreach (var m in a.Members.Select(State.Find).Where(m => m != null && m != p))
 			foreach (var (job, type) in Timers(m))
 				if (J.I(job.Info["helps_requested"]) > J.I(job.Info["helps_received"]) && (job.Info["helpers"] as JsonObject)?.ContainsKey(p.Id.ToString()) != true)
-				{
-					var node = TimerNode(job);
-					node["userId"] = m.Id;
-					node["playerName"] = m.Name;
-					node["type"] = type;
-					list.Add(node);
-				}
+					list.Add(HelpNode(m, type, job));
 		return list;
+	}
+
+	/// A help request as the alliance's rows read it: whose timer, its type, and what it builds, researches or upgrades to which level.
+	static JsonObject HelpNode(Player owner, string type, Job job)
+	{
+		var node = TimerNode(job);
+		node["userId"] = owner.Id;
+		node["playerName"] = owner.Name;
+		node["type"] = type;
+		if ((job.Info["type_id"] ?? job.Info["details"]?["id"]) is JsonNode what)
+			node["what"] = what.DeepClone();
+		if (job.Info["details"]?["level"] is JsonNode level)
+			node["level"] = level.DeepClone();
+		return node;
 	}
 
 	JsonObject EquipmentDef(int id) =>

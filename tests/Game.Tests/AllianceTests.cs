@@ -461,6 +461,7 @@ namespace ClientTests
 			Tap("menuHolderGrid/Help");
 			UIHelpRequestsView view = GameManager.Instance.uiScripts.uiHelpRequestView;
 			Boot.Shows("uiHelpRequestView/grid", "userName: " + bob.Player.Name);
+			Boot.Shows("uiHelpRequestView/grid", "helpRequestDetailsLabel: " + ScriptLocalization.HelpRequestBuilding.Replace("{Building}", BuildingsTypes.names[BuildingsTypes.HOUSE]).Replace("{Level}", "4"));
 			Tap(Rows<UIHelpRequest>(view.grid).Single(r => r.userId == bob.Id).helpButton);
 			lock (Boot.Server.Sync)
 				Assert.Equal(1, (int)bob.Player.Builders[1].Info["helps_received"]);
