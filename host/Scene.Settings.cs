@@ -82,6 +82,12 @@ namespace Host
 			windows.about.AddComponent<UIAbout>();
 			foreach (GameObject window in new[] { windows.options, notifications, supportWindow, windows.about })
 				OpensMoreWindow(Child(menu.contentGrid.transform, window.name + " Button"), menu, window);
+			// The link entries open the game's website, its forum and the publisher's other games.
+			foreach ((string name, string url) in new[] { ("Website", menu.lanravexWebsiteUrl), ("Forum", menu.lanravexForumUrl), ("More Games", menu.playStoreUrl) }) {
+				EventDelegate open = new EventDelegate(menu, "OpenUrl");
+				open.parameters[0].value = url;
+				EventDelegate.Add(Child(menu.contentGrid.transform, name + " Button").AddComponent<UIButton>().onClick, open);
+			}
 			// The rate entry shows while the server asks for the rating; it brings the native rating prompt.
 			Wire(menu.rateMyAppButton, gm, "RateMyAppNativePopUp");
 		}

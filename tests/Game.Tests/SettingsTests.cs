@@ -72,6 +72,16 @@ namespace ClientTests
 			Click("faqGrid/FAQ(Clone)#2");
 			Assert.Contains("questionLabel: " + questions[1], Boot.Run("show faqOverlay"));
 			Assert.False(GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf);
+			// The More menu's link entries open their pages.
+			System.IO.TextWriter console = Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			Console.SetOut(log);
+			foreach (string link in new[] { "Website", "Forum", "More Games" })
+				OpenMore(link);
+			Console.SetOut(console);
+			UIMoreMenu menu = GameManager.Instance.uiScripts.uiMoreMenu;
+			foreach (string url in new[] { menu.lanravexWebsiteUrl, menu.lanravexForumUrl, menu.playStoreUrl })
+				Assert.Contains("Application.OpenURL: " + url, log.ToString());
 		}
 
 		[Fact]
