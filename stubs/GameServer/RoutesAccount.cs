@@ -43,7 +43,8 @@ public partial class Server
 		["status"] = p.Marches.Any(m => m.Hero != null) ? "marching" : "resting",
 	};
 
-	/// Bonuses ({"<bonus type>":value}): each research's "totalBonus" under the bonus type its level names ("bonusType").
+	/// Bonuses ({"<bonus type>":value}): each research's "totalBonus" under the bonus type its level names ("bonusType"),
+	/// and each hired knight's "bonusValue" under its "bonusType".
 	JsonObject BonusesNode(Player p)
 	{
 		var o = new JsonObject();
@@ -53,6 +54,9 @@ public partial class Server
 			if (lvl?["bonusType"] is JsonNode type)
 				o[type.ToString()] = J.D(o[type.ToString()]) + J.D(lvl["totalBonus"]);
 		}
+		foreach (var k in p.Knights.Where(k => k.Value > DateTime.UtcNow))
+			if (Tables.Config["knights"]?[k.Key.ToString()] is JsonNode knight)
+				o[knight["bonusType"].ToString()] = J.D(o[knight["bonusType"].ToString()]) + J.D(knight["bonusValue"]);
 		return o;
 	}
 

@@ -252,10 +252,11 @@ public partial class Server
 			{
 				p.Knights.Remove(id);
 				Push(p, "onRemoveKnight", new JsonObject { ["knight"] = new JsonObject { ["id"] = id } });
+				Refresh(p, "bonuses");
 			});
 			p.Knights[id] = job.End;
 			Push(p, "onRefreshKnight", new JsonObject { ["knight"] = new JsonObject { ["id"] = id, ["finishAt"] = J.Date(job.End) } });
-			Refresh(p, "gold");
+			Refresh(p, "gold", "bonuses");
 			return J.Ok();
 		});
 

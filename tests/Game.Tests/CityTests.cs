@@ -134,6 +134,10 @@ namespace ClientTests
 			Assert.False(knights.knight2.hireButton.isEnabled);
 			Tap("Knights Overlay/Close Button");
 			Assert.True(PlayerLoop.RunUntil(() => !knights.gameObject.activeSelf, 10));
+			// The knight's bonus counts among the castle's buffs while he serves.
+			Tap("Castle/Buffs");
+			Boot.Shows("Buffs Window", "bonusValueLabel: " + Game.Instance.Knights[1].BonusValue + "%");
+			Assert.Equal(Game.Instance.Knights[1].BonusValue, (int)Game.Instance.Bonuses.GetBonusValue((Bonuses.Type)Game.Instance.Knights[1].BonusType));
 		}
 
 		// Too little gold: the client offers the store and sends nothing, for an instant upgrade and for a knight.
