@@ -228,6 +228,7 @@ namespace Host
 			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = gm.uiComponents.kingdomViewTopMenu.AddComponent<UIKingdomViewTopMenu>();
 			Wire(Child(top.transform, "Castle Button"), top, "CenterOnCastle");
 			Wire(Child(top.transform, "Landmark Button"), top, "JumpToLandmark");
+			Wire(Child(top.transform, "War Zone Button"), top, "JumpToWarZone");
 			// Full screen hides the main UI (the resources bar) and the menu's background; the KvK button, shown while a
 			// KvK event runs, jumps to the other kingdom's wonder.
 			top.fullscreenButtonSprite.name = "Full Screen Button";

@@ -136,6 +136,9 @@ namespace ClientTests
 				Click("Landmark Button");
 				Boot.Shows("kingdomViewTopMenu", $"X: {landmark.DisplayCoordinates.x}   Y: {landmark.DisplayCoordinates.y}");
 			}
+			Click("War Zone Button");
+			Boot.Shows("kingdomViewTopMenu", $"X: {WarZone.GetCenterDisplayCoordinates().x}   Y: {WarZone.GetCenterDisplayCoordinates().y}");
+			Assert.Equal(-GridHelperClass.Instance.GridToWorld(WarZone.GetCenterGridCoordinates(Game.Instance.User.KingdomId)), map.localPosition);
 
 			Click("Go To Button");
 			Boot.Type("Go To Coordinates/xInput", "100");
