@@ -1,6 +1,7 @@
 // The start: the city's scene parts (tiles, building window, build menu, requirements, queue bars, speed-up items,
 // barracks and train menu, hospital, research trees, castle and knights, building information).
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -39,6 +40,13 @@ namespace Host
 						Open(entry, gm.uiWindows.buildingRequirements);
 						label.transform.SetParent(entry.transform, false);
 					}
+			// The queue lays its timer bars out under itself (and clears them there when the game starts again); its other
+			// parts sit beside it.
+			UIQueue queue = gm.uiScripts.uiQueue;
+			foreach (Transform part in queue.transform.Cast<Transform>().ToList())
+				part.SetParent(queue.transform.parent, false);
+			queue.queueDisplayTransform = queue.transform;
+			EventDelegate.Add(queue.progressBarGroupButton.AddComponent<UIButton>().onClick, new EventDelegate(queue, "ToggleProgressBarsDisplay"));
 			GameObject bar = gm.uiScripts.uiQueue.queueTimerPrefab;
 			bar.AddComponent<UIWidget>();
 			UIProgressBar progress = bar.AddComponent<UIProgressBar>();

@@ -180,6 +180,18 @@ namespace ClientTests
 			Assert.Contains(bar.progressBarLabel.text, new[] { Utils.FormatTime(timer.TimeLeft), Utils.FormatTime(timer.TimeLeft + 1) });
 			Assert.True(bar.progressBar.value > 0);
 			Assert.True(bar.speedUpButton.gameObject.activeSelf);
+			// Three bars: the queue shows two and a button for the others, which shows them all.
+			Boot.Shows("progressBarGroupButton", "buttonLabel: 1 ");
+			Tap("progressBarGroupButton");
+			Assert.Contains("buttonLabel: " + I2.Loc.ScriptLocalization.Close, Boot.Run("show progressBarGroupButton"));
+			// The game started again (a new language) shows the upgrade's bar once.
+			Tap("More Button");
+			Tap("Options Button");
+			Tap("Options/Language Button");
+			Tap("Language/Grid/English");
+			Assert.True(Boot.InCity());
+			Assert.True(PlayerLoop.RunUntil(() => Bar(BuildTimer()) != null, 10));
+			Assert.Single(GameManager.Instance.uiScripts.uiQueue.GetComponentsInChildren<UIQueueTimer>(), b => b.QueueTimer is UpgradeBuildingTimer);
 		}
 
 		[Fact]
