@@ -185,10 +185,11 @@ public partial class Server
 			if (!State.Pay(p, cost)) return Short("resources");
 			PayGold(p, gold);
 			var healed = troops.DeepClone();
+			// The troops leave the hospital when their healing starts.
+			State.AddTroops(p.Injured, healed, -1);
 			void Heal(Job j)
 			{
 				p.HealJob = null;
-				State.AddTroops(p.Injured, healed, -1);
 				State.AddTroops(p.Troops, healed);
 				if (j != null) Push(p, "onFinishHealTroopsTimer", TimerNode(j));
 				Refresh(p, "injured", "troops", "power", "resources", "gold");
@@ -198,7 +199,7 @@ public partial class Server
 			{
 				p.HealJob = NewTimer(p, time, new JsonObject { ["troops"] = healed.DeepClone() }, Heal);
 				Push(p, "onRefreshHealTroopsTimer", TimerNode(p.HealJob));
-				Refresh(p, "resources");
+				Refresh(p, "resources", "injured");
 			}
 			return J.Ok();
 		});

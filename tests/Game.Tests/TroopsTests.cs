@@ -191,6 +191,21 @@ namespace ClientTests
 			}
 		}
 
+		// Queued troops leave the hospital while they heal, so they cannot be healed twice.
+		[Fact]
+		public void HealingTroopsLeaveTheHospital()
+		{
+			Boot.Start(1);
+			Tap("Tile 6/Collider");
+			Tap("Hospital/queueAllButton");
+			Tap("Hospital/healButton");
+			Assert.True(PlayerLoop.RunUntil(() => GameManager.isHealingTroopsInProgress && Game.Instance.UserInjuredTroops.Count == 0, 10));
+			Tap("Tile 6/Collider");
+			Assert.DoesNotContain("Injured/Tier", Boot.Run("show detailsHolder/Hospital"));
+			lock (Boot.Server.Sync)
+				Assert.Empty(Me.Injured);
+		}
+
 		// A research tree's item opens the research's requirements; Research starts it, Instant Research buys it.
 		[Fact]
 		public void ResearchTimedAndForGold()
