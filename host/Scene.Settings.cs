@@ -26,6 +26,7 @@ namespace Host
 		{
 			UIMoreMenu menu = gm.uiScripts.uiMoreMenu;
 			Opens(Child(root, "More Button"), menu.GetComponent<UIPanel>());
+			Opens(Child(menu.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			UIMoreWindows more = gm.uiScripts.uiMoreWindows;
 			Opens(Child(more.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			Transform listing = menu.moreMenuListing.transform;

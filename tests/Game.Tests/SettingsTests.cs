@@ -99,6 +99,10 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.RatedApp) == "yes", 10));
 			Boot.Answered();
 			Assert.False(GameManager.shouldShowRateMyApp);
+			// The menu closed and opened again offers the rating no more.
+			Click("uiMoreMenu/Back Button");
+			Click("More Button");
+			Assert.False(GameManager.Instance.uiScripts.uiMoreMenu.rateMyAppButton.activeSelf);
 
 			// The server asks no more at the next start.
 			Click("Options Button");
