@@ -20,6 +20,7 @@ namespace Host
 			gm.uiWindows.constructBuildingList = menu.AddComponent<UIPanel>();
 			UIConstructBuilding construct = menu.AddComponent<UIConstructBuilding>();
 			gm.uiScripts.uiConstructBuilding = construct;
+			Back(menu);
 			GameObject window = Child(root, "Building Requirements");
 			window.SetActive(false);
 			gm.uiWindows.buildingRequirements = window.AddComponent<UIPanel>();

@@ -57,6 +57,10 @@ namespace ClientTests
 			int tile = Enumerable.Range(2, 25).First(i => GameManager.buildingTiles[i] == null);
 			Tap("Tile " + tile + "/Collider");
 			Assert.True(gm.uiWindows.constructBuildingList.gameObject.activeInHierarchy);
+			// The menu goes back to the city; the tile opens it again.
+			Tap("Construct Building/Back");
+			Assert.True(PlayerLoop.RunUntil(() => !gm.uiWindows.constructBuildingList.gameObject.activeSelf, 10));
+			Tap("Tile " + tile + "/Collider");
 			Tap("Construct Building/storehouse");
 			Assert.Contains("windowTitle: " + BuildingsTypes.names[BuildingsTypes.STOREHOUSE], Boot.Run("show Building Requirements"));
 			Tap("Building Requirements/buildButton");
