@@ -248,6 +248,7 @@ namespace Host
 			foreach (UIInput input in new[] { goTo.xInput, goTo.yInput, goTo.kingdomInput })
 				input.gameObject.SetActive(true);
 			Wire(Child(modal.transform, "Go Button"), goTo, "GoToCoordinates");
+			OpensModal(Child(modal.transform, "Close Button"), modal, UIModalButton.ModalAction.Hide);
 			OpensModal(Child(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
 		}
 

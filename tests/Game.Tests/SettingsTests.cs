@@ -166,6 +166,10 @@ namespace ClientTests
 			Click("Go Button");
 			Boot.Shows("generalModal", "messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage);
 			Assert.DoesNotContain("outputLabel", Boot.Run("show kingdomViewTopMenu"));
+			// The player opens it again and gives up: the close button takes the window away.
+			Click("Go To Button");
+			Click("Go To Coordinates/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.GetComponentInChildren<UIModalGoToCoordinates>(true).gameObject.activeSelf, 10));
 		}
 	}
 }
