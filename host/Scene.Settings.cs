@@ -26,6 +26,7 @@ namespace Host
 		{
 			UIMoreMenu menu = gm.uiScripts.uiMoreMenu;
 			Opens(Child(root, "More Button"), menu.GetComponent<UIPanel>());
+			Opens(Child(menu.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			UIMoreWindows more = gm.uiScripts.uiMoreWindows;
 			Opens(Child(more.transform, "Back Button"), null, UIWindowButton.Action.GoBack);
 			Transform listing = menu.moreMenuListing.transform;
@@ -82,6 +83,12 @@ namespace Host
 			windows.about.AddComponent<UIAbout>();
 			foreach (GameObject window in new[] { windows.options, notifications, supportWindow, windows.about })
 				OpensMoreWindow(Child(menu.contentGrid.transform, window.name + " Button"), menu, window);
+			// The link entries open the game's website, its forum and the publisher's other games.
+			foreach ((string name, string url) in new[] { ("Website", menu.lanravexWebsiteUrl), ("Forum", menu.lanravexForumUrl), ("More Games", menu.playStoreUrl) }) {
+				EventDelegate open = new EventDelegate(menu, "OpenUrl");
+				open.parameters[0].value = url;
+				EventDelegate.Add(Child(menu.contentGrid.transform, name + " Button").AddComponent<UIButton>().onClick, open);
+			}
 			// The rate entry shows while the server asks for the rating; it brings the native rating prompt.
 			Wire(menu.rateMyAppButton, gm, "RateMyAppNativePopUp");
 		}
@@ -222,6 +229,7 @@ namespace Host
 			UIKingdomViewTopMenu top = gm.uiScripts.uiKingdomViewTopMenu = gm.uiComponents.kingdomViewTopMenu.AddComponent<UIKingdomViewTopMenu>();
 			Wire(Child(top.transform, "Castle Button"), top, "CenterOnCastle");
 			Wire(Child(top.transform, "Landmark Button"), top, "JumpToLandmark");
+			Wire(Child(top.transform, "War Zone Button"), top, "JumpToWarZone");
 			// Full screen hides the main UI (the resources bar) and the menu's background; the KvK button, shown while a
 			// KvK event runs, jumps to the other kingdom's wonder.
 			top.fullscreenButtonSprite.name = "Full Screen Button";
@@ -240,6 +248,7 @@ namespace Host
 			foreach (UIInput input in new[] { goTo.xInput, goTo.yInput, goTo.kingdomInput })
 				input.gameObject.SetActive(true);
 			Wire(Child(modal.transform, "Go Button"), goTo, "GoToCoordinates");
+			OpensModal(Child(modal.transform, "Close Button"), modal, UIModalButton.ModalAction.Hide);
 			OpensModal(Child(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
 		}
 

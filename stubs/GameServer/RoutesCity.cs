@@ -185,10 +185,11 @@ public partial class Server
 			if (!State.Pay(p, cost)) return Short("resources");
 			PayGold(p, gold);
 			var healed = troops.DeepClone();
+			// The troops leave the hospital when their healing starts.
+			State.AddTroops(p.Injured, healed, -1);
 			void Heal(Job j)
 			{
 				p.HealJob = null;
-				State.AddTroops(p.Injured, healed, -1);
 				State.AddTroops(p.Troops, healed);
 				if (j != null) Push(p, "onFinishHealTroopsTimer", TimerNode(j));
 				Refresh(p, "injured", "troops", "power", "resources", "gold");
@@ -198,7 +199,7 @@ public partial class Server
 			{
 				p.HealJob = NewTimer(p, time, new JsonObject { ["troops"] = healed.DeepClone() }, Heal);
 				Push(p, "onRefreshHealTroopsTimer", TimerNode(p.HealJob));
-				Refresh(p, "resources");
+				Refresh(p, "resources", "injured");
 			}
 			return J.Ok();
 		});
@@ -252,10 +253,11 @@ public partial class Server
 			{
 				p.Knights.Remove(id);
 				Push(p, "onRemoveKnight", new JsonObject { ["knight"] = new JsonObject { ["id"] = id } });
+				Refresh(p, "bonuses");
 			});
 			p.Knights[id] = job.End;
 			Push(p, "onRefreshKnight", new JsonObject { ["knight"] = new JsonObject { ["id"] = id, ["finishAt"] = J.Date(job.End) } });
-			Refresh(p, "gold");
+			Refresh(p, "gold", "bonuses");
 			return J.Ok();
 		});
 
@@ -484,10 +486,7 @@ public partial class Server
 	{
 		var a = State.Alliance(owner.AllianceId);
 		if (a == null) return;
-		var node = TimerNode(job);
-		node["userId"] = owner.Id;
-		node["playerName"] = owner.Name;
-		node["type"] = type;
+		var node = HelpNode(owner, type, job);
 		node["helpers"] = job.Info["helpers"]?.DeepClone() ?? new JsonObject();
 		foreach (var m in a.Members.Select(State.Find).Where(m => m != null))
 			Push(m, "onHelpRequest", node);
@@ -502,14 +501,22 @@ public partial class Server
 		foreach (var m in a.Members.Select(State.Find).Where(m => m != null && m != p))
 			foreach (var (job, type) in Timers(m))
 				if (J.I(job.Info["helps_requested"]) > J.I(job.Info["helps_received"]) && (job.Info["helpers"] as JsonObject)?.ContainsKey(p.Id.ToString()) != true)
-				{
-					var node = TimerNode(job);
-					node["userId"] = m.Id;
-					node["playerName"] = m.Name;
-					node["type"] = type;
-					list.Add(node);
-				}
+					list.Add(HelpNode(m, type, job));
 		return list;
+	}
+
+	/// A help request as the alliance's rows read it: whose timer, its type, and what it builds, researches or upgrades to which level.
+	static JsonObject HelpNode(Player owner, string type, Job job)
+	{
+		var node = TimerNode(job);
+		node["userId"] = owner.Id;
+		node["playerName"] = owner.Name;
+		node["type"] = type;
+		if ((job.Info["type_id"] ?? job.Info["details"]?["id"]) is JsonNode what)
+			node["what"] = what.DeepClone();
+		if (job.Info["details"]?["level"] is JsonNode level)
+			node["level"] = level.DeepClone();
+		return node;
 	}
 
 	JsonObject EquipmentDef(int id) =>

@@ -57,6 +57,10 @@ namespace ClientTests
 			int tile = Enumerable.Range(2, 25).First(i => GameManager.buildingTiles[i] == null);
 			Tap("Tile " + tile + "/Collider");
 			Assert.True(gm.uiWindows.constructBuildingList.gameObject.activeInHierarchy);
+			// The menu goes back to the city; the tile opens it again.
+			Tap("Construct Building/Back");
+			Assert.True(PlayerLoop.RunUntil(() => !gm.uiWindows.constructBuildingList.gameObject.activeSelf, 10));
+			Tap("Tile " + tile + "/Collider");
 			Tap("Construct Building/storehouse");
 			Assert.Contains("windowTitle: " + BuildingsTypes.names[BuildingsTypes.STOREHOUSE], Boot.Run("show Building Requirements"));
 			Tap("Building Requirements/buildButton");
@@ -134,6 +138,10 @@ namespace ClientTests
 			Assert.False(knights.knight2.hireButton.isEnabled);
 			Tap("Knights Overlay/Close Button");
 			Assert.True(PlayerLoop.RunUntil(() => !knights.gameObject.activeSelf, 10));
+			// The knight's bonus counts among the castle's buffs while he serves.
+			Tap("Castle/Buffs");
+			Boot.Shows("Buffs Window", "bonusValueLabel: " + Game.Instance.Knights[1].BonusValue + "%");
+			Assert.Equal(Game.Instance.Knights[1].BonusValue, (int)Game.Instance.Bonuses.GetBonusValue((Bonuses.Type)Game.Instance.Knights[1].BonusType));
 		}
 
 		// Too little gold: the client offers the store and sends nothing, for an instant upgrade and for a knight.
@@ -176,6 +184,18 @@ namespace ClientTests
 			Assert.Contains(bar.progressBarLabel.text, new[] { Utils.FormatTime(timer.TimeLeft), Utils.FormatTime(timer.TimeLeft + 1) });
 			Assert.True(bar.progressBar.value > 0);
 			Assert.True(bar.speedUpButton.gameObject.activeSelf);
+			// Three bars: the queue shows two and a button for the others, which shows them all.
+			Boot.Shows("progressBarGroupButton", "buttonLabel: 1 ");
+			Tap("progressBarGroupButton");
+			Assert.Contains("buttonLabel: " + I2.Loc.ScriptLocalization.Close, Boot.Run("show progressBarGroupButton"));
+			// The game started again (a new language) shows the upgrade's bar once.
+			Tap("More Button");
+			Tap("Options Button");
+			Tap("Options/Language Button");
+			Tap("Language/Grid/English");
+			Assert.True(Boot.InCity());
+			Assert.True(PlayerLoop.RunUntil(() => Bar(BuildTimer()) != null, 10));
+			Assert.Single(GameManager.Instance.uiScripts.uiQueue.GetComponentsInChildren<UIQueueTimer>(), b => b.QueueTimer is UpgradeBuildingTimer);
 		}
 
 		[Fact]

@@ -72,6 +72,16 @@ namespace ClientTests
 			Click("faqGrid/FAQ(Clone)#2");
 			Assert.Contains("questionLabel: " + questions[1], Boot.Run("show faqOverlay"));
 			Assert.False(GameManager.Instance.uiComponents.fullScreenPreloader.activeSelf);
+			// The More menu's link entries open their pages.
+			System.IO.TextWriter console = Console.Out;
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			Console.SetOut(log);
+			foreach (string link in new[] { "Website", "Forum", "More Games" })
+				OpenMore(link);
+			Console.SetOut(console);
+			UIMoreMenu menu = GameManager.Instance.uiScripts.uiMoreMenu;
+			foreach (string url in new[] { menu.lanravexWebsiteUrl, menu.lanravexForumUrl, menu.playStoreUrl })
+				Assert.Contains("Application.OpenURL: " + url, log.ToString());
 		}
 
 		[Fact]
@@ -89,6 +99,10 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Mine(p => p.RatedApp) == "yes", 10));
 			Boot.Answered();
 			Assert.False(GameManager.shouldShowRateMyApp);
+			// The menu closed and opened again offers the rating no more.
+			Click("uiMoreMenu/Back Button");
+			Click("More Button");
+			Assert.False(GameManager.Instance.uiScripts.uiMoreMenu.rateMyAppButton.activeSelf);
 
 			// The server asks no more at the next start.
 			Click("Options Button");
@@ -126,6 +140,9 @@ namespace ClientTests
 				Click("Landmark Button");
 				Boot.Shows("kingdomViewTopMenu", $"X: {landmark.DisplayCoordinates.x}   Y: {landmark.DisplayCoordinates.y}");
 			}
+			Click("War Zone Button");
+			Boot.Shows("kingdomViewTopMenu", $"X: {WarZone.GetCenterDisplayCoordinates().x}   Y: {WarZone.GetCenterDisplayCoordinates().y}");
+			Assert.Equal(-GridHelperClass.Instance.GridToWorld(WarZone.GetCenterGridCoordinates(Game.Instance.User.KingdomId)), map.localPosition);
 
 			Click("Go To Button");
 			Boot.Type("Go To Coordinates/xInput", "100");
@@ -149,6 +166,10 @@ namespace ClientTests
 			Click("Go Button");
 			Boot.Shows("generalModal", "messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage);
 			Assert.DoesNotContain("outputLabel", Boot.Run("show kingdomViewTopMenu"));
+			// The player opens it again and gives up: the close button takes the window away.
+			Click("Go To Button");
+			Click("Go To Coordinates/Close Button");
+			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.GetComponentInChildren<UIModalGoToCoordinates>(true).gameObject.activeSelf, 10));
 		}
 	}
 }
