@@ -229,7 +229,8 @@ namespace Host
 			// My account: signed in (details, secure the account, sign in to another, log out) or signed out (create an
 			// account, sign in).
 			UIMyAccount account = windows.myAccount.AddComponent<UIMyAccount>();
-			account.secureAccountButton.transform.SetParent(account.loggedIn.transform, false);
+			foreach (Component detail in new Component[] { account.secureAccountButton.transform, account.playerName, account.userEmail, account.facebookAccount, account.googleplayAccount, account.userAvatar })
+				detail.transform.SetParent(account.loggedIn.transform, false);
 			Wire(account.secureAccountButton, account, "SecureAccount");
 			OnTap(account.loggedIn.transform, "Sign In Button", account, "SignInAccount");
 			OnTap(account.loggedIn.transform, "Logout Button", account, "Logout");

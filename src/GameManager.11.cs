@@ -835,13 +835,13 @@ public partial class GameManager : MonoBehaviour
             {
                 ScheduleTask(new Task(() =>
                 {
-                    UINotification.Instance.Show(I2.Loc.ScriptLocalization.NotificationWonderProtectedTitle, I2.Loc.ScriptLocalization.NotificationWonderProtectedText.Replace("{PLAYER_NAME}", "<" + (data.GetValue("kingAllianceAcronym").ToString()) + "> " + data.GetValue("kingName").ToString()), "reinforce_icon");
+                    UINotification.Instance.Show(I2.Loc.ScriptLocalization.NotificationWonderProtectedTitle, I2.Loc.ScriptLocalization.NotificationWonderProtectedText.Replace("{PLAYER_NAME}", "<" + (ConvertJson.ToString(data.GetValue("kingAllianceAcronym"))) + "> " + ConvertJson.ToString(data.GetValue("kingName"))), "reinforce_icon");
                 }));
             });
 
         m_RequestManager.On("onRefreshTitle", (data) =>
             {
-                string playerName = "<" + (data.GetValue("ownerAllianceAcronym").ToString()) + "> " + ConvertJson.ToString(data.GetValue("ownerName"));
+                string playerName = "<" + (ConvertJson.ToString(data.GetValue("ownerAllianceAcronym"))) + "> " + ConvertJson.ToString(data.GetValue("ownerName"));
                 int titleKind = ConvertJson.ToInt32(data.GetValue("id"));
                 int kingdomNumber = Game.Instance.User.DisplayKingdomId;
                 string titleString = "The" + (WonderTitleKind)titleKind;

@@ -85,6 +85,7 @@ public class UIChatPreview : MonoBehaviour
 		else if (chatMessage.Channel.IndexOf("alliance") != -1)
 		{
 			chatroom = Game.Chatroom.Alliance;
+			Game.Instance.AllianceChatHistory.Add(chatMessage);
 		}
 
 		if (chatroom != Game.Instance.ActiveChatroom)

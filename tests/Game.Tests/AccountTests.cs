@@ -62,6 +62,7 @@ namespace ClientTests
 			Assert.NotEqual(first, Game.Instance.User.Id);
 			Tap("Select Player Side/Close Button");
 			MyAccount();
+			Assert.DoesNotContain("alice@example.com", SocialTests.Show("My Account"));
 			Tap("My Account/loggedOut/Sign In Button");
 			Tap("generalModalWithConfirmation/okButton");
 			SignIn("alice@example.com", "secret1");

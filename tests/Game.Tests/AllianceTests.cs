@@ -514,6 +514,7 @@ namespace ClientTests
 			lock (Boot.Server.Sync)
 				Assert.Contains(Boot.Server.Titles[1], t => t.Key != 1 && t.Value == bob.Id);
 			Assert.True(PlayerLoop.RunUntil(() => Boot.Parts<UIWonderTitleItem>(titles.grid).Any(t => t.assignedPlayerLabel.text == "<WLF>" + bob.Player.Name), 10));
+			Boot.Shows("_UINotification", "<WLF> " + bob.Player.Name + " is now");
 			// The ally's castle now shows its title, and offers no other.
 			RallyTests.Click("Assign Titles/Back");
 			MapTests.Tap(770, 512);

@@ -268,6 +268,7 @@ namespace ClientTests
 			Boot.Start();
 			using Device bob = Ally();
 			TakeTheWonder();
+			Boot.Shows("_UINotification", "<WLF> " + Game.Instance.User.Name + " protects the wonder");
 			Assert.True(PlayerLoop.RunUntil(() => { lock (Boot.Server.Sync) return Me.Marches.Count == 0; }, 10));
 			MapTests.Tap(768, 512);
 			Boot.Shows("Wonder Tile Details", "kingLabel: King: " + Game.Instance.User.Name);

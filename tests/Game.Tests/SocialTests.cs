@@ -80,6 +80,11 @@ namespace ClientTests
 			Type("uiChat/messageInput", "howl");
 			Assert.Equal("howl", Server(s => (string)s.Chat["alliance_" + id].Single()["body"]));
 			Boot.Shows("Alliance Chat", "/body: howl");
+			// The line is there again when the chat is opened again.
+			Tap("uiChat/Close Button");
+			Tap("Chat Preview");
+			Tap("uiChat/allianceChatToggle");
+			Boot.Shows("Alliance Chat", "/body: howl");
 		}
 
 		[Fact]
