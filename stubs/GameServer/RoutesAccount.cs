@@ -166,6 +166,10 @@ public partial class Server
 			string md5 = ConfigMd5();
 			var reply = J.Ok(new JsonObject { ["configMd5"] = md5 });
 			if (J.S(b["configMd5"]) != md5) reply["config"] = Tables.Config.DeepClone();
+			// a day's first login earns the VIP points the VIP view promised for it (nineDaysBonus is never set)
+			int points = Math.Min(7500, 100 + (p.DaysInARow + 1) * 100);
+			if (p.LastLogin.Date < DateTime.UtcNow.Date) AddVipPoints(p, VipActive(p) ? points + 100 + 200 * (points / 1000) : points);
+			p.LastLogin = DateTime.UtcNow;
 			reply["landmarks"] = Tables.Root["landmarks"]?.DeepClone() ?? new JsonObject();
 			reply["device"] = new JsonObject { ["pushNotificationSettings"] = p.PushSettings.DeepClone() };
 			reply["player"] = PlayerBlock(p);

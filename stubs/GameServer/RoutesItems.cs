@@ -234,10 +234,7 @@ public partial class Server
 				Refresh(p, "user");
 				break;
 			case "vipPoints":
-				// the points count toward the next level, whose pointsNeeded they pay when it is reached (as the client reads them)
-				p.VipPoints += J.I(item["amount"]) * amount;
-				for (JsonNode next; (next = Tables.Config["vipLevels"]?[(p.VipLevel + 1).ToString()]) != null && p.VipPoints >= J.I(next["pointsNeeded"]); p.VipLevel++)
-					p.VipPoints -= J.I(next["pointsNeeded"]);
+				AddVipPoints(p, J.I(item["amount"]) * amount);
 				Push(p, "onRefreshVip", VipNode(p));
 				break;
 			case "vipTime":
@@ -505,6 +502,14 @@ public partial class Server
 	}
 
 	static bool VipActive(Player p) => p.VipExpire > DateTime.UtcNow;
+
+	// the points count toward the next level, whose pointsNeeded they pay when it is reached (as the client reads them)
+	void AddVipPoints(Player p, int points)
+	{
+		p.VipPoints += points;
+		for (JsonNode next; (next = Tables.Config["vipLevels"]?[(p.VipLevel + 1).ToString()]) != null && p.VipPoints >= J.I(next["pointsNeeded"]); p.VipLevel++)
+			p.VipPoints -= J.I(next["pointsNeeded"]);
+	}
 
 	JsonObject VipNode(Player p)
 	{

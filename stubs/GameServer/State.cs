@@ -23,7 +23,7 @@ public class Player
 	public readonly List<JsonObject> Equipment = new(), Supplies = new();
 	public JsonObject Presets = new() { ["equipment"] = new JsonObject(), ["skills"] = new JsonObject(), ["march"] = new JsonObject() };
 	public int VipLevel = 1, VipPoints, DaysInARow = 1, Stamina = 10000;
-	public DateTime VipExpire = DateTime.MinValue, LastBonus = DateTime.MinValue;
+	public DateTime VipExpire = DateTime.MinValue, LastBonus = DateTime.MinValue, LastLogin = DateTime.UtcNow;
 	public readonly Job[] Builders = new Job[3];
 	public Job ResearchJob, TrainJob, HealJob, EquipJob, SupplyJob, DailyJob, AllianceQuestJob, VipQuestJob;
 	public readonly List<March> Marches = new();

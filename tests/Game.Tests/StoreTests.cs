@@ -260,7 +260,7 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.VipState.Level == 2, 10));
 			Tap("showItems/Back Button");
 			Tap("uiVipIndicator");
-			Assert.Contains("vipPoints: 0 / 700", Show("activateVIPModal"));
+			Assert.Contains("vipPoints: 0 / 700", Boot.Shows("activateVIPModal", "nextLoginStatusLabel: Next login: +400 VIP points"));
 			Assert.Contains("vipLevel: VIP 2", Show("activateVIPModal"));
 			Assert.Contains("activateVIPButtonLabel: VIPActiveButton", Show("activateVIPModal"));
 			Tap("activateVIPModal/levelsGrid/levelButtonPrefab(Clone)#3");
@@ -269,6 +269,12 @@ namespace ClientTests
 			Assert.DoesNotContain("rightLabel", Boot.Shows("showItems", "totalItems: vipTimeDialogDescription"));
 			lock (Boot.Server.Sync)
 				Assert.Equal(500 - 150 - 300, Me.Gold);
+			// The next day's first login earns the points the view promised.
+			lock (Boot.Server.Sync)
+				Me.LastLogin = System.DateTime.UtcNow.AddDays(-1);
+			Boot.Relaunch();
+			Tap("uiVipIndicator");
+			Assert.Contains("vipPoints: 400 / 700", Show("activateVIPModal"));
 		}
 
 		[Fact]
