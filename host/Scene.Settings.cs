@@ -95,7 +95,7 @@ namespace Host
 
 		// The HUD's quests button opens the quest kinds; each kind opens the quests window on its list. A city quest row
 		// opens the quest details, whose help button starts the quest guide. The daily and alliance quest rows carry
-		// their start and collect buttons.
+		// their start and collect buttons; a tap on the row lists its rewards.
 		static void Quests(GameManager gm)
 		{
 			UIRecommendedQuests kinds = gm.uiScripts.uiRecommendedQuests;
@@ -130,11 +130,13 @@ namespace Host
 			dailyRow.startQuestButtonLabel.transform.SetParent(dailyRow.startQuestButton.transform, false);
 			Wire(dailyRow.startQuestButton.gameObject, dailyRow, "StartDailyQuest");
 			EventDelegate.Add(dailyRow.collectQuestButton.onClick, new EventDelegate(dailyRow, "CollectDailyQuest"));
+			RewardsPreview(dailyRow, dailyRow.rewardsGrid, dailyRow.rewardsItemPrefab);
 			EventDelegate.Add(daily.collectAll.onClick, new EventDelegate(daily, "OnCollectAllPressed"));
 			UIAllianceQuestItem allianceRow = alliance.allianceQuestPrefab.GetComponent<UIAllianceQuestItem>();
 			allianceRow.startQuestButtonLabel.transform.SetParent(allianceRow.startQuestButton.transform, false);
 			Wire(allianceRow.startQuestButton.gameObject, allianceRow, "StartAllianceQuest");
 			EventDelegate.Add(allianceRow.collectQuestButton.onClick, new EventDelegate(allianceRow, "CollectAllianceQuest"));
+			RewardsPreview(allianceRow, allianceRow.rewardsGrid, allianceRow.rewardsItemPrefab);
 			EventDelegate.Add(alliance.collectAll.onClick, new EventDelegate(alliance, "OnCollectAllPressed"));
 			// Each list's refresh button lists the refresh items for its kind of quests, owned and to buy.
 			foreach (MonoBehaviour list in new MonoBehaviour[] { daily, alliance, gm.uiWindows.vipQuests.GetComponent<UIVipQuests>() })
@@ -250,6 +252,16 @@ namespace Host
 			Wire(Child(modal.transform, "Go Button"), goTo, "GoToCoordinates");
 			OpensModal(Child(modal.transform, "Close Button"), modal, UIModalButton.ModalAction.Hide);
 			OpensModal(Child(top.transform, "Go To Button"), modal, UIModalButton.ModalAction.Show);
+		}
+
+		// A quest row's tap calls its Toggle, which lists the quest's rewards in its grid, a row each: icon, text and border.
+		static void RewardsPreview(MonoBehaviour row, UIGrid rewards, GameObject rewardRow)
+		{
+			EventDelegate.Add(row.gameObject.AddComponent<UIButton>().onClick, new EventDelegate(row, "Toggle"));
+			rewards.gameObject.SetActive(true);
+			Child(rewardRow.transform, "Sprite").AddComponent<UISprite>();
+			Child(rewardRow.transform, "Label").AddComponent<UILabel>();
+			Child(rewardRow.transform, "Border");
 		}
 
 		// A button that opens one of the More window's windows.

@@ -145,13 +145,14 @@ namespace Host
 			UIModalButton openVip = indicator.AddComponent<UIModalButton>();
 			openVip.view = vip.gameObject;
 			openVip.delayModal = 0;
-			// The VIP quests tab: a row's start and collect buttons act on its own quest.
+			// The VIP quests tab: a row's start and collect buttons act on its own quest; a tap on the row lists its rewards.
 			UIVipQuests vipQuests = gm.uiWindows.vipQuests.GetComponent<UIVipQuests>();
 			vipQuests.grid.gameObject.SetActive(true);
 			UIVipQuestItem vipQuest = vipQuests.vipQuestPrefab.GetComponent<UIVipQuestItem>();
 			Wire(vipQuest.startQuestButton.gameObject, vipQuest, "StartVipQuest");
 			Wire(vipQuest.collectQuestButton.gameObject, vipQuest, "CollectVipQuest");
 			vipQuest.collectQuestButton.gameObject.SetActive(false);
+			RewardsPreview(vipQuest, vipQuest.rewardsGrid, vipQuest.rewardsItemPrefab);
 			Wire(vipQuests.collectAll.gameObject, vipQuests, "OnCollectAllPressed");
 			UIResourcesItemsAmountSpecific topUp = gm.uiScripts.uiResourcesItemsAmountSpecific;
 			topUp.moreItemsSlider = Child(topUp.transform, "More Items Slider").AddComponent<UIMoreItemsSlider>();

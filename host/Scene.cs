@@ -37,7 +37,7 @@ namespace Host
 			managers.AddComponent<MobileStore>();
 			Root("_SoundManager").AddComponent<SoundManager>();
 			Root("_UIModal").AddComponent<UIModal>();
-			Root("_UINotification").AddComponent<UINotification>();
+			Root("_UINotification").AddComponent<UINotification>().notificationItemWRewardsPrefab.AddComponent<UINotificationItemWRewards>().grid.gameObject.SetActive(true);
 			Root("_QuickActions").AddComponent<QuickActionsHandler>();
 			Root("_IAPStore").AddComponent<IAPStoreManager>();
 			Root("_MarchManager").AddComponent<MarchManager>();

@@ -84,6 +84,11 @@ namespace ClientTests
 		{
 			GameManager gm = Start();
 			OpenQuests("Daily Quests");
+			// A tap on the row lists its rewards; another hides them.
+			Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1");
+			Boot.Shows("dailyQuests", "rewardsItemPrefab(Clone)/Label: FoodResource: 500");
+			Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1");
+			Assert.DoesNotContain("rewardsItemPrefab", Boot.Run("show dailyQuests"));
 			foreach (int id in new[] { 101, 102 }) {
 				Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1/startQuestButton");
 				Assert.True(PlayerLoop.RunUntil(() => gm.dailyQuests.Single(q => q.Id == id).QuestStatus == DailyQuest.Status.Completed, 10));
@@ -91,6 +96,7 @@ namespace ClientTests
 				OpenQuests("Daily Quests");
 				Click("dailyQuests/grid/dailyQuestPrefab(Clone)#1/collectQuestButton");
 				Assert.True(PlayerLoop.RunUntil(() => !gm.dailyQuests.Any(q => q.Id == id), 10));
+				Boot.Shows("_UINotification", "grid/rewardItemPrefab(Clone): ");
 				lock (Boot.Server.Sync)
 					Assert.DoesNotContain(Me.DailyQuests, q => (int)q["id"] == id);
 			}
