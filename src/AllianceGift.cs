@@ -34,7 +34,7 @@ public class AllianceGift
         }
 
         var reward = obj.GetValue("reward") as JSONNode;
-        if (reward != null && !IsAvailable || Type == 100)
+        if (reward != null && (!IsAvailable || Type == 100))
         {
             Reward = string.Empty;
 
