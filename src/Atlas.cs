@@ -71,7 +71,7 @@ public class Atlas {
 			// bundle asset leaves the first replacement in place.
 			if(Reference.replacement == null){
 				GameObject go = BundleManager.Instance.GetAssetFromBundle(bundleName, assetName, typeof(GameObject)) as GameObject;
-				UIAtlas atl = go.GetComponent<UIAtlas>();
+				UIAtlas atl = go != null ? go.GetComponent<UIAtlas>() : null;
 				if (atl != null)
 				{
 					Material mat = atl.spriteMaterial;
