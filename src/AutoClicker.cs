@@ -55,8 +55,8 @@ public class AutoClicker : MonoBehaviour
 			int randomIndex;
 			bool isClickable = false;
 
-			// Draws with replacement, so the same object can be drawn again until one with a
-			// declared OnClick turns up.
+			// Draws at random, dropping each drawn object without a declared OnClick, until one
+			// with a declared OnClick turns up or none are left.
 			while (!isClickable)
 			{
 				randomIndex = Random.Range(0, listOfTappableObjects.Count);
@@ -86,6 +86,15 @@ public class AutoClicker : MonoBehaviour
 								break;
 							}
 						}
+					}
+				}
+
+				if (!isClickable)
+				{
+					listOfTappableObjects.RemoveAt(randomIndex);
+					if (listOfTappableObjects.Count == 0)
+					{
+						return;
 					}
 				}
 			}
