@@ -473,7 +473,7 @@ public class Bonuses
 		{
 			case March.Type.Trade:
 			case March.Type.ReturningTrade:
-				bonusType = GetBonusValue(Type.TradeMarchSpeed);
+				bonusType = GetBonusValue(Type.TradeMarchSpeed, includeHero);
 				break;
 			case March.Type.AttackMonster:
 			case March.Type.ReturningAttack:
@@ -517,7 +517,7 @@ public class Bonuses
 	{
 		float bonus = GetBonusGatheringSpeed(includeHero);
 
-		return (int)(originalTime * ((100 + bonus) / 100f));
+		return (int)(originalTime / ((100 + bonus) / 100f));
 	}
 
 	private float GetBonusTradeMarchSpeed(bool includeHero)
