@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class BufferedAssetInfo
 {
@@ -60,6 +61,9 @@ public class BufferedAssetManager
 				// requested, only on the second Release; a Release for an object with no entry
 				// does nothing.
 				if(info.assetReferenceCount == 0){
+					if(info.callUnloadUnusedAssets){
+						Resources.UnloadUnusedAssets();
+					}
 					if(info.callGCCollect){
 						GC.Collect();
 					}
