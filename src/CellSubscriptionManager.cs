@@ -294,7 +294,7 @@ public class CellSubscriptionManager : MonoBehaviour
         Vector2 subscribedRect = currentGridRefferencePoint;
 
         Vector2 newBufferSize = BufferSize;
-        if (currentRect.x + bufferSize.x / 2 + CellSize.x > subscribedRect.x + newBufferSize.x / 2 ||
+        if (currentRect.x + bufferSize.x + CellSize.x / 2 > subscribedRect.x + newBufferSize.x / 2 ||
             currentRect.x - bufferSize.x - CellSize.x / 2 < subscribedRect.x - newBufferSize.x / 2 ||
             currentRect.y + bufferSize.y + CellSize.y / 2 > subscribedRect.y + newBufferSize.y / 2 ||
             currentRect.y - bufferSize.y - CellSize.y / 2 < subscribedRect.y - newBufferSize.y / 2)
