@@ -114,7 +114,7 @@ public class CityQuest
 	
 	public string GetLongDescription()
     {
-        string tempString = I2.Loc.LocalizationManager.IsRight2Left ? string.Empty : I2.Loc.ScriptLocalization.Get("QuestLongDescription" + ID);       
+        string tempString = I2.Loc.ScriptLocalization.Get("QuestLongDescription" + ID);       
         if (I2.Loc.LocalizationManager.IsRight2Left)
         {
             tempString = I2.Loc.LocalizationManager.ApplyRTLfix(tempString);     
