@@ -15,7 +15,7 @@ public class ContainerLoadOptimizer : MonoBehaviour {
 
     void Awake() {
         if (dummyPrefabItem == null) {
-            dummyPrefabItem = Resources.Load("Assets/Resources/UI/Grids/Dummy List Item") as GameObject;
+            dummyPrefabItem = Resources.Load("UI/Grids/Dummy List Item") as GameObject;
         }
     }
 
@@ -73,7 +73,7 @@ public class ContainerLoadOptimizer : MonoBehaviour {
 
         if (dummyPrefabItem != null) {
             foreach (UIWidget child in listOfNGUIElements) {
-                if (child.gameObject != null) {
+                if (child != null) {
                     // Dummies become further children of this container after the list was built,
                     // so they are never collected themselves.
                     GameObject cached = NGUITools.AddChild(gameObject, dummyPrefabItem);
