@@ -1,6 +1,6 @@
 /*
  * Each frame, sets this object's UIRect alpha from the scroll view's local Y. Inside
- * yStartFade..yStopFade the alpha is the fraction of that range covered; below the range it is
+ * yStartFade..yStopFade the alpha runs from startAlphaValue to stopAlphaValue by the fraction of that range covered; below the range it is
  * startAlphaValue and above it stopAlphaValue.
  */
 using UnityEngine;
@@ -31,7 +31,7 @@ public class ContainerScrollFader : MonoBehaviour {
         if (scrollView.transform.localPosition.y >= yStartFade && scrollView.transform.localPosition.y <= yStopFade) {
             // With the defaults 0 and 71, a Y of 35.5 gives alpha 0.5.
             float alphaDifference = ((scrollView.transform.localPosition.y - yStartFade) / (yStopFade - yStartFade));
-            SetContainerAlpha(alphaDifference);
+            SetContainerAlpha(Mathf.Lerp(startAlphaValue, stopAlphaValue, alphaDifference));
         }
         else if (scrollView.transform.localPosition.y <= yStartFade) {
             SetContainerAlpha(startAlphaValue);
