@@ -71,7 +71,7 @@ public class ConvertJson : UnityEngine.MonoBehaviour
     {
         // Unlike the other integer readers, this parses ToString output with double.Parse, so
         // empty or malformed node text throws FormatException instead of becoming 0.
-        double d = double.Parse(ToString(obj), CultureInfo.CurrentUICulture);
+        double d = double.Parse(ToString(obj), CultureInfo.InvariantCulture);
         return Convert.ToUInt64(d);
     }
     /// <summary>
@@ -127,9 +127,9 @@ public class ConvertJson : UnityEngine.MonoBehaviour
         if (obj is JSONNode)
         {
             float ret = 0;
-            // NumberStyles.Any with CurrentUICulture means separators follow the device UI
-            // culture, so the same JSON text can parse differently on different devices.
-            if (float.TryParse((obj as JSONNode).Value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentUICulture, out ret))
+            // NumberStyles.Any with InvariantCulture means separators are read the same way
+            // on every device, whatever its UI culture.
+            if (float.TryParse((obj as JSONNode).Value, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out ret))
             {
                 return ret;
             }
@@ -155,7 +155,7 @@ public class ConvertJson : UnityEngine.MonoBehaviour
             double ret = 0;
             // A failed parse returns 0, so a missing or text-valued field cannot be told apart
             // from a real zero.
-            if (double.TryParse((obj as JSONNode).Value, System.Globalization.NumberStyles.Any, CultureInfo.CurrentUICulture, out ret))
+            if (double.TryParse((obj as JSONNode).Value, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out ret))
             {
                 return ret;
             }
