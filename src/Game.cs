@@ -826,6 +826,7 @@ public class Game
         m_TrainTimer = null;
         m_DailyQuestTimer = null;
         m_Buildings = new Building[256];
+        m_BuildingsMaxLevel = new Dictionary<int, int>();
         hasUniversityBuilding = false;
         hasStorehouseBuilding = false;
         hasWatchtowerBuilding = false;
