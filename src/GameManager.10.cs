@@ -455,9 +455,12 @@ public partial class GameManager : MonoBehaviour
             }
         }
         
-        Game.Instance.KingdomChatStartedJoin = false;
-        Game.Instance.AllianceChatStartedJoin = false;
-        Game.Instance.LanguageChatStartedJoin = false;
+        if (channelId == "kingdomChannel")
+            Game.Instance.KingdomChatStartedJoin = false;
+        else if (channelId.IndexOf("alliance") != -1)
+            Game.Instance.AllianceChatStartedJoin = false;
+        else if (channelId.IndexOf("language") != -1)
+            Game.Instance.LanguageChatStartedJoin = false;
         
         UnBlockUI();
     }
@@ -541,7 +544,7 @@ public partial class GameManager : MonoBehaviour
             }
             else if (resultFirstCall.AccessToken != null)
             {
-                FB.API("me/permissions?access_token=" + resultFirstCall.AccessToken, Facebook.Unity.HttpMethod.DELETE, deleteResult => {
+                FB.API("me/permissions?access_token=" + resultFirstCall.AccessToken.TokenString, Facebook.Unity.HttpMethod.DELETE, deleteResult => {
                     Debug.LogError("Permissions deleted : " + deleteResult.RawResult);
 
                     FB.LogInWithReadPermissions(perms, resultSecondCall => {
@@ -621,7 +624,7 @@ public partial class GameManager : MonoBehaviour
     {
 	    if (token != null)
 	    {
-		    if (token.ExpirationTime < DateTime.UtcNow)
+		    if (token.ExpirationTime > DateTime.UtcNow)
 		    {
 			    FB.API("me/permissions?access_token=" + token.TokenString, Facebook.Unity.HttpMethod.DELETE, result => {
 				    Debug.LogError("Permissions deleted : " + result.RawResult);
@@ -733,7 +736,7 @@ public partial class GameManager : MonoBehaviour
 				    stats.Add("spendPercentile", new JSONData(details.SpendPercentile));
 			    }
 
-			    if (details.HasHighSpenderProbability())
+			    if (details.HasSpendProbability())
 			    {
 				    stats.Add("spendProbability", new JSONData(details.SpendProbability));
 			    }
@@ -910,7 +913,7 @@ public partial class GameManager : MonoBehaviour
         {
 			foreach (var achievement in achievements)
 			{
-				if (!achievement.completed)
+				if (achievement.completed)
 				{
 					mUnlockedAchievements.Add(achievement.id, achievement.completed);
 				}

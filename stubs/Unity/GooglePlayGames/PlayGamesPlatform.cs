@@ -37,7 +37,7 @@ namespace GooglePlayGames.BasicApi
 		public bool HasSessPercentile() => false;
 		public bool HasSpendPercentile() => false;
 		public bool HasChurnProbability() => false;
-		public bool HasHighSpenderProbability() => false;
+		public bool HasSpendProbability() => false;
 	}
 }
 
