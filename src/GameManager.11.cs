@@ -131,7 +131,7 @@ public partial class GameManager : MonoBehaviour
 
             ScheduleTask(new Task(() => {
                 UINotification.Instance.Show(I2.Loc.ScriptLocalization.ReinforcementSentMessageTitle,
-                I2.Loc.ScriptLocalization.ReinforcementSentMessageTitle,
+                I2.Loc.ScriptLocalization.ReinforcementSentMessage,
                 "reinforce_icon");
 
                 if (UpdateMarchMenu != null)
