@@ -17,6 +17,7 @@ public partial class GameManager : MonoBehaviour
         var res = new Response();
         BlockUI();
         yield return StartCoroutine(m_RequestManager.GetInbox(res));
+        UnBlockUI();
         if(res.Code == 500) { yield break; }
         object outPutObject;
         if (res.Message.TryGetValue("conversations", out outPutObject))
@@ -314,6 +315,7 @@ public partial class GameManager : MonoBehaviour
         BlockUI();
         var response = new Response();
         yield return StartCoroutine(m_RequestManager.CollectCityQuest(quest.GetID(), response));
+        if (response.Code != 200) { UnBlockUI(); yield break; }
         GameManager.Instance.cityQuests.Remove(quest);
         uiWindows.cityQuests.GetComponent<UICityQuests>().RemoveQuestRow(questDisplay);
         uiWindows.cityQuests.GetComponent<UICityQuests>().updateCompletedQuests = true;
@@ -407,6 +409,8 @@ public partial class GameManager : MonoBehaviour
         {
 
             callback.Invoke(false, quest);
+            UnBlockUI();
+            yield break;
         }
 
         var dict = new Dictionary<string, string>();
@@ -469,6 +473,7 @@ public partial class GameManager : MonoBehaviour
             else
             {
                 callback.Invoke(false, quest);
+                continue;
             }
 
             if (quest.GetRewardValue(DailyQuest.Reward.Power) != 0)
@@ -562,6 +567,8 @@ public partial class GameManager : MonoBehaviour
         {
 
             callback.Invoke(false, quest);
+            UnBlockUI();
+            yield break;
         }
 
         var dict = new Dictionary<string, string>();
@@ -630,6 +637,7 @@ public partial class GameManager : MonoBehaviour
             {
 
                 callback.Invoke(false, quest);
+                continue;
             }
 
             if (quest.GetRewardValue(AllianceQuest.Reward.Power) != 0)

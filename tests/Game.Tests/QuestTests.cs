@@ -79,6 +79,20 @@ namespace ClientTests
 			Assert.False(CityQuestRow(1).dissmisButton.activeSelf);
 		}
 
+		// A city quest the player's other device has collected meanwhile: the collect is refused, so the row stays and
+		// no rewards are shown.
+		[Fact]
+		public void ARefusedCityQuestCollectShowsNoRewards()
+		{
+			GameManager gm = Start();
+			OpenQuests("City Quests");
+			lock (Boot.Server.Sync)
+				Me.QuestsCollected.Add(4);
+			Click("0.1.A completedQuestPrefab/collectButton");
+			Assert.Contains(gm.cityQuests, q => q.GetID() == 4);
+			Assert.DoesNotContain("rewardItemPrefab", Boot.Run("show _UINotification"));
+		}
+
 		[Fact]
 		public void DailyQuestRowsStartAndCollectTheirQuests()
 		{
