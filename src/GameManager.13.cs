@@ -25,6 +25,8 @@ public partial class GameManager : MonoBehaviour
         else
         {
             callback(false, quest);
+            UnBlockUI();
+            yield break;
         }
 
         var dict = new Dictionary<string,string>();
@@ -108,6 +110,7 @@ public partial class GameManager : MonoBehaviour
             else
             {
                 callback(false, quest);
+                continue;
             }
             
             int dictValue;
@@ -197,6 +200,12 @@ public partial class GameManager : MonoBehaviour
         Response response = new Response();
 
         yield return StartCoroutine(m_RequestManager.DismissCityQuest(quest.GetID(), response));
+
+        if (response.Code != 200)
+        {
+            UnBlockUI();
+            yield break;
+        }
 
         //remove quest and update UI
         Instance.cityQuests.Remove(quest);
@@ -336,7 +345,8 @@ public partial class GameManager : MonoBehaviour
                 bool isRallyOpened = UIWindow.current == uiWindows.rally;
                 if (rallyType == RallyType.Offensive)
                 {
-                    Game.Instance.Rallies[rallyId].Members[rm.ID].IsRemoved = true;
+                    if (Game.Instance.Rallies[rallyId].Members.ContainsKey(rm.ID))
+                        Game.Instance.Rallies[rallyId].Members[rm.ID].IsRemoved = true;
                     if (!isRallyOpened)
                     {
                         Game.Instance.Rallies[rallyId].Members.Remove(rm.ID);
@@ -344,7 +354,8 @@ public partial class GameManager : MonoBehaviour
                 }
                 else if (rallyType == RallyType.Defensive)
                 {
-                    Game.Instance.DefensiveRallies[rallyId].Members[rm.ID].IsRemoved = true;
+                    if (Game.Instance.DefensiveRallies[rallyId].Members.ContainsKey(rm.ID))
+                        Game.Instance.DefensiveRallies[rallyId].Members[rm.ID].IsRemoved = true;
                     if (!isRallyOpened)
                     {
                         Game.Instance.DefensiveRallies[rallyId].Members.Remove(rm.ID);
@@ -433,7 +444,9 @@ public partial class GameManager : MonoBehaviour
                 Game.Instance.Rallies.ContainsKey(rallyId) ||
                 Game.Instance.DefensiveRallies.ContainsKey(rallyId))
             {
-                RefreshRallyMember(data);
+                if (Game.Instance.Rallies.ContainsKey(rallyId) ||
+                    Game.Instance.DefensiveRallies.ContainsKey(rallyId))
+                    RefreshRallyMember(data);
                 this.noOfChecks = 0;
                 finished = true;
             }
@@ -459,6 +472,7 @@ public partial class GameManager : MonoBehaviour
 
         BlockUI();
         yield return StartCoroutine(m_RequestManager.GetReports(response));
+        UnBlockUI();
 
         if (response.Code == 500)
         {
