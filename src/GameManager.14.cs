@@ -563,7 +563,7 @@ public partial class GameManager : MonoBehaviour
 
         if (Instance.uiScripts.uiHeroSuppliesWindow.gameObject.activeInHierarchy)
         {
-            Instance.uiScripts.uiHeroCategorySuppliesWindow.ReloadCategories();
+            Instance.uiScripts.uiHeroSuppliesWindow.ReloadWindow();
         }
 
         UnBlockUI();

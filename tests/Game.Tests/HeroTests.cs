@@ -160,6 +160,21 @@ namespace ClientTests
 			}
 		}
 
+		// A supply equipped from its details is taken off the count the details show.
+		[Fact]
+		public void ASupplyEquippedFromItsDetailsLeavesTheirCount()
+		{
+			Boot.Start();
+			Tap("Profile Button");
+			Tap("suppliesVisualParent/Supply 1");
+			Tap("uiHeroCategorySuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/detailsButton");
+			Assert.Contains("ownedLabel: 5 / 4", Show("uiHeroSuppliesWindow/itemsGrid"));
+			Tap("uiHeroSuppliesWindow/itemsGrid/suppliesListingPrefab(Clone)#1/equipButton");
+			Tap("uiEquipSuppliesConfirmation/Continue Button");
+			Assert.True(PlayerLoop.RunUntil(() => Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Any(x => x.SlotId == 1), 10));
+			Assert.Contains("ownedLabel: 4 / 4", Show("uiHeroSuppliesWindow/itemsGrid"));
+		}
+
 		const string PresetRow = "presetsTable/presetPrefab(Clone)#1/";
 
 		// A hero preset from the profile's presets window: two pieces and two skill points, saved, equipped from the
