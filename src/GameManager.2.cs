@@ -60,6 +60,7 @@ public partial class GameManager : MonoBehaviour
         if (requestInit.ThrewException)
         {
             InitGameFinished(false, true);
+            yield break;
         }
 
         Debug.Log("after init: " + RequestManager.gateResponseCode);
@@ -90,6 +91,7 @@ public partial class GameManager : MonoBehaviour
         if (requestLogin.ThrewException)
         {
             InitGameFinished(false, true);
+            yield break;
         }
 
         // initResponseCode is the outcome of the login call, while response.Code is the server's
@@ -173,9 +175,9 @@ public partial class GameManager : MonoBehaviour
             Debug.LogError(response.Code + " | " + (String)response.Message);
             
             if (HasInternetConnection()) {
-                InitGameFinished(false, false);
-            } else {
                 InitGameFinished(false, true);
+            } else {
+                InitGameFinished(false, false);
             }
             
             yield break;
