@@ -318,7 +318,7 @@ public partial class GameManager : MonoBehaviour
 		if (QueuedUpdates != null)
 		{
 			QueuedUpdates();
-			UpdatePlayerItemsViews = null;
+			QueuedUpdates = null;
 		}
 	}
 
