@@ -334,7 +334,7 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the collected notification whatever the response code. It then passes the next gift
+    /// Shows the collected notification only when the response code is 200. It then passes the next gift
     /// from the response, or null when the key is absent, to the secret-gift UI.
     /// </summary>
     public IEnumerator ICollectSecretGift()
@@ -342,6 +342,11 @@ public partial class GameManager : MonoBehaviour
         BlockUI();
         Response response = new Response();
         yield return StartCoroutine(m_RequestManager.CollectSecretGift(response));
+        if (response.Code != 200)
+        {
+            UnBlockUI();
+            yield break;
+        }
 
         string textNotification = string.Empty;
         // The title is read before Set below replaces the gift data, so the notification names the
