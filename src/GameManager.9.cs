@@ -162,7 +162,8 @@ public partial class GameManager : MonoBehaviour
         UnBlockUI();
 
         // Runs after the UI has been unblocked.
-        UINotification.Instance.Show(ScriptLocalization.ConfirmationGetItemTitle, ScriptLocalization.BookmarkSavedSuccess, "advisor_circle");
+        if (response.Code == 200)
+            UINotification.Instance.Show(ScriptLocalization.ConfirmationGetItemTitle, ScriptLocalization.BookmarkSavedSuccess, "advisor_circle");
     }
 
     public void DeleteBookmark(int slot) 
@@ -577,6 +578,10 @@ public partial class GameManager : MonoBehaviour
 
             UnBlockUI();
         }
+        else
+        {
+            isRunningSpeedUp = false;
+        }
     }
 
     #endregion VIDEO AD SUCCESFULL VIEW
@@ -616,6 +621,8 @@ public partial class GameManager : MonoBehaviour
                 UpdateFrequentlyAskedQuestions(news);
             }
         }
+
+        UnBlockUI();
     }
 
     #endregion FAQ
