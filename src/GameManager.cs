@@ -483,6 +483,7 @@ public partial class GameManager : MonoBehaviour
     {
         if (LocalizationManager.IsRight2Left) {
 
+            Camera.main.ResetProjectionMatrix();
             Matrix4x4 matrix = Camera.main.projectionMatrix;
             matrix *= Matrix4x4.Scale(new Vector3(-1, 1, 1));
             Camera.main.projectionMatrix = matrix;
