@@ -100,6 +100,12 @@ public class Hero
                         break;
                     }
 
+                case "captured":
+                    {
+                        Status = HeroStatus.Captured;
+                        break;
+                    }
+
                 default:
                     {
                         Status = HeroStatus.InMarch;
