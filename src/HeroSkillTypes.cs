@@ -735,7 +735,7 @@ public class HeroSkillTypes
 	{
 		float bonus = HeroSkillDetails.ToList()
 			.Where(x => x.Value.BonusEquivalent == BonusEquivalent).Sum(y => Game.Instance.HeroHandler.GetSkillReward((int)y.Key, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel((int)y.Key, false, 0)));
-		if (new [] {1, 6, 7, 8, 9}.Contains((int)BonusEquivalent))
+		if (new [] {4, 5, 6, 7, 12}.Contains((int)BonusEquivalent))
 		{
 			bonus += Game.Instance.HeroHandler.GetSkillReward((int)Type.Resource_Production, Game.Instance.HeroHandler.Hero.GetSkillCurrentLevel((int)Type.Resource_Production, false, 0));
 		}
