@@ -107,8 +107,8 @@ public class HeroSuppliesState
 		try
 		{
 			SuppliesItemState suppliesItemState = this.CurrentSuppliesItems.Find((SuppliesItemState x) => x.SuppliesId == this.UpgradingItem.SuppliesId && x.CurrentLevel == this.UpgradingItem.CurrentLevel - 1 && x.SlotId == 0 && x.FinishAt <= 0);
-			suppliesItemState.DecreaseOwnedItemsBy(suppliesItemState.GetItemDefinition().GetRequiredQuantity(suppliesItemState.CurrentLevel));
-			if (suppliesItemState.ItemsOwned == 0)
+			suppliesItemState?.DecreaseOwnedItemsBy(suppliesItemState.GetItemDefinition().GetRequiredQuantity(suppliesItemState.CurrentLevel));
+			if (suppliesItemState?.ItemsOwned == 0)
 			{
 				this.CurrentSuppliesItems.Remove(suppliesItemState);
 			}
@@ -117,8 +117,9 @@ public class HeroSuppliesState
 				GameManager.Instance.uiScripts.uiHeroSuppliesWindow.ReloadWindow();
 			}
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
+			Debug.LogException(ex);
 		}
 	}
 
