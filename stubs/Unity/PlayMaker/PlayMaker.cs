@@ -116,6 +116,7 @@ namespace HutongGames.PlayMaker
 		public string ActiveStateName => ActiveState?.Name;
 
 		public FsmState GetState(string stateName) => States.FirstOrDefault(s => s.Name == stateName);
+		public GameObject GetOwnerDefaultTarget(FsmOwnerDefault ownerDefault) => ownerDefault.OwnerOption == OwnerDefaultOption.UseOwner ? GameObject : ownerDefault.GameObject.Value;
 
 		// Follows the active state's transition for the event, if it has one.
 		public void Event(FsmEvent fsmEvent)

@@ -20,6 +20,7 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter()
 		{
+				tileButton = Fsm.GetOwnerDefaultTarget(gameObj).GetComponent<UIButton>();
 				EventDelegate.Add(tileButton.onClick, new EventDelegate.Callback (ButtonPressed));
 		
 			Finish();
