@@ -32,7 +32,7 @@ public class NGUIPressButtonShowClean : FsmStateAction
             UIWindow.ShowClean(null, true);
         }
         Fsm.Event (buttonPressed);
-        if (deactivateStateOnPress != null)
+        if (deactivateStateOnPress != null && deactivateStateOnPress.Value != null)
         {
             deactivateStateOnPress.Value.SetActive(false);
         }

@@ -81,7 +81,7 @@ namespace HutongGames.PlayMaker.Actions
 		    }
 
 		    Fsm.Event(buttonPressed);
-			if(deactivateStateOnPress != null)
+			if(deactivateStateOnPress != null && deactivateStateOnPress.Value != null)
 			{
 				deactivateStateOnPress.Value.SetActive(false);
 			}
