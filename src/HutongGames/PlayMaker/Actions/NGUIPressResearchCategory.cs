@@ -92,8 +92,8 @@ namespace HutongGames.PlayMaker.Actions
 			left.rightAnchor.relative = 0.0f;
 
 			right.leftAnchor.target = child.transform;
-			right.rightAnchor.absolute = 0;
-			right.rightAnchor.relative = 1.0f;
+			right.leftAnchor.absolute = 0;
+			right.leftAnchor.relative = 1.0f;
 
 			bottom.topAnchor.target = child.transform;
 			bottom.topAnchor.absolute = 0;
