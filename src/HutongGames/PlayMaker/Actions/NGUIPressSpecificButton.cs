@@ -34,6 +34,9 @@ namespace HutongGames.PlayMaker.Actions
 
 		public void OnSpeedUpPressed ()
 		{
+			EventDelegate.Remove (upgradeButton.onClick, ButtonPressed);
+			EventDelegate.Remove (freeButton.onClick, OnSpeedUpPressed);
+			EventDelegate.Remove (speedUpButton.onClick, OnSpeedUpPressed);
 			Fsm.Event (EndGuide);
 		}
 
