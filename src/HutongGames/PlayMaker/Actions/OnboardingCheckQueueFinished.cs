@@ -41,11 +41,18 @@ namespace HutongGames.PlayMaker.Actions
 			// timers added later.
 			UIQueue.OnChildAdd = (UIQueueTimer t) => 
 			{
+				RemoveButtonListener();
 				timer = t;
 				TimerSetup();
 			};
 			
 
+		}
+
+		public override void OnExit()
+		{
+			RemoveButtonListener();
+			ClearChildAddHook();
 		}
 
 		public override void OnUpdate()
@@ -89,6 +96,7 @@ namespace HutongGames.PlayMaker.Actions
 			if (timerFound && timer == null)
 			{
 				Finish();
+				ClearChildAddHook();
 				DeactivateStep();
 			}
 		}
@@ -113,9 +121,25 @@ namespace HutongGames.PlayMaker.Actions
 				timerFound = false;
 			}
 		}
+		private void RemoveButtonListener()
+		{
+			if (timer != null)
+			{
+				EventDelegate.Remove(type == QueueType.BUILDING ? timer.freeSpeedUpButton.onClick : timer.freeVideoAdButton.onClick, FreeButtonPressed);
+			}
+		}
+
+		private void ClearChildAddHook()
+		{
+			if (UIQueue.OnChildAdd != null && UIQueue.OnChildAdd.Target == this)
+			{
+				UIQueue.OnChildAdd = null;
+			}
+		}
+
 		private void DeactivateStep()
 		{
-			if(StepToDeactivate != null)
+			if(StepToDeactivate != null && StepToDeactivate.Value != null)
 			{
 				StepToDeactivate.Value.SetActive(false);
 			}
