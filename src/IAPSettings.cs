@@ -178,7 +178,7 @@ public class IAPSettings : ScriptableObject {
 
 	public string ActiveBundleID {
 		get {
-			switch ( instance.DeployStore ) {
+			switch ( Instance.DeployStore ) {
 				case IAPStoreManager.Stores.GoogleIOS:
 					return Instance.GooglePlayBundleId;
 				case IAPStoreManager.Stores.GoogleKoreea:
@@ -195,7 +195,7 @@ public class IAPSettings : ScriptableObject {
 
 	public string IAPActiveKey {
 		get {
-			switch ( instance.DeployStore ) {
+			switch ( Instance.DeployStore ) {
 				case IAPStoreManager.Stores.GoogleIOS:
 					return Instance.GooglePlayKey;
 				case IAPStoreManager.Stores.GoogleKoreea:
