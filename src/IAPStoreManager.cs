@@ -11,6 +11,7 @@ public class IAPStoreManager : MonoBehaviour
     public static IAPStoreManager Instance = null;
 
     private bool m_ProductsLoadedFromStore = false;
+    private bool m_ProductsRequestCompleted = false;
     public List<IAPStoreProductAssetBundle> assetBundlePacks = new List<IAPStoreProductAssetBundle>();
     public string currencyCode = string.Empty;
     public enum Stores
@@ -51,6 +52,7 @@ public class IAPStoreManager : MonoBehaviour
         Debug.Log("[IAP] Product list received from our backend count: "+ productsList.Length);
         Debug.Log("[IAP] Subscriptions list received from our backend count: " + subscriptionsLists.Length);
 
+        m_ProductsRequestCompleted = false;
         Singleton<MobileStore>.Instance.RequestProductData(productsList, subscriptionsLists, productList =>
         {
             if (productList != null)
@@ -67,6 +69,8 @@ public class IAPStoreManager : MonoBehaviour
 
                 Game.Instance.GameProducts = productList;
             }
+
+            m_ProductsRequestCompleted = true;
         });
     }
     
@@ -80,7 +84,7 @@ public class IAPStoreManager : MonoBehaviour
 		
 		// WAITING PRODUCTS TO BE FETCHED FROM GOOGLE STORE
 		// unity is too slow to fetch product info, we need to wait
-        while (Game.Instance.GameProducts.Count == 0)
+        while (Game.Instance.GameProducts.Count == 0 && !m_ProductsRequestCompleted)
         {
             yield return null;
         }
