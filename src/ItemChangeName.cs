@@ -52,7 +52,7 @@ public class ItemChangeName : Item
 
         if (uiItem.infoButton != null)
         {
-            EventDelegate.Add(uiItem.infoButton.onClick, () => GameManager.Instance.ShowGeneralModal(I2.Loc.ScriptLocalization.EquipHeroPresetItem, string.Empty, I2.Loc.ScriptLocalization.EquipHeroPresetItemDescription, true));
+            EventDelegate.Add(uiItem.infoButton.onClick, () => GameManager.Instance.ShowGeneralModal(GetTitle(), string.Empty, GetDescription(), true));
         }
     }
 
