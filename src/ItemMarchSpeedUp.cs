@@ -8,7 +8,7 @@ public class ItemMarchSpeedUp : Item
 
         if (itemObject.TryGetValue("multiplier", out value))
         {
-            this.Quantity = (uint)(ConvertJson.ToDouble(value) * 100);
+            this.Quantity = (uint)System.Math.Round(ConvertJson.ToDouble(value) * 100);
         }
     }
 
