@@ -45,7 +45,7 @@ public class ItemsArranger {
                 s += step.AmountUsed;
             }
             TotalQuantity = a;
-            uint totalWanted = a - wantedAmount;
+            uint totalWanted = a >= wantedAmount ? a - wantedAmount : wantedAmount - a;
             return (int)(((float)totalWanted / wantedAmount) * 200 + (1 * s));
         }
 
@@ -233,10 +233,10 @@ public class ItemsArranger {
     }
 
     private void Compute(int maxGoldAmountToBuy) {
+        arrangements = new Dictionary<Arrangement, byte>();
         if (wanted_amount == 0) {
             return;
         }
-        arrangements = new Dictionary<Arrangement, byte>();
         solveRuns = 0;
         SolveAmount(" ", wanted_amount, initialItemsState, new Arrangement(), maxGoldAmountToBuy);
     }
