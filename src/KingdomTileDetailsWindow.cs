@@ -59,6 +59,7 @@ public class KingdomTileDetailsWindow : MonoBehaviour {
 	UIPanel modalWindowPanel;
 	AllianceMember currentAllianceMember;
 	CastleCacheResource castleCachedResource;
+	Coroutine multipleTitlesCoroutine;
 
 	void Awake() {
 		modalWindowPanel = GetComponent<UIPanel>();
@@ -146,7 +147,7 @@ public class KingdomTileDetailsWindow : MonoBehaviour {
 				var title = titles[0];
 				ShowTitle ((WonderTitleKind)title.Value, title.Key);
 			} else {
-				StartCoroutine (ShowMultipleTitles (titles));
+				multipleTitlesCoroutine = StartCoroutine (ShowMultipleTitles (titles));
 			}
 		}
 	}
@@ -322,7 +323,10 @@ public class KingdomTileDetailsWindow : MonoBehaviour {
 		} else {
 			MetricsManagerHandler.Log_ActionKingdomView(new string[]{"Castle Tile","Close Castle Popup"});
 		}
-		StopCoroutine("ShowMultipleTitles");
+		if (multipleTitlesCoroutine != null) {
+			StopCoroutine(multipleTitlesCoroutine);
+			multipleTitlesCoroutine = null;
+		}
 	}
 
 	public void StartScout() {

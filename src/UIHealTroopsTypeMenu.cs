@@ -431,7 +431,7 @@ public class UIHealTroopsTypeMenu : MonoBehaviour {
     void OnEnable() {
         if(dragObject != null)
             dragObject.enabled = false;
-        StartCoroutine(Check());
+        StartCoroutine("Check");
     }
 
     void OnDisable() {
