@@ -189,7 +189,7 @@ public class KingdomTileGatheringWindow : MonoBehaviour
             owner.color = isOccupiedByMe ? new Color(0f, 152f / 255f, 152f / 255f) : new Color(55 / 255f, 73 / 255f, 141 / 255f);
 
         // Taken from tile details window, maybe need to be refactored.
-        bool alreadyBookmarked = Game.Instance.Bookmarks.Exists(x => x.Coordinates1D == Game.Instance.Kingdoms.GetGridPositionAsInt(mapCache.GridPosition));
+        bool alreadyBookmarked = Game.Instance.Bookmarks.Exists(x => x.Coordinates1D == Game.Instance.Kingdoms.GetGridPositionAsInt(GameManager.Instance.activeKingdomTile.cacheResource.GridPosition));
         NGUITools.SetActive(bookmarkButton.gameObject, !alreadyBookmarked);
 
         //Switch button depending on occupation
@@ -243,13 +243,13 @@ public class KingdomTileGatheringWindow : MonoBehaviour
         }
         else
         {
-            GameManager.Instance.uiModals.bookmarksModal.SetBookmarkModal(mapCache.GridPosition, string.Empty, 1, 0);
+            GameManager.Instance.uiModals.bookmarksModal.SetBookmarkModal(GameManager.Instance.activeKingdomTile.cacheResource.GridPosition, string.Empty, 1, 0);
         }
     }
 
     public void CopyCoordinates()
     {
-        GameManager.Instance.CopyCoordinates(mapCache.GridPosition);
+        GameManager.Instance.CopyCoordinates(GameManager.Instance.activeKingdomTile.cacheResource.GridPosition);
     }
 
     public void UpdateProgressbars()

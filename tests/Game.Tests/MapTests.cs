@@ -638,6 +638,23 @@ namespace ClientTests
 		}
 
 		[Fact]
+		public void BookmarkAFieldAnotherPlayerGathers()
+		{
+			Boot.Start(0.02);
+			using Device rival = Rival(0, 2);
+			AddTile("resource", 2, 2);
+			Gather(rival, Me.X + 2, Me.Y + 2);
+			OpenKingdom();
+			Assert.True(PlayerLoop.RunUntil(() => Cached(Me.X + 2, Me.Y + 2) is GatheringCacheResource, 10));
+			Tap(Me.X + 2, Me.Y + 2);
+			Click("resourceGatherTileDetails/bookmarkButton");
+			Boot.Type("bookmarksModal/nameInput", "Field");
+			Click("bookmarksModal/confirmButton");
+			lock (Boot.Server.Sync)
+				Assert.Equal(Game.Instance.Kingdoms.GetGridPositionAsInt(new Vector2(Me.X + 2, Me.Y + 2)), (long)Me.Bookmarks.Single()["coordinate"]);
+		}
+
+		[Fact]
 		public void TradeSendsResourcesToAnAlly()
 		{
 			Boot.Start();
