@@ -550,7 +550,10 @@ public partial class GameManager : MonoBehaviour
 		GameObject scaffoldFx = cityTile.scaffoldFx;
 		UIWindowButton windowButton = cityTile.windowButton;
 		UILabel levelLabel = cityTile.level.transform.Find("Label").GetComponent<UILabel>();
-		levelLabel.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+		if (levelLabel.GetComponent<ArabicHelper>() == null)
+		{
+			levelLabel.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+		}
 		NGUITools.SetActive(cityTile.level, true);
 		if (isFinished)
 		{

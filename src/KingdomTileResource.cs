@@ -158,7 +158,12 @@ public class KingdomTileResource : MonoBehaviour
 	{
 		if (isOn)
 		{
-			descriptiveLabelDisplay.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+			ArabicHelper descriptiveHelper = descriptiveLabelDisplay.gameObject.GetComponent<ArabicHelper>();
+			if (descriptiveHelper == null)
+			{
+				descriptiveHelper = descriptiveLabelDisplay.gameObject.AddComponent<ArabicHelper>();
+			}
+			descriptiveHelper.shouldFixRTL = true;
 			descriptiveLabelDisplay.text = text;
 			descriptiveLabelDisplay.depth = 100000001;
 			descriptiveLabelDisplayBackground.depth = 10000000;
@@ -193,7 +198,12 @@ public class KingdomTileResource : MonoBehaviour
 	{
 		if (isOn)
 		{
-			levelLabelDisplay.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+			ArabicHelper levelHelper = levelLabelDisplay.gameObject.GetComponent<ArabicHelper>();
+			if (levelHelper == null)
+			{
+				levelHelper = levelLabelDisplay.gameObject.AddComponent<ArabicHelper>();
+			}
+			levelHelper.shouldFixRTL = true;
 			levelLabelDisplay.text = text;
 			levelLabelDisplay.depth = 10000001;
 			levelLabelDisplayBackground.depth = 10000000;
@@ -296,8 +306,14 @@ public class KingdomTileResource : MonoBehaviour
 		}
 		else if (isOn && !parent.activeSelf)
 		{
-			monsterNameLabel.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
-			monsterLevelLabel.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+			if (monsterNameLabel.GetComponent<ArabicHelper>() == null)
+			{
+				monsterNameLabel.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+			}
+			if (monsterLevelLabel.GetComponent<ArabicHelper>() == null)
+			{
+				monsterLevelLabel.gameObject.AddComponent<ArabicHelper>().shouldFixRTL = true;
+			}
 
 			NGUITools.SetActive(parent, true);
 			monsterNameLabel.text = name;
