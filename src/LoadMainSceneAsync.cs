@@ -95,7 +95,9 @@ public class LoadMainSceneAsync : MonoBehaviour
             yield return null;
         }
 
-        StartCoroutine(LoadALevel("Main"));
+        if (!IAPSettings.Instance.DeployStore.IsKoreea()) {
+            StartCoroutine(LoadALevel("Main"));
+        }
     }
 
 }
