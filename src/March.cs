@@ -197,7 +197,7 @@ public partial class March : MonoBehaviour
     public static float GetMarchTotalTimePreview(Vector2 startPos, Vector2 endPos, float speed)
     {
         Vector2 vectorStart = startPos - WarZone.GetCenterGridCoordinates(Game.Instance.Kingdoms.GetRealKingdomId(startPos));
-        Vector2 vectorEnd = endPos - WarZone.GetCenterGridCoordinates(Game.Instance.Kingdoms.GetRealKingdomId(endPos));
+        Vector2 vectorEnd = endPos - WarZone.GetCenterGridCoordinates(Game.Instance.Kingdoms.GetRealKingdomId(startPos));
 
         Vector2 p1_zero = Vector2.zero;
         Vector2 p2_zero = Vector2.zero;
