@@ -81,4 +81,12 @@ public class MarchLine : MonoBehaviour
 		lineMaterial.mainTextureOffset += new Vector2(-0.05f, 0);
 		
 	}
+	void OnDestroy()
+	{
+		if (line != null)
+		{
+			VectorLine.Destroy(ref line);
+			Destroy(lineMaterial);
+		}
+	}
 }

@@ -25,6 +25,7 @@ namespace Vectrosity
 		public Visibility visibility = Visibility.Dynamic;
 
 		public void AddNormals() { hasNormals = true; }
+		public static void Destroy(ref VectorLine line) { line = null; }
 	}
 
 	public static class VectorManager
