@@ -135,8 +135,12 @@ public class MemoryManagedUISprite : MonoBehaviour {
 	}
 	
 	public void OnDisable () {
+		StopAllCoroutines ();
 		if (spriteAnimation != null) {
 			spriteAnimation.enabled = false;
+		}
+		if (loadedSprite == null) {
+			return;
 		}
 		
 		// Release matches entries by reference to the atlas set during loading; the flags passed
