@@ -130,7 +130,12 @@ public class MemoryManagedUITexture : MonoBehaviour {
 			// GetTotalMemory(true) forces a collection before it reports, so with callGcOnDisable
 			// set each of these lines runs a collection as well as logging.
 			Debug.Log ("Memory used before: " + System.GC.GetTotalMemory (true));
+			if (callResourcesUnloadOnDisable) {
+				Resources.UnloadUnusedAssets ();
+			}
 			Debug.Log ("Memory used after: " + System.GC.GetTotalMemory (true));
+		} else if (callResourcesUnloadOnDisable) {
+			Resources.UnloadUnusedAssets ();
 		}
 	}
 }
