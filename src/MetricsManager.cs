@@ -34,7 +34,7 @@ public class MetricsManager : MonoBehaviour
 
         if (Debug.isDebugBuild)
         {
-            datestamp = System.DateTime.Now.ToString();
+            datestamp = System.DateTime.Now.ToString("yyyyMMddHHmmss");
             // Sets up the file to write to.
             try
             {
@@ -73,7 +73,7 @@ public class MetricsManager : MonoBehaviour
         if (!string.IsNullOrEmpty(eventName))
         {
             string type;
-            if (!parameters.TryGetValue("type", out type))
+            if (parameters == null || !parameters.TryGetValue("type", out type))
                 return;
 
             EventHitBuilder eventHit = new EventHitBuilder().SetEventCategory(eventName).SetEventAction(type).SetDataSource("app");
@@ -116,7 +116,7 @@ public class MetricsManager : MonoBehaviour
     public static void LogUnityAnalytics(string eventName, Dictionary<string, string> parameters = null)
     {
 
-        if (parameters.ContainsKey("currency") && parameters.ContainsKey("amount"))
+        if (parameters != null && parameters.ContainsKey("currency") && parameters.ContainsKey("amount"))
         {
             decimal amountPrice = decimal.Zero;
 
@@ -128,7 +128,7 @@ public class MetricsManager : MonoBehaviour
         }
         else
         {
-            Dictionary<string, object> objectParams = parameters.ToDictionary(p => p.Key, p => (object)p.Value);
+            Dictionary<string, object> objectParams = parameters == null ? new Dictionary<string, object>() : parameters.ToDictionary(p => p.Key, p => (object)p.Value);
             UnityEngine.Analytics.Analytics.CustomEvent(eventName, objectParams);
         }
 
@@ -166,6 +166,7 @@ public class MetricsManager : MonoBehaviour
                     log += kvp.Key + ", " + kvp.Value + "\n";
                 }
 			}
+			MetricsManager.singleton.HandleLog(log);
 		}
 
 
@@ -185,6 +186,7 @@ public class MetricsManager : MonoBehaviour
                     log += kvp.Key + ", " + kvp.Value + "\n";
                 }
 			}
+			MetricsManager.singleton.HandleLog(log);
 		}
 
 
