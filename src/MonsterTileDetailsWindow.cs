@@ -88,6 +88,10 @@ public class MonsterTileDetailsWindow : MonoBehaviour
                 }
             }
 
+            if (cacheResource == null)
+            {
+                return;
+            }
             var monsterKingdomId = Game.Instance.Kingdoms.GetDisplayKingdomId(cacheResource.GridPosition);
             Vector2 userPosition = new Vector2(Game.Instance.User.X, Game.Instance.User.Y);
             bool isInsideUserKingdom = (monsterKingdomId == Game.Instance.Kingdoms.GetDisplayKingdomId(userPosition));
