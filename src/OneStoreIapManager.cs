@@ -30,6 +30,7 @@ public class OneStoreIapManager : MonoBehaviour {
     public void Init(string aplicationId)
     {     
         AndroidJNI.AttachCurrentThread();
+        Destroy();
         appId = aplicationId;
         unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
@@ -65,15 +66,23 @@ public class OneStoreIapManager : MonoBehaviour {
         if (unityPlayerClass != null)
         {
             unityPlayerClass.Dispose();
+            unityPlayerClass = null;
         }
         if (currentActivity != null)
         {
             currentActivity.Dispose();
+            currentActivity = null;
         }
         if (onestoreIapManager != null)
         {
             onestoreIapManager.Dispose();
+            onestoreIapManager = null;
         }
+    }
+
+    private void OnDestroy()
+    {
+        Destroy();
     }
 
 
