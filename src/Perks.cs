@@ -40,7 +40,15 @@ public class Perks
 
 		_perksArray.ForEach( item =>
 		{
-			Perks.Type perkType = (Perks.Type)System.Enum.Parse( typeof( Perks.Type ), FormatString( item.ToString() ) );
+			Perks.Type perkType;
+			try
+			{
+				perkType = (Perks.Type)System.Enum.Parse( typeof( Perks.Type ), FormatString( item.ToString() ) );
+			}
+			catch( System.ArgumentException )
+			{
+				return;
+			}
 			if( !availablePerks.Contains( perkType ) )
 			{
 				availablePerks.Add( perkType );
@@ -57,7 +65,11 @@ public class Perks
 
 		_perksArray.ForEach( item =>
 		{
-			Perks.Type perkType = (Perks.Type)System.Enum.Parse( typeof( Perks.Type ), FormatString( item.ToString() ) );
+			Perks.Type perkType;
+			if( !System.Enum.TryParse( FormatString( item.ToString() ), out perkType ) )
+			{
+				return;
+			}
 			if( availablePerks.Contains( perkType ) )
 			{
 				availablePerks.Remove( perkType );
