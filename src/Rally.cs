@@ -101,6 +101,10 @@ public class Rally {
 			{
 				StartTime = startTime;
 			}
+			else
+			{
+				StartTime = existingRally.StartTime;
+			}
 		}
 		
 		System.TimeSpan tempSpan = new System.TimeSpan(0, (int)Minutes, 0);
@@ -156,6 +160,14 @@ public class Rally {
 		else
 		{
 			Members = existingRally.Members;
+			foreach (RallyMember existingMember in Members.Values)
+			{
+				if (existingMember.ID == Game.Instance.User.Id
+					&& IsOffensive)
+				{
+					CountsAsMarch = true;
+				}
+			}
 		}
 	}
 }
