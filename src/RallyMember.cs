@@ -43,7 +43,7 @@ public class RallyMember
 
 		foreach (Troop troop in GameManager.Instance.troops)
 		{
-			if (Troops.Count > 0)
+			if (Troops != null && Troops.Count > 0)
 			{
 				JSONNode troopTierNode = Troops[troop.Tier.ToString()];
 				object troopCountObj;
