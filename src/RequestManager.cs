@@ -240,7 +240,7 @@ public class RequestManager {
             }
 
             
-			if(PushSettings.Instance.IsActiveBatch)
+			if(PushSettings.Instance.IsActiveBatch && batchPlugin != null)
 			{
 				batchPlugin.Push.GCMSenderID = PushSettings.Instance.GCMSenderID;
 
@@ -253,7 +253,7 @@ public class RequestManager {
 
 			gcmFinished = false;
 			Singleton<FirebaseManager>.Instance.RequestToken((success, token) => {
-				gcmFinished = success;
+				gcmFinished = true;
 				if (success) {
 					loginMessage.Add("pushNotificationId", token);
 					loginMessage.Add("isFirebase", new JSONData(true));
@@ -311,7 +311,7 @@ public class RequestManager {
 
 	private void SetLoginType(LoginParams loginParams)
 	{
-		if (loginParams.startNewAccount)
+		if (loginParams.emailSignIn != null)
 		{
 			loginType = LoginType.Email;
 		}
