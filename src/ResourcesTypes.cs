@@ -65,6 +65,8 @@ public class ResourcesTypes {
                 return ScriptLocalization.IronResource;
             case "silver":
                 return ScriptLocalization.SilverResource;
+            case "gold":
+                return ScriptLocalization.Get("Gold");
             case "wood":
                 return ScriptLocalization.WoodResource;                                      
         }
@@ -86,6 +88,8 @@ public class ResourcesTypes {
                 return ScriptLocalization.SilverResource;
             case WOOD:
                 return ScriptLocalization.WoodResource;
+            case GOLDKVK:
+                return ScriptLocalization.Get("Gold");
         }
 
         return "Not Localized Resource";
