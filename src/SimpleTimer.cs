@@ -30,6 +30,7 @@ public class SimpleTimer
 
     public void Start()
     {
+        Stop();
         timerRoutine = monoHelper.StartCoroutine(IStartTimer());
     }
 
@@ -40,7 +41,10 @@ public class SimpleTimer
             // The count rises before the first wait, so Elapsed fires at once with 1, then with 2
             // a second later.
             Seconds++;
-            Elapsed();
+            if (Elapsed != null)
+            {
+                Elapsed();
+            }
             yield return new WaitForSeconds(1f);
         }
     }
