@@ -31,6 +31,8 @@ public abstract class Singleton<T> : MonoBehaviour
 
     public virtual void OnDestroy ()
     {
-        _instance = null;
+        if (_instance == this) {
+            _instance = null;
+        }
     }
 }
