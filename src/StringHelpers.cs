@@ -59,6 +59,42 @@ public class StringHelpers
 			return string.Empty;
 		}
 
-		return s.Replace("\\", string.Empty);
+		int len = s.Length;
+		StringBuilder sb = new StringBuilder(len);
+
+		for (int i = 0; i < len; i += 1)
+		{
+			char c = s[i];
+			if (c == '\\')
+			{
+				i += 1;
+				if (i >= len)
+				{
+					break;
+				}
+				c = s[i];
+				switch (c)
+				{
+				case 'b':
+					c = '\b';
+					break;
+				case 't':
+					c = '\t';
+					break;
+				case 'n':
+					c = '\n';
+					break;
+				case 'f':
+					c = '\f';
+					break;
+				case 'r':
+					c = '\r';
+					break;
+				}
+			}
+			sb.Append(c);
+		}
+
+		return sb.ToString();
 	}
 }
