@@ -53,6 +53,15 @@ public class UIAllianceGift : MonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        if (activeGift != null && activeGift.IsAvailable && isAvailable)
+        {
+            CancelInvoke("UpdateGiftTimer");
+            InvokeRepeating("UpdateGiftTimer", 0.001f, 1);
+        }
+    }
+
     void OnDisable()
     {
         CancelInvoke("UpdateGiftTimer");
