@@ -195,7 +195,7 @@ public class UIAllianceGifts : MonoBehaviour
 
                     if(i < 5)
                     {
-                        _rewards += _gift.Reward + (i < _collectedGiftsArray.Count-1 ? ", " : string.Empty);
+                        _rewards += _gift.Reward + (i < Mathf.Min(_collectedGiftsArray.Count, 5)-1 ? ", " : string.Empty);
                     }
                 }
                 
