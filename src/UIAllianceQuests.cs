@@ -176,9 +176,11 @@ public class UIAllianceQuests : MonoBehaviour {
 	public UILabel		 		refreshInLabel;
 	
 	private int allianceQuestSecondsLeftTillRefresh;
+	private bool positionsInitialized;
 
 	public void OnEnable() {
 		GameManager.UpdateAllianceQuests += UpdateAllianceQuests;
+		positionsInitialized = false;
 		
 		if (!GameManager.isAllianceQuestInProgress) {
 			progressBarHolderWidget.bottomAnchor.absolute	= 0;
@@ -284,7 +286,10 @@ public class UIAllianceQuests : MonoBehaviour {
 	
     public void Update() {
         // fix that bug that makes the quests scroll down at initialization
-        ResetPositions();
+        if (!positionsInitialized) {
+            positionsInitialized = true;
+            ResetPositions();
+        }
     }
 
     public void ResetPositions() {
