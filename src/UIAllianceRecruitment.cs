@@ -40,7 +40,8 @@ public class UIAllianceRecruitment : MonoBehaviour {
 			SetAllianceStatus(UIToggle.current.gameObject.name.ToLower());
 		}
 
-		hasOpenedMenu = false;
+		if (UIToggle.current.value)
+			hasOpenedMenu = false;
 	}
 
 	public void SetAllianceStatus(string status) {
