@@ -123,7 +123,7 @@ public class UIBlackMarket : UIScrollableUIItemsList
 
         if (now > future)
         {
-            startTime = DateTime.UtcNow;
+            startTime = now.Date;
 
             PlayerPrefs.SetString("showBlackMarketIndicator", DateTime.UtcNow.ToString());
 
