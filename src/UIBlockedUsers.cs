@@ -53,6 +53,10 @@ public class UIBlockedUsers : MonoBehaviour {
 
     void OnUnblockUser(int userId) {
         NGUITools.Destroy(blockedUsersGo[userId]);
+        blockedUsersGo.Remove(userId);
+        if (blockedUsersGo.Count == 0) {
+            NGUITools.SetActive(noBlockedUsersStatus, true);
+        }
         grid.Reposition();
     }
 }

@@ -241,6 +241,8 @@ namespace ClientTests
 			Tap("generalModalWithConfirmation/okButton");
 			Assert.False(gm.CheckIfUserIsBlocked(bob.Id));
 			Assert.False(Mine(p => p.Blocked.ContainsKey(bob.Id)));
+			// The emptied list says that no one is blocked.
+			Assert.True(PlayerLoop.RunUntil(() => gm.uiScripts.uiMoreWindows.windows.blockedUsers.GetComponent<UIBlockedUsers>().noBlockedUsersStatus.activeInHierarchy, 10));
 		}
 
 		[Fact]
