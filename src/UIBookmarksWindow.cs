@@ -114,7 +114,7 @@ public class UIBookmarksWindow : MonoBehaviour
     {
         NGUITools.SetActive(emptyState.gameObject, itemsNumber == 0);
 
-        if (currentOpenCategory == "All")
+        if (string.IsNullOrEmpty(currentOpenCategory) || currentOpenCategory == "All")
         {
             emptyStateLabel.text = I2.Loc.ScriptLocalization.NoBookmarksNotice;
         }
