@@ -32,6 +32,9 @@ public class UIBoostMenu : MonoBehaviour
 			NGUITools.Destroy(table.transform.GetChild( 0 ).gameObject );
 		}
 
+		boostersCategoryCreated = false;
+		suppliesCategoryCreated = false;
+
 		yield return new WaitForEndOfFrame();
 
         foreach( KeyValuePair<string, string> boostInfo in ItemsHandler.AvailableBoosts )
