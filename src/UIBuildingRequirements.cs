@@ -78,6 +78,7 @@ public class UIBuildingRequirements : MonoBehaviour {
 	/// when a callback uses it.
 	/// </summary>
 	private uint itemAmountRequired = 0;
+	private uint firstItemAmountRequired = 0;
 	/// <summary>
 	/// Selects construction or research handling throughout: time bonuses, header icon, extra rows,
 	/// button handlers and the lookups into Requirements.
@@ -281,11 +282,11 @@ public class UIBuildingRequirements : MonoBehaviour {
         StartCoroutine(Check(true));
     }
 	/// <summary>
-	/// Opens the item window for firstItem, using the amount that itemAmountRequired holds when the
-	/// button is clicked.
+	/// Opens the item window for firstItem, using the amount recorded for that item when its row
+	/// was read.
 	/// </summary>
 	public void OpenGetFirstItemsWindow() {
-		GameManager.Instance.uiScripts.uiShowItems.ShowSpecialItems (itemAmountRequired, firstItem);
+		GameManager.Instance.uiScripts.uiShowItems.ShowSpecialItems (firstItemAmountRequired, firstItem);
 	}
 	
 	public void OpenGetSecondItemsWindow() {
@@ -558,9 +559,8 @@ public class UIBuildingRequirements : MonoBehaviour {
                 }
                 textToShow = BuildingsTypes.names[ConvertJson.ToInt32(nodes1.Current.Key)];
                 itemBaseName = BuildingsTypes.stringId[ConvertJson.ToInt32(nodes1.Current.Key)].ToLower();
-                // The icon tier comes from the level being shown for the selected item, not from
-                // the level required of this building.
-                itemSpriteName = itemBaseName + "_" + GetBuildingIconLevel(selectedTypeLevel);
+                // The icon tier comes from the level required of this building.
+                itemSpriteName = itemBaseName + "_" + GetBuildingIconLevel(ConvertJson.ToInt32(nodes1.Current.Value));
 
 				bool resourceOK = true;
 				// A building type missing from m_BuildingsMaxLevel counts as unmet. Example: if
@@ -615,6 +615,7 @@ public class UIBuildingRequirements : MonoBehaviour {
 			    // secondItem and gets the second-item callback.
 			    if (firstItem == null) {
 			        firstItem = currentItem;
+			        firstItemAmountRequired = itemAmountRequired;
 			        buttonCallback = OpenGetFirstItemsWindow;
 			    } else {
 			        secondItem = currentItem;
