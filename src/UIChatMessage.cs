@@ -99,7 +99,7 @@ public class UIChatMessage : MonoBehaviour
         if (text.Contains("~#"))
         {
             string replaced = text;
-            string coordinates = Regex.Match(text, @"\~([^)]*)\~").Groups[1].Value; // take ~x:y:z~ b/w wavy lines and store as string
+            string coordinates = Regex.Match(text, @"\~(#[^~]*)\~").Groups[1].Value; // take ~x:y:z~ b/w wavy lines and store as string
 
             if (body != null)
                 body.Set(coordinates);

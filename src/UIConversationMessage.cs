@@ -83,7 +83,7 @@ public class UIConversationMessage : MonoBehaviour
 		if (text.Contains("~#"))
 		{
 			string compoundMessage = text;
-			string matchString = Regex.Match(text, @"\~([^)]*)\~").Groups[1].Value;
+			string matchString = Regex.Match(text, @"\~(#[^~]*)\~").Groups[1].Value;
 
 			if (chatCoordinatesScript != null) chatCoordinatesScript.Set(matchString);
 

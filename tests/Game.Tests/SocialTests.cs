@@ -51,6 +51,9 @@ namespace ClientTests
 			Type("uiChat/messageInput", "fine");
 			Tap("uiChat/Send Button");
 			Assert.Equal(new[] { "welcome", "fine" }, Server(s => s.Chat["kingdomChannel:" + Kingdom(s)].Select(m => (string)m["body"]).ToArray()));
+			// Shared coordinates become a link, also beside another tilde.
+			bob.Request("chat.chatHandler.sendMessage", new JsonObject { ["channelId"] = "kingdomChannel", ["body"] = "~5k troops at ~#1:100:200~" });
+			Boot.Shows("Kingdom Chat", "/body: ~5k troops at [40E0D0][b][url=\"#1:100:200]#1:100:200[/url][/b][-]");
 
 			Tap("uiChat/languageChatToggle");
 			Assert.Equal("language_English", Game.Instance.ActiveChannelName);
