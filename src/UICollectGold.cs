@@ -44,6 +44,7 @@ public class UICollectGold : MonoBehaviour {
     #region Private Variables
     Color activeColor = Color.white;
     List<FBUser> playingFriends = new List<FBUser>();
+    List<FBGoldReceived> listedGoldReceived = new List<FBGoldReceived>();
     /// <summary>
     /// Maps a receiver id to its time left; it is filled from the server's goldSent list and copied
     /// onto matching friends.
@@ -62,8 +63,8 @@ public class UICollectGold : MonoBehaviour {
     const int maxFailRetry = 2;
     int currentRetries = 0;
     /// <summary>
-    /// Counts the gifts collected in this session as returned by the server; Check adds it to the
-    /// stored count when testing the limit.
+    /// Counts the gifts collected in this session as returned by the server; the collect handler
+    /// adds it to the stored count, which Check tests against the limit.
     /// </summary>
     int collectedCount = 0;
     /// <summary>
@@ -109,7 +110,7 @@ public class UICollectGold : MonoBehaviour {
                 this.collectAllButton.isEnabled = false;
                 this.sectionDescription.text = ScriptLocalization.NoGoldMine;
             }
-            else if ((Game.Instance.FBGoldCollectedCount + collectedCount) >= Game.Instance.GoldCollectLimit)
+            else if (Game.Instance.FBGoldCollectedCount >= Game.Instance.GoldCollectLimit)
             {
                 this.collectAllButton.isEnabled = false;
                 this.sectionDescription.text = ScriptLocalization.GiftsCollectedLimit;
@@ -166,6 +167,7 @@ public class UICollectGold : MonoBehaviour {
 
         sentGold.Clear();
         receivedGoldListings.Clear();
+        listedGoldReceived.Clear();
     }
 
     /// <summary>
@@ -259,7 +261,7 @@ public class UICollectGold : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any reply other than 500 counts as success and moves from step two to step three, swapping
+    /// Only a 200 reply counts as success and moves from step two to step three, swapping
     /// the gift button for the invite button.
     /// </summary>
     IEnumerator ISendGold(JSONArray users)
@@ -267,7 +269,7 @@ public class UICollectGold : MonoBehaviour {
         TweenAlpha.Begin(bigPreloader.cachedGameObject, 0.1f, 1f, 0);
         Response response = new Response();
         yield return StartCoroutine(RequestManager.Instance.SendGold(users, Game.Instance.FBUserName, response));
-        if (response.Code == 500)
+        if (response.Code != 200)
         {
             UINotification.Instance.Show("Ooops", ScriptLocalization.GoldMineErrorMessage, "_empty");
             TweenAlpha.Begin(bigPreloader.cachedGameObject, 0.1f, 0f, 0);
@@ -338,6 +340,7 @@ public class UICollectGold : MonoBehaviour {
         UIReceivedGoldListing item_s = go.GetComponent<UIReceivedGoldListing>();
         UIWidget widget = go.GetComponent<UIWidget>();
         receivedGoldListings.Add(item_s);
+        listedGoldReceived.Add(item);
 
         item_s.Set(item);
         // Anchoring both edges to the scroll view with zero offset stretches each listing to the
@@ -392,17 +395,16 @@ public class UICollectGold : MonoBehaviour {
     }
 
     /// <summary>
-    /// Both receivedGoldListings and the game manager's received list must hold at least no
-    /// entries. Listings are marked from the front while the received list loses its first entry on
-    /// each pass, so the two are taken to share the same order. When the received list is empty,
+    /// At most the listed gifts are marked, from the front, and the gift behind each marked listing
+    /// is removed from the game manager's received list. When the received list is empty,
     /// the main collect gold button is hidden.
     /// </summary>
     void MarkAsCollected(int no)
     {
-        for (int i = 0; i < no; i++)
+        for (int i = 0; i < no && i < receivedGoldListings.Count; i++)
         {
             receivedGoldListings[i].SetCollected();
-            GameManager.Instance.fbGoldReceived.RemoveAt(0);
+            GameManager.Instance.fbGoldReceived.Remove(listedGoldReceived[i]);
         }
         if (GameManager.Instance.fbGoldReceived.Count <= 0)
         {
