@@ -20,6 +20,7 @@ public class UIConversationMessage : MonoBehaviour
 	private string m_allianceStatus = string.Empty;
 	private string m_UserName = string.Empty;
 	private string m_Body = string.Empty;
+	private string m_RawBody = string.Empty;
 
 	#endregion
 
@@ -41,6 +42,7 @@ public class UIConversationMessage : MonoBehaviour
 		}
 
 		m_UserId = message.SenderId;
+		m_RawBody = message.Body;
 		m_Body = HandleMessageBody(message.Body);
 
 		m_allianceStatus = message.AllianceStatus;
@@ -70,7 +72,7 @@ public class UIConversationMessage : MonoBehaviour
 		if (m_UserId != Game.Instance.User.Id && m_IsAllianceConversation) 
 		{
 			UIUserMenu uiUserMenu = GameManager.Instance.uiScripts.uiUserMenu;
-			uiUserMenu.ShowUserMenu (m_UserAvatar, m_AllianceAcronym, m_UserName, m_UserId, m_PlayerSide, "", 0, false, body.text);
+			uiUserMenu.ShowUserMenu (m_UserAvatar, m_AllianceAcronym, m_UserName, m_UserId, m_PlayerSide, "", 0, false, m_RawBody);
 		}
 	}
 
@@ -87,7 +89,7 @@ public class UIConversationMessage : MonoBehaviour
 
 			if (chatCoordinatesScript != null) chatCoordinatesScript.Set(matchString);
 
-			if (chatCoordinatesScript.IsValidFront)
+			if (chatCoordinatesScript != null && chatCoordinatesScript.IsValidFront)
 			{
 				string urlString = "[40E0D0][b][url=\"" + matchString + "]" + matchString + "[/url][/b][-]";
 				compoundMessage = text.Replace("~" + matchString + "~", urlString);
@@ -103,7 +105,7 @@ public class UIConversationMessage : MonoBehaviour
 
 			if (chatCoordinatesScript != null) chatCoordinatesScript.Set(matchString);
 
-			if (chatCoordinatesScript.IsValidFront)
+			if (chatCoordinatesScript != null && chatCoordinatesScript.IsValidFront)
 			{
 				string urlString = "[40E0D0][b][url=\"" + matchString + "]" + matchString + "[/url][/b][-]";
 				compoundMessage = text.Replace(matchString, urlString);
@@ -120,7 +122,7 @@ public class UIConversationMessage : MonoBehaviour
     /// </summary>
     public void CopyMessage()
     {
-        UniPasteBoard.SetClipBoardString(m_Body);
+        UniPasteBoard.SetClipBoardString(m_RawBody);
 
         UINotification.Instance.Show(
             I2.Loc.ScriptLocalization.ConfirmationGetItemTitle, 
