@@ -209,7 +209,7 @@ public class UICreateAlliance : MonoBehaviour
         {
             GameManager.Instance.ShowGeneralModal(ScriptLocalization.Alliance, string.Empty, ScriptLocalization.FieldIsEmpty); //Please Fill in the fields
         }
-        else if ((allianceAcronym.text.Length >= 3 && allianceName.text.Length <= 20) && (Utils.IsAlphaNumberic(allianceAcronym.text) && Utils.IsAlphaNumberic(allianceName.text)))
+        else if ((allianceAcronym.text.Length == 3 && allianceName.text.Length >= 3 && allianceName.text.Length <= 20) && (Utils.IsAlphaNumberic(allianceAcronym.text) && Utils.IsAlphaNumberic(allianceName.text)))
         {            
             GameManager.Instance.CreateAlliance(allianceName.text.Trim(), allianceAcronym.text.Trim(), GetResponse);
         }

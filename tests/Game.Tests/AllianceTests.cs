@@ -96,6 +96,13 @@ namespace ClientTests
 			Boot.Type("Create Alliance/allianceAcronym", "AB");
 			Boot.Shows("Create Alliance", "allianceAcronymFeedback: [D8004CFF]" + ScriptLocalization.TextTooShort);
 			Tap("Create Alliance/Create Button");
+			// A four-letter acronym beside a free name is refused too.
+			Boot.Type("Create Alliance/allianceName", "Bears");
+			Boot.Type("Create Alliance/allianceAcronym", "BRSX");
+			UICreateAlliance form = (UICreateAlliance)Host.Commands.Live(typeof(UICreateAlliance));
+			Assert.True(PlayerLoop.RunUntil(() => form.allianceNameFeedbackSprite.spriteName == "mark_check", 10));
+			Boot.Shows("Create Alliance", "allianceAcronymFeedback: [D8004CFF]" + ScriptLocalization.TextTooLong);
+			Tap("Create Alliance/Create Button");
 			Assert.Equal(1, Requests("city.allianceHandler.createAlliance"));
 			Assert.False(Game.Instance.User.IsInAlliance);
 		}
