@@ -105,7 +105,7 @@ public class UIDailyRewardsModal : MonoBehaviour
 			if(!_foundLockedReward && dict.Key != Game.Instance.CurrentRewardToBeCollectedForDailyReward){
 				//Rewards collected in the past
 				if(isCollected){
-					rewards[i++].SetCollected(GetRewardForDay(dict.Key), _currentDayInARow);
+					rewards[i++].SetCollected(GetRewardForDay(dict.Key), _currentDayInARow++);
 				} else {
 					rewards[i++].SetCollected(GetRewardForDay(dict.Key), _currentDayInARow++);
 				}
@@ -168,7 +168,15 @@ public class UIDailyRewardsModal : MonoBehaviour
             {
                 GameManager.Instance.CollectDailyBonus(delegate(bool collected)
                 {
-                    AnimateAndClose(false);
+                    if (collected)
+                    {
+                        Game.Instance.isDailyBonusAvailable = false;
+                        AnimateAndClose(false);
+                    }
+                    else
+                    {
+                        UIWindow.Hide(GameManager.Instance.uiWindows.dailyRewardsModal);
+                    }
                 }, false);
             }
 		}
@@ -232,7 +240,6 @@ public class UIDailyRewardsModal : MonoBehaviour
     }
     IEnumerator ICollectVideoAdReward()
     {
-        isRunningDailyReward = true;
         if (!PlayerPrefs.HasKey("videoAdDailyReward"))
         {
             yield break;
@@ -248,6 +255,7 @@ public class UIDailyRewardsModal : MonoBehaviour
                     likeButton.isEnabled = false;
                 }
 
+                isRunningDailyReward = true;
                 GameManager.Instance.CollectDailyBonus(delegate(bool collected)
                 {
                     if (collected)
