@@ -14,5 +14,6 @@ public class UIDisplayAmountItem : MonoBehaviour {
         amount.text = quantity;
         icon.spriteName = iconName;
         iconBackground.spriteName = iconBackgroundName;
+        iconBorder.spriteName = borderName;
     }
 }
