@@ -22,6 +22,7 @@ public class UIFBFriendListing : MonoBehaviour {
         WWW www = new WWW(url);
         yield return www;
         callback(www.texture);
+        www.Dispose();
     }
 
     void LoadPictureURL(string url, LoadPictureCallback callback) {
