@@ -14,7 +14,7 @@ public class UIGeneralModal : MonoBehaviour {
 		} else {
 			messageLabel.topAnchor.absolute = -40;
 		}	
-		subTitleLabel.ResetAndUpdateAnchors();
+		messageLabel.ResetAndUpdateAnchors();
 	}
 
 	void Reset(){
