@@ -23,6 +23,7 @@ public class UIGeneralModalWithConfirmation : MonoBehaviour
         okButton.onClick.Clear();
         cancelButton.onClick.Clear();
         okButtonBackground.color = new Color(70f/255, 141f/255, 144f/255);
+        okButton.defaultColor = okButtonBackground.color;
         this.showFromSelf = showFromSelf;
         if (okAction != null)
         {
