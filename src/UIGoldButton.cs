@@ -59,6 +59,9 @@ public class UIGoldButton : MonoBehaviour
 	/// </summary>
 	public void StartPromoNotification ()
 	{
+		if( goldButtonSequence != null )
+			goldButtonSequence.Kill();
+
 		goldButtonSequence = new Sequence( new SequenceParms().Loops( -1, LoopType.Yoyo).AutoKill( false ) );
 
 		// This one does the stretching
