@@ -211,7 +211,7 @@ public class UIGoldMineWindow : MonoBehaviour
         yield return StartCoroutine(RequestManager.Instance.SendGold(users, Game.Instance.FBUserName, result));
 
         //Failed
-        if (result.Code == 500)
+        if (result.Code != 200)
         {
             UINotification.Instance.Show("Ooops", ScriptLocalization.GoldMineErrorMessage, "_empty");
             
