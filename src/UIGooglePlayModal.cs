@@ -286,10 +286,10 @@ public class UIGooglePlayModal : MonoBehaviour
 
 	private void SetInfoForSwitch()
 	{
-		// Replaces the raw kingdom number with its display name, leaves an empty value as is, then
+		// Shows the raw kingdom number as its display name, leaves an empty value as is, then
 		// fills both placeholders.
-		googleplayKingdom = googleplayKingdom == string.Empty? string.Empty : Game.Instance.Kingdoms.GetDisplayKingdomName(ConvertJson.ToInt32(googleplayKingdom));
-		switchLabelDesc.text = ScriptLocalization.ConnectToGoogleOtherAccountDescription.Replace("{PLAYER_NAME}", googleplayName).Replace("{FRONT_NUMBER}", googleplayKingdom);
+		string kingdomName = googleplayKingdom == string.Empty? string.Empty : Game.Instance.Kingdoms.GetDisplayKingdomName(ConvertJson.ToInt32(googleplayKingdom));
+		switchLabelDesc.text = ScriptLocalization.ConnectToGoogleOtherAccountDescription.Replace("{PLAYER_NAME}", googleplayName).Replace("{FRONT_NUMBER}", kingdomName);
 	}
 
 	private void SetTermsInitValueTogle()
