@@ -127,7 +127,7 @@ public class UIGridPivot : UIWidgetContainer
         int limit = children.Count - 1;
         if (maxPerLine > 0)
         {
-            limit = (children.Count > maxPerLine) ? maxPerLine : children.Count - 1;
+            limit = (children.Count > maxPerLine) ? maxPerLine - 1 : children.Count - 1;
         }
         int linesNum = 1;
         if (maxPerLine > 0)
