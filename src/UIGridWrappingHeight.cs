@@ -28,7 +28,8 @@ public class UIGridWrappingHeight : UIGrid {
 
     private void UpdateMaxPerLine()
     {
-        // The first child must exist and carry a UIWidget; its size stands for every cell.
+        // Without children the current values are kept; the first child must carry a UIWidget and its size stands for every cell.
+        if (GetChild(0) == null) return;
         int childrenWidth = GetChild(0).GetComponent<UIWidget>().width;
         int childrenHeight = GetChild(0).GetComponent<UIWidget>().height;
         maxPerLine = GetComponent<UIWidget>().width / (childrenWidth + 20);
@@ -49,7 +50,7 @@ public class UIGridWrappingHeight : UIGrid {
         {
             // Rows come from integer division, so 6 children at 3 per line give 2 rows of
             // cellHeight. A single row, or no children, uses one cellHeight.
-            GetComponent<UIWidget>().SetDimensions(GetComponent<UIWidget>().width, (int)((GetChildList().Count / maxPerLine) * cellHeight));
+            GetComponent<UIWidget>().SetDimensions(GetComponent<UIWidget>().width, (int)(((GetChildList().Count + maxPerLine - 1) / maxPerLine) * cellHeight));
         }
         else
         {
