@@ -36,7 +36,7 @@ public class UIGridWrappingHeightNoUpdate : UIGrid {
         yield return new WaitForEndOfFrame();
         if (GetChildList().Count > maxPerLine)
         {
-            GetComponent<UIWidget>().SetDimensions(GetComponent<UIWidget>().width, (int)((GetChildList().Count / maxPerLine) * cellHeight));
+            GetComponent<UIWidget>().SetDimensions(GetComponent<UIWidget>().width, (int)(((GetChildList().Count + maxPerLine - 1) / maxPerLine) * cellHeight));
         }
         else
         {
