@@ -80,6 +80,7 @@ public class UIHealTroopsTypeMenu : MonoBehaviour {
     private uint ironRequired;
     private uint silverRequired;
     private uint troopNumber;
+    private uint healableAmount;
 
     private UIDragScrollView dragObject;
     private UIInjuredTroopButton injuredTroops;
@@ -159,11 +160,11 @@ public class UIHealTroopsTypeMenu : MonoBehaviour {
     }
 
     public void LessTroops() {
-        troopsDisplay.amountSlider.value -= 1.0f/(float)injuredTroops.totalAmount;
+        troopsDisplay.amountSlider.value -= 1.0f/(float)System.Math.Max(healableAmount, 1u);
     }
 
     public void MoreTroops() {
-        troopsDisplay.amountSlider.value += 1.0f/(float)injuredTroops.totalAmount;
+        troopsDisplay.amountSlider.value += 1.0f/(float)System.Math.Max(healableAmount, 1u);
     }
 
     public void GetMaxTroopsResources() {
@@ -223,6 +224,7 @@ public class UIHealTroopsTypeMenu : MonoBehaviour {
             restOfBeds = injuredTroops.selectedAmount;
         }
 
+        healableAmount = restOfBeds;
         var sliderValue = UIProgressBar.current != null ? Mathf.Lerp(0, restOfBeds, UIProgressBar.current.value) : restOfBeds;
         // We get the number of troops you want to actually heal
         troopNumber = Convert.ToUInt32(sliderValue);
@@ -375,7 +377,7 @@ public class UIHealTroopsTypeMenu : MonoBehaviour {
         EventDelegate.Remove(troopsDisplay.amount.onChange, CheckSliderInput);
 
         if(!System.String.IsNullOrEmpty(troopsDisplay.amount.value) && System.Single.Parse(troopsDisplay.amount.value) != 0f)
-            troopsDisplay.amountSlider.value = (float)System.Math.Round((System.Decimal)(System.Single.Parse(troopsDisplay.amount.value) / (float)injuredTroops.totalAmount), 6);
+            troopsDisplay.amountSlider.value = (float)System.Math.Round((System.Decimal)(System.Single.Parse(troopsDisplay.amount.value) / (float)System.Math.Max(healableAmount, 1u)), 6);
         else
             troopsDisplay.amountSlider.value = 1f;
 

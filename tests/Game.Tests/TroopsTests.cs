@@ -191,6 +191,23 @@ namespace ClientTests
 			}
 		}
 
+		// With more injured infantry than beds, the typed amount is the amount queued.
+		[Fact]
+		public void TheTypedHealAmountIsQueuedWhenBedsAreShort()
+		{
+			Boot.Start();
+			lock (Boot.Server.Sync) {
+				Me.Injured[(1, 1)] = 2 * Game.Instance.BuildingCapacities.GetHospitalBeds();
+				Boot.Server.Refresh(Me, "injured");
+			}
+			Tap("Tile 6/Collider");
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Run("show detailsHolder/Hospital").Contains("progressBarLabel: " + Utils.FormatNumber(2 * Game.Instance.BuildingCapacities.GetHospitalBeds() + 20)), 10));
+			Tap("Hospital/Injured/Tier: 1 Type: 1");
+			Assert.StartsWith("typed", Boot.Run("input Heal Troops Menu/amount 10"));
+			Tap("Heal Troops Menu/queueHealButton");
+			Boot.Shows("detailsHolder/Hospital", "selectedHealLabel: 10\n");
+		}
+
 		// Queued troops leave the hospital while they heal, so they cannot be healed twice.
 		[Fact]
 		public void HealingTroopsLeaveTheHospital()
