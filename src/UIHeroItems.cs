@@ -42,7 +42,7 @@ public class UIHeroItems : MonoBehaviour {
 
     public static string GetIconEquipmentSprite(string itemSpriteKey, EquipmentItemDefinition itemDefinition = null, bool cannotBeDefault = true)
     {
-        if(!cannotBeDefault && itemDefinition == null)
+        if(itemDefinition == null)
         {
             return "item_placeholders_" + itemSpriteKey;
         }
@@ -60,7 +60,7 @@ public class UIHeroItems : MonoBehaviour {
             var element = parent.GetComponentsInChildren<UIHeroItem>(true).FirstOrDefault(x => x.name == GetIconGameObjectName(itemKey, itemSlot));
 
             if (element == null) {
-                return;
+                continue;
             }
 
             if (itemSlot == 2 && !Game.Instance.Requirements.ResearchRequirements.ExtraEquipmentSlotUnlocked())
