@@ -87,6 +87,8 @@ public class UIHeroPresetItem : MonoBehaviour
 		EquipmentPresetDefinition heroDefinition =
 			Game.Instance.HeroPresets.AvailableEquipmentPresets.Find(x => x.SlotId == slotIndex);
 
+		isPresetSaved = false;
+
 		if (heroDefinition != null)
 		{
 			isPresetSaved = true;
