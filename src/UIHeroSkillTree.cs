@@ -114,6 +114,9 @@ public class UIHeroSkillTree : MonoBehaviour {
 
 		if (skillsJSONClass != null && skillsJSONClass.AsObject.Count > 0) {
 			GameManager.Instance.AddHeroSkillPoints (skillsJSONClass);
+			if (object.ReferenceEquals (skillsJSONClass, skillPointsToBeSent)) {
+				skillPointsToBeSent = null;
+			}
 			skillsJSONClass = null;
 		}
 	}
