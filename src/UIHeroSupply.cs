@@ -31,6 +31,8 @@ public class UIHeroSupply : MonoBehaviour
     {
         bool uptadeIsAvailable = false;
         isAvailableForUnlock = false;
+        StopAllCoroutines();
+        remainingTime = 0f;
 
         if (_equippedItem != null)
         {
@@ -62,7 +64,7 @@ public class UIHeroSupply : MonoBehaviour
 
         NGUITools.SetActive(levelLabel.transform.parent.gameObject, _equippedItem != null);
         NGUITools.SetActive (timerLabel.transform.parent.gameObject, _equippedItem != null);
-		itemIcon.spriteName = UIHeroSupplies.GetIconSupplySprite (_equippedItem.SuppliesId);
+		itemIcon.spriteName = _equippedItem != null ? UIHeroSupplies.GetIconSupplySprite (_equippedItem.SuppliesId) : "supplies_placeholder";
 		NGUITools.SetActive (isAvailableIcon.gameObject, uptadeIsAvailable);
 		backgroundSprite.color = uptadeIsAvailable ? upgradeTint : defaultTint;
 		NGUITools.SetActive (itemIcon.gameObject, true);
