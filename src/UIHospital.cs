@@ -434,8 +434,8 @@ public class UIHospital : MonoBehaviour
 				} 
 				else 
 				{
-					int num = (int)(resourcesAvailable [j] / troopPrice);
-					troopsPossible = (uint)Mathf.Min ((float)troopsPossible, (float)num);
+					ulong num = resourcesAvailable [j] / troopPrice;
+					troopsPossible = (uint)System.Math.Min ((ulong)troopsPossible, num);
 				}
 
 			}
