@@ -77,12 +77,10 @@ public class UIIncomingMarchesButton : MonoBehaviour
                 if (incomingMarch.MarchType == March.Type.Rally)
                 {
                     hasRally = true;
-                    break;
                 }
                 else if (incomingMarch.MarchType == March.Type.Attack)
                 {
                     hasAttack = true;
-                    break;
                 }
 
                 if (incomingMarch.MarchType == March.Type.Scout)
