@@ -153,7 +153,8 @@ public class UIItem : MonoBehaviour
 
 			if(bookmarkSlotItem != null)
 				pieces = bookmarkSlotItem.Amount;
-			amount =  ((Game.Instance.MaxBookmarksCapacity - Game.Instance.BookmarksCapacity) / 5) - (uint)pieces;
+			uint remaining = (Game.Instance.MaxBookmarksCapacity - Game.Instance.BookmarksCapacity) / 5;
+			amount = remaining > (uint)pieces ? remaining - (uint)pieces : 0;
 		}
 
 		else
