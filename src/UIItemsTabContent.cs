@@ -74,7 +74,9 @@ public class UIItemsTabContent : UIScrollableUIItemsList
     public void ScrollView(Transform _transform)
     {
         centerOnChild.enabled = true;
+        centerOnChild.onCenter -= OnScroll;
         centerOnChild.onCenter += OnScroll;
+        centerOnChild.onFinished -= OnScrollComplete;
         centerOnChild.onFinished += OnScrollComplete;
 
         centerOnChild.CenterOn(_transform);
