@@ -37,7 +37,7 @@ public class UIKingdomViewTopMenu : MonoBehaviour {
     public void UpdateKvKButton()
     {
         GameEvent kvkEvent = Game.Instance.GameEvents.FirstOrDefault(x => x.GameEventType == GameEvent.EventType.KVKEvent);
-        NGUITools.SetActive(jumpToKvKButton, kvkEvent == null);
+        NGUITools.SetActive(jumpToKvKButton, kvkEvent != null);
     }
     
     public bool IsMainUiVisible
@@ -56,7 +56,7 @@ public class UIKingdomViewTopMenu : MonoBehaviour {
     }
 
 	public void ManualOverride() {
-		StopCoroutine (autoFaderCoroutine);
+		if (autoFaderCoroutine != null) StopCoroutine (autoFaderCoroutine);
 		inactivitySeconds = 0;
 		autoFadingEnabled = false;
 	}
@@ -95,13 +95,13 @@ public class UIKingdomViewTopMenu : MonoBehaviour {
 		UITweener bgFader = TweenAlpha.Begin (this.backgroundHolder, 0.2f, show ? 0 : 1, 0);
 
 		var toggleGameObjectsDelegate = new EventDelegate(this, "ManualToggleGameObjects");
-		toggleGameObjectsDelegate.parameters[0].value = show;
+		toggleGameObjectsDelegate.parameters[0].value = !show;
 		EventDelegate.Add (topFader.onFinished, toggleGameObjectsDelegate);
 		EventDelegate.Add (bgFader.onFinished, toggleGameObjectsDelegate);
 		
 		fullscreenButtonSprite.spriteName = show ? "fullscreen_off_button" : "fullscreen_on_button";
 		show = !show;
-		isMainUiVisible = !show;
+		isMainUiVisible = show;
 		ToggleWindowHolderBottomAnchor(show);
 	}
 
@@ -235,7 +235,7 @@ public class UIKingdomViewTopMenu : MonoBehaviour {
 	}
 
 	void OnStopDragKingdomScrollView () {
-		StopCoroutine (autoFaderCoroutine);
+		if (autoFaderCoroutine != null) StopCoroutine (autoFaderCoroutine);
 		if (autoFadingEnabled) {
 			ManualToggleFullScreenMode (false);
 			inactivitySeconds = 0;
@@ -244,7 +244,7 @@ public class UIKingdomViewTopMenu : MonoBehaviour {
 	}
 
 	void OnDragStartedKingdomScrollView () {
-		StopCoroutine (autoFaderCoroutine);
+		if (autoFaderCoroutine != null) StopCoroutine (autoFaderCoroutine);
 	}
 
 	void CheckFader () {
