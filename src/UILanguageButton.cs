@@ -21,9 +21,8 @@ public class UILanguageButton : MonoBehaviour {
             Game.Instance.Bonuses.RefreshBonusesNames();
 
             UIWindow.ShowClean(null, true);
-        }
 
-		if (isRightToLeft) {
+		if (isRightToLeft || wasRightToLeft) {
 			// have to restart the game due to switching from center vertical alignment to bottom alignment, and probably also causing glitches
 			// load the scene from main menu, don't need to bother with gameplay
 			SceneManager.LoadScene ("Start Scene");
@@ -31,11 +30,7 @@ public class UILanguageButton : MonoBehaviour {
 			GameManager.Instance.InitGame(null, true);
 		}
         
-		if (wasRightToLeft) {
-			SceneManager.LoadScene ("Start Scene");
-		} else {
-			GameManager.Instance.InitGame(null, true);
-		}
+        }
 	}
 	#endregion
 }
