@@ -106,7 +106,7 @@ public class UIMarchMenuItem : MonoBehaviour
                     currentRally = Game.Instance.Rallies[currentRally.ID];
                 }
             }
-            else
+            else if (Game.Instance.DefensiveRallies.ContainsKey(currentRally.ID))
             {
                 currentRally = Game.Instance.DefensiveRallies[currentRally.ID];
             }
@@ -670,7 +670,14 @@ public class UIMarchMenuItem : MonoBehaviour
                 }
                 break;
             case March.Type.RallyStart:
-                GameManager.Instance.GoToMapCoordinates((int)currentRally.Target.DisplayCoordinates.x, (int)currentRally.Target.DisplayCoordinates.y, Game.Instance.Kingdoms.GetDisplayKingdomId(currentRally.Target.Coordinates));
+                if (currentRally != null)
+                {
+                    GameManager.Instance.GoToMapCoordinates((int)currentRally.Target.DisplayCoordinates.x, (int)currentRally.Target.DisplayCoordinates.y, Game.Instance.Kingdoms.GetDisplayKingdomId(currentRally.Target.Coordinates));
+                }
+                else
+                {
+                    StartCoroutine(IGoToMarch());
+                }
                 break;
             default:
                 StartCoroutine(IGoToMarch());
