@@ -77,6 +77,7 @@ public class UIMemberStatsItem : MonoBehaviour
 			m_UserId			= allianceMember.UserId;
 			m_UserAvatar		= allianceMember.AvatarId;
 			m_UserAllianceStatus= allianceMember.AllianceStatus;
+			m_UserAllianceId	= allianceMember.AllianceId;
 
 			if (allianceMember != null && button != null && Game.Instance.User.Id == allianceMember.UserId)
 				button.isEnabled = false;
