@@ -43,6 +43,8 @@ public class UIMembersStats : MonoBehaviour
 
 	private void UpdateDisplay (List <AllianceMember> list)
 	{
+		while (grid.transform.childCount > 0)
+			NGUITools.Destroy(grid.transform.GetChild(0).gameObject);
 		
 		int position = 0;
 
