@@ -57,6 +57,8 @@ public class UIMembersViewMarketplace : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame ();
 		
+		CleanView ();
+		
 		scrollView.ResetPosition ();
 		
 		list = list.OrderByDescending (o => o.Value).ToList ();
