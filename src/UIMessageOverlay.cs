@@ -47,14 +47,15 @@ public class UIMessageOverlay : MonoBehaviour
 	
 	private IEnumerator IReadSystemMessage ()
 	{
+		SystemMessage message = activeMessage;
 		Response response = new Response ();
-		yield return StartCoroutine (RequestManager.Instance.ReadSystemMessage (activeMessage.Id, response));
+		yield return StartCoroutine (RequestManager.Instance.ReadSystemMessage (message.Id, response));
 		
 		if (response.Code == 200)
 		{
 			Game.Instance.UnreadSystemMessages --;
 			GameManager.Instance.UpdateUnreadMessagesDelegates ();
-			activeMessage.IsRead = true;
+			message.IsRead = true;
 		}
 		
 		yield return null;
