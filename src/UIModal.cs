@@ -129,7 +129,8 @@ public class UIModal : MonoBehaviour {
                 GameManager.Instance.ExecuteAfterHideAll = GameManager.QueueAction.None;
             }
         }
-        modalOverlay.cachedGameObject.SetActive(false);
+        if (modalHistory.Count == 0)
+            modalOverlay.cachedGameObject.SetActive(false);
 	}
 
     public void HideAll()
@@ -154,7 +155,8 @@ public class UIModal : MonoBehaviour {
             GameObject lastModal = modalHistory[modalHistory.Count - 1];
             lastModal.SetActive(false);
             modalHistory.Remove(lastModal);
-            modalOverlay.cachedGameObject.SetActive(false);
+            if (modalHistory.Count == 0)
+                modalOverlay.cachedGameObject.SetActive(false);
         }
     }
 
