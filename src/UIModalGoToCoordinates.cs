@@ -31,9 +31,12 @@ public class UIModalGoToCoordinates : MonoBehaviour
 
         if (!string.IsNullOrEmpty(strippedTextX) && !string.IsNullOrEmpty(strippedTextY) && !string.IsNullOrEmpty(strippedTextKingdomId))
         {
-            int x = System.Convert.ToInt32(strippedTextX);
-            int y = System.Convert.ToInt32(strippedTextY);
-            int kingdomId = System.Convert.ToInt32(strippedTextKingdomId);
+            int x, y, kingdomId;
+            if (!int.TryParse(strippedTextX, out x) || !int.TryParse(strippedTextY, out y) || !int.TryParse(strippedTextKingdomId, out kingdomId))
+            {
+                errorOutput.text = I2.Loc.ScriptLocalization.EnterValidCoordinates;
+                return;
+            }
 
             if (Game.Instance.Kingdoms.GetRealKingdomId(kingdomId) == -1)
             {
@@ -60,7 +63,8 @@ public class UIModalGoToCoordinates : MonoBehaviour
     /// <param name="value"></param>
     public void CheckMaxCoordinate(string value)
     {
-        int convertedValue = !string.IsNullOrEmpty(value) ? System.Convert.ToInt32(value) : 0;
+        int convertedValue;
+        int.TryParse(value, out convertedValue);
         int maxValue;
 
         if (UIInput.current.gameObject == xInput.gameObject)

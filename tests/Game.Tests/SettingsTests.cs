@@ -166,8 +166,12 @@ namespace ClientTests
 			Click("Go Button");
 			Boot.Shows("generalModal", "messageLabel: " + I2.Loc.ScriptLocalization.TeleportToNonExistentKingdomErrorMessage);
 			Assert.DoesNotContain("outputLabel", Boot.Run("show kingdomViewTopMenu"));
-			// The player opens it again and gives up: the close button takes the window away.
+			// The player opens it again, types a lone minus, then gives up: the close button takes the window away.
 			Click("Go To Button");
+			Boot.Type("Go To Coordinates/xInput", "-");
+			Boot.Type("Go To Coordinates/yInput", "200");
+			Click("Go Button");
+			Boot.Shows("Go To Coordinates", "errorOutput: " + I2.Loc.ScriptLocalization.EnterValidCoordinates);
 			Click("Go To Coordinates/Close Button");
 			Assert.True(PlayerLoop.RunUntil(() => !GameManager.Instance.GetComponentInChildren<UIModalGoToCoordinates>(true).gameObject.activeSelf, 10));
 		}
