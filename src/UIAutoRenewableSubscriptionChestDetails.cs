@@ -303,7 +303,7 @@ public class UIAutoRenewableSubscriptionChestDetails : MonoBehaviour {
 
 		StartCoroutine(closeWindowIEnum());
 
-		if (response.Code == 500) {
+		if (response.Code < 200 || response.Code >= 300) {
 			//show failure notification
 			UINotification.Instance.Show(ScriptLocalization.ActionNotCompleted,
 				ScriptLocalization.PleaseTryAgainLater, "error_icon");

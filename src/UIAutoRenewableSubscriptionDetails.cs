@@ -193,7 +193,7 @@ public class UIAutoRenewableSubscriptionDetails : MonoBehaviour
         yield return StartCoroutine(RequestManager.Instance.CollectDailySubscription(response, currentPackId.ToString()));
         GameManager.Instance.UnBlockUI();
 
-        if (response.Code == 500)
+        if (response.Code < 200 || response.Code >= 300)
         {
             UINotification.Instance.Show(ScriptLocalization.ActionNotCompleted, ScriptLocalization.PleaseTryAgainLater, "error_icon");
         }

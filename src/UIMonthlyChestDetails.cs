@@ -132,7 +132,7 @@ public class UIMonthlyChestDetails : MonoBehaviour
         GameManager.Instance.UnBlockUI();
         StartCoroutine("CloseDailyRewardsWindow");
 
-        if (response.Code == 500)
+        if (response.Code < 200 || response.Code >= 300)
         {
             UINotification.Instance.Show(I2.Loc.ScriptLocalization.ActionNotCompleted,
                 I2.Loc.ScriptLocalization.PleaseTryAgainLater, "error_icon");
