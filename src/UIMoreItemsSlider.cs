@@ -214,6 +214,7 @@ public class UIMoreItemsSlider : MonoBehaviour
         extraDetailsLabel.text = description;
         NGUITools.SetActive(previewPresetParent, presetQuantity != 0);
 
+        this.kind = Kind.amount;
         var newInitialValue = SetSliderInitialValues(presetQuantity, maxValueItems, maxValueGold,
             storeSumQuantity);
 
@@ -248,7 +249,7 @@ public class UIMoreItemsSlider : MonoBehaviour
         uint formattedValue = 0;
         if (dontUseBigUnitFormat)
         {
-            formattedValue = amount == 0 ? (maxValueItems == 0 ? 0 : maxValueItems) : 0;
+            formattedValue = amount == 0 ? (maxValueItems == 0 ? 0 : maxValueItems) : amount;
         }
         else
         {
@@ -259,7 +260,7 @@ public class UIMoreItemsSlider : MonoBehaviour
         selectedAmount = formattedValue;
         float value = float.Parse(valueInput.value);
 
-        slider.value = value / maxValueItems;
+        slider.value = maxValueItems == 0 ? 0 : value / maxValueItems;
 
         slider.ForceUpdate();
 
@@ -357,7 +358,8 @@ public class UIMoreItemsSlider : MonoBehaviour
     private void SetSliderFromInput()
     {
         EventDelegate.Remove(valueInput.onChange, CheckSliderInput);
-        float value = float.Parse(valueInput.value);
+        float value;
+        float.TryParse(valueInput.value, out value);
 
         if (kind == Kind.amount) // Is not dont use big unit format since amount is always buy
         {
