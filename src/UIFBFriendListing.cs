@@ -21,7 +21,8 @@ public class UIFBFriendListing : MonoBehaviour {
     System.Collections.IEnumerator LoadPictureEnumerator(string url, LoadPictureCallback callback) {
         WWW www = new WWW(url);
         yield return www;
-        callback(www.texture);
+        if (string.IsNullOrEmpty(www.error))
+            callback(www.texture);
         www.Dispose();
     }
 

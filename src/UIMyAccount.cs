@@ -140,10 +140,13 @@ public class UIMyAccount : MonoBehaviour
 
     private IEnumerator LoadPictureEnumerator(string url, LoadPictureCallback callback)
     {
-        WWW www = new WWW(url);
-        yield return www;
+        using (WWW www = new WWW(url))
+        {
+            yield return www;
 
-        callback(www.texture);
+            if (string.IsNullOrEmpty(www.error))
+                callback(www.texture);
+        }
     }
     private void LoadPictureURL(string url, LoadPictureCallback callback)
     {
