@@ -31,6 +31,7 @@ public class UINotification : MonoBehaviour
   public GameObject notificationItemGeneralPrefab;
   public GameObject notificationItemWRewardsPrefab;
   Queue<GameObject> m_Notifications = new Queue<GameObject>();
+  bool m_IsShowingQueue = false;
 
   public float displayDuration = 3f;
   public float animationDuration = 0.3f;
@@ -68,8 +69,9 @@ public class UINotification : MonoBehaviour
   private void AddNotification(GameObject notification)
   {
     m_Notifications.Enqueue(notification);
-    if (m_Notifications.Count == 1)
+    if (!m_IsShowingQueue)
     {
+      m_IsShowingQueue = true;
       StartCoroutine(QueueNotification());
     }
   }
@@ -81,6 +83,7 @@ public class UINotification : MonoBehaviour
       DisplayNotification(m_Notifications.Peek());
       yield return new WaitForSeconds(displayDuration);
     }
+    m_IsShowingQueue = false;
   }
 
   public void DisplayNotification(GameObject notification)
