@@ -39,7 +39,7 @@ public class UIPromoDisplay : MonoBehaviour {
     }
 
     public void Hide() {
-        this.IsPromoVisible = true;
+        this.IsPromoVisible = false;
         base.StartCoroutine(this.HideWindow());
     }
 
