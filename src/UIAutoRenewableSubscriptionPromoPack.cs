@@ -198,7 +198,7 @@ public class UIAutoRenewableSubscriptionPromoPack : MonoBehaviour
 
         priceText.text          = storeProduct.Price;
 
-        EventDelegate.Add( showMoreButton.onClick, () =>
+        EventDelegate.Set( showMoreButton.onClick, () =>
         { 
             if (isWindowDisplay)
             {
@@ -222,7 +222,7 @@ public class UIAutoRenewableSubscriptionPromoPack : MonoBehaviour
 
         } );
 
-        EventDelegate.Add( buyPackButton.onClick, () =>
+        EventDelegate.Set( buyPackButton.onClick, () =>
         {
             GameManager.Instance.BuyPackage( storeProduct );
             storeProduct.IsAvailable = false;

@@ -89,7 +89,7 @@ public class UIPromoPack : MonoBehaviour {
 
 		priceText.text = storeProduct.Price;
 
-		EventDelegate.Add(showMoreButton.onClick, () => {
+		EventDelegate.Set(showMoreButton.onClick, () => {
 			if (isWindowDisplay) {
 				GameManager.Instance.uiScripts.uiPromoDisplay.Hide();
 				StartCoroutine(HideDailyRewardsWindow());
@@ -102,7 +102,7 @@ public class UIPromoPack : MonoBehaviour {
 			}
 		});
 
-		EventDelegate.Add(buyPackButton.onClick, () => {
+		EventDelegate.Set(buyPackButton.onClick, () => {
 			GameManager.Instance.BuyPackage(storeProduct);
 		});
 
