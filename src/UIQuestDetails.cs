@@ -84,7 +84,7 @@ public class UIQuestDetails : MonoBehaviour
 		
 		yield return new WaitForEndOfFrame();
 		quest = QuestDisplay.activeQuest;
-        if (quest.GetQuestCategory() == CityQuest.Category.Completed)
+        if (quest != null && quest.GetQuestCategory() == CityQuest.Category.Completed)
 		{
 			SetCollectButtonState(true);
 			EventDelegate.Set(collectButton.GetComponentInChildren<UIButton>().onClick, CollectQuest);
