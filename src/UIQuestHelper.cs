@@ -95,6 +95,8 @@ public class UIQuestHelper : MonoBehaviour
 	public void ScrollView(Transform tile)
 	{
 		this.centerOnChild.enabled = true;
+		this.centerOnChild.onCenter -= this.OnScroll;
+		this.centerOnChild.onFinished = (SpringPanel.OnFinished)Delegate.Remove(this.centerOnChild.onFinished, new SpringPanel.OnFinished(this.OnScrollComplete));
 		this.centerOnChild.onCenter += this.OnScroll;
 		this.centerOnChild.onFinished = (SpringPanel.OnFinished)Delegate.Combine(this.centerOnChild.onFinished, new SpringPanel.OnFinished(this.OnScrollComplete));
 		this.centerOnChild.CenterOn(tile);
@@ -190,7 +192,7 @@ public class UIQuestHelper : MonoBehaviour
 		}
 		int num2 = this.GetLevel();
 		int num4 = 1;
-		int num3 = 0;
+		int num3 = -1;
 		for (int i = 0; i < GameManager.cityTiles.Length; i++)
 		{
 			if (GameManager.buildingTiles[i] != null && GameManager.buildingTiles[i].Type == num)
@@ -215,7 +217,7 @@ public class UIQuestHelper : MonoBehaviour
 				}
 			}
 		}
-		if (lookForUpgrade)
+		if (lookForUpgrade && num3 != -1)
 		{
 			this.tile = GameManager.cityTiles[num3].transform;
 		}

@@ -369,6 +369,18 @@ namespace ClientTests
 			Assert.True(PlayerLoop.RunUntil(() => UIWindow.current == gm.uiWindows.joinAlliance, 10));
 		}
 
+		// An upgrade quest for a building the city lacks (its type 6 at grid 27 taken out) guides to no other building.
+		[Fact]
+		public void AnUpgradeQuestForAMissingBuildingGuidesToNoOtherBuilding()
+		{
+			GameManager gm = Start(setUp: s => ((JsonArray)s.Tables.Start["buildings"]).RemoveAt(6));
+			OpenQuests("City Quests");
+			Boot.Tap(CityQuestRow(2));
+			Click("uiQuestDetails/helpQuestButton");
+			Assert.True(PlayerLoop.RunUntil(() => UIWindow.current != gm.uiWindows.questDetails, 10));
+			Assert.False(gm.uiScripts.uiOnboardingHolder.upgradeGuide.gameObject.activeSelf);
+		}
+
 		// Another player attacks the castle: the kills are the player's KvK points.
 		static void FightOffAnAttack(Device enemy)
 		{
