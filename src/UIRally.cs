@@ -290,6 +290,10 @@ public class UIRally : MonoBehaviour
 
 	private void OnRallyMemberUpdate(uint rallyMemberID)
 	{
+		if(currentRally == null)
+		{
+			return;
+		}
 		if(currentRally.IsOffensive)
 		{
 			currentRally = Game.Instance.Rallies[currentRally.ID];
@@ -297,6 +301,11 @@ public class UIRally : MonoBehaviour
 		else
 		{
 			currentRally = Game.Instance.DefensiveRallies[currentRally.ID];
+		}
+
+		if(!currentRally.Members.ContainsKey(rallyMemberID))
+		{
+			return;
 		}
 
 		//Did we update this member or remove?
