@@ -51,7 +51,7 @@ public class UIReferAFriend : MonoBehaviour
 		EventDelegate.Set (copyCode.onClick, CopyCodeToClipboard);
 
 		ShowFriendReferralInfo (Game.Instance.GetReferalGoldForLevel (1).ToString ());
-		ShowCastleLevelRewards (1);
+		ShowCastleLevelRewards (5);
 
 	}
 
