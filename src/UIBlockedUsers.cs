@@ -42,8 +42,8 @@ public class UIBlockedUsers : MonoBehaviour {
     void OnDisable () {
 
         if (!GameManager.isShuttingDown) {
-            while (grid.gameObject.transform.childCount > 0) {
-                NGUITools.Destroy(grid.gameObject.transform.GetChild(0).gameObject);
+            for (int i = grid.gameObject.transform.childCount - 1; i >= 0; i--) {
+                Destroy(grid.gameObject.transform.GetChild(i).gameObject);
             }
         }
         blockedUsersGo = new Dictionary<int, GameObject>();

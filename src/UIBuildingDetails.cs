@@ -284,8 +284,8 @@ public class UIBuildingDetails : MonoBehaviour
 	{
         timerDisplay.QueueTick -= OnQueueTick;
 		if (!GameManager.isShuttingDown) {
-			while (entry.grid.transform.childCount > 0) {
-				NGUITools.Destroy (entry.grid.transform.GetChild (0).gameObject);
+			for (int i = entry.grid.transform.childCount - 1; i >= 0; i--) {
+				Destroy (entry.grid.transform.GetChild (i).gameObject);
 			}
 
 			entries.Clear ();

@@ -1064,11 +1064,11 @@ public class UIBuildingRequirements : MonoBehaviour {
 
         // Row teardown is skipped while GameManager.isShuttingDown is set.
         if (!GameManager.isShuttingDown) {
-            while (requirements.grid.transform.childCount > 0) {
-                NGUITools.Destroy (requirements.grid.transform.GetChild (0).gameObject);
+            for (int i = requirements.grid.transform.childCount - 1; i >= 0; i--) {
+                Destroy (requirements.grid.transform.GetChild (i).gameObject);
             }
-            while (rewards.grid.transform.childCount > 0) {
-                NGUITools.Destroy (rewards.grid.transform.GetChild (0).gameObject);
+            for (int i = rewards.grid.transform.childCount - 1; i >= 0; i--) {
+                Destroy (rewards.grid.transform.GetChild (i).gameObject);
             }
             StopCoroutine (Check (false));
         }

@@ -32,8 +32,8 @@ public class UIChangeLanguageChat : MonoBehaviour
 	void OnDisable ()
 	{
 		if (GameManager.isShuttingDown == false) {
-			while (languageGrid.gameObject.transform.childCount > 0) {
-				NGUITools.Destroy (languageGrid.gameObject.transform.GetChild (0).gameObject);
+			for (int i = languageGrid.gameObject.transform.childCount - 1; i >= 0; i--) {
+				Destroy (languageGrid.gameObject.transform.GetChild (i).gameObject);
 			}
 		}
 	}

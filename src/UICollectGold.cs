@@ -420,11 +420,10 @@ public class UICollectGold : MonoBehaviour {
         // both cases.
         if (!GameManager.isShuttingDown)
         {
-            // The loop ends only because each destroyed child leaves the grid at once, since
-            // NGUITools.Destroy detaches it before destroying it.
-            while (grid.transform.childCount > 0)
+            // Counts down and destroys in place: the children cannot leave the grid while it is deactivating.
+            for (int i = grid.transform.childCount - 1; i >= 0; i--)
             {
-                NGUITools.Destroy(grid.transform.GetChild(0).gameObject);
+                Destroy(grid.transform.GetChild(i).gameObject);
             }
         }
         ResetState();

@@ -459,8 +459,8 @@ public class UIConversation : MonoBehaviour
         timeToShowMessages.Stop();
 
         if (!GameManager.isShuttingDown)
-            while (conversationGameObject.grid.transform.childCount > 0)
-                NGUITools.Destroy(conversationGameObject.grid.transform.GetChild(0).gameObject);
+            for (int i = conversationGameObject.grid.transform.childCount - 1; i >= 0; i--)
+                Destroy(conversationGameObject.grid.transform.GetChild(i).gameObject);
 
         UIWindow.CheckAndHideWindow(GameManager.Instance.uiWindows.mail);
     }

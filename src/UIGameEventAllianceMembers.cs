@@ -50,9 +50,9 @@ public class UIGameEventAllianceMembers : MonoBehaviour
 
     void OnDisable()
     {
-        while (grid.transform.childCount > 0)
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
         {
-            NGUITools.Destroy(grid.transform.GetChild(0).gameObject);
+            Destroy(grid.transform.GetChild(i).gameObject);
         }
     }
     #endregion

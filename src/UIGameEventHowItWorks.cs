@@ -81,9 +81,9 @@ public class UIGameEventHowItWorks : MonoBehaviour
 
     void OnDisable()
     {
-        while (table.transform.childCount > 0)
+        for (int i = table.transform.childCount - 1; i >= 0; i--)
         {
-            NGUITools.Destroy(table.transform.GetChild(0).gameObject);
+            Destroy(table.transform.GetChild(i).gameObject);
         }
     }
 }

@@ -290,8 +290,8 @@ public class UIGoldMineWindow : MonoBehaviour
     {
         if (!GameManager.isShuttingDown)
         {
-			while (playingFriendsDisplay.grid.transform.childCount > 0) {
-				NGUITools.Destroy (playingFriendsDisplay.grid.transform.GetChild (0).gameObject);
+			for (int i = playingFriendsDisplay.grid.transform.childCount - 1; i >= 0; i--) {
+				Destroy (playingFriendsDisplay.grid.transform.GetChild (i).gameObject);
 			}
 			ResetState ();
 		}

@@ -42,8 +42,8 @@ public class UILeaderboardDetails : MonoBehaviour {
 	void OnDisable () {
 		GameManager.UpdateLeaderboardDetails -= UpdateDisplay;
 		if (!GameManager.isShuttingDown) {
-			while (grid.transform.childCount > 0) {
-				NGUITools.Destroy (grid.transform.GetChild (0).gameObject);
+			for (int i = grid.transform.childCount - 1; i >= 0; i--) {
+				Destroy (grid.transform.GetChild (i).gameObject);
 			}
 		}
 	}

@@ -24,8 +24,8 @@ public class UIMembersStats : MonoBehaviour
 		GameManager.UpdateAllianceMembers -= UpdateDisplay;
 		
 		if (!GameManager.isShuttingDown)
-			while (grid.transform.childCount > 0)
-				NGUITools.Destroy(grid.transform.GetChild(0).gameObject);
+			for (int i = grid.transform.childCount - 1; i >= 0; i--)
+				Destroy(grid.transform.GetChild(i).gameObject);
 	}
 
 	GameObject AddRow (GameObject prefab)

@@ -16,7 +16,7 @@ public class UIReferralsList : MonoBehaviour
 	{
 
 		if (I2.Loc.LocalizationManager.IsRight2Left) {
-			noReferralsMessage.text = I2.Loc.LocalizationManager.ApplyRTLfix (noReferralsMessage.text, 50);
+			noReferralsMessage.text = I2.Loc.LocalizationManager.ApplyRTLfix (I2.Loc.ScriptLocalization.Get ("NoReferralsText").Replace ("{GOLD_AMOUNT}", uiReferAFriend.goldRewardValue), 50);
 		} else {
 			noReferralsMessage.text = I2.Loc.ScriptLocalization.Get ("NoReferralsText").Replace ("{GOLD_AMOUNT}", uiReferAFriend.goldRewardValue);
 		}
@@ -76,8 +76,8 @@ public class UIReferralsList : MonoBehaviour
 
 	void OnDisable ()
 	{
-		while (grid.transform.childCount > 0) {
-			NGUITools.Destroy (grid.transform.GetChild (0).gameObject);
+		for (int i = grid.transform.childCount - 1; i >= 0; i--) {
+			Destroy (grid.transform.GetChild (i).gameObject);
 		}
 	}
 }

@@ -34,9 +34,9 @@ public class UITroopStatsModal : MonoBehaviour
 
   void OnDisable()
   {
-    while (bonusesGrid.transform.childCount > 0)
+    for (int i = bonusesGrid.transform.childCount - 1; i >= 0; i--)
     {
-      NGUITools.Destroy(bonusesGrid.transform.GetChild(0).gameObject);
+      Destroy(bonusesGrid.transform.GetChild(i).gameObject);
     }
   }
 
