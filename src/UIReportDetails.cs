@@ -607,7 +607,7 @@ public class UIReportDetails : MonoBehaviour {
 				scoutReport.reinforcingTroopsWidget.topAnchor.absolute = -20;
 				scoutReport.reinforcingTroopsWidget.bottomAnchor.absolute = -120;
 			}               
-			else if(currentScoutResearchLvl < 6 || isWonder){
+			else if(currentScoutResearchLvl < 7 || isWonder){
 				scoutReport.reinforcingTroopsWidget.topAnchor.target = scoutReport.heroLevelWidget.cachedTransform;
 				scoutReport.reinforcingTroopsWidget.bottomAnchor.target = scoutReport.heroLevelWidget.cachedTransform;
 				
@@ -813,7 +813,7 @@ public class UIReportDetails : MonoBehaviour {
 				foreach(string ally in report.ScoutedReinforcingPlayers)
 				{
 					valCount++;
-					GameObject row = AddScoutRow(scoutReport.reinforcingPlayersGrid, scoutReport.rowPrefab, scoutReport.reinforcingTroopsGrid.transform.parent.GetComponent<UIWidget>());
+					GameObject row = AddScoutRow(scoutReport.reinforcingPlayersGrid, scoutReport.rowPrefab, scoutReport.reinforcingPlayersGrid.transform.parent.GetComponent<UIWidget>());
 					UIRowListing cell = row.GetComponent<UIRowListing>();
 					cell.Set(ally, string.Empty,"reinforce_icon");
 				}
@@ -980,7 +980,7 @@ public class UIReportDetails : MonoBehaviour {
 		} else {
 			string reportMessage = isAntiscout ? 
 				(isAttackOnTile ? I2.Loc.ScriptLocalization.AntiScoutTileHaveBeenScoutedReportTitle : I2.Loc.ScriptLocalization.AntiScoutHaveBeenScoutedReportTitle) : 
-				I2.Loc.ScriptLocalization.HaveBeenScoutedReportTitle;
+				(isAttackOnTile ? I2.Loc.ScriptLocalization.TileHaveBeenScoutedReportTitle : I2.Loc.ScriptLocalization.HaveBeenScoutedReportTitle);
 			
 			if(string.IsNullOrEmpty(report.ScouterAllianceAcronym)){
 				scoutReport.infoLabelContent.text = reportMessage.Replace("{PLAYER_NAME}", report.ScouterAllianceAcronym + report.ScouterUserName);
@@ -1096,7 +1096,7 @@ public class UIReportDetails : MonoBehaviour {
     {
         NGUITools.SetActiveChildren(reportsDetailsHolder, false);
         NGUITools.SetActive(goToMapButton, false);
-        NGUITools.SetActive(reportDetails.gameObject, false);
+        reportDetails.text = string.Empty;
         NGUITools.SetActive(copyCoordonateButton, false);
 
         NGUITools.SetActive(supplyExpirationReportHolder.gameObject, true);
