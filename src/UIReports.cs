@@ -86,6 +86,19 @@ public class UIReports : MonoBehaviour
 				NGUITools.Destroy(reportGameObject.grid.transform.GetChild(0).gameObject);
 			}
 		}
+		battleReportDetails.Clear();
+		gatherReportDetails.Clear();
+		scoutReportDetails.Clear();
+		tradeReportDetails.Clear();
+		kingTaxReportDetails.Clear();
+		eventPrizeReportDetails.Clear();
+		inviteReportDetails.Clear();
+		monsterReportDetails.Clear();
+		shieldExpirationReportDetails.Clear();
+		allianceGiftLevelReportDetails.Clear();
+		allianceEventPrizeReportDetails.Clear();
+		kingdomPassExpiredReportDetails.Clear();
+		supplyExpirationReportDetails.Clear();
 	}
 
 	void OnDisable()
