@@ -165,7 +165,7 @@ public class UIAllianceStoreBuyOverlay : MonoBehaviour
         EventDelegate.Remove(this.input.onChange, CheckSliderInput);
         if (!string.IsNullOrEmpty(input.value) && float.Parse(input.value) != 0)
         {
-            this.slider.value = (float)Math.Round((decimal)(float.Parse(input.value) / maxItems), 6);
+            this.slider.value = maxItems == 0 ? 0 : (float)Math.Round((decimal)(float.Parse(input.value) / maxItems), 6);
         }
         else
         {

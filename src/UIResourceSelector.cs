@@ -105,7 +105,7 @@ public class UIResourceSelector : MonoBehaviour
 
         if (!string.IsNullOrEmpty(input.value) && (float.Parse(input.value) != 0))
         {            
-            slider.value = (float)Math.Round((decimal)(float.Parse(input.value) / maxResources), 6);
+            slider.value = maxResources == 0 ? 0 : (float)Math.Round((decimal)(float.Parse(input.value) / maxResources), 6);
         }
         else
         {
