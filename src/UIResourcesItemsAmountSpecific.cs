@@ -52,6 +52,7 @@ public class UIResourcesItemsAmountSpecific : MonoBehaviour
 
     public void ShowItemsAmountLordXp() {
         selectedItemCategory = ItemsHandler.ItemCategoryTypeNames.lordXp;
+        dontUseBigUnitFormat = false;
         Hero hero = Game.Instance.HeroHandler.Hero;
         selectedQuantity = (uint)(Game.Instance.HeroHandler.GetLevelExperienceCap(hero.Level + 1) - hero.CurrentLevelXP) + 1; // +1 to make sure the LevelUpEvent is completed
         UIWindow.Show(GetComponent<UIPanel>());
@@ -66,7 +67,7 @@ public class UIResourcesItemsAmountSpecific : MonoBehaviour
             bookmarkSlotItemCount = bookmarkItem.Amount * 5;
         }
         // Confirm that the max space for bookmarks is used
-        selectedQuantity = Game.Instance.MaxBookmarksCapacity - Game.Instance.BookmarksCapacity - (uint)bookmarkSlotItemCount;
+        selectedQuantity = (uint)System.Math.Max(0L, (long)Game.Instance.MaxBookmarksCapacity - Game.Instance.BookmarksCapacity - bookmarkSlotItemCount);
         UIWindow.Show(GetComponent<UIPanel>());
     }
 
@@ -115,7 +116,7 @@ public class UIResourcesItemsAmountSpecific : MonoBehaviour
             totalPossibleAmount = (uint)maxAmount;
             localizedResourceTitle = I2.Loc.ScriptLocalization.BookmarkSlots;
 
-            if (noItems.gameObject.activeSelf) {
+            if (itemAmount == 0 && maxAmount == 0) {
                 noItemsLabel.text = I2.Loc.ScriptLocalization.NoBookmarksNotice;
             }
         } else {
@@ -125,19 +126,19 @@ public class UIResourcesItemsAmountSpecific : MonoBehaviour
             switch (selectedItemCategory) {
                 case ItemsHandler.ItemCategoryTypeNames.lordXp:
                     localizedResourceTitle = I2.Loc.ScriptLocalization.LordXP;
-                    if (noItems.gameObject.activeSelf) {
+                    if (itemAmount == 0 && maxAmount == 0) {
                         noItemsLabel.text = I2.Loc.ScriptLocalization.LordXpItemMissing;
                     }
                     break;
                 case ItemsHandler.ItemCategoryTypeNames.changeSide:
                     localizedResourceTitle = I2.Loc.ScriptLocalization.ChangePlayerSideItemName;
-                    if (noItems.gameObject.activeSelf) {
+                    if (itemAmount == 0 && maxAmount == 0) {
                         noItemsLabel.text = I2.Loc.ScriptLocalization.ChangePlayerSideItemMissing;
                     }
                     break;
                 case ItemsHandler.ItemCategoryTypeNames.heroStamina:
                     localizedResourceTitle = I2.Loc.ScriptLocalization.Stamina;
-                    if (noItems.gameObject.activeSelf) {
+                    if (itemAmount == 0 && maxAmount == 0) {
                         noItemsLabel.text = I2.Loc.ScriptLocalization.NotEnoughGold;
                     }
                     break;
@@ -255,7 +256,7 @@ public class UIResourcesItemsAmountSpecific : MonoBehaviour
         grid.Reposition();
         grid.repositionNow = true;
 
-        moreItemsSlider.UpdateResults(Utils.FormatNumber(myArrangement.TotalQuantity + (storeArrangement.Steps.Length > 0 ? storeArrangement.TotalQuantity : 0) - amount),
+        moreItemsSlider.UpdateResults(Utils.FormatNumber((uint)System.Math.Max(0L, (long)myArrangement.TotalQuantity + (storeArrangement.Steps.Length > 0 ? storeArrangement.TotalQuantity : 0) - amount)),
             storeArrangement.Steps.Length > 0 && oustidePurchaseAmount < 0 ? storeArrangement.TotalPrice : 0,
             Utils.FormatNumber((myArrangement.TotalQuantity + (storeArrangement.Steps.Length > 0 ? storeArrangement.TotalQuantity : 0))));
 
