@@ -46,7 +46,7 @@ public class UISecretGift : MonoBehaviour {
 		timeDisplay.text = Utils.FormatTime(m_TimeLeft);
         scaleTween.enabled = false;
         CancelInvoke("UpdateSecretGift");
-        InvokeRepeating("UpdateSecretGift", 0.0001f, 1);	
+        InvokeRepeating("UpdateSecretGift", 1f, 1);	
 	}
 	private void UpdateSecretGift ()
 	{
