@@ -45,13 +45,16 @@ public class UISecretGiftModal : MonoBehaviour
 			this.collectButtonTimeLabel.cachedGameObject.SetActive(false);
 			this.collectButtonLabel.cachedGameObject.SetActive(true);
 
-			string rewardString = string.Empty;
-			rewardString += GameManager.Instance.uiScripts.uiSecretGift.RewardItem.GetTitle();
+			if (GameManager.Instance.uiScripts.uiSecretGift.RewardItem != null)
+			{
+				string rewardString = string.Empty;
+				rewardString += GameManager.Instance.uiScripts.uiSecretGift.RewardItem.GetTitle();
 
-			this.rewardSprite.spriteName = GameManager.Instance.uiScripts.uiSecretGift.RewardItem.GetIconSpriteName();
-			this.rewardLabel.text = rewardString;
+				this.rewardSprite.spriteName = GameManager.Instance.uiScripts.uiSecretGift.RewardItem.GetIconSpriteName();
+				this.rewardLabel.text = rewardString;
 
-			StopCoroutine("Check");
+				StopCoroutine("Check");
+			}
 		}
 	}
 
