@@ -603,7 +603,7 @@ public partial class UISelectMarchTroops : MonoBehaviour
 			listOfItems[i].slider.value = 0;
 		}
 
-		if (!lordSelector.IsLordInBattle && !lordSelector.TakeLordInBattle && !wonderReinforceNoKing)
+		if (showLordSelector && !lordSelector.IsLordInBattle && !lordSelector.TakeLordInBattle && !wonderReinforceNoKing)
 			lordSelector.OnLordSelectorClick();
 
 		totalTroops = 0;
