@@ -95,7 +95,7 @@ public class UISelectMarchTroopsItem : MonoBehaviour {
         }
         else
         {
-            slider.value = 1;
+            slider.value = 0;
         }
 
         EventDelegate.Add(selectedNrOfSoldiersLabel.onChange, CheckSliderInput);

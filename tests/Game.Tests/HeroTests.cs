@@ -312,6 +312,9 @@ namespace ClientTests
 			Tap("March Presets/Grid/marchPreset(Clone)#1");
 			Assert.False(GameManager.Instance.uiScripts.uiSelectMarchTroops.savePresetButton.isEnabled);
 			Boot.Refused("uiSelectMarchTroops/savePresetButton");
+			// A cleared amount chooses none of that troop.
+			Boot.Type("uiSelectMarchTroops/grid/8_1/selectedNrOfSoldiersLabel", "");
+			Boot.Refused("uiSelectMarchTroops/savePresetButton");
 			Assert.DoesNotContain(Boot.Server.Requests, r => r.Route == "city.presetsHandler.save");
 		}
 	}
