@@ -1,7 +1,7 @@
 using UnityEngine;
 using SimpleJson;
 
-public abstract class UIShowItemsHandler : MonoBehaviour
+public abstract class UIShowItemsHandler
 {
     protected UILabel titleLabel;
     public WindowData WindowData { get; protected set; }
