@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 
 using UnityEngine;
@@ -26,6 +27,7 @@ public class UITrainTroopsMenu : MonoBehaviour
     uint troopNumber = 0;
     ulong maxTroopsResources = 0;
     UIDragScrollView dragObject;
+    private readonly Dictionary<GameObject, UIButton> addedResourceButtons = new Dictionary<GameObject, UIButton>();
 
     private uint maxTroops
     {
@@ -54,10 +56,15 @@ public class UITrainTroopsMenu : MonoBehaviour
         var sprite = go.GetComponent<UIWidget>();
         if (sprite != null)
         {
-            var boxCollider = sprite.gameObject.AddComponent<BoxCollider>();
-            var uiButton = sprite.gameObject.AddComponent<UIButton>();
-            sprite.gameObject.AddComponent<UIDragScrollView>();
-            boxCollider.size = new Vector3(sprite.width, 60, 0);
+            UIButton uiButton;
+            if (!addedResourceButtons.TryGetValue(sprite.gameObject, out uiButton) || uiButton == null)
+            {
+                var boxCollider = sprite.gameObject.AddComponent<BoxCollider>();
+                uiButton = sprite.gameObject.AddComponent<UIButton>();
+                sprite.gameObject.AddComponent<UIDragScrollView>();
+                boxCollider.size = new Vector3(sprite.width, 60, 0);
+                addedResourceButtons[sprite.gameObject] = uiButton;
+            }
             var eventDelegate = new EventDelegate(this, "ShowResourcesWindowForNotEnoughResources");
             eventDelegate.parameters[0].value = resourceType;
             eventDelegate.parameters[1].value = quantityNeeded;
