@@ -168,6 +168,7 @@ public class UIUserMenu : MonoBehaviour
     private void OnUnblockUser(int userId)
     {
         this.CheckBlockButtonState();
+        this.HandleJoinButton();
     }
 
     public void InviteInAlliance()
