@@ -26,6 +26,8 @@ public class UIVIPView : MonoBehaviour
 
 	private UIVIPLevelBullet centeredLevel;
 
+	private Coroutine updateLevelRewardsRoutine;
+
 	bool reverseScroll = false;
 	float autoscrollOffset = 0;
 	
@@ -357,8 +359,9 @@ public class UIVIPView : MonoBehaviour
 				tweenScale.PlayForward();
 				level.Focus(true);
 
-				StopCoroutine("UpdateLevelRewardsDelayed");
-				StartCoroutine(UpdateLevelRewardsDelayed(selectedLevelBullet));
+				if(updateLevelRewardsRoutine!=null)
+					StopCoroutine(updateLevelRewardsRoutine);
+				updateLevelRewardsRoutine=StartCoroutine(UpdateLevelRewardsDelayed(selectedLevelBullet));
 			}
 			else
 			{
