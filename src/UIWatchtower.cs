@@ -8,6 +8,7 @@ public class UIWatchtower : MonoBehaviour
 	public GameObject prefab;
 	public UIScrollView scrollview;
 	public GameObject noMarches;
+	private Coroutine updateRoutine;
 
     public void Awake()
     {
@@ -40,7 +41,9 @@ public class UIWatchtower : MonoBehaviour
 
 	public void UpdateView()
 	{		
-		StartCoroutine (IUpdateView ());
+		if (updateRoutine != null)
+			StopCoroutine (updateRoutine);
+		updateRoutine = StartCoroutine (IUpdateView ());
 	}
 
 	IEnumerator IUpdateView()
