@@ -11,7 +11,7 @@ public class WebAssetManager : MonoBehaviour
     {
         get
         {
-            if(instance == null)
+            if((object)instance == null)
             {
                 instance = new WebAssetManager();
             }
