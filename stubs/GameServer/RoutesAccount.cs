@@ -359,7 +359,7 @@ public partial class Server
 
 	static string Hash(string password) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes("salt:" + password)));
 
-	/// The initGame "player" block (GameManager.3.cs reads it key by key).
+	/// The initGame "player" block (GameManager.InitData.cs reads it key by key).
 	JsonObject PlayerBlock(Player p)
 	{
 		State.Settle(p);
