@@ -118,8 +118,7 @@ public class ConstructionRequirements
         if (constructionRequirements.TryGetValue(buildingType.ToString(), out buildingTypeData) && (buildingTypeData as JSONNode).TryGetValue("levels", out buildingTypeData) && (buildingTypeData as JSONNode).TryGetValue(level.ToString(), out buildingTypeData) && (buildingTypeData as JSONNode).TryGetValue("requirements", out Reqs) &&
             (Reqs as JSONNode).TryGetValue("items", out Items))
         {
-            JSONArray itemsJSONArray = Items as JSONArray;
-            return itemsJSONArray;
+            return Items as JSONArray;
         }
         return null;
     }

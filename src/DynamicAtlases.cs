@@ -22,24 +22,19 @@ public class DynamicAtlases : MonoBehaviour
         switch (type)
         {
             case DynamicAtlases.Type.Hero1:
-                Hero1Atlas hero1Atlas = new Hero1Atlas();
-                return hero1Atlas;
+                return new Hero1Atlas();
 
             case DynamicAtlases.Type.HeroLevelUp:
-                HeroLevelUpAtlas heroLevelUpAtlas = new HeroLevelUpAtlas();
-                return heroLevelUpAtlas;
+                return new HeroLevelUpAtlas();
 
             case DynamicAtlases.Type.BuildingScaffold:
-                BuildingScaffoldAtlas buildingScaffoldAtlas = new BuildingScaffoldAtlas();
-                return buildingScaffoldAtlas;
+                return new BuildingScaffoldAtlas();
 
             case DynamicAtlases.Type.ReportCards:
-                ReportCardsAtlas reportCardsAtlas = new ReportCardsAtlas();
-                return reportCardsAtlas;
+                return new ReportCardsAtlas();
 
             case DynamicAtlases.Type.Banners:
-                BannersAtlas bannersAtlas = new BannersAtlas();
-                return bannersAtlas;
+                return new BannersAtlas();
         }
 
         return null;

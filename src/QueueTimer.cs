@@ -34,8 +34,7 @@ public abstract class QueueTimer
     {
         get
         {
-            int iTimeLeft = (int)(m_FinishTime - DateTime.Now).TotalSeconds;
-            return iTimeLeft;
+            return (int)(m_FinishTime - DateTime.Now).TotalSeconds;
         }
         set
         {
@@ -102,8 +101,7 @@ public class StartRallyTimer : QueueTimer
     {
         get
         {
-            int iTimeLeft = (int)(m_FinishTime - DateTime.Now).TotalSeconds;
-            return iTimeLeft;
+            return (int)(m_FinishTime - DateTime.Now).TotalSeconds;
         }
         set
         {

@@ -235,8 +235,7 @@ public class UITroopStatsModal : MonoBehaviour
       diccionary = val as JSONNode;
       if (diccionary.TryGetValue(type.ToString(), out val))
       {
-        int amount = ConvertJson.ToInt32(val);
-        return amount;
+        return ConvertJson.ToInt32(val);
       }
     }
 

@@ -42,8 +42,7 @@ namespace HutongGames.PlayMaker.Actions
                 node = val as JSONNode;
                 if (node.TryGetValue(type.ToString(), out val))
                 {
-                    int toInt32 = ConvertJson.ToInt32(val);
-                    return toInt32;
+                    return ConvertJson.ToInt32(val);
                 }
             }
             return 0;
