@@ -750,7 +750,7 @@ public partial class GameManager : UnityEngine.MonoBehaviour
 
 
             // BUILDING TIMER
-            for (int i = 1; i < 3; ++i)
+            for (int i = 1; i < Game.MAX_BUILDERS; ++i)
             {
                 string index = i == 1 ? string.Empty : i.ToString();
                 if (playerJSONNode.TryGetValue("upgrade" + index + "Timer", out upgradeTimerObject) && ConvertJson.HasChildNodes(upgradeTimerObject))

@@ -10,7 +10,7 @@ public partial class GameManager : MonoBehaviour
 {
 	public void DefineGameEventDelegatesTimers()
 	{
-		for (int i = 1; i < 3; i++)
+		for (int i = 1; i < Game.MAX_BUILDERS; i++)
 		{
 			string postfix = (i != 1) ? i.ToString() : string.Empty;
 			int buildingIndex = i;
