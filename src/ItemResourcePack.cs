@@ -52,19 +52,19 @@ public class ItemResourcePack : Item
 		object value;
 		if (itemObject.TryGetValue("gameItems", out value))
 		{
-			JSONArray jSONArray = value as JSONArray;
-			if (jSONArray != null)
+			JSONArray gameItems = value as JSONArray;
+			if (gameItems != null)
 			{
-				jSONArray.ForEach(delegate(JSONNode x)
+				gameItems.ForEach(delegate(JSONNode x)
 				{
-					object value2;
-					object value3;
-					if (x.TryGetValue("id", out value2) && x.TryGetValue("amount", out value3))
+					object id;
+					object amount;
+					if (x.TryGetValue("id", out id) && x.TryGetValue("amount", out amount))
 					{
-						Item item = Game.Instance.Items.GetItem(ConvertJson.ToString(value2));
+						Item item = Game.Instance.Items.GetItem(ConvertJson.ToString(id));
 						if (item != null)
 						{
-							item.Amount = ConvertJson.ToInt32(value3);
+							item.Amount = ConvertJson.ToInt32(amount);
 							m_Items.Add(item);
 						}
 					}
@@ -234,19 +234,19 @@ public class ItemResourcePack : Item
 			{
 				return I2.Loc.ScriptLocalization.Get("equipmentChestConstructionDescription", true, 50);
 			}
-			string text = I2.Loc.ScriptLocalization.Get("EquipmentChestDescription", false).Replace("{EQUIPMENT_AMOUNT}", Utils.FormatNumber(heroItemsAmmount));
+			string equipmentDescription = I2.Loc.ScriptLocalization.Get("EquipmentChestDescription", false).Replace("{EQUIPMENT_AMOUNT}", Utils.FormatNumber(heroItemsAmmount));
 			if (I2.Loc.LocalizationManager.IsRight2Left)
 			{
-				text = I2.Loc.LocalizationManager.ApplyRTLfix(text, 50, false);
+				equipmentDescription = I2.Loc.LocalizationManager.ApplyRTLfix(equipmentDescription, 50, false);
 			}
-			return text;
+			return equipmentDescription;
 		case Type.HeroSupplies:
-			string text2 = I2.Loc.ScriptLocalization.Get("SuppliesChestDescription", false).Replace("{SUPPLIES_AMOUNT}", Utils.FormatNumber(heroSuppliesAmmount));
+			string suppliesDescription = I2.Loc.ScriptLocalization.Get("SuppliesChestDescription", false).Replace("{SUPPLIES_AMOUNT}", Utils.FormatNumber(heroSuppliesAmmount));
 			if (I2.Loc.LocalizationManager.IsRight2Left)
 			{
-				text2 = I2.Loc.LocalizationManager.ApplyRTLfix(text2, 50, false);
+				suppliesDescription = I2.Loc.LocalizationManager.ApplyRTLfix(suppliesDescription, 50, false);
 			}
-			return text2;
+			return suppliesDescription;
 		default:
 			return I2.Loc.ScriptLocalization.Get("ResourcesPackItemDetails", true, 50);
 		}
@@ -255,9 +255,9 @@ public class ItemResourcePack : Item
 	private void AddRows(UIItem uiItem)
 	{
 		int rowHeight = 55;
-		UIWidget component = uiItem.GetComponent<UIWidget>();
-		component.height = uiItem.InitialHeight + rowHeight * m_Items.Count;
-		component.height += 30;
+		UIWidget widget = uiItem.GetComponent<UIWidget>();
+		widget.height = uiItem.InitialHeight + rowHeight * m_Items.Count;
+		widget.height += 30;
 		UnityEngine.GameObject resourcePackRowPrefab = GameManager.Instance.uiScripts.uiItems.resourcePackRowPrefab;
 		if (uiItem.extraItemsContainer != null)
 		{
@@ -271,20 +271,20 @@ public class ItemResourcePack : Item
 				gameObject.transform.Find("Amount").GetComponent<UILabel>().text = mItem.Amount.ToString();
 				gameObject.transform.Find("Label").GetComponent<UILabel>().text = mItem.GetTitle();
 				gameObject.transform.Find("Icon").GetComponent<UISprite>().spriteName = mItem.GetIconSpriteName();
-				UIWidget component2 = gameObject.GetComponent<UIWidget>();
-				component2.leftAnchor.target = uiItem.extraItemsContainer.transform;
-				component2.leftAnchor.absolute = 20;
-				component2.rightAnchor.target = uiItem.extraItemsContainer.transform;
-				component2.rightAnchor.absolute = -20;
-				component2.ResetAnchors();
-				component2.UpdateAnchors();
+				UIWidget rowWidget = gameObject.GetComponent<UIWidget>();
+				rowWidget.leftAnchor.target = uiItem.extraItemsContainer.transform;
+				rowWidget.leftAnchor.absolute = 20;
+				rowWidget.rightAnchor.target = uiItem.extraItemsContainer.transform;
+				rowWidget.rightAnchor.absolute = -20;
+				rowWidget.ResetAnchors();
+				rowWidget.UpdateAnchors();
 			}
-			UIGrid component3;
-			if ((component3 = uiItem.extraItemsContainer.GetComponent<UIGrid>()) != null)
+			UIGrid grid;
+			if ((grid = uiItem.extraItemsContainer.GetComponent<UIGrid>()) != null)
 			{
-				component3.Reposition();
+				grid.Reposition();
 			}
-			new WidgetAnchorsCoroutine().Start(component);
+			new WidgetAnchorsCoroutine().Start(widget);
 		}
 	}
 

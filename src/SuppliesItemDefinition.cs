@@ -19,25 +19,25 @@ public class SuppliesItemDefinition
 		this.Name = ConvertJson.ToString(_suppliesItem.GetValue("name"));
 		this.Duration = ConvertJson.ToInt32(_suppliesItem.GetValue("duration"));
 		this.MaxLevel = ConvertJson.ToInt32(_suppliesItem.GetValue("maxLevel"));
-		object obj;
-		_suppliesItem.TryGetValue("levels", out obj);
+		object levels;
+		_suppliesItem.TryGetValue("levels", out levels);
 		List<SuppliesLevel> list = new List<SuppliesLevel>();
 		for (int i = 1; i <= this.MaxLevel; i++)
 		{
-			object obj2;
-			(obj as JSONNode).TryGetValue(i.ToString(), out obj2);
-			if (obj2 != null)
+			object levelData;
+			(levels as JSONNode).TryGetValue(i.ToString(), out levelData);
+			if (levelData != null)
 			{
-				JSONNode jsonnode = obj2 as JSONNode;
+				JSONNode jsonnode = levelData as JSONNode;
 				SuppliesLevel suppliesLevel = new SuppliesLevel();
 				suppliesLevel.UpgradeTime = ConvertJson.ToInt32(jsonnode.GetValue("time"));
 				suppliesLevel.SilverCost = ConvertJson.ToInt32(jsonnode.GetValue("silver"));
 				suppliesLevel.QuantityRequired = ConvertJson.ToInt32(jsonnode.GetValue("requirements"));
 				suppliesLevel.Duration = ConvertJson.ToInt32(jsonnode.GetValue("duration"));
-				object obj3;
-				jsonnode.TryGetValue("bonuses", out obj3);
+				object bonuses;
+				jsonnode.TryGetValue("bonuses", out bonuses);
 				suppliesLevel.BonusesList = new List<KeyValuePair<int, float>>();
-				foreach (KeyValuePair<string, JSONNode> keyValuePair in (obj3 as JSONNode).NodesWithKeys)
+				foreach (KeyValuePair<string, JSONNode> keyValuePair in (bonuses as JSONNode).NodesWithKeys)
 				{
 					suppliesLevel.BonusesList.Add(new KeyValuePair<int, float>(ConvertJson.ToInt32(keyValuePair.Key), ConvertJson.ToFloat(keyValuePair.Value)));
 				}

@@ -73,9 +73,9 @@ public class UIAllianceInvitesListItem : MonoBehaviour {
 			EventDelegate.Set(rejectButton.onClick, CancelSentInvite);
 
 			// Set the date that will be shown in the UI
-			object obj2;
-			if (json.TryGetValue("expireAt", out obj2)) {
-				var inviteDateString = ConvertJson.ToString(obj2);
+			object expireAt;
+			if (json.TryGetValue("expireAt", out expireAt)) {
+				var inviteDateString = ConvertJson.ToString(expireAt);
 
 				// Parse the full date, e.g. 2018-09-21T12:17:46.000Z
 				DateTime result;

@@ -28,32 +28,32 @@ public class UIEquipSuppliesConfirmationWindow : MonoBehaviour
 		this.itemIcon.spriteName = UIHeroSupplies.GetIconSupplySprite(_supply.SuppliesId);
 		if (this.oldSupplyOnSlot == null)
 		{
-			string text = Utils.FormatTime(this.newSupply.GetItemDefinition().GetRealTimeForLevel(this.newSupply.CurrentLevel - 1));
-			this.description_1_Label.text = ScriptLocalization.EquipSupplyPopupNormalText1.Replace("{REAL_TIME}", text);
+			string realTime = Utils.FormatTime(this.newSupply.GetItemDefinition().GetRealTimeForLevel(this.newSupply.CurrentLevel - 1));
+			this.description_1_Label.text = ScriptLocalization.EquipSupplyPopupNormalText1.Replace("{REAL_TIME}", realTime);
 			this.description_2_Label.text = ScriptLocalization.EquipSupplyPopupNormalText2;
 		}
 		else if (this.oldSupplyOnSlot.SuppliesId == _supply.SuppliesId && this.oldSupplyOnSlot.CurrentLevel == _supply.CurrentLevel)
 		{
 			this.description_1_Label.text = ScriptLocalization.EquipSupplyPopupIdenticalText1;
-			string text2 = Utils.FormatTime(this.newSupply.GetItemDefinition().GetRealTimeForLevel(this.newSupply.CurrentLevel - 1) + Utils.GetRemainingTime(this.oldSupplyOnSlot.FinishAt));
-			this.description_2_Label.text = ScriptLocalization.EquipSupplyPopupIdenticalText2.Replace("{SUM_REAL_TIME}", text2);
+			string sumRealTime = Utils.FormatTime(this.newSupply.GetItemDefinition().GetRealTimeForLevel(this.newSupply.CurrentLevel - 1) + Utils.GetRemainingTime(this.oldSupplyOnSlot.FinishAt));
+			this.description_2_Label.text = ScriptLocalization.EquipSupplyPopupIdenticalText2.Replace("{SUM_REAL_TIME}", sumRealTime);
 		}
 		else
 		{
-			string text3 = ScriptLocalization.Get("SupplyItem" + this.oldSupplyOnSlot.SuppliesId);
-			string value = this.oldSupplyOnSlot.CurrentLevel.ToString();
-			string text4 = Utils.FormatTime(Utils.GetRemainingTime(this.oldSupplyOnSlot.FinishAt));
-			string text5 = string.Empty;
+			string oldItemName = ScriptLocalization.Get("SupplyItem" + this.oldSupplyOnSlot.SuppliesId);
+			string oldItemLevel = this.oldSupplyOnSlot.CurrentLevel.ToString();
+			string remainingTime = Utils.FormatTime(Utils.GetRemainingTime(this.oldSupplyOnSlot.FinishAt));
+			string newRealTime = string.Empty;
 			if (this.newSupply.FinishAt > 0)
 			{
-				text5 = Utils.FormatTime(Utils.GetRemainingTime(this.newSupply.FinishAt));
+				newRealTime = Utils.FormatTime(Utils.GetRemainingTime(this.newSupply.FinishAt));
 			}
 			else
 			{
-				text5 = Utils.FormatTime(this.newSupply.GetItemDefinition().GetRealTimeForLevel(this.newSupply.CurrentLevel - 1));
+				newRealTime = Utils.FormatTime(this.newSupply.GetItemDefinition().GetRealTimeForLevel(this.newSupply.CurrentLevel - 1));
 			}
-			this.description_1_Label.text = ScriptLocalization.EquipSupplyPopupOtherItemText1.Replace("{ITEM_NAME}", text3).Replace("{ITEM_LEVEL}", value).Replace("{REMAINING_TIME}", text4);
-			this.description_2_Label.text = ScriptLocalization.EquipSupplyPopupOtherItemText2.Replace("{REAL_TIME}", text5);
+			this.description_1_Label.text = ScriptLocalization.EquipSupplyPopupOtherItemText1.Replace("{ITEM_NAME}", oldItemName).Replace("{ITEM_LEVEL}", oldItemLevel).Replace("{REMAINING_TIME}", remainingTime);
+			this.description_2_Label.text = ScriptLocalization.EquipSupplyPopupOtherItemText2.Replace("{REAL_TIME}", newRealTime);
 		}
 		if (_showWindow)
 		{

@@ -16,13 +16,13 @@ public class UIHeroCategorySuppliesWindow : MonoBehaviour
 		this.slotId = _slotID;
 		Game.Instance.ClearExpiredSupplies();
 		List<SuppliesItemState> list = Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.FindAll((SuppliesItemState x) => x.SlotId == 0);
-		List<SuppliesItemState> list2 = list.GroupBy((SuppliesItemState x) => x.SuppliesId).Select(delegate(IGrouping<int, SuppliesItemState> group)
+		List<SuppliesItemState> highestLevelSupplies = list.GroupBy((SuppliesItemState x) => x.SuppliesId).Select(delegate(IGrouping<int, SuppliesItemState> group)
 		{
 			int maxLevel = group.Max((SuppliesItemState x) => x.CurrentLevel);
 			return group.Where((SuppliesItemState x) => x.CurrentLevel == maxLevel).First<SuppliesItemState>();
 		}).ToList<SuppliesItemState>().OrderBy((SuppliesItemState x) => x.GetItemDefinition().Name).ToList<SuppliesItemState>();
 		SuppliesItemState suppliesItemState = Game.Instance.HeroCurrentSupplies.CurrentSuppliesItems.Find((SuppliesItemState x) => x.SlotId == _slotID);
-		if (suppliesItemState == null && (list2 == null || list2.Count == 0))
+		if (suppliesItemState == null && (highestLevelSupplies == null || highestLevelSupplies.Count == 0))
 		{
 			NGUITools.SetActive(this.noItemsPrefab, true);
 		}
@@ -33,9 +33,9 @@ public class UIHeroCategorySuppliesWindow : MonoBehaviour
 			{
 				this.addSupplyItem(suppliesItemState, _slotID);
 			}
-			for (int i = 0; i < list2.Count; i++)
+			for (int i = 0; i < highestLevelSupplies.Count; i++)
 			{
-				this.addSupplyItem(list2[i], _slotID);
+				this.addSupplyItem(highestLevelSupplies[i], _slotID);
 			}
 		}
 		this.itemsGrid.Reposition();

@@ -70,10 +70,10 @@ public class UIVipQuestItem : MonoBehaviour
 	{
 		if (this.extended)
 		{
-			UIWidget component = base.GetComponent<UIWidget>();
-			if (component != null)
+			UIWidget widget = base.GetComponent<UIWidget>();
+			if (widget != null)
 			{
-				component.height -= this.rewardHeight * (this.rewardsGrid.transform.childCount + 1);
+				widget.height -= this.rewardHeight * (this.rewardsGrid.transform.childCount + 1);
 				foreach (Transform transform in this.rewardsGrid.GetChildList())
 				{
 					UnityEngine.Object.Destroy(transform.gameObject);
@@ -84,10 +84,10 @@ public class UIVipQuestItem : MonoBehaviour
 		{
 			GameObject gameObject = this.AddRewardRow("_empty", ScriptLocalization.Rewards);
 			gameObject.transform.Find("Border").gameObject.SetActive(false);
-			UILabel component2 = gameObject.transform.Find("Label").GetComponent<UILabel>();
-			component2.leftAnchor.absolute = 10;
-			component2.fontStyle = FontStyle.BoldAndItalic;
-			component2.fontSize = 26;
+			UILabel titleLabel = gameObject.transform.Find("Label").GetComponent<UILabel>();
+			titleLabel.leftAnchor.absolute = 10;
+			titleLabel.fontStyle = FontStyle.BoldAndItalic;
+			titleLabel.fontSize = 26;
 			if (this.m_VipQuest.GetRewardValue(AllianceQuest.Reward.Power) != 0)
 			{
 				this.AddRewardRow("power_s", ScriptLocalization.Power + ": " + Utils.FormatNumber((long)this.m_VipQuest.GetRewardValue(AllianceQuest.Reward.Power)) + " ");
@@ -129,10 +129,10 @@ public class UIVipQuestItem : MonoBehaviour
 			{
 				this.AddRewardRow("alliance_points", ScriptLocalization.AlliancePoints + ": " + Utils.FormatNumber((long)this.m_VipQuest.GetRewardValue(AllianceQuest.Reward.AlliancePoints)) + " ");
 			}
-			UIWidget component3 = base.GetComponent<UIWidget>();
-			if (component3 != null)
+			UIWidget widget = base.GetComponent<UIWidget>();
+			if (widget != null)
 			{
-				component3.height += this.rewardHeight * (this.rewardsGrid.transform.childCount + 1);
+				widget.height += this.rewardHeight * (this.rewardsGrid.transform.childCount + 1);
 			}
 		}
 		this.extended = !this.extended;
@@ -142,15 +142,15 @@ public class UIVipQuestItem : MonoBehaviour
 	public GameObject AddRewardRow(string iconName, string text)
 	{
 		GameObject gameObject = NGUITools.AddChild(this.rewardsGrid.gameObject, this.rewardsItemPrefab);
-		UIWidget component = gameObject.GetComponent<UIWidget>();
-		component.height = this.rewardHeight;
+		UIWidget widget = gameObject.GetComponent<UIWidget>();
+		widget.height = this.rewardHeight;
 		gameObject.transform.Find("Sprite").GetComponent<UISprite>().spriteName = iconName;
 		gameObject.transform.Find("Label").GetComponent<UILabel>().text = text;
-		component.leftAnchor.target = this.rewardsGrid.transform;
-		component.leftAnchor.absolute = 20;
-		component.rightAnchor.target = this.rewardsGrid.transform;
-		component.rightAnchor.absolute = -20;
-		component.ResetAndUpdateAnchors();
+		widget.leftAnchor.target = this.rewardsGrid.transform;
+		widget.leftAnchor.absolute = 20;
+		widget.rightAnchor.target = this.rewardsGrid.transform;
+		widget.rightAnchor.absolute = -20;
+		widget.ResetAndUpdateAnchors();
 		this.rewardsGrid.repositionNow = true;
 		this.rewardsGrid.Reposition();
 		return gameObject;

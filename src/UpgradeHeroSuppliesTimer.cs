@@ -11,10 +11,10 @@ public class UpgradeHeroSuppliesTimer : QueueTimer
         object obj;
         if (_upgradeSuppliesTimer.TryGetValue("details", out obj))
         {
-            object obj2;
-            if ((obj as JSONNode).TryGetValue("id", out obj2))
+            object id;
+            if ((obj as JSONNode).TryGetValue("id", out id))
             {
-                this.SuppliesId = ConvertJson.ToByte(obj2);
+                this.SuppliesId = ConvertJson.ToByte(id);
             }
             if ((obj as JSONNode).TryGetValue("level", out obj))
             {
