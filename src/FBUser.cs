@@ -44,8 +44,8 @@ public class FBUser
         // The picture URL and silhouette flag sit two levels down, under picture then data, so
         // both nested nodes are read first.
         JSONNode value = (JSONNode)DictionaryExtensions.GetValue(json, "picture");
-        JSONNode json1 = (JSONNode)DictionaryExtensions.GetValue(value, "data");
-        this.m_UserPictureURL = ConvertJson.ToString(DictionaryExtensions.GetValue(json1, "url"));
-        this.UserPictureIsSilhouette = ConvertJson.ToBoolean(DictionaryExtensions.GetValue(json1, "is_silhouette"));
+        JSONNode pictureData = (JSONNode)DictionaryExtensions.GetValue(value, "data");
+        this.m_UserPictureURL = ConvertJson.ToString(DictionaryExtensions.GetValue(pictureData, "url"));
+        this.UserPictureIsSilhouette = ConvertJson.ToBoolean(DictionaryExtensions.GetValue(pictureData, "is_silhouette"));
     }
 }

@@ -202,9 +202,9 @@ public class UIHospital : MonoBehaviour
 			var tierJSON = Game.Instance.UserInjuredTroops [troop.Tier.ToString ()];
 			if (tierJSON == null)
 				continue;
-			if (tierJSON.TryGetValue (troop.Type.ToString (), out var value1)) 
+			if (tierJSON.TryGetValue (troop.Type.ToString (), out var injured)) 
 			{
-				noTroopsInjured = ConvertJson.ToUInt32 (value1);
+				noTroopsInjured = ConvertJson.ToUInt32 (injured);
 			} 
 			else
 				noTroopsInjured = 0;

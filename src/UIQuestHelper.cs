@@ -181,33 +181,33 @@ public class UIQuestHelper : MonoBehaviour
 	public void FindBuilding(bool lookForUpgrade, int buildingTypeExplicit)
 	{
 		this.tile = null;
-		int num;
+		int buildingType;
 		if (buildingTypeExplicit != -1)
 		{
-			num = buildingTypeExplicit;
+			buildingType = buildingTypeExplicit;
 		}
 		else
 		{
-			num = this.GetBuildingType();
+			buildingType = this.GetBuildingType();
 		}
-		int num2 = this.GetLevel();
-		int num4 = 1;
-		int num3 = -1;
+		int level = this.GetLevel();
+		int lowerLevel = 1;
+		int tileIndex = -1;
 		for (int i = 0; i < GameManager.cityTiles.Length; i++)
 		{
-			if (GameManager.buildingTiles[i] != null && GameManager.buildingTiles[i].Type == num)
+			if (GameManager.buildingTiles[i] != null && GameManager.buildingTiles[i].Type == buildingType)
 			{
 				if (lookForUpgrade)
 				{
-					if (num2 <= GameManager.buildingTiles[i].Level)
+					if (level <= GameManager.buildingTiles[i].Level)
 					{
-						num2 = GameManager.buildingTiles[i].Level;
-						num3 = i;
+						level = GameManager.buildingTiles[i].Level;
+						tileIndex = i;
 					}
-					else if (num4 <= GameManager.buildingTiles[i].Level)
+					else if (lowerLevel <= GameManager.buildingTiles[i].Level)
 					{
-						num4 = GameManager.buildingTiles[i].Level;
-						num3 = i;
+						lowerLevel = GameManager.buildingTiles[i].Level;
+						tileIndex = i;
 					}
 				}
 				else
@@ -217,9 +217,9 @@ public class UIQuestHelper : MonoBehaviour
 				}
 			}
 		}
-		if (lookForUpgrade && num3 != -1)
+		if (lookForUpgrade && tileIndex != -1)
 		{
-			this.tile = GameManager.cityTiles[num3].transform;
+			this.tile = GameManager.cityTiles[tileIndex].transform;
 		}
 		if (this.tile == null)
 		{
@@ -232,14 +232,14 @@ public class UIQuestHelper : MonoBehaviour
 	public void FindBuilding(int buildingTypeExplicit)
 	{
 		this.tile = null;
-		int num = -1;
+		int buildingType = -1;
 		if (buildingTypeExplicit != -1)
 		{
-			num = buildingTypeExplicit;
+			buildingType = buildingTypeExplicit;
 		}
 		for (int i = 0; i < GameManager.cityTiles.Length; i++)
 		{
-			if (GameManager.buildingTiles[i] != null && GameManager.buildingTiles[i].Type == num)
+			if (GameManager.buildingTiles[i] != null && GameManager.buildingTiles[i].Type == buildingType)
 			{
 				this.tile = GameManager.cityTiles[i].transform;
 			}
