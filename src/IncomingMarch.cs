@@ -96,6 +96,8 @@ public class IncomingMarch
 		object tempValue;
 		int playerCoordinatesX = 0;
 		int playerCoordinatesY = 0;
+		int targetCoordinatesX = 0;
+		int targetCoordinatesY = 0;
 
 		// Id
 		if (node.TryGetValue("id", out tempValue)) {
@@ -134,10 +136,10 @@ public class IncomingMarch
 		if (node.TryGetValue("targetCoordinates", out tempValue)) {
 			SimpleJson.JSONNode targetCoordinates = (SimpleJson.JSONNode)tempValue;
 
-			if (targetCoordinates.TryGetValue("x", out tempValue)) { playerCoordinatesX = ConvertJson.ToInt32(tempValue); }
-			if (targetCoordinates.TryGetValue("y", out tempValue)) { playerCoordinatesY = ConvertJson.ToInt32(tempValue); }
+			if (targetCoordinates.TryGetValue("x", out tempValue)) { targetCoordinatesX = ConvertJson.ToInt32(tempValue); }
+			if (targetCoordinates.TryGetValue("y", out tempValue)) { targetCoordinatesY = ConvertJson.ToInt32(tempValue); }
 		}
-		TargetCoordinates = new Vector2(playerCoordinatesX, playerCoordinatesY);
+		TargetCoordinates = new Vector2(targetCoordinatesX, targetCoordinatesY);
 
 		// Mark as wonder
 		IsWonderMarch = false;

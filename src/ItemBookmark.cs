@@ -69,9 +69,8 @@ public class ItemBookmark : Item
         {
             EventDelegate.Add(uiItem.useButton.onClick, () => HandleItemIfPossible(uiItem, uiItem.UseItem));
             uiItem.SetUseButtonState(true);
+            uiItem.useButton.isEnabled = !(Amount <= 0);
         }
-
-        uiItem.useButton.isEnabled = !(Amount <= 0);
     }
 
     public override void SetItemForBuyAndUse(UIItem uiItem)

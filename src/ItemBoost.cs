@@ -247,9 +247,8 @@ public class ItemBoost : Item
             });
 
             uiItem.SetUseButtonState(true);
+            uiItem.useButton.isEnabled = (Amount > 0);
         }
-
-        uiItem.useButton.isEnabled = (Amount > 0);
     }
 
     public override void SetItemForBuyAndUse(UIItem uiItem)

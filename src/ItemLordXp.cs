@@ -84,9 +84,8 @@ public class ItemLordXp : Item
             });
 
             uiItem.SetUseButtonState(true);
+            uiItem.useButton.isEnabled = (Amount > 0);
         }
-
-        uiItem.useButton.isEnabled = (Amount > 0);
     }
 
     public override void SetItemForBuyAndUse(UIItem uiItem)

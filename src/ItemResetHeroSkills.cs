@@ -95,8 +95,8 @@ public class ItemResetHeroSkills : Item
                 CheckForConfirmationBeforeUse(uiItem);
             });
             uiItem.SetUseButtonState(true);
+            uiItem.useButton.isEnabled = Amount <= 0 ? false : true;
         }
-        uiItem.useButton.isEnabled = Amount <= 0 ? false : true;
     }
 
     public override void SetItemForBuyAndUse(UIItem uiItem)

@@ -109,9 +109,8 @@ public class ItemResource : Item
         {
             EventDelegate.Add(uiItem.useButton.onClick, new EventDelegate.Callback(uiItem.UseItem));
             uiItem.SetUseButtonState(true);
+            uiItem.useButton.isEnabled = Amount <= 0 ? false : true;
         }
-
-        uiItem.useButton.isEnabled = Amount <= 0 ? false : true;
     }
 
     public override void SetItemForBuyAndUse(UIItem uiItem)

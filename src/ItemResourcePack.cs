@@ -309,8 +309,8 @@ public class ItemResourcePack : Item
 		{
 			EventDelegate.Add(uiItem.useButton.onClick, uiItem.UseItem);
 			uiItem.SetUseButtonState(true);
+			uiItem.useButton.isEnabled = Amount > 0;
 		}
-		uiItem.useButton.isEnabled = Amount > 0;
 		AddRows(uiItem);
 	}
 

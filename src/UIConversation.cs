@@ -144,16 +144,6 @@ public class UIConversation : MonoBehaviour
             dropDown.ShowLeaveConversationButton(false);
             dropDown.ShowBlockButton(true);
 
-            if (areUnreadMessages)
-            {
-                timeToMarkAsRead = new Timer(0.5f, false, () =>
-                {
-                    MarkConversationAsRead();
-                    areUnreadMessages = false;
-                });
-                StartCoroutine(timeToMarkAsRead.Start());
-            }
-
             var data = conversation.Messages[0];
 
             var alliancePrefix = "<" + conversation.AllianceAcronym + ">" + conversation.AllianceName;
@@ -165,6 +155,16 @@ public class UIConversation : MonoBehaviour
             if (!message.IsRead)
             {
                 areUnreadMessages = true;
+            }
+
+            if (areUnreadMessages)
+            {
+                timeToMarkAsRead = new Timer(0.5f, false, () =>
+                {
+                    MarkConversationAsRead();
+                    areUnreadMessages = false;
+                });
+                StartCoroutine(timeToMarkAsRead.Start());
             }
         }
         else

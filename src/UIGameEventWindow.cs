@@ -421,16 +421,20 @@ public class UIGameEventWindow : MonoBehaviour
         eventPoints.eventProgressBar.value = GetEventProgressBarValue(currentEventDetails);
 
         // socre points display
-        ClearList(scorePointsComponent.grid.gameObject);
-
-        foreach (var asset in activeEvent.Requirements)
+        // (a KvK event's alliance part alone has none)
+        if (scorePointsComponent != null)
         {
-            GameObject row = AddRow(scorePointsComponent.grid.gameObject, scorePointsComponent.rowPrefab);
-            UIGameEventPointListing item = row.GetComponent<UIGameEventPointListing>();
-            item.Set(asset.Key, asset.Value, eventType == GameEvent.EventType.KVKEvent && activeEvent.IsKillEvent());
-        }
+            ClearList(scorePointsComponent.grid.gameObject);
 
-        scorePointsComponent.grid.Reposition();
+            foreach (var asset in activeEvent.Requirements)
+            {
+                GameObject row = AddRow(scorePointsComponent.grid.gameObject, scorePointsComponent.rowPrefab);
+                UIGameEventPointListing item = row.GetComponent<UIGameEventPointListing>();
+                item.Set(asset.Key, asset.Value, eventType == GameEvent.EventType.KVKEvent && activeEvent.IsKillEvent());
+            }
+
+            scorePointsComponent.grid.Reposition();
+        }
 
         eventPrizes.prize1.Set(currentEventDetails.Rewards[0], 1);
         eventPrizes.prize2.Set(currentEventDetails.Rewards[1], 2);

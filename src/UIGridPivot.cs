@@ -188,7 +188,7 @@ public class UIGridPivot : UIWidgetContainer
                 case Pivot.TopRight:
                 case Pivot.MiddleRight:
                 case Pivot.BottomRight:
-                    pos.x = cellWidth * (x - 1 - limit);
+                    pos.x = cellWidth * (x - limit);
                     break;
             }
 

@@ -275,7 +275,7 @@ public class UIHeroEquipmentListing : MonoBehaviour
         else
         {
             Game.Instance.HeroCurrentEquipment.RemoveItem(currentItemState, slotId);
-            SetItem(currentItemState);
+            SetItem(currentItemState, slotId);
             if (PlayerPrefs.HasKey("PresetIndex"))
             {
                 PlayerPrefs.DeleteKey("PresetIndex");

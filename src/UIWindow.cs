@@ -33,7 +33,7 @@ public class UIWindow : MonoBehaviour
 		}
 		set
 		{
-            MetricsManager.Instance.googleAnalytics.LogScreen(mActive.name);
+            MetricsManager.Instance.googleAnalytics.LogScreen(value.name);
 
             mActive = value;
 		}
@@ -162,7 +162,7 @@ public class UIWindow : MonoBehaviour
 				mActive = null;
 			}
 
-			while (mActive == null)
+			while (mActive == null && mHistory.size > 0)
 			{
 				mActive = mHistory.Pop();
 				if (mActive != null)
@@ -217,7 +217,7 @@ public class UIWindow : MonoBehaviour
 				mActive = null;
 			}
 			
-			while (mActive == null)
+			while (mActive == null && mHistory.size > 0)
 			{
 				mActive = mHistory.Pop();
 				if (mActive != null)
@@ -305,6 +305,7 @@ public class UIWindow : MonoBehaviour
 			CreateInstance();
 			if( CloseWindow != null ) CloseWindow(mActive);
 
+			hideLauncher = true;
 			mFading.Add(mActive);
 			mHistory.Add(mActive);
 			mActive = null;
@@ -318,6 +319,7 @@ public class UIWindow : MonoBehaviour
 	
 	static public void CloseAll()
 	{
+		CreateInstance();
 		if (mActive != null)
 		{
 			if (CloseWindow != null) CloseWindow(mActive);

@@ -163,6 +163,8 @@ namespace ClientTests
 
 			carl.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = Me.Id });
 			OpenNewestConversation();
+			// The invitation, its only message, is marked read as it shows.
+			Assert.True(PlayerLoop.RunUntil(() => Boot.Server.Requests.Any(r => r.Route == "city.messagesHandler.readConversation"), 10));
 			Tap("invitationButtonsArea/Reject");
 			Assert.DoesNotContain(Me.Id, Alliance(cats).Invites);
 			bob.Request("city.allianceHandler.allianceManagement", new JsonObject { ["action"] = "invite", ["userId"] = Me.Id });

@@ -78,7 +78,16 @@ namespace ClientTests
 		[Fact]
 		public void EquipRemoveAndUpgradeHeroEquipmentFromTheProfile()
 		{
-			Boot.Start();
+			// An accessory worn in the second accessory slot, which the research opens.
+			Boot.Start(setUp: s =>
+			{
+				var ring = s.Tables.Section("config")["heroEquipment"]["set2"]["6"].DeepClone();
+				ring["id"] = 7;
+				ring["type"] = "Accessory";
+				s.Tables.Section("config")["heroEquipment"]["set2"]["7"] = ring;
+				s.Tables.Start["researches"]["36"] = 1;
+				((System.Text.Json.Nodes.JsonArray)s.Tables.Start["equipment"]).Add(new System.Text.Json.Nodes.JsonObject { ["id"] = 7, ["level"] = 1, ["items"] = 0, ["equipped"] = true, ["slot"] = 2 });
+			});
 			Tap("Profile Button");
 			Tap("iconsVisualParent/hi_helmet");
 			Assert.Contains("titleLabel: Equipment_helmet1", Show("uiHeroEquipmentWindow/itemsGrid"));
@@ -91,6 +100,11 @@ namespace ClientTests
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/removeButton");
 			Tap("uiHeroEquipmentWindow/Back Button");
 			Assert.True(PlayerLoop.RunUntil(() => !(bool)Piece(1)["equipped"], 10));
+			// The accessory, taken off and put on again in the same row, stays in its slot.
+			Tap("iconsVisualParent/hi_accessory2");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/removeButton");
+			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/equipButton");
+			Assert.Equal(2, Game.Instance.HeroCurrentEquipment.CurrentEquipmentItems.First(e => e.EquipmentId == 7).SlotId);
 			Tap("iconsVisualParent/hi_helmet");
 			Tap("uiHeroEquipmentWindow/itemsGrid/equipmentListingPrefab(Clone)#1/upgradeButton");
 			Assert.Contains("ownedLabel: 3 / 2", Show("uiUpgradeEquipmentOverlay"));
